@@ -1,0 +1,8 @@
+namespace Solderel.Android
+{
+    public class ZwibblerPageOutput
+    {
+        public string image { get; set; }
+        public string video { get; set; }
+    }
+}

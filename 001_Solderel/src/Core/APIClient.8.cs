@@ -1,0 +1,152 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
+using Solderel.Extensions;
+using Android.Content.Res;
+using Solderel.Control;
+using Android.Locations;
+using Solderel.Util;
+
+namespace Solderel.Core
+{
+    public partial class APIClient
+    {
+        /// <summary>
+        /// Maps one volunteer entry JSON object into a VolunteerEntryFeed and saves it. Missing
+        /// sections fall back to _defaultObject or _defaultArray, so only the direct SelectToken
+        /// reads can fail on absent keys.
+        /// </summary>
+        public void InsertVolunteerEntryFeed(JObject res, string CalendarId, bool isDemo = false)
+        {
+            try
+            {
+                var volenteerEntryFeed = new VolunteerEntryFeed();
+                JObject schedule = res.GetWithDefault("schedule", _defaultObject);
+                JObject start = schedule.GetWithDefault("start", _defaultObject);
+                JObject end = schedule.GetWithDefault("end", _defaultObject);
+                JArray daysOfTheWeek = schedule.GetWithDefault("daysOfTheWeek", _defaultArray);
+                JObject jtheme = res.GetWithDefault("theme", _defaultObject);
+
+                volenteerEntryFeed.IsDemo = isDemo;
+                volenteerEntryFeed.NextOccurrenceItemCount = res.GetWithDefault("nextOccurrenceItemCount", 0);
+                volenteerEntryFeed.PostId = res.GetWithDefault("postId", string.Empty);
+                volenteerEntryFeed.HasVolunteerTasks = res.GetWithDefault("hasVolunteerTasks", false);
+                volenteerEntryFeed.Subscribed = res.GetWithDefault("subscribed", false);
+                volenteerEntryFeed.Title = res.GetWithDefault("title", string.Empty);
+                volenteerEntryFeed.Muted = res.GetWithDefault("muted", false);
+                // SelectToken returns null when "nextOccurrence" is absent, so this ToString
+                // throws a NullReferenceException. The catch below only handles WebException, so
+                // that exception reaches the caller.
+                volenteerEntryFeed.NextOccurrence = res.SelectToken("nextOccurrence").ToString();
+                volenteerEntryFeed.CalendarName = res.GetWithDefault("calendarName", string.Empty);
+
+                volenteerEntryFeed.Tag = res.GetWithDefault("tag", string.Empty);
+                volenteerEntryFeed.ScheduleDuration = schedule.GetWithDefault("duration", 0);
+                volenteerEntryFeed.ScheduleFrequency = schedule.GetWithDefault("frequency", string.Empty);
+                volenteerEntryFeed.ScheduleIsAllDay = schedule.GetWithDefault("allDay", false);
+                // Same rule as nextOccurrence: a schedule without start.date (or end.date below)
+                // throws here, and nothing is saved.
+                volenteerEntryFeed.ScheduleStartdate = start.SelectToken("date").ToString();
+                volenteerEntryFeed.ScheduleEnddate = end.SelectToken("date").ToString();
+                volenteerEntryFeed.ScheduleWeekOfTheMonth = schedule.GetWithDefault("weekOfTheMonth", 0);
+                volenteerEntryFeed.ScheduleDayOfTheMonth = schedule.GetWithDefault("dayOfTheMonth", 0);
+                volenteerEntryFeed.ScheduleDayOfTheWeek = schedule.GetWithDefault("dayOfTheWeek", 0);
+                volenteerEntryFeed.ScheduleOccurrences = schedule.GetWithDefault("occurrences", 0);
+                // "endDate" sits directly on schedule and is separate from end.date read above.
+                // Both are kept.
+                volenteerEntryFeed.ScheduleDateEnddate = schedule.GetWithDefault("endDate", string.Empty);
+                volenteerEntryFeed.ScheduleEndType = schedule.GetWithDefault("endType", 0);
+                volenteerEntryFeed.ScheduleInterval = schedule.GetWithDefault("interval", 0);
+                // Each element is cast to int, so a non-numeric entry throws. An empty or missing
+                // array gives an empty array and an empty string below.
+                volenteerEntryFeed.ScheduleDaysOfTheWeekArray = daysOfTheWeek.Select(jv => (int)jv).ToArray();
+                // Stored as a comma-separated copy, e.g. [1,3,5] becomes "1,3,5", so the record
+                // keeps the days in a text column as well as the array.
+                volenteerEntryFeed.ScheduleDaysOfTheWeek = String.Join(",", volenteerEntryFeed.ScheduleDaysOfTheWeekArray);
+                volenteerEntryFeed.helpCount = res.GetWithDefault("helpCount", 0);
+                volenteerEntryFeed.ExternalCalendarEntryId = res.GetWithDefault("externalCalendarEntryId", string.Empty);
+                volenteerEntryFeed.TotalInstances = res.GetWithDefault("totalInstances", 0);
+                volenteerEntryFeed.FilledInstances = res.GetWithDefault("filledInstances", 0);
+                volenteerEntryFeed.ThemeSecondaryFontColor = jtheme.GetWithDefault("secondaryFontColor", string.Empty);
+                volenteerEntryFeed.ThemeSecondaryBGColor = jtheme.GetWithDefault("secondaryBgColor", string.Empty);
+                volenteerEntryFeed.ThemeCoverUrl = jtheme.GetWithDefault("coverUrl", string.Empty);
+                volenteerEntryFeed.ThemeUseSecondaryColor = jtheme.GetWithDefault("useSecondaryColor", false);
+                volenteerEntryFeed.ThemePrimaryBGColor = jtheme.GetWithDefault("primaryBgColor", string.Empty);
+                volenteerEntryFeed.ThemePrimaryFontColor = jtheme.GetWithDefault("primaryFontColor", string.Empty);
+                volenteerEntryFeed.ThemeMascot = jtheme.GetWithDefault("mascot", string.Empty);
+                volenteerEntryFeed.CalendarId = res.GetWithDefault("calendarId", string.Empty);
+                volenteerEntryFeed.FinishedPct = res.GetWithDefault("finishedPct", 0);
+                volenteerEntryFeed.NextOccurrenceFinishedPct = res.GetWithDefault("nextOccurrenceFinishedPct", 0);
+                volenteerEntryFeed.ItemCount = res.GetWithDefault("itemCount", 0);
+                volenteerEntryFeed.VolunteerEntryFeedId = res.GetWithDefault("id", string.Empty);
+                volenteerEntryFeed.NextOccurrenceHelpCount = res.GetWithDefault("nextOccurrenceHelpCount", 0);
+                JToken ptConfDetails = res.SelectToken("ptConfDetails");
+                // ptConfDetails is optional. When absent, ptConfDetailsStr keeps its default.
+                if (ptConfDetails != null)
+                {
+                    volenteerEntryFeed.ptConfDetailsStr = ptConfDetails.Serialize();
+                }
+                // Saving happens only after every field has been read. A failed read above means
+                // nothing is written for this entry.
+                SQLClient.Instance.SaveVolunteerEntryFeed(volenteerEntryFeed);
+            }
+            catch (WebException e)
+            {
+                global::System.Console.WriteLine("InsertVolunteerEntryFeed : " + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Sends a join request for the current profile to the group and returns true only when the
+        /// server reports success. Any exception is logged and gives false.
+        /// </summary>
+        public async Task<bool> VerifyCommunityRequest(string groupId, bool isDemo = false)
+        {
+            try
+            {
+                var param = new JObject();
+                param.Add("action", "requestToJoinGroup");
+                param.Add("isVerificationRequired", true);
+                // The server role name is taken from the profile role. "instructor" maps to
+                // "Teacher" and "RoomParent" maps to "Member". Any other role is sent unchanged.
+                var temp = Comman.Profile.Role;
+                if (Comman.Profile.Role.Equals("instructor", StringComparison.OrdinalIgnoreCase))
+                {
+                    temp = "Teacher";
+                }
+                else if (Comman.Profile.Role.Equals("RoomParent", StringComparison.OrdinalIgnoreCase))
+                {
+                    temp = "Member";
+                }
+                param.Add("roles", new JArray(temp));
+                param.Add("userId", Comman.Profile.ProfileId);
+
+
+                string URI = $"v9/group/{groupId}?includeSignatures=false";
+                var response = await ProcessRequestAsync(URI, "application/json", "POST", param, isDemo);
+
+                // Value<string>("status") is null when the key is absent, so Equals would throw.
+                // That lands in the catch and returns false.
+                if (response.HasValues && response.Value<string>("status").Equals("success", StringComparison.OrdinalIgnoreCase))
+                {
+                    var group = response.GetWithDefault("data", _defaultObject);
+                    SaveAndUpdateGroups(group, groupId, isDemo, false, true, null, null);
+                    // Not awaited: true is returned before the profile refresh finishes, and any
+                    // failure in it is not caught here.
+                    RefreshProfileAsync(isDemo, null);
+                    return true;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e);
+            }
+            return false;
+        }
+    }
+}
