@@ -1,0 +1,104 @@
+// Stand-in for the Java side of Mono.Android (Java.Lang, Java.Interop): managed objects with a
+// fake handle instead of a JNI reference. Not a JVM.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using Android.Runtime;
+
+namespace Java.Lang
+{
+    public interface ICharSequence
+    {
+        int Length();
+        char CharAt(int index);
+        string ToString();
+    }
+
+    public class Class
+    {
+        readonly Type _type;
+        public Class(Type type) { _type = type; }
+        public string SimpleName => _type.Name;
+        public string Name => _type.FullName;
+    }
+
+    public class Object : IJavaObject, IDisposable
+    {
+        static long _next;
+        static readonly ConcurrentDictionary<IntPtr, Object> _live = new ConcurrentDictionary<IntPtr, Object>();
+        IntPtr _handle;
+
+        public Object()
+        {
+            _handle = new IntPtr(Interlocked.Increment(ref _next));
+            _live[_handle] = this;
+        }
+
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            _handle = handle == IntPtr.Zero ? new IntPtr(Interlocked.Increment(ref _next)) : handle;
+            _live[_handle] = this;
+        }
+
+        public IntPtr Handle => _handle;
+        public Class Class => new Class(GetType());
+        protected virtual Type ThresholdType => GetType();
+        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+
+        public static Object GetObject(IntPtr handle) => handle != IntPtr.Zero && _live.TryGetValue(handle, out var o) ? o : null;
+
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        public T JavaCast<T>() where T : class => this as T;
+    }
+
+    public class String : Object, ICharSequence
+    {
+        readonly string _value;
+        public String(string value) { _value = value ?? string.Empty; }
+        public int Length() => _value.Length;
+        public char CharAt(int index) => _value[index];
+        public override string ToString() => _value;
+        public static implicit operator String(string s) => new String(s);
+    }
+
+    public static class CharSequenceExtensions
+    {
+        public static string ToString(this ICharSequence s) => s?.ToString();
+    }
+
+    public class Thread : Object
+    {
+        public const int NormPriority = 5;
+        public static void Sleep(long ms) => System.Threading.Thread.Sleep((int)ms);
+    }
+
+    public class Exception : System.Exception
+    {
+        public Exception() { }
+        public Exception(string message) : base(message) { }
+    }
+}
+
+namespace Java.Interop
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ExportAttribute : Attribute
+    {
+        public ExportAttribute() { }
+        public ExportAttribute(string name) { Name = name; }
+        public string Name { get; set; }
+    }
+
+    public static class JavaObjectExtensions
+    {
+        public static T JavaCast<T>(this Android.Runtime.IJavaObject o) where T : class => o as T;
+    }
+}

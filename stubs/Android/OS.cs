@@ -1,0 +1,168 @@
+// Stand-in for Android.OS, Android.Net, Android.Graphics and Java.IO of Mono.Android: bundles,
+// the main looper (the device's UI loop), build facts, URIs, colours and files.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Device;
+
+namespace Android.OS
+{
+    public class Bundle : Java.Lang.Object
+    {
+        readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        public ICollection<string> KeySet() => _values.Keys;
+        public bool ContainsKey(string key) => _values.ContainsKey(key);
+        public object Get(string key) => _values.TryGetValue(key, out var v) ? v : null;
+        public void Put(string key, object value) => _values[key] = value;
+        public void PutAll(Bundle other) { foreach (var kv in other._values) _values[kv.Key] = kv.Value; }
+        public void Remove(string key) => _values.Remove(key);
+        public bool IsEmpty => _values.Count == 0;
+
+        T Read<T>(string key, T defaultValue)
+        {
+            if (!_values.TryGetValue(key, out var v) || v == null)
+            {
+                return defaultValue;
+            }
+            if (v is T t)
+            {
+                return t;
+            }
+            return (T)Convert.ChangeType(v.ToString(), typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        public void PutString(string key, string value) => Put(key, value);
+        public void PutInt(string key, int value) => Put(key, value);
+        public void PutLong(string key, long value) => Put(key, value);
+        public void PutBoolean(string key, bool value) => Put(key, value);
+        public void PutDouble(string key, double value) => Put(key, value);
+        public void PutStringArray(string key, string[] value) => Put(key, value);
+        public void PutBundle(string key, Bundle value) => Put(key, value);
+        public string GetString(string key) => Get(key)?.ToString();
+        public string GetString(string key, string defaultValue) => Get(key)?.ToString() ?? defaultValue;
+        public int GetInt(string key) => Read(key, 0);
+        public int GetInt(string key, int defaultValue) => Read(key, defaultValue);
+        public long GetLong(string key, long defaultValue = 0) => Read(key, defaultValue);
+        public bool GetBoolean(string key) => Read(key, false);
+        public bool GetBoolean(string key, bool defaultValue) => Read(key, defaultValue);
+        public double GetDouble(string key, double defaultValue = 0) => Read(key, defaultValue);
+        public string[] GetStringArray(string key) => Get(key) as string[];
+        public Bundle GetBundle(string key) => Get(key) as Bundle;
+    }
+
+    public class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+        public static Looper MyLooper() => Phone.Current != null && Phone.Current.Loop.IsUiThread ? MainLooper : null;
+    }
+
+    /// <summary>Posts work to the device's UI loop.</summary>
+    public class Handler : Java.Lang.Object
+    {
+        public Handler() { }
+        public Handler(Looper looper) { }
+
+        public bool Post(Action action)
+        {
+            Phone.Current.Loop.Post(action);
+            return true;
+        }
+
+        public bool PostDelayed(Action action, long delayMillis)
+        {
+            Phone.Current.Loop.PostDelayed(action, delayMillis);
+            return true;
+        }
+
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token)
+        {
+        }
+    }
+
+    public enum BuildVersionCodes
+    {
+        Lollipop = 21,
+        M = 23,
+        N = 24,
+        O = 26,
+        P = 28,
+        Q = 29,
+        R = 30,
+        S = 31,
+        Tiramisu = 33,
+    }
+
+    public static class Build
+    {
+        public static string Manufacturer => "Device";
+        public static string Model => "Stand-in";
+
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.Tiramisu;
+            public static string Release => "13";
+        }
+    }
+}
+
+namespace Android.Net
+{
+    public class Uri : Java.Lang.Object
+    {
+        readonly string _value;
+        Uri(string value) { _value = value; }
+        public static Uri Parse(string value) => new Uri(value);
+        public static Uri FromFile(Java.IO.File file) => new Uri("file://" + file.AbsolutePath);
+        public string Path => System.Uri.TryCreate(_value, UriKind.Absolute, out var u) ? u.AbsolutePath : _value;
+        public string Scheme => System.Uri.TryCreate(_value, UriKind.Absolute, out var u) ? u.Scheme : null;
+        public override string ToString() => _value;
+    }
+}
+
+namespace Android.Graphics
+{
+    public struct Color
+    {
+        readonly int _argb;
+        public Color(int argb) { _argb = argb; }
+        public Color(int r, int g, int b) : this(255, r, g, b) { }
+        public Color(int a, int r, int g, int b) { _argb = (a << 24) | (r << 16) | (g << 8) | b; }
+        public byte A => (byte)(_argb >> 24);
+        public byte R => (byte)(_argb >> 16);
+        public byte G => (byte)(_argb >> 8);
+        public byte B => (byte)_argb;
+        public int ToArgb() => _argb;
+        public static Color Transparent => new Color(0);
+        public static Color Black => new Color(unchecked((int)0xFF000000));
+        public static Color White => new Color(unchecked((int)0xFFFFFFFF));
+        public static Color Red => new Color(unchecked((int)0xFFFF0000));
+        public static Color Gray => new Color(unchecked((int)0xFF888888));
+        public static Color ParseColor(string color)
+        {
+            var hex = color.TrimStart('#');
+            var value = Convert.ToUInt32(hex, 16);
+            return new Color(unchecked((int)(hex.Length == 6 ? 0xFF000000 | value : value)));
+        }
+        public static implicit operator int(Color c) => c._argb;
+        public override string ToString() => "#" + ((uint)_argb).ToString("X8");
+    }
+}
+
+namespace Java.IO
+{
+    public class File : Java.Lang.Object
+    {
+        public File(string path) { AbsolutePath = path; }
+        public File(File dir, string name) : this(System.IO.Path.Combine(dir.AbsolutePath, name)) { }
+        public File(string dir, string name) : this(System.IO.Path.Combine(dir, name)) { }
+        public string AbsolutePath { get; }
+        public string Path => AbsolutePath;
+        public string Name => System.IO.Path.GetFileName(AbsolutePath);
+        public bool Exists() => System.IO.File.Exists(AbsolutePath) || System.IO.Directory.Exists(AbsolutePath);
+        public bool Mkdirs() { System.IO.Directory.CreateDirectory(AbsolutePath); return true; }
+        public bool Delete() { if (System.IO.File.Exists(AbsolutePath)) { System.IO.File.Delete(AbsolutePath); return true; } return false; }
+        public long Length() => System.IO.File.Exists(AbsolutePath) ? new System.IO.FileInfo(AbsolutePath).Length : 0;
+        public override string ToString() => AbsolutePath;
+    }
+}

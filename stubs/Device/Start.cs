@@ -1,0 +1,54 @@
+// The start program's setup, shared with the tests: brings up the server stand-in on
+// 127.0.0.1 and a device whose app data points the app's server setting at it.
+using System;
+using System.IO;
+using System.Reflection;
+using Microsoft.AspNetCore.Builder;
+using StubServer;
+
+namespace Device
+{
+    public sealed class Start : IDisposable
+    {
+        public Start(string dataDir, Action<string> print = null)
+        {
+            Server = ServerHost.Start(0);
+            ServerUrl = ServerHost.Url(Server);
+            Phone = new Phone(Assembly.Load("Solderel"), dataDir, print);
+            Phone.Preferences(Phone.PackageName).Edit().PutString("ServerURL", ServerUrl).Commit();
+        }
+
+        public WebApplication Server { get; }
+        public string ServerUrl { get; }
+        public Phone Phone { get; }
+
+        public void Dispose()
+        {
+            Server.StopAsync().GetAwaiter().GetResult();
+        }
+    }
+
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            var dataDir = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "solderel-device");
+            using var start = new Start(dataDir, Console.WriteLine);
+            Console.WriteLine("server " + start.ServerUrl + ", app data " + dataDir);
+            start.Phone.Boot();
+            Console.Write(start.Phone.Command("screen"));
+            string line;
+            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                try
+                {
+                    Console.Write(start.Phone.Command(line));
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("ERROR " + (ex.InnerException ?? ex).Message);
+                }
+            }
+        }
+    }
+}
