@@ -7,6 +7,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
+using Android.Widget;
 using Device;
 
 namespace Android.App
@@ -74,7 +75,9 @@ namespace Android.App
 
     public class Activity : ContextThemeWrapper
     {
-        internal View ContentView;
+        internal View ContentView => DecorView.ChildCount > 0 ? DecorView.GetChildAt(0) : null;
+        FrameLayout _decorView;
+        internal FrameLayout DecorView => _decorView ??= new FrameLayout(this) { Id = global::Android.Resource.Id.Content };
         internal Result ResultCode = Result.Canceled;
         internal Intent ResultData;
         internal int RequestCode = -1;
@@ -84,7 +87,7 @@ namespace Android.App
         public Intent Intent { get; set; }
         public bool IsFinishing { get; internal set; }
         public bool IsDestroyed { get; internal set; }
-        public virtual Window Window => _window ??= new Window(this);
+        public virtual Window Window => _window ??= new Window(this, DecorView);
         public Application Application => Phone.Current.Application;
         public LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public string Title { get; set; }
@@ -98,7 +101,9 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         protected virtual void OnNewIntent(Intent intent) { }
+        protected virtual void OnSaveInstanceState(Bundle outState) { }
         public virtual void OnBackPressed() => Finish();
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults) { }
 
         internal void PerformCreate(Bundle state) => OnCreate(state);
         internal void PerformStart() => OnStart();
@@ -109,12 +114,22 @@ namespace Android.App
         internal void PerformDestroy() => OnDestroy();
         internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
         internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
+        internal void PerformRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] results) => OnRequestPermissionsResult(requestCode, permissions, results);
 
         public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null));
-        public virtual void SetContentView(View view) => ContentView = view;
 
-        public View FindViewById(int id) => ContentView?.FindViewById(id);
-        public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
+        public virtual void SetContentView(View view)
+        {
+            DecorView.RemoveAllViews();
+            DecorView.AddView(view);
+        }
+
+        public View FindViewById(int id) => DecorView.FindViewById(id);
+        public T FindViewById<T>(int id) where T : View => DecorView.FindViewById<T>(id);
+        public bool RequestWindowFeature(WindowFeatures featureId) => true;
+        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
+        public void SendBroadcast(Intent intent) => Phone.Current.Broadcasts.Add(intent);
+        public Android.Content.Res.AssetManager Assets => new Android.Content.Res.AssetManager();
 
         public void StartActivityForResult(Intent intent, int requestCode) => Phone.Current.StartActivity(intent, this, requestCode);
         public void StartActivityForResult(Type type, int requestCode) => StartActivityForResult(new Intent(this, type), requestCode);
@@ -131,7 +146,7 @@ namespace Android.App
     /// <summary>A dialog shows its content view on top of the current screen.</summary>
     public class Dialog : Java.Lang.Object
     {
-        internal View ContentView;
+        internal View ContentView { get; set; }
         Window _window;
 
         public Dialog(Context context) { Context = context; }
@@ -153,6 +168,7 @@ namespace Android.App
 
         public virtual void SetContentView(int layoutResID) => ContentView = LayoutInflater.From(Context).Inflate(layoutResID, null);
         public virtual void SetContentView(View view) => ContentView = view;
+        public bool RequestWindowFeature(WindowFeatures featureId) => true;
         public View FindViewById(int id) => ContentView?.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
 
@@ -218,5 +234,136 @@ namespace Android.Content.PM
         SingleTop = 1,
         SingleTask = 2,
         SingleInstance = 3,
+    }
+}
+
+namespace Android.App
+{
+    public abstract class Service : ContextWrapper
+    {
+    }
+
+    public enum NotificationImportance
+    {
+        Default = 3,
+        High = 4,
+        Max = 5,
+    }
+
+    public enum NotificationVisibility
+    {
+        Private = 0,
+        Public = 1,
+        Secret = -1,
+    }
+
+    public class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; Name = name; Importance = importance; }
+        public string Id { get; }
+        public string Name { get; }
+        public NotificationImportance Importance { get; }
+        public string Description { get; set; }
+        public NotificationVisibility LockscreenVisibility { get; set; }
+        public void SetShowBadge(bool showBadge) { }
+    }
+
+    public class Notification : Java.Lang.Object
+    {
+        public string ChannelId { get; internal set; }
+        public string Title { get; internal set; }
+        public string Text { get; internal set; }
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly Notification _notification = new Notification();
+            public Builder(Context context, string channelId) { _notification.ChannelId = channelId; }
+            public Builder SetContentTitle(string title) { _notification.Title = title; return this; }
+            public Builder SetContentText(string text) { _notification.Text = text; return this; }
+            public Builder SetSmallIcon(int icon) => this;
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Notification Build() => _notification;
+        }
+    }
+
+    /// <summary>Posts notifications to the device stand-in, which prints them.</summary>
+    public class NotificationManager : Java.Lang.Object
+    {
+        public void CreateNotificationChannel(NotificationChannel channel) => Phone.Current.NotificationChannels[channel.Id] = channel;
+        public void Notify(int id, Notification notification) => Phone.Current.ShowNotification(id, notification);
+        public void Cancel(int id) => Phone.Current.Notifications.Remove(id);
+    }
+}
+
+namespace Android.App
+{
+    /// <summary>A dialog with a title, a message and up to three buttons, built by its Builder.</summary>
+    public class AlertDialog : Dialog
+    {
+        internal string Message;
+        internal readonly List<(string text, EventHandler<DialogClickEventArgs> handler, DialogButtonType which)> Buttons = new List<(string, EventHandler<DialogClickEventArgs>, DialogButtonType)>();
+
+        public AlertDialog(Context context) : base(context) { }
+        protected AlertDialog(Context context, int themeResId) : base(context) { }
+
+        public void SetMessage(string message) => Message = message;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (ContentView != null)
+            {
+                return;
+            }
+            var layout = new LinearLayout(Context);
+            if (Message != null)
+            {
+                layout.AddView(new TextView(Context) { Text = Message });
+            }
+            foreach (var (text, handler, which) in Buttons)
+            {
+                var button = new Button(Context) { Text = text, Id = (int)which };
+                button.Click += (sender, e) =>
+                {
+                    handler?.Invoke(this, new DialogClickEventArgs(which));
+                    Dismiss();
+                };
+                layout.AddView(button);
+            }
+            ContentView = layout;
+        }
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly AlertDialog _dialog;
+
+            public Builder(Context context) { _dialog = new AlertDialog(context); }
+            public Builder(Context context, int themeResId) : this(context) { }
+
+            public Builder SetTitle(string title) { _dialog.SetTitle(title); return this; }
+            public Builder SetMessage(string message) { _dialog.Message = message; return this; }
+            public Builder SetCancelable(bool cancelable) { _dialog.SetCancelable(cancelable); return this; }
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.Buttons.Add((text, handler, DialogButtonType.Positive)); return this; }
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.Buttons.Add((text, handler, DialogButtonType.Negative)); return this; }
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.Buttons.Add((text, handler, DialogButtonType.Neutral)); return this; }
+            public AlertDialog Create() => _dialog;
+            public AlertDialog Show() { _dialog.Show(); return _dialog; }
+        }
+    }
+}
+
+namespace Android.Content
+{
+    public enum DialogButtonType
+    {
+        Positive = -1,
+        Negative = -2,
+        Neutral = -3,
+    }
+
+    public class DialogClickEventArgs : EventArgs
+    {
+        public DialogClickEventArgs(DialogButtonType which) { Which = which; }
+        public DialogButtonType Which { get; }
     }
 }

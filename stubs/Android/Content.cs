@@ -11,6 +11,7 @@ using Android.OS;
 using Android.Runtime;
 using Device;
 using Newtonsoft.Json.Linq;
+using JValue = Newtonsoft.Json.Linq.JValue;
 
 namespace Android.Content
 {
@@ -80,8 +81,14 @@ namespace Android.Content
             return Resources.GetString(resId, formatArgs);
         }
 
+        public virtual Android.Content.PM.PackageManager PackageManager => new Android.Content.PM.PackageManager();
+        public virtual ContentResolver ContentResolver => new ContentResolver();
         public Java.IO.File FilesDir => new Java.IO.File(Phone.Current.FilesDir);
         public Java.IO.File CacheDir => new Java.IO.File(Phone.Current.CacheDir);
+    }
+
+    public class ContentResolver : Java.Lang.Object
+    {
     }
 
     public class ContextWrapper : Context

@@ -2,6 +2,9 @@
 // fake handle instead of a JNI reference. Not a JVM.
 using System;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Android.Runtime;
 
@@ -46,6 +49,46 @@ namespace Java.Lang
         protected virtual IntPtr ThresholdClass => IntPtr.Zero;
 
         public static Object GetObject(IntPtr handle) => handle != IntPtr.Zero && _live.TryGetValue(handle, out var o) ? o : null;
+
+        internal static IntPtr NewHandle() => new IntPtr(Interlocked.Increment(ref _next));
+
+        /// <summary>The managed peer of a Java object; one is made if it has none yet, as Xamarin's runtime does.</summary>
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+        {
+            if (handle == IntPtr.Zero)
+            {
+                return null;
+            }
+            if (GetObject(handle) is T peer)
+            {
+                return peer;
+            }
+            var type = typeof(T).IsAbstract ? InvokerType(typeof(T)) : typeof(T);
+            return (T)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { handle, transfer }, null);
+        }
+
+        // A Java object of an abstract binding type is wrapped by the binding's <Type>Invoker. Xamarin's type
+        // maps know every assembly of the app, so the app's folder is searched if the Invoker isn't loaded yet.
+        static Type InvokerType(Type type)
+        {
+            var name = type.FullName + "Invoker";
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Concat(Directory.GetFiles(AppContext.BaseDirectory, "*.dll").Select(LoadAssembly))
+                .Select(a => a?.GetType(name))
+                .FirstOrDefault(t => t != null) ?? throw new InvalidOperationException("no " + name);
+        }
+
+        static Assembly LoadAssembly(string path)
+        {
+            try
+            {
+                return Assembly.Load(AssemblyName.GetAssemblyName(path));
+            }
+            catch (BadImageFormatException)
+            {
+                return null;
+            }
+        }
 
         public void Dispose()
         {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Xml.Linq;
 using Device;
 
 namespace Android.OS
@@ -164,5 +165,61 @@ namespace Java.IO
         public bool Delete() { if (System.IO.File.Exists(AbsolutePath)) { System.IO.File.Delete(AbsolutePath); return true; } return false; }
         public long Length() => System.IO.File.Exists(AbsolutePath) ? new System.IO.FileInfo(AbsolutePath).Length : 0;
         public override string ToString() => AbsolutePath;
+    }
+}
+
+namespace Android.Net
+{
+    /// <summary>Reports the device's network state, which the device stand-in can switch off.</summary>
+    public class ConnectivityManager : Java.Lang.Object
+    {
+        public bool Connected { get; set; } = true;
+        public NetworkInfo ActiveNetworkInfo => Connected ? new NetworkInfo() : null;
+    }
+
+    public class NetworkInfo : Java.Lang.Object
+    {
+        public bool IsConnected => true;
+    }
+}
+
+namespace Android.Content.PM
+{
+    public enum PackageInfoFlags
+    {
+        Activities = 1,
+        MetaData = 128,
+    }
+
+    public class PackageInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+        public int VersionCode { get; set; }
+        public string VersionName { get; set; }
+    }
+
+    /// <summary>Answers for the app's own package from its manifest.</summary>
+    public class PackageManager : Java.Lang.Object
+    {
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
+        {
+            var phone = Phone.Current;
+            if (packageName != phone.PackageName)
+            {
+                throw new NameNotFoundException(packageName);
+            }
+            XNamespace android = "http://schemas.android.com/apk/res/android";
+            return new PackageInfo
+            {
+                PackageName = packageName,
+                VersionCode = (int?)phone.Manifest?.Attribute(android + "versionCode") ?? 1,
+                VersionName = (string)phone.Manifest?.Attribute(android + "versionName") ?? "1.0",
+            };
+        }
+
+        public class NameNotFoundException : System.Exception
+        {
+            public NameNotFoundException(string name) : base(name) { }
+        }
     }
 }

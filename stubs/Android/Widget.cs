@@ -210,6 +210,11 @@ namespace Android.Widget
         public int Progress { get; set; }
         public int Max { get; set; } = 100;
     }
+
+    public class ArrayAdapter : Java.Lang.Object
+    {
+        protected ArrayAdapter(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
 }
 
 namespace Android.Text

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using StubServer;
 
 namespace Device
@@ -21,6 +22,18 @@ namespace Device
         public WebApplication Server { get; }
         public string ServerUrl { get; }
         public Phone Phone { get; }
+        public Store Store => Server.Services.GetRequiredService<Store>();
+
+        /// <summary>
+        /// Signs a seed user in the way a phone that signed in before holds it: the session the
+        /// server issued and the user's profile, in the app's preferences.
+        /// </summary>
+        public void SignIn(string profileId)
+        {
+            var token = Store.IssueSession(profileId);
+            var profile = Store.Find("profiles", profileId).ToJsonString();
+            Phone.Preferences(Phone.PackageName).Edit().PutString("AuthToken", token).PutString("Profile", profile).Commit();
+        }
 
         public void Dispose()
         {

@@ -38,19 +38,26 @@ namespace StubServer
             return null;
         }
 
-        /// <summary>The profile that the request's session token (auth query or x-bz-authToken header) names.</summary>
-        public static string Caller(HttpContext context, Store store)
-        {
-            string token = context.Request.Query["auth"];
-            if (string.IsNullOrEmpty(token))
-            {
-                token = context.Request.Headers["x-bz-authToken"];
-            }
-            return store.ProfileIdOf(token);
-        }
-
         static void Map(WebApplication app, Store store)
         {
+            app.Use(async (context, next) =>
+            {
+                if (store.Outage != null && context.Request.Path.StartsWithSegments("/api"))
+                {
+                    context.Response.StatusCode = StatusCodes.Status503ServiceUnavailable;
+                    context.Response.ContentType = "application/json";
+                    await context.Response.WriteAsync(new JsonObject { ["status"] = "outage", ["message"] = store.Outage }.ToJsonString());
+                    return;
+                }
+                await next();
+            });
+            // The stand-in's own controls: a planned outage, and ending a user's sessions.
+            app.MapPost("/stub/outage", (string message) => { store.Outage = string.IsNullOrEmpty(message) ? null : message; return Results.Ok(); });
+            app.MapPost("/stub/signout/{profileId}", (string profileId) => { store.SignOut(profileId); return Results.Ok(); });
+
+            Profiles.Map(app, store);
+            Uploads.Map(app, store);
+
             // The sign-in stand-in: issues a session for a seed user.
             app.MapPost("/stub/session/{profileId}", (string profileId) =>
             {

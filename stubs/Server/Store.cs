@@ -10,7 +10,7 @@ namespace StubServer
 {
     public sealed class Store
     {
-        readonly ConcurrentDictionary<string, string> _sessions = new ConcurrentDictionary<string, string>();
+        readonly ConcurrentDictionary<string, (string profileId, DateTime issued)> _sessions = new ConcurrentDictionary<string, (string, DateTime)>();
 
         public Store(string seedPath)
         {
@@ -18,6 +18,11 @@ namespace StubServer
         }
 
         public JsonObject Data { get; }
+        public ConcurrentDictionary<string, byte[]> Blobs { get; } = new ConcurrentDictionary<string, byte[]>();
+        long _nextId = 5000;
+
+        /// <summary>A fresh id for a record the server creates.</summary>
+        public string NewId() => System.Threading.Interlocked.Increment(ref _nextId).ToString();
         public object Lock { get; } = new object();
 
         public JsonArray Table(string name) => Data[name] as JsonArray ?? (JsonArray)(Data[name] = new JsonArray());
@@ -32,10 +37,39 @@ namespace StubServer
                 return null;
             }
             var token = Guid.NewGuid().ToString("N");
-            _sessions[token] = profileId;
+            _sessions[token] = (profileId, DateTime.UtcNow);
             return token;
         }
 
-        public string ProfileIdOf(string token) => token != null && _sessions.TryGetValue(token, out var id) ? id : null;
+        public string ProfileIdOf(string token) => token != null && _sessions.TryGetValue(token, out var s) ? s.profileId : null;
+
+        /// <summary>How old a session may get before the server hands out a fresh token for it.</summary>
+        public TimeSpan RenewAfter { get; set; } = TimeSpan.FromHours(12);
+
+        public bool NeedsRenewal(string token) => _sessions.TryGetValue(token, out var s) && DateTime.UtcNow - s.issued >= RenewAfter;
+
+        /// <summary>Replaces an old session's token with a new one for the same profile.</summary>
+        public string Renew(string token)
+        {
+            if (!_sessions.TryRemove(token, out var s))
+            {
+                return null;
+            }
+            return IssueSession(s.profileId);
+        }
+
+        public void SignOut(string profileId)
+        {
+            foreach (var kv in _sessions)
+            {
+                if (kv.Value.profileId == profileId)
+                {
+                    _sessions.TryRemove(kv.Key, out _);
+                }
+            }
+        }
+
+        /// <summary>While set, every API call answers 503 with this text (a planned outage).</summary>
+        public string Outage { get; set; }
     }
 }

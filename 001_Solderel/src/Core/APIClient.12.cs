@@ -16,6 +16,7 @@ using Android.InputMethodServices;
 using Newtonsoft.Json.Bson;
 using Log = Android.Util.Log;
 using Solderel.Core;
+using Solderel.Core.Model;
 
 namespace Solderel.Core
 {

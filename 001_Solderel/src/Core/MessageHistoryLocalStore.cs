@@ -525,7 +525,7 @@ namespace Solderel.Core
         /// <value>The children.</value>
         [Ignore]
         [JsonIgnore]
-		public List<Childrens> children{get;set;}
+		public List<Children> children{get;set;}
 	}
 
     /// <summary>

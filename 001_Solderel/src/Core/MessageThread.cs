@@ -385,6 +385,18 @@ namespace Solderel.Core
     {
         public string Status { get; set; }
         public MessagesResponseData Data { get; set; }
+        public string Id { get; set; }
+        public string message_id { get; set; }
+        public string SyncMessageId { get; set; }
+        public string MessageText { get; set; }
+        public string PostedBy { get; set; }
+        public bool Blocked { get; set; }
+        public string message_type { get; set; }
+        public DateTime CreatedTimestamp { get; set; }
+        public string Timestamp { get; set; }
+        public MessageImage MessagesImageStr { get; set; }
+        public List<MessageImage> MessageImageList { get; set; }
+        public MessageFileDetails MessagesFileStr { get; set; }
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ namespace Solderel.Core
 		public string id { get; set; }
 		public List<string> signatures { get; set; }
 
-		public List<Childrens> children { get; set; }
+		public List<Children> children { get; set; }
 		public string displayTitle { get; set; }
 		public string userRegistrationStatus { get; set; }
 
@@ -139,7 +139,7 @@ namespace Solderel.Core
 
 		[Ignore]
 		[JsonIgnore]
-		public List<Childrens> Children
+		public List<Children> Children
 		{
 			get
 			{
@@ -147,7 +147,7 @@ namespace Solderel.Core
 				// childrenStr again.
 				if (!string.IsNullOrEmpty(childrenStr))
 				{
-					return SerializationExtension.Deserialize<List<Childrens>>(childrenStr);
+					return SerializationExtension.Deserialize<List<Children>>(childrenStr);
 				}
 				else
 					return null;

@@ -42,12 +42,25 @@ namespace Device
             PackageName ??= app.GetName().Name.ToLowerInvariant();
             ResourceTable = new ResourceTable(ResourceClass(app), Path.Combine(baseDir, "Resources"));
             Loop = new UiLoop(Crash);
+            Services[Context.ConnectivityService] = Connectivity;
+            Services[Context.NotificationService] = new NotificationManager();
+            var idFile = Path.Combine(dataDir, "device_id");
+            if (!File.Exists(idFile))
+            {
+                Directory.CreateDirectory(dataDir);
+                File.WriteAllText(idFile, Guid.NewGuid().ToString("N").Substring(0, 16));
+            }
+            DeviceId = File.ReadAllText(idFile).Trim();
         }
+
+        public string DeviceId { get; }
+        public Android.Net.ConnectivityManager Connectivity { get; } = new Android.Net.ConnectivityManager();
 
         public Assembly AppAssembly { get; }
         public string DataDir { get; }
         public string FilesDir => Path.Combine(DataDir, "files");
         public string CacheDir => Path.Combine(DataDir, "cache");
+        public string ExternalDir => Path.Combine(DataDir, "sdcard");
         public XElement Manifest { get; }
         public string PackageName { get; }
         public ResourceTable ResourceTable { get; }
@@ -93,6 +106,24 @@ namespace Device
             Loop.WaitIdle();
         }
 
+        /// <summary>
+        /// The app's process dies and starts again: screens and in-memory preference copies are
+        /// gone, the files stay.
+        /// </summary>
+        public void Restart()
+        {
+            Loop.Invoke(() =>
+            {
+                Activities.Clear();
+                Dialogs.Clear();
+                lock (_preferences)
+                {
+                    _preferences.Clear();
+                }
+            });
+            Boot();
+        }
+
         public ISharedPreferences Preferences(string name)
         {
             lock (_preferences)
@@ -112,6 +143,35 @@ namespace Device
         {
             Toasts.Add(text);
             _print("TOAST " + text);
+        }
+
+        public List<Intent> Broadcasts { get; } = new List<Intent>();
+
+        /// <summary>Permissions the user has allowed; the ones in DeniedPermissions are refused when asked.</summary>
+        public HashSet<string> GrantedPermissions { get; } = new HashSet<string>();
+        public HashSet<string> DeniedPermissions { get; } = new HashSet<string>();
+
+        public Android.Content.PM.Permission CheckPermission(string permission) =>
+            GrantedPermissions.Contains(permission) ? Android.Content.PM.Permission.Granted : Android.Content.PM.Permission.Denied;
+
+        /// <summary>The user answers the permission prompt: allowed unless the permission is set to be refused.</summary>
+        public void RequestPermissions(Activity activity, string[] permissions, int requestCode)
+        {
+            foreach (var p in permissions.Where(p => !DeniedPermissions.Contains(p)))
+            {
+                GrantedPermissions.Add(p);
+            }
+            var results = permissions.Select(CheckPermission).ToArray();
+            Loop.Post(() => activity.PerformRequestPermissionsResult(requestCode, permissions, results));
+        }
+
+        public Dictionary<string, NotificationChannel> NotificationChannels { get; } = new Dictionary<string, NotificationChannel>();
+        public Dictionary<int, Notification> Notifications { get; } = new Dictionary<int, Notification>();
+
+        public void ShowNotification(int id, Notification notification)
+        {
+            Notifications[id] = notification;
+            _print("NOTIFICATION " + notification.Title + ": " + notification.Text);
         }
 
         public void ShowDialog(Dialog dialog)
@@ -304,6 +364,9 @@ namespace Device
                         intent.PutExtra(kv[0], kv.Length > 1 ? kv[1] : string.Empty);
                     }
                     StartActivity(intent, null, -1);
+                    break;
+                case "network":
+                    Connectivity.Connected = parts.Length > 1 && parts[1] == "on";
                     break;
                 case "screen":
                     break;

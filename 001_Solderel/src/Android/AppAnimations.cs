@@ -1,0 +1,11 @@
+namespace Solderel.Android
+{
+    /// <summary>
+    /// The screen transitions LaunchActivity applies.
+    /// </summary>
+    public enum AppAnimations
+    {
+        PushToLeft,
+        PushToRight,
+    }
+}

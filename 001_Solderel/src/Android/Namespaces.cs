@@ -1,0 +1,2 @@
+// Namespaces that the Android files import and that hold no type of their own.
+namespace Login { }
