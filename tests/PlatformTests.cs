@@ -138,7 +138,7 @@ namespace Solderel.Tests
         [Fact]
         public async Task UploadPastThePlanLimitGivesTheUpgradeOptions()
         {
-            _device.SignIn("1002");
+            _device.SignIn("1005");
 
             var answer = await UploadManager.UploadFileAsyc(Photo("c.png"), null);
 

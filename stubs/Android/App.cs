@@ -129,7 +129,6 @@ namespace Android.App
         public bool RequestWindowFeature(WindowFeatures featureId) => true;
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
         public void SendBroadcast(Intent intent) => Phone.Current.Broadcasts.Add(intent);
-        public Android.Content.Res.AssetManager Assets => new Android.Content.Res.AssetManager();
 
         public void StartActivityForResult(Intent intent, int requestCode) => Phone.Current.StartActivity(intent, this, requestCode);
         public void StartActivityForResult(Type type, int requestCode) => StartActivityForResult(new Intent(this, type), requestCode);
@@ -301,12 +300,22 @@ namespace Android.App
     public class AlertDialog : Dialog
     {
         internal string Message;
+        internal TextView MessageView;
         internal readonly List<(string text, EventHandler<DialogClickEventArgs> handler, DialogButtonType which)> Buttons = new List<(string, EventHandler<DialogClickEventArgs>, DialogButtonType)>();
 
         public AlertDialog(Context context) : base(context) { }
         protected AlertDialog(Context context, int themeResId) : base(context) { }
 
-        public void SetMessage(string message) => Message = message;
+        public void SetMessage(string message)
+        {
+            Message = message;
+            if (MessageView != null)
+            {
+                MessageView.Text = message;
+            }
+        }
+
+        public void SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -318,7 +327,8 @@ namespace Android.App
             var layout = new LinearLayout(Context);
             if (Message != null)
             {
-                layout.AddView(new TextView(Context) { Text = Message });
+                MessageView = new TextView(Context) { Text = Message };
+                layout.AddView(MessageView);
             }
             foreach (var (text, handler, which) in Buttons)
             {
@@ -349,6 +359,86 @@ namespace Android.App
             public AlertDialog Create() => _dialog;
             public AlertDialog Show() { _dialog.Show(); return _dialog; }
         }
+    }
+}
+
+namespace Android.App
+{
+    public enum ProgressDialogStyle
+    {
+        Spinner = 0,
+        Horizontal = 1,
+    }
+
+    /// <summary>A dialog with a spinning (or filling) progress bar and its message.</summary>
+    public class ProgressDialog : AlertDialog
+    {
+        ProgressBar _progressBar;
+        int _progress;
+        int _max = 100;
+
+        public ProgressDialog(Context context) : base(context) { }
+        public ProgressDialog(Context context, int theme) : base(context, theme) { }
+
+        public bool Indeterminate { get; set; }
+        internal ProgressDialogStyle Style { get; private set; }
+
+        public int Progress
+        {
+            get => _progress;
+            set
+            {
+                _progress = value;
+                if (_progressBar != null)
+                {
+                    _progressBar.Progress = value;
+                }
+            }
+        }
+
+        public int Max
+        {
+            get => _max;
+            set
+            {
+                _max = value;
+                if (_progressBar != null)
+                {
+                    _progressBar.Max = value;
+                }
+            }
+        }
+
+        public void SetProgressStyle(ProgressDialogStyle style) => Style = style;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            var layout = new LinearLayout(Context);
+            _progressBar = new ProgressBar(Context) { Progress = _progress, Max = _max };
+            layout.AddView(_progressBar);
+            MessageView = new TextView(Context) { Text = Message };
+            layout.AddView(MessageView);
+            ContentView = layout;
+        }
+
+        public static ProgressDialog Show(Context context, string title, string message) => Show(context, title, message, false, false);
+        public static ProgressDialog Show(Context context, string title, string message, bool indeterminate) => Show(context, title, message, indeterminate, false);
+
+        public static ProgressDialog Show(Context context, string title, string message, bool indeterminate, bool cancelable)
+        {
+            var dialog = new ProgressDialog(context);
+            if (!string.IsNullOrEmpty(title))
+            {
+                dialog.SetTitle(title);
+            }
+            dialog.SetMessage(message);
+            dialog.Indeterminate = indeterminate;
+            dialog.SetCancelable(cancelable);
+            dialog.Show();
+            return dialog;
+        }
+
+        public static ProgressDialog Show(Context context, Java.Lang.ICharSequence title, Java.Lang.ICharSequence message) => Show(context, title?.ToString(), message?.ToString());
     }
 }
 

@@ -33,6 +33,7 @@ namespace Android.Content
         ClearTask = 32768,
         ReorderToFront = 131072,
         NoAnimation = 65536,
+        BroughtToFront = 4194304,
     }
 
     public abstract class Context : Java.Lang.Object
@@ -85,6 +86,15 @@ namespace Android.Content
         public virtual ContentResolver ContentResolver => new ContentResolver();
         public Java.IO.File FilesDir => new Java.IO.File(Phone.Current.FilesDir);
         public Java.IO.File CacheDir => new Java.IO.File(Phone.Current.CacheDir);
+        public virtual AssetManager Assets => new AssetManager();
+
+        /// <summary>The app's own folder on the shared storage (Android/data/PACKAGE/files), made if missing.</summary>
+        public virtual Java.IO.File GetExternalFilesDir(string type)
+        {
+            var dir = Path.Combine(Phone.Current.ExternalDir, "Android", "data", PackageName, "files", type ?? string.Empty);
+            Directory.CreateDirectory(dir);
+            return new Java.IO.File(dir);
+        }
     }
 
     public class ContentResolver : Java.Lang.Object
@@ -188,7 +198,7 @@ namespace Android.Content
         }
     }
 
-    public class Intent : Java.Lang.Object
+    public class Intent : Java.Lang.Object, IParcelable
     {
         public Intent() { }
         public Intent(string action) { Action = action; }
@@ -200,6 +210,9 @@ namespace Android.Content
             Action = other.Action;
             Data = other.Data;
             Flags = other.Flags;
+            Type = other.Type;
+            Package = other.Package;
+            Categories = other.Categories == null ? null : new HashSet<string>(other.Categories);
             Extras.PutAll(other.Extras);
         }
 
@@ -210,6 +223,31 @@ namespace Android.Content
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
+        public const string ActionMain = "android.intent.action.MAIN";
+        public const string ActionPick = "android.intent.action.PICK";
+        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
+        public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
+        public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
+        public const string ActionChooser = "android.intent.action.CHOOSER";
+        public const string ActionMediaMounted = "android.intent.action.MEDIA_MOUNTED";
+        public const string CategoryHome = "android.intent.category.HOME";
+        public const string CategoryOpenable = "android.intent.category.OPENABLE";
+        public const string ExtraAllowMultiple = "android.intent.extra.ALLOW_MULTIPLE";
+        public const string ExtraStream = "android.intent.extra.STREAM";
+        public const string ExtraInitialIntents = "android.intent.extra.INITIAL_INTENTS";
+        public const string ExtraIntent = "android.intent.extra.INTENT";
+        public const string ExtraTitle = "android.intent.extra.TITLE";
+
+        /// <summary>The system's app chooser, holding the intent to hand to the app the user picks.</summary>
+        public static Intent CreateChooser(Intent target, string title)
+        {
+            var chooser = new Intent(ActionChooser);
+            chooser.Extras.Put(ExtraIntent, target);
+            chooser.Extras.Put(ExtraTitle, title);
+            return chooser;
+        }
+
+        public static Intent CreateChooser(Intent target, Java.Lang.ICharSequence title) => CreateChooser(target, title?.ToString());
 
         public Type Component { get; set; }
         public string Action { get; set; }
@@ -217,6 +255,8 @@ namespace Android.Content
         public ActivityFlags Flags { get; set; }
         public string Type { get; set; }
         public Bundle Extras { get; } = new Bundle();
+        public string Package { get; private set; }
+        public ICollection<string> Categories { get; private set; }
 
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
@@ -224,6 +264,8 @@ namespace Android.Content
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetClass(Context packageContext, Type type) { Component = type; return this; }
+        public Intent SetPackage(string packageName) { Package = packageName; return this; }
+        public Intent AddCategory(string category) { (Categories ??= new HashSet<string>()).Add(category); return this; }
 
         public Intent PutExtra(string name, string value) { Extras.Put(name, value); return this; }
         public Intent PutExtra(string name, bool value) { Extras.Put(name, value); return this; }
@@ -233,6 +275,10 @@ namespace Android.Content
         public Intent PutExtra(string name, float value) { Extras.Put(name, value); return this; }
         public Intent PutExtra(string name, string[] value) { Extras.Put(name, value); return this; }
         public Intent PutExtra(string name, Bundle value) { Extras.Put(name, value); return this; }
+        public Intent PutExtra(string name, IParcelable value) { Extras.Put(name, value); return this; }
+        public Intent PutExtra(string name, IParcelable[] value) { Extras.Put(name, value); return this; }
+        public Intent PutStringArrayListExtra(string name, IList<string> value) { Extras.Put(name, value == null ? null : new List<string>(value)); return this; }
+        public Intent PutParcelableArrayListExtra(string name, IList<IParcelable> value) { Extras.Put(name, value == null ? null : new List<IParcelable>(value)); return this; }
         public Intent PutExtras(Bundle extras) { Extras.PutAll(extras); return this; }
 
         public bool HasExtra(string name) => Extras.ContainsKey(name);
@@ -242,6 +288,7 @@ namespace Android.Content
         public long GetLongExtra(string name, long defaultValue) => Extras.GetLong(name, defaultValue);
         public double GetDoubleExtra(string name, double defaultValue) => Extras.GetDouble(name, defaultValue);
         public string[] GetStringArrayExtra(string name) => Extras.GetStringArray(name);
+        public IList<string> GetStringArrayListExtra(string name) => Extras.Get(name) as IList<string>;
         public Bundle GetBundleExtra(string name) => Extras.GetBundle(name);
     }
 }

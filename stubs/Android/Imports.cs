@@ -18,6 +18,24 @@ namespace Android.Provider
 {
     public static class MediaStore
     {
+        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+        public const string ExtraOutput = "output";
+
+        public static class Images
+        {
+            public static class Media
+            {
+                public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/images/media");
+            }
+        }
+
+        public static class Video
+        {
+            public static class Media
+            {
+                public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/video/media");
+            }
+        }
     }
 
     public static class Settings

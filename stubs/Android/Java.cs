@@ -100,6 +100,8 @@ namespace Java.Lang
         }
 
         public T JavaCast<T>() where T : class => this as T;
+
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
     }
 
     public class String : Object, ICharSequence
@@ -127,6 +129,11 @@ namespace Java.Lang
     {
         public Exception() { }
         public Exception(string message) : base(message) { }
+    }
+
+    public class UnsupportedOperationException : Exception
+    {
+        public UnsupportedOperationException(string message) : base(message) { }
     }
 }
 

@@ -1,14 +1,22 @@
-// Stand-in for Android.OS, Android.Net, Android.Graphics and Java.IO of Mono.Android: bundles,
-// the main looper (the device's UI loop), build facts, URIs, colours and files.
+// Stand-in for Android.OS, Android.Net, Android.Graphics, Android.Content.PM and Java.IO of
+// Mono.Android: bundles, the main looper (the device's UI loop), build facts, URIs, colours, files,
+// and the package manager (the app's own package and the other apps on the device).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Xml.Linq;
+using Android.Content;
 using Device;
 
 namespace Android.OS
 {
-    public class Bundle : Java.Lang.Object
+    /// <summary>An object that Android can flatten into a parcel to hand to another component or app.</summary>
+    public interface IParcelable : Android.Runtime.IJavaObject, IDisposable
+    {
+    }
+
+    public class Bundle : Java.Lang.Object, IParcelable
     {
         readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
@@ -97,7 +105,9 @@ namespace Android.OS
     public static class Build
     {
         public static string Manufacturer => "Device";
+        public static string Brand => "Device";
         public static string Model => "Stand-in";
+        public static string User => "android-build";
 
         public static class VERSION
         {
@@ -109,7 +119,7 @@ namespace Android.OS
 
 namespace Android.Net
 {
-    public class Uri : Java.Lang.Object
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         readonly string _value;
         Uri(string value) { _value = value; }
@@ -162,6 +172,21 @@ namespace Java.IO
         public string Name => System.IO.Path.GetFileName(AbsolutePath);
         public bool Exists() => System.IO.File.Exists(AbsolutePath) || System.IO.Directory.Exists(AbsolutePath);
         public bool Mkdirs() { System.IO.Directory.CreateDirectory(AbsolutePath); return true; }
+
+        /// <summary>Makes this one folder: false if it is there already or its parent is missing.</summary>
+        public bool Mkdir()
+        {
+            if (Exists() || !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(AbsolutePath)))
+            {
+                return false;
+            }
+            System.IO.Directory.CreateDirectory(AbsolutePath);
+            return true;
+        }
+
+        /// <summary>Permissions are not kept: the file only has to be there.</summary>
+        public bool SetReadable(bool readable, bool ownerOnly) => Exists();
+        public bool SetReadable(bool readable) => Exists();
         public bool Delete() { if (System.IO.File.Exists(AbsolutePath)) { System.IO.File.Delete(AbsolutePath); return true; } return false; }
         public long Length() => System.IO.File.Exists(AbsolutePath) ? new System.IO.FileInfo(AbsolutePath).Length : 0;
         public override string ToString() => AbsolutePath;
@@ -189,6 +214,34 @@ namespace Android.Content.PM
     {
         Activities = 1,
         MetaData = 128,
+        MatchDefaultOnly = 65536,
+    }
+
+    public class PackageItemInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class ApplicationInfo : PackageItemInfo
+    {
+        public bool Enabled { get; set; }
+    }
+
+    public class ComponentInfo : PackageItemInfo
+    {
+        public ApplicationInfo ApplicationInfo { get; set; }
+        public bool Enabled { get; set; }
+        public bool Exported { get; set; }
+    }
+
+    public class ActivityInfo : ComponentInfo
+    {
+    }
+
+    public class ResolveInfo : Java.Lang.Object
+    {
+        public ActivityInfo ActivityInfo { get; set; }
     }
 
     public class PackageInfo : Java.Lang.Object
@@ -215,6 +268,34 @@ namespace Android.Content.PM
                 VersionCode = (int?)phone.Manifest?.Attribute(android + "versionCode") ?? 1,
                 VersionName = (string)phone.Manifest?.Attribute(android + "versionName") ?? "1.0",
             };
+        }
+
+        public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags)
+        {
+            if (packageName != Phone.Current.PackageName)
+            {
+                throw new NameNotFoundException(packageName);
+            }
+            return new ApplicationInfo { PackageName = packageName, Name = Phone.Current.Application?.GetType().FullName, Enabled = true };
+        }
+
+        /// <summary>The other apps on the device that take the intent's action (only the given package's, if it names one).</summary>
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
+        {
+            return Phone.Current.OtherApps
+                .Where(app => app.Action == intent.Action && (intent.Package == null || intent.Package == app.Package))
+                .Select(app => new ResolveInfo
+                {
+                    ActivityInfo = new ActivityInfo
+                    {
+                        PackageName = app.Package,
+                        Name = app.Activity,
+                        Enabled = true,
+                        Exported = true,
+                        ApplicationInfo = new ApplicationInfo { PackageName = app.Package, Enabled = true },
+                    },
+                })
+                .ToList();
         }
 
         public class NameNotFoundException : System.Exception

@@ -95,6 +95,14 @@ namespace Android.Widget
         public void SetTextColor(Android.Graphics.Color color) { }
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
 
+        public Android.Graphics.Typeface Typeface { get; set; }
+        public void SetTypeface(Android.Graphics.Typeface tf) => Typeface = tf;
+
+        public void SetTypeface(Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style)
+        {
+            Typeface = style == Android.Graphics.TypefaceStyle.Normal ? tf : Android.Graphics.Typeface.Create(tf ?? Android.Graphics.Typeface.Default, style);
+        }
+
         public enum BufferType
         {
             Normal = 0,

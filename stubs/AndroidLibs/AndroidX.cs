@@ -1,6 +1,6 @@
 // Stand-in for AndroidX (Fragment, ViewPager, AppCompat, Core) and Google Material's TabLayout:
 // fragments run their lifecycle inside the hosting activity's views; a pager shows its current
-// page's fragment; tabs list the pager's page titles.
+// page's fragment; tabs list the pager's page titles; the file provider names files by content uris.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,6 +49,8 @@ namespace AndroidX.Fragment.App
         public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Android.Content.PM.Permission[] grantResults) { }
+        public virtual bool UserVisibleHint { get; set; }
 
         /// <summary>Runs the fragment up to resumed and puts its view into the container.</summary>
         internal void Show(FragmentActivity activity, FragmentManager manager, ViewGroup container)
@@ -143,8 +145,27 @@ namespace AndroidX.Fragment.App
         protected FragmentStatePagerAdapter(FragmentManager fm) { Manager = fm; }
         protected FragmentStatePagerAdapter(FragmentManager fm, int behavior) : this(fm) { }
 
+        readonly Dictionary<int, Fragment> _fragments = new Dictionary<int, Fragment>();
+
         internal FragmentManager Manager { get; }
         public abstract Fragment GetItem(int position);
+
+        /// <summary>The page's fragment: the one made for it already, else a new one from GetItem.</summary>
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            if (!_fragments.TryGetValue(position, out var fragment))
+            {
+                fragment = GetItem(position);
+                _fragments[position] = fragment;
+            }
+            return fragment;
+        }
+
+        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
+        {
+            _fragments.Remove(position);
+            Manager.RemovePage((Fragment)@object);
+        }
     }
 }
 
@@ -154,6 +175,8 @@ namespace AndroidX.ViewPager.Widget
     {
         public abstract int Count { get; }
         public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
+        public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => throw new Java.Lang.UnsupportedOperationException("Required method instantiateItem was not overridden");
+        public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => throw new Java.Lang.UnsupportedOperationException("Required method destroyItem was not overridden");
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
         internal event Action Changed;
     }
@@ -164,6 +187,7 @@ namespace AndroidX.ViewPager.Widget
         PagerAdapter _adapter;
         int _current;
         AndroidX.Fragment.App.Fragment _shown;
+        int _shownPosition;
 
         public ViewPager(Context context) : base(context) { }
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -176,6 +200,7 @@ namespace AndroidX.ViewPager.Widget
             get => _adapter;
             set
             {
+                HidePage();
                 _adapter = value;
                 _current = 0;
                 ShowPage();
@@ -191,6 +216,7 @@ namespace AndroidX.ViewPager.Widget
                 {
                     return;
                 }
+                HidePage();
                 _current = value;
                 ShowPage();
                 PageSelected?.Invoke(this, new PageSelectedEventArgs(value));
@@ -199,18 +225,24 @@ namespace AndroidX.ViewPager.Widget
 
         public void SetCurrentItem(int item, bool smoothScroll) => CurrentItem = item;
 
-        void ShowPage()
+        void HidePage()
         {
             if (_shown != null)
             {
-                (_adapter as AndroidX.Fragment.App.FragmentStatePagerAdapter)?.Manager.RemovePage(_shown);
+                _adapter.DestroyItem(this, _shownPosition, _shown);
                 _shown = null;
             }
             RemoveAllViews();
+        }
+
+        void ShowPage()
+        {
             if (_adapter is AndroidX.Fragment.App.FragmentStatePagerAdapter fragments && _current < fragments.Count)
             {
-                _shown = fragments.GetItem(_current);
+                _shown = (AndroidX.Fragment.App.Fragment)fragments.InstantiateItem(this, _current);
+                _shownPosition = _current;
                 fragments.Manager.ShowPage(_shown, this);
+                _shown.UserVisibleHint = true;
             }
         }
 
@@ -262,6 +294,19 @@ namespace AndroidX.Core.Content
     }
 }
 
+namespace AndroidX.Core.Content
+{
+    /// <summary>Hands out content:// uris for the app's files, named by the provider's authority and the file's path.</summary>
+    public class FileProvider : Java.Lang.Object
+    {
+        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
+        {
+            var path = string.Join("/", file.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).Select(Uri.EscapeDataString));
+            return Android.Net.Uri.Parse("content://" + authority + "/root/" + path);
+        }
+    }
+}
+
 namespace AndroidX.Core.App
 {
     public static class ActivityCompat
@@ -281,5 +326,15 @@ namespace AndroidX.AppCompat.App
     public class AlertDialog : Android.App.AlertDialog
     {
         public AlertDialog(Context context) : base(context) { }
+    }
+}
+
+namespace AndroidX.AppCompat.Widget
+{
+    public class Toolbar : Android.Widget.FrameLayout
+    {
+        public Toolbar(Context context) : base(context) { }
+        public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public string Title { get; set; }
     }
 }

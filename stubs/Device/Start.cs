@@ -41,12 +41,43 @@ namespace Device
         }
     }
 
+    /// <summary>
+    /// The start program: dotnet run --project stubs/Device -- [--data DIR] [--fresh]
+    /// [--as PROFILEID | --signed-out]. A new phone signs in the seed parent (or PROFILEID); a
+    /// phone whose app is signed in gets a fresh session from the newly started server.
+    /// </summary>
     public static class Program
     {
         public static void Main(string[] args)
         {
-            var dataDir = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "solderel-device");
+            var dataDir = Path.Combine(Path.GetTempPath(), "solderel-device");
+            string profileId = null;
+            bool signedOut = false, fresh = false;
+            for (int i = 0; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--data": dataDir = args[++i]; break;
+                    case "--fresh": fresh = true; break;
+                    case "--as": profileId = args[++i]; break;
+                    case "--signed-out": signedOut = true; break;
+                }
+            }
+            if (fresh && Directory.Exists(dataDir))
+            {
+                Directory.Delete(dataDir, true);
+            }
+            bool newPhone = !Directory.Exists(dataDir);
             using var start = new Start(dataDir, Console.WriteLine);
+            var stored = start.Phone.Preferences(start.Phone.PackageName).GetString("Profile", string.Empty);
+            if (!signedOut && (profileId != null || newPhone || stored.Length > 0))
+            {
+                start.SignIn(profileId ?? (stored.Length > 0 ? (string)System.Text.Json.Nodes.JsonNode.Parse(stored)["id"] : "1001"));
+            }
+            else if (signedOut)
+            {
+                start.Phone.Preferences(start.Phone.PackageName).Edit().Remove("AuthToken").Remove("Profile").Commit();
+            }
             Console.WriteLine("server " + start.ServerUrl + ", app data " + dataDir);
             start.Phone.Boot();
             Console.Write(start.Phone.Command("screen"));

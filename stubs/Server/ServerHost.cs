@@ -2,6 +2,7 @@
 // from an in-memory store loaded from seed.json. Endpoints are added with the jobs that call them.
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -55,8 +56,15 @@ namespace StubServer
             app.MapPost("/stub/outage", (string message) => { store.Outage = string.IsNullOrEmpty(message) ? null : message; return Results.Ok(); });
             app.MapPost("/stub/signout/{profileId}", (string profileId) => { store.SignOut(profileId); return Results.Ok(); });
 
-            Profiles.Map(app, store);
-            Uploads.Map(app, store);
+            // Each area's endpoints: every class here with a static Map(WebApplication, Store).
+            foreach (var type in typeof(ServerHost).Assembly.GetTypes())
+            {
+                var map = type.GetMethod("Map", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(WebApplication), typeof(Store) }, null);
+                if (map != null && type != typeof(ServerHost))
+                {
+                    map.Invoke(null, new object[] { app, store });
+                }
+            }
 
             // The sign-in stand-in: issues a session for a seed user.
             app.MapPost("/stub/session/{profileId}", (string profileId) =>

@@ -12,9 +12,23 @@ namespace StubServer
     {
         readonly ConcurrentDictionary<string, (string profileId, DateTime issued)> _sessions = new ConcurrentDictionary<string, (string, DateTime)>();
 
+        /// <summary>
+        /// Loads seed.json and every seed.*.json beside it; their tables are joined.
+        /// </summary>
         public Store(string seedPath)
         {
             Data = JsonNode.Parse(File.ReadAllText(seedPath)).AsObject();
+            var dir = Path.GetDirectoryName(Path.GetFullPath(seedPath));
+            foreach (var part in Directory.GetFiles(dir, Path.GetFileNameWithoutExtension(seedPath) + ".*.json").OrderBy(p => p))
+            {
+                foreach (var table in JsonNode.Parse(File.ReadAllText(part)).AsObject())
+                {
+                    foreach (var row in table.Value.AsArray())
+                    {
+                        Table(table.Key).Add(row.DeepClone());
+                    }
+                }
+            }
         }
 
         public JsonObject Data { get; }

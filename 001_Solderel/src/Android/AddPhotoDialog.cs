@@ -84,7 +84,7 @@ namespace Solderel.Android
                         // The dialog is dismissed before the picker opens, so it is not left on
                         // screen behind the picker.
                         this.Dismiss();
-                        PermissionManager.OpenGallery(_activity, isMultiple);
+                        PermissionManager.OpenGallery(_activity, isMultiple, false);
                     }
                     catch (Exception ex)
                     {

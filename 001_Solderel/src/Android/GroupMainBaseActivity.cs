@@ -20,6 +20,7 @@ using HelperClasses.CropImage;
 using static Solderel.Core.Util;
 using AndroidX.DrawerLayout.Widget;
 using Solderel.Core.UserModel;
+using Android.Runtime;
 
 
 

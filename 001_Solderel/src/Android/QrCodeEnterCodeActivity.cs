@@ -434,10 +434,10 @@ namespace Solderel.Android
                                                     await APIClient.Instance.UpdateGroupDetailsAsync(GroupId, false, false, false);
                                                     dialog.Dismiss();
 
-                                                    Intent intent = new Intent(this, typeof(GroupMainActivity));
-                                                    intent.PutExtra("GroupId", GroupId);
-                                                    intent.PutExtra("isFromAccessCodeJoin", true);
-                                                    StartActivity(intent);
+                                                    Intent groupIntent = new Intent(this, typeof(GroupMainActivity));
+                                                    groupIntent.PutExtra("GroupId", GroupId);
+                                                    groupIntent.PutExtra("isFromAccessCodeJoin", true);
+                                                    StartActivity(groupIntent);
                                                 }
 
 

@@ -6,6 +6,7 @@ using Android.Widget;
 using Android.Graphics;
 using Android.Content;
 using static Solderel.Android.Util;
+using Solderel.Core;
 
 namespace Solderel.Android
 {

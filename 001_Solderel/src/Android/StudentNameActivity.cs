@@ -169,13 +169,13 @@ namespace Solderel.Android
 
                         // The auth request carries the QR code when one was scanned, otherwise the
                         // typed code; never both.
-                        if (!string.IsNullOrEmpty(Solderel.Core.Settings.Instance.StudentQRCode))
+                        if (!string.IsNullOrEmpty(Solderel.Android.Settings.Instance.StudentQRCode))
                         {
-                            authJObj.Add("qrcode", Solderel.Core.Settings.Instance.StudentQRCode);
+                            authJObj.Add("qrcode", Solderel.Android.Settings.Instance.StudentQRCode);
                         }
                         else
                         {
-                            authJObj.Add("code", Solderel.Core.Settings.Instance.StudentCode);
+                            authJObj.Add("code", Solderel.Android.Settings.Instance.StudentCode);
                         }
 
                         authJObj.Add("studentId", adapter[e.Position].ClassStudentId);
@@ -204,7 +204,7 @@ namespace Solderel.Android
                                 // Assumes the profile call returned at least one entry; an empty
                                 // list throws and is caught below.
                                 intent.PutExtra("profileRes", lstProfileValues[0]);
-                                intent.PutExtra("GroupId", Solderel.Core.Settings.Instance.StudentGroupId);
+                                intent.PutExtra("GroupId", Solderel.Android.Settings.Instance.StudentGroupId);
                                 intent.PutExtra("PostById", adapter[e.Position].ClassStudentId);
                                 // The roster JSON is passed on so later screens can rebuild this
                                 // list without a database read.
@@ -324,9 +324,9 @@ namespace Solderel.Android
                 // if the logout call fails.
                 using (var progressDialog = Util.GetProgressDialog(this, "Please wait ..."))
                 {
-                    Solderel.Core.Settings.Instance.StudentQRCode = string.Empty;
-                    Solderel.Core.Settings.Instance.StudentCode = string.Empty;
-                    Solderel.Core.Settings.Instance.JStudentdata = string.Empty;
+                    Solderel.Android.Settings.Instance.StudentQRCode = string.Empty;
+                    Solderel.Android.Settings.Instance.StudentCode = string.Empty;
+                    Solderel.Android.Settings.Instance.JStudentdata = string.Empty;
                     await Util.Logout(true, true);
 
                     if (progressDialog != null && progressDialog.IsShowing)

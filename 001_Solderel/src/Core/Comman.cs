@@ -35,6 +35,15 @@ namespace Solderel.Core
         public static int scheduledPostsCountGroup;
         public static int reviewablePostsCountGroup;
         static int draftCount, templateCount, scheduledPostsCount, reviewablePostsCount, discardedPostsCount;
+        public static bool CanUndoAward;
+        public static bool IsNotLoadAllTab;
+        public static bool IsComeFromDeepLink;
+        public static bool AppInBackground;
+        public static Activity BgActivity;
+        public static string InvitationCode;
+        public static JObject InvitationCodeValidRes;
+        public static List<SwitchProfile> lstSwitchProfile = new List<SwitchProfile>();
+        public static List<Posts> HomeUpdates = new List<Posts>();
 
         static ISharedPreferences Preferences
         {
@@ -84,6 +93,15 @@ namespace Solderel.Core
         {
             get { return Preferences.GetString("DemoAuthToken", string.Empty); }
             set { Preferences.Edit().PutString("DemoAuthToken", value ?? string.Empty).Apply(); }
+        }
+
+        /// <summary>
+        /// Set once the user has picked a regional server, so the country prompt is not shown again.
+        /// </summary>
+        public static bool IsSetSingaporeURL
+        {
+            get { return Preferences.GetBoolean("IsSetSingaporeURL", false); }
+            set { Preferences.Edit().PutBoolean("IsSetSingaporeURL", value).Apply(); }
         }
 
         public static bool IsLogout()
@@ -156,6 +174,14 @@ namespace Solderel.Core
             Console.Error.WriteLine("[Login] {0}", message);
         }
 
+        /// <summary>
+        /// Logs the message with the current time of day, to time the steps of a screen.
+        /// </summary>
+        public static void GetCurrentTimeStamp(string message)
+        {
+            Console.WriteLine("[{0:HH:mm:ss.fff}] {1}", DateTime.Now, message);
+        }
+
         public static void Assert(bool condition, string message)
         {
             if (!condition)
@@ -170,6 +196,14 @@ namespace Solderel.Core
         public static DateTime GetDateFromString(string value)
         {
             return DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+        }
+
+        /// <summary>
+        /// A server time as the UTC instant, for matching against other UTC times.
+        /// </summary>
+        public static DateTime DateConverter(string value)
+        {
+            return GetDateFromString(value);
         }
 
         public static string GetStringFromDate(DateTime date)
@@ -273,6 +307,36 @@ namespace Solderel.Core
         public static void SetDiscardedPostsCount(int count)
         {
             discardedPostsCount = count;
+        }
+
+        public static int GetDiscardedPostsCount()
+        {
+            return discardedPostsCount;
+        }
+
+        /// <summary>
+        /// The stored group the screen shows: the activity's "GroupId" extra, else the group that
+        /// the group screen last opened (Util.CurrentGroupId). Null when it is not stored.
+        /// </summary>
+        public static Groups SetGroupData(Context context)
+        {
+            try
+            {
+                var groupId = (context as Activity)?.Intent?.GetStringExtra("GroupId");
+                if (string.IsNullOrEmpty(groupId))
+                {
+                    groupId = Solderel.Android.Util.CurrentGroupId;
+                }
+                if (!string.IsNullOrEmpty(groupId))
+                {
+                    return SQLClient.Instance.GetGroupById(groupId);
+                }
+            }
+            catch (Exception ex)
+            {
+                MintException("Comman", "SetGroupData", ex);
+            }
+            return null;
         }
     }
 }

@@ -35,3 +35,7 @@ namespace Solderel.Core.Model.Enum { }
 namespace Solderel.Core.Model.Response.V4 { }
 namespace Solderel.Core.Model.Setting { }
 namespace Solderel.Core.Model.View { }
+namespace Solderel.Core.AmazonS3Class { }
+namespace Solderel.Core.UserModel { }
+namespace Solderel.Core.UploadsUtil { }
+namespace Solderel.Core.NotificationQueue { }

@@ -13,7 +13,7 @@ namespace Solderel.Core
     /// The app's local SQLite database (sqlite-net). Each instance keeps one connection, used by
     /// every thread under a lock; a model's table is created the first time it is used.
     /// </summary>
-    public class SQLClient
+    public partial class SQLClient
     {
         static volatile SQLClient _instance;
         static readonly object SyncObject = new object();
@@ -268,6 +268,68 @@ namespace Solderel.Core
             {
                 Comman.MintException("SQLClient", "SavePreferredLanguage", ex);
             }
+        }
+
+        /// <summary>
+        /// Starts the local database afresh, as when the user signs out.
+        /// </summary>
+        public void DeleteAllData()
+        {
+            try
+            {
+                lock (_lock)
+                {
+                    var path = _connection.DatabasePath;
+                    _connection.Close();
+                    File.Delete(path);
+                    _connection = new SQLiteConnection(path);
+                    _tables.Clear();
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("SQLClient", "DeleteAllData", ex);
+            }
+        }
+
+        /// <summary>
+        /// The class's students as stored; suspended students only when asked for.
+        /// </summary>
+        public List<ClassStudent> GetClassStudent(string groupId, bool withSuspended = false)
+        {
+            try
+            {
+                lock (_lock)
+                {
+                    var query = Db<ClassStudent>().Table<ClassStudent>().Where(x => x.GroupId == groupId);
+                    if (!withSuspended)
+                    {
+                        query = query.Where(x => !x.IsSuspended);
+                    }
+                    return query.ToList();
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("SQLClient", "GetClassStudent", ex);
+            }
+            return new List<ClassStudent>();
+        }
+
+        public ClassStudent GetClassStudentById(string groupId, string classStudentId)
+        {
+            try
+            {
+                lock (_lock)
+                {
+                    return Db<ClassStudent>().Table<ClassStudent>().Where(x => x.GroupId == groupId && x.ClassStudentId == classStudentId).FirstOrDefault();
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("SQLClient", "GetClassStudentById", ex);
+            }
+            return null;
         }
 
         public void RunInTransaction(Action action)

@@ -72,6 +72,14 @@ namespace Device
         public List<string> Toasts { get; } = new List<string>();
         public List<Exception> Crashes { get; } = new List<Exception>();
         public List<Intent> ExternalIntents { get; } = new List<Intent>();
+
+        /// <summary>The other apps on the phone, by the intent action each takes: a camera app and a gallery app.</summary>
+        public List<(string Action, string Package, string Activity)> OtherApps { get; } = new List<(string, string, string)>
+        {
+            (Android.Provider.MediaStore.ActionImageCapture, "com.android.camera2", "com.android.camera.CaptureActivity"),
+            (Intent.ActionPick, "com.android.gallery3d", "com.android.gallery3d.app.GalleryActivity"),
+            (Intent.ActionGetContent, "com.android.gallery3d", "com.android.gallery3d.app.GalleryActivity"),
+        };
         public Activity Top => Activities.LastOrDefault(a => !a.IsFinishing);
         public Dictionary<string, object> Services { get; } = new Dictionary<string, object>();
 
@@ -147,6 +155,21 @@ namespace Device
 
         public List<Intent> Broadcasts { get; } = new List<Intent>();
 
+        /// <summary>The camera that is open now; the device shows pictures to it.</summary>
+        public ICamera Camera { get; set; }
+
+        /// <summary>Holds a printed QR code of the text in front of the open camera.</summary>
+        public void ShowCode(string text)
+        {
+            var pixels = new ZXing.BarcodeWriterPixelData { Format = ZXing.BarcodeFormat.QR_CODE, Options = new ZXing.Common.EncodingOptions { Width = 240, Height = 240, Margin = 2 } }.Write(text);
+            var gray = new byte[pixels.Width * pixels.Height];
+            for (int i = 0; i < gray.Length; i++)
+            {
+                gray[i] = pixels.Pixels[i * 4];
+            }
+            (Camera ?? throw new InvalidOperationException("no camera is open")).ShowPicture(gray, pixels.Width, pixels.Height);
+        }
+
         /// <summary>Permissions the user has allowed; the ones in DeniedPermissions are refused when asked.</summary>
         public HashSet<string> GrantedPermissions { get; } = new HashSet<string>();
         public HashSet<string> DeniedPermissions { get; } = new HashSet<string>();
@@ -200,7 +223,8 @@ namespace Device
                 if (intent.Component == null)
                 {
                     ExternalIntents.Add(intent);
-                    _print("INTENT " + intent.Action + " " + intent.Data);
+                    var target = intent.Extras.Get(Intent.ExtraIntent) as Intent;
+                    _print("INTENT " + intent.Action + " " + intent.Data + (target != null ? " (" + target.Action + " " + target.Type + ")" : ""));
                     return;
                 }
                 if ((intent.Flags & ActivityFlags.ClearTask) != 0)
@@ -364,6 +388,9 @@ namespace Device
                         intent.PutExtra(kv[0], kv.Length > 1 ? kv[1] : string.Empty);
                     }
                     StartActivity(intent, null, -1);
+                    break;
+                case "camera":
+                    ShowCode(line.Trim().Substring("camera".Length).Trim());
                     break;
                 case "network":
                     Connectivity.Connected = parts.Length > 1 && parts[1] == "on";

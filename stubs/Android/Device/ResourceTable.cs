@@ -235,7 +235,7 @@ namespace Device
                         }
                     }
                 }
-                if (_viewTypes.TryGetValue(tag, out var type))
+                if (_viewTypes.TryGetValue(tag, out var type) || (tag.StartsWith("com.") && _viewTypes.TryGetValue(tag.Substring(4), out type)))
                 {
                     return type;
                 }
