@@ -29,6 +29,14 @@ namespace Solderel.Tests
             Comman.Profile = null;
         }
 
+        /// <summary>The app holds no session, as after a sign-out.</summary>
+        public void SignOut()
+        {
+            Phone.Preferences(Phone.PackageName).Edit().Remove("AuthToken").Remove("Profile").Commit();
+            Phone.Preferences(Phone.PackageName + "_preferences").Edit().PutBoolean("islogout", true).Commit();
+            Comman.Profile = null;
+        }
+
         public void Dispose()
         {
             Start.Dispose();

@@ -28,7 +28,7 @@ namespace Solderel.Tests
         {
             var answer = await APIClient.Instance.GetDataAsync("v8/1001/profile");
 
-            Assert.Equal("Dana", (string)answer["profile"]["firstName"]);
+            Assert.Equal("Dana", (string)answer["firstName"]);
         }
 
         [Fact]
@@ -65,7 +65,7 @@ namespace Solderel.Tests
                 Assert.False(cancelled.HasValues);
                 Assert.False(unauthorized.HasValues);
                 Assert.True(signedOut);
-                Assert.True(Comman.IsLogout());
+                Assert.Equal(string.Empty, Comman.AuthToken);
             }
             finally
             {

@@ -1,6 +1,6 @@
-// Stand-in for Android.Content of Mono.Android: contexts, intents and the preference store,
-// backed by the device stand-in (Device.Phone). Preferences persist to a file in the device's
-// data folder.
+// Stand-in for Android.Content of Mono.Android: contexts, intents, the preference store, the
+// content resolver (files behind content:// uris) and resources, backed by the device stand-in
+// (Device.Phone). Preferences persist to a file in the device's data folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,6 +9,7 @@ using Android.App;
 using Android.Content.Res;
 using Android.OS;
 using Android.Runtime;
+using Android.Views;
 using Device;
 using Newtonsoft.Json.Linq;
 using JValue = Newtonsoft.Json.Linq.JValue;
@@ -59,7 +60,7 @@ namespace Android.Content
 
         public virtual void StartActivity(Intent intent)
         {
-            Phone.Current.StartActivity(intent, this as Activity, -1);
+            Phone.Current.StartActivity(intent, this as Activity ?? (this as ContextWrapper)?.BaseContext as Activity, -1);
         }
 
         public virtual void StartActivity(Type type)
@@ -67,10 +68,67 @@ namespace Android.Content
             StartActivity(new Intent(this, type));
         }
 
+        public const string WindowService = "window";
+        public const string VibratorService = "vibrator";
+        public const string LocationService = "location";
+        public const string DownloadService = "download";
+        public const string TelephonyService = "phone";
+        public const string JobSchedulerService = "jobscheduler";
+        public const string ActivityService = "activity";
+        public const string PowerService = "power";
+
         public virtual object GetSystemService(string name)
         {
+            if (name == LayoutInflaterService)
+            {
+                return LayoutInflater.From(this);
+            }
             return Phone.Current.SystemService(name);
         }
+
+        public object GetSystemService(Java.Lang.Class serviceClass) => Phone.Current.Services.Values.FirstOrDefault(s => serviceClass.IsInstance(s as Java.Lang.Object));
+
+        public virtual Resources.Theme Theme => Resources.NewTheme();
+        public virtual void SetTheme(int resid) { }
+        public virtual Java.Lang.ClassLoader ClassLoader => new Java.Lang.ClassLoader();
+
+        /// <summary>A custom view's attributes: each of the styleable's attribute ids is looked up by name in the view's layout element.</summary>
+        public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => ObtainStyledAttributes(set, attrs, 0, 0);
+
+        public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes)
+        {
+            return new TypedArray(index =>
+            {
+                if (set == null || index < 0 || index >= attrs.Length)
+                {
+                    return null;
+                }
+                var name = Phone.Current.ResourceTable.Name("Attribute", attrs[index]) ?? Phone.Current.ResourceTable.Name("Attr", attrs[index]);
+                return name == null ? null : set.GetAttributeValue(null, name);
+            });
+        }
+
+        public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(index => null);
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
+        public Android.Graphics.Color GetColor(int id) => Resources.GetColor(id);
+        public Android.Content.Res.ColorStateList GetColorStateList(int id) => Android.Content.Res.ColorStateList.ValueOf(Resources.GetColor(id));
+        public Java.Lang.ICharSequence GetText(int resId) => new Java.Lang.String(GetString(resId));
+        public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Phone.Current.CheckPermission(permission);
+        public virtual Android.Content.PM.Permission CheckCallingOrSelfPermission(string permission) => Phone.Current.CheckPermission(permission);
+        public virtual void SendBroadcast(Intent intent) => Phone.Current.Broadcasts.Add(intent);
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { Phone.Current.Receivers.Add((receiver, filter)); return null; }
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) => Phone.Current.Receivers.RemoveAll(r => r.receiver == receiver);
+        public virtual ComponentName StartService(Intent service) => null;
+        public virtual bool StopService(Intent name) => true;
+        public virtual void StartActivity(Intent intent, Bundle options) => StartActivity(intent);
+        public Java.IO.File ExternalCacheDir => GetExternalFilesDir(null);
+        public Java.IO.File GetDir(string name, FileCreationMode mode) { var d = System.IO.Path.Combine(Phone.Current.DataDir, "app_" + name); Directory.CreateDirectory(d); return new Java.IO.File(d); }
+        public Java.IO.File GetDatabasePath(string name) => new Java.IO.File(System.IO.Path.Combine(Phone.Current.DataDir, "databases", name));
+        public System.IO.Stream OpenFileOutput(string name, FileCreationMode mode) => new FileStream(System.IO.Path.Combine(Phone.Current.FilesDir, name), mode == FileCreationMode.Append ? FileMode.Append : FileMode.Create);
+        public System.IO.Stream OpenFileInput(string name) => File.OpenRead(System.IO.Path.Combine(Phone.Current.FilesDir, name));
+        public bool DeleteFile(string name) { var p = System.IO.Path.Combine(Phone.Current.FilesDir, name); if (!File.Exists(p)) return false; File.Delete(p); return true; }
+        public string[] FileList() => Directory.GetFiles(Phone.Current.FilesDir).Select(System.IO.Path.GetFileName).ToArray();
 
         public string GetString(int resId)
         {
@@ -97,13 +155,95 @@ namespace Android.Content
         }
     }
 
+    /// <summary>Opens the files behind content:// uris that the app's file provider and the device's media store hand out.</summary>
     public class ContentResolver : Java.Lang.Object
     {
+        /// <summary>The file a content uri names: a file provider's "root" path, or a file the device's apps keep.</summary>
+        internal string FileFor(Android.Net.Uri uri)
+        {
+            var s = uri?.ToString();
+            if (s == null || !s.StartsWith("content://"))
+            {
+                return s != null && s.StartsWith("file://") ? new System.Uri(s).LocalPath : s;
+            }
+            var rest = s.Substring("content://".Length);
+            int slash = rest.IndexOf('/');
+            var path = slash < 0 ? string.Empty : rest.Substring(slash + 1);
+            if (path.StartsWith("root/"))
+            {
+                return "/" + string.Join("/", path.Substring(5).Split('/').Select(System.Uri.UnescapeDataString));
+            }
+            return Phone.Current.ContentFiles.TryGetValue(s, out var file) ? file : null;
+        }
+
+        public System.IO.Stream OpenInputStream(Android.Net.Uri uri)
+        {
+            var file = FileFor(uri);
+            if (file == null || !File.Exists(file))
+            {
+                throw new Java.IO.FileNotFoundException("No content provider: " + uri);
+            }
+            return File.OpenRead(file);
+        }
+
+        public System.IO.Stream OpenOutputStream(Android.Net.Uri uri)
+        {
+            var file = FileFor(uri) ?? throw new Java.IO.FileNotFoundException("No content provider: " + uri);
+            return File.Create(file);
+        }
+
+        public string GetType(Android.Net.Uri uri)
+        {
+            var file = FileFor(uri) ?? uri?.ToString() ?? string.Empty;
+            switch (System.IO.Path.GetExtension(file).ToLowerInvariant())
+            {
+                case ".jpg":
+                case ".jpeg": return "image/jpeg";
+                case ".png": return "image/png";
+                case ".gif": return "image/gif";
+                case ".mp4": return "video/mp4";
+                case ".3gp": return "video/3gpp";
+                case ".mp3": return "audio/mpeg";
+                case ".m4a": return "audio/mp4";
+                case ".wav": return "audio/x-wav";
+                case ".pdf": return "application/pdf";
+                case ".doc": return "application/msword";
+                case ".docx": return "application/vnd.openxmlformats-officedocument.wordprocessingml.document";
+                case ".txt": return "text/plain";
+                default: return null;
+            }
+        }
+
+        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
+        {
+            var file = FileFor(uri);
+            return file == null ? null : new Android.Database.FileCursor(file, projection);
+        }
+
+        public void TakePersistableUriPermission(Android.Net.Uri uri, ActivityFlags modeFlags) { }
+        public void NotifyChange(Android.Net.Uri uri, Android.Database.ContentObserver observer) { }
+    }
+
+    public abstract class BroadcastReceiver : Java.Lang.Object
+    {
+        public abstract void OnReceive(Context context, Intent intent);
+    }
+
+    public class IntentFilter : Java.Lang.Object
+    {
+        readonly List<string> _actions = new List<string>();
+        public IntentFilter() { }
+        public IntentFilter(string action) { _actions.Add(action); }
+        public void AddAction(string action) => _actions.Add(action);
+        public bool HasAction(string action) => _actions.Contains(action);
     }
 
     public class ContextWrapper : Context
     {
+        public ContextWrapper(Context @base) { BaseContext = @base; }
         public ContextWrapper() { }
+        public Context BaseContext { get; private set; }
+        protected virtual void AttachBaseContext(Context @base) => BaseContext = @base;
         public ContextWrapper(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
 
@@ -296,9 +436,49 @@ namespace Android.Content
 namespace Android.Content.Res
 {
     /// <summary>Strings and colours of the app, read from its resource files by the device.</summary>
+    public class Configuration : Java.Lang.Object
+    {
+        public Android.Content.Res.Orientation Orientation { get; set; } = Android.Content.Res.Orientation.Portrait;
+        public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
+        public float FontScale { get; set; } = 1;
+        public int ScreenWidthDp { get; set; } = 392;
+        public int ScreenHeightDp { get; set; } = 829;
+        public int DensityDpi { get; set; } = 440;
+        public UiMode UiMode { get; set; } = UiMode.TypeNormal | UiMode.NightNo;
+    }
+
+    public enum Orientation
+    {
+        Undefined = 0,
+        Portrait = 1,
+        Landscape = 2,
+    }
+
+    [Flags]
+    public enum UiMode
+    {
+        TypeNormal = 1,
+        NightNo = 16,
+        NightYes = 32,
+        NightMask = 48,
+    }
+
     public class Resources : Java.Lang.Object
     {
-        public virtual string GetString(int id) => Phone.Current.ResourceTable.String(id);
+        public virtual string GetString(int id) => FrameworkString(id) ?? Phone.Current.ResourceTable.String(id);
+
+        static string FrameworkString(int id)
+        {
+            switch (id)
+            {
+                case global::Android.Resource.String.Ok: return "OK";
+                case global::Android.Resource.String.Cancel: return "Cancel";
+                case global::Android.Resource.String.Yes: return "Yes";
+                case global::Android.Resource.String.No: return "No";
+                case global::Android.Resource.String.Copy: return "Copy";
+                default: return null;
+            }
+        }
 
         public virtual string GetString(int id, params Java.Lang.Object[] formatArgs)
         {
@@ -306,11 +486,32 @@ namespace Android.Content.Res
         }
 
         public virtual string[] GetStringArray(int id) => Phone.Current.ResourceTable.StringArray(id);
+        public virtual Android.Util.DisplayMetrics DisplayMetrics => new Android.Util.DisplayMetrics();
+        public virtual Configuration Configuration => new Configuration();
+        public virtual Android.Graphics.Drawables.Drawable GetDrawable(int id) => id == 0 ? throw new NotFoundException("Resource ID #0x0") : new Android.Graphics.Drawables.BitmapDrawable();
+        public virtual Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => GetDrawable(id);
+        public virtual float GetDimension(int id) => Phone.Current.ResourceTable.Dimension(id) ?? 0;
+        public virtual int GetDimensionPixelSize(int id) => (int)global::System.Math.Round(GetDimension(id));
+        public virtual int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
+        public virtual int GetInteger(int id) => Phone.Current.ResourceTable.Integer(id);
+        public virtual bool GetBoolean(int id) => Phone.Current.ResourceTable.Integer(id) != 0;
+        public virtual Java.Lang.ICharSequence GetText(int id) => new Java.Lang.String(GetString(id));
+        public virtual string GetQuantityString(int id, int quantity, params Java.Lang.Object[] formatArgs) => GetString(id, formatArgs);
+        public virtual ColorStateList GetColorStateList(int id) => ColorStateList.ValueOf(GetColor(id));
+        public virtual string GetResourceName(int resid) => Phone.Current.ResourceTable.FullName(resid);
+        public virtual string GetResourceEntryName(int resid) => Phone.Current.ResourceTable.FullName(resid)?.Split('/').Last();
+        public virtual int GetIdentifier(string name, string defType, string defPackage) => Phone.Current.ResourceTable.IdOf(char.ToUpperInvariant(defType[0]) + defType.Substring(1), name);
+        public Theme NewTheme() => new Theme();
+        public static Resources System => Phone.Current.Resources;
         public virtual Android.Graphics.Color GetColor(int id) => Phone.Current.ResourceTable.Color(id);
         public virtual Android.Graphics.Color GetColor(int id, Theme theme) => GetColor(id);
 
         public class Theme : Java.Lang.Object
         {
+            public void ApplyStyle(int resId, bool force) { }
+            public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(index => null);
+            public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => Application.Context.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes);
+            public bool ResolveAttribute(int resid, Android.Util.TypedValue outValue, bool resolveRefs) => false;
         }
 
         public class NotFoundException : System.Exception

@@ -348,10 +348,12 @@ namespace Android.Widget
     }
 
     /// <summary>
-    /// A view whose children are the rows its adapter gives. The rows are (re)built on the UI loop
-    /// after the adapter is set and after each change the adapter reports.
+    /// A view whose children are the rows its adapter gives, all of them. The rows are (re)built on
+    /// the UI loop after the adapter is set and after each change the adapter reports. A phone
+    /// screen shows ScreenRows of them at a time: the scroll position and the scroll listener count
+    /// with that window, which the device's "scroll" command moves.
     /// </summary>
-    public abstract class AdapterView : ViewGroup
+    public abstract class AdapterView : ViewGroup, IRowsView
     {
         public const int InvalidPosition = -1;
         public const long InvalidRowId = long.MinValue;
@@ -384,16 +386,14 @@ namespace Android.Widget
 
         public int Count => RawAdapter?.Count ?? 0;
         public virtual int FirstVisiblePosition { get; internal set; }
-        public virtual int LastVisiblePosition => Math.Min(Count, FirstVisiblePosition + ScreenRows) - 1;
+        public virtual int LastVisiblePosition => System.Math.Min(Count, FirstVisiblePosition + RowsOnScreen) - 1;
         public virtual int SelectedItemPosition => _selected;
         public virtual long SelectedItemId => _selected >= 0 && _selected < Count ? RawAdapter.GetItemId(_selected) : InvalidRowId;
         public virtual Java.Lang.Object SelectedItem => _selected >= 0 && _selected < Count ? RawAdapter.GetItem(_selected) : null;
-        public virtual View SelectedView => _selected >= 0 ? GetChildAt(_selected - FirstRowChild) : null;
+        public virtual View SelectedView => _selected >= 0 ? GetChildAt(_selected) : null;
 
         /// <summary>How many rows a phone screen shows at once: what the scroll callbacks report as visible.</summary>
         internal const int ScreenRows = 10;
-
-        internal virtual int FirstRowChild => 0;
 
         public Java.Lang.Object GetItemAtPosition(int position) => position < 0 || position >= Count ? null : RawAdapter.GetItem(position);
         public long GetItemIdAtPosition(int position) => position < 0 || position >= Count ? InvalidRowId : RawAdapter.GetItemId(position);
@@ -471,10 +471,33 @@ namespace Android.Widget
             return handled;
         }
 
+        void IRowsView.TapRow(int position) => TapRow(position);
+        void IRowsView.ScrollToEnd() => (this as AbsListView ?? throw new InvalidOperationException("a " + GetType().Name + " does not scroll")).ScrollToEnd();
+        void IRowsView.ScrollTo(int position) => (this as AbsListView ?? throw new InvalidOperationException("a " + GetType().Name + " does not scroll")).Fling(position);
+
+        /// <summary>A user scrolls a row onto the screen before tapping it (the scroll listener hears of it).</summary>
+        internal void BringIntoView(int position)
+        {
+            if (ChildCount == 0)
+            {
+                Layout();
+            }
+            if (position >= FirstVisiblePosition && position <= LastVisiblePosition)
+            {
+                return;
+            }
+            (this as AbsListView)?.Fling(position);
+        }
+
         /// <summary>What a tap on the row at this position does (the device's "row" command).</summary>
         internal virtual void TapRow(int position)
         {
-            var view = GetChildAt(position - FirstVisiblePosition + FirstRowChild) ?? throw new InvalidOperationException("no row " + position + " in this list (it has " + Count + ")");
+            if (position < 0 || position >= Count)
+            {
+                throw new InvalidOperationException("no row " + position + " in this list (it has " + Count + ")");
+            }
+            BringIntoView(position);
+            var view = GetChildAt(position) ?? throw new InvalidOperationException("row " + position + " has no view");
             if (!view.Enabled || (RawAdapter is IListAdapter list && !list.IsEnabled(position)))
             {
                 return;
@@ -528,20 +551,28 @@ namespace Android.Widget
         internal virtual void Layout()
         {
             var adapter = RawAdapter;
-            var old = Enumerable.Range(0, ChildCount).Select(GetChildAt).ToList();
-            RemoveAllViewsInLayout();
             int count = adapter?.Count ?? 0;
-            if (FirstVisiblePosition > Math.Max(0, count - 1))
+            FirstVisiblePosition = System.Math.Max(0, System.Math.Min(FirstVisiblePosition, count - RowsOnScreen));
+            // Every row is built and kept as a child (so the screen shows the whole list); the old
+            // rows are handed back to the adapter as convertView for a row of the same view type,
+            // as Android's recycler does.
+            var scrap = new Dictionary<int, Stack<View>>();
+            for (int i = 0; i < ChildCount && i < _rowTypes.Count; i++)
             {
-                FirstVisiblePosition = Math.Max(0, count - ScreenRows);
+                if (_rowTypes[i] >= 0)
+                {
+                    (scrap.TryGetValue(_rowTypes[i], out var stack) ? stack : scrap[_rowTypes[i]] = new Stack<View>()).Push(GetChildAt(i));
+                }
             }
+            RemoveAllViewsInLayout();
+            _rowTypes.Clear();
             for (int i = 0; i < count; i++)
             {
-                var row = adapter.GetView(i, null, this);
-                if (row != null)
-                {
-                    AddViewInLayout(row);
-                }
+                int type = adapter.GetItemViewType(i);
+                var convert = type >= 0 && scrap.TryGetValue(type, out var stack) && stack.Count > 0 ? stack.Pop() : null;
+                var row = adapter.GetView(i, convert, this) ?? new View(Context);
+                AddViewInLayout(row);
+                _rowTypes.Add(type);
             }
             if (_selected >= count)
             {
@@ -553,6 +584,11 @@ namespace Android.Widget
             }
             AfterLayout();
         }
+
+        readonly List<int> _rowTypes = new List<int>();
+
+        /// <summary>How many rows are on screen at once (a grid has a screenful of rows of cells).</summary>
+        internal virtual int RowsOnScreen => ScreenRows;
 
         internal virtual void AfterLayout() { }
 
@@ -639,6 +675,8 @@ namespace Android.Widget
         public event EventHandler<ScrollEventArgs> Scroll;
         public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
 
+        /// <summary>Asks the adapter for the rows on screen again.</summary>
+        public void InvalidateViews() => RequestRows();
         public bool FastScrollEnabled { get; set; }
         public bool SmoothScrollbarEnabled { get; set; } = true;
         public bool StackFromBottom { get; set; }
@@ -696,7 +734,7 @@ namespace Android.Widget
             {
                 _checked.Remove(position);
             }
-            var row = GetChildAt(position - FirstVisiblePosition + FirstRowChild);
+            var row = GetChildAt(position);
             if (row is ICheckable checkable)
             {
                 checkable.Checked = value;
@@ -723,12 +761,25 @@ namespace Android.Widget
             ReportScroll();
         }
 
-        internal override void AfterLayout() => ReportScroll();
+        internal override void AfterLayout()
+        {
+            if (_choiceMode != ChoiceMode.None)
+            {
+                for (int i = 0; i < ChildCount; i++)
+                {
+                    if (GetChildAt(i) is ICheckable row)
+                    {
+                        row.Checked = _checked.Contains(i);
+                    }
+                }
+            }
+            ReportScroll();
+        }
 
         void ReportScroll()
         {
             int total = Count;
-            int visible = Math.Min(ScreenRows, Math.Max(0, total - FirstVisiblePosition));
+            int visible = System.Math.Max(0, System.Math.Min(RowsOnScreen, total - FirstVisiblePosition));
             _scrollListener?.OnScroll(this, FirstVisiblePosition, visible, total);
             Scroll?.Invoke(this, new ScrollEventArgs(this, FirstVisiblePosition, visible, total));
         }
@@ -740,10 +791,13 @@ namespace Android.Widget
         }
 
         /// <summary>The user flings the list to its last row (the device's "scroll" command).</summary>
-        internal void ScrollToEnd()
+        internal void ScrollToEnd() => Fling(Count - 1);
+
+        /// <summary>The user scrolls until the row is on screen (as the last row, or the top one when scrolling up): the rows are laid out again and the scroll listener told.</summary>
+        internal void Fling(int position)
         {
             ReportState(ScrollState.TouchScroll);
-            FirstVisiblePosition = Math.Max(0, Count - ScreenRows);
+            FirstVisiblePosition = System.Math.Max(0, System.Math.Min(position < FirstVisiblePosition ? position : position - RowsOnScreen + 1, Count - RowsOnScreen));
             ReportScroll();
             ReportState(ScrollState.Idle);
         }
@@ -755,7 +809,7 @@ namespace Android.Widget
 
         internal void ScrollToRow(int position)
         {
-            int first = Math.Max(0, Math.Min(position, Count - ScreenRows));
+            int first = System.Math.Max(0, System.Math.Min(position, Count - RowsOnScreen));
             if (first != FirstVisiblePosition)
             {
                 FirstVisiblePosition = first;
@@ -844,6 +898,10 @@ namespace Android.Widget
         public Android.Graphics.Drawables.Drawable Divider { get; set; }
         public bool ItemsCanFocus { get; set; }
         public int HeaderViewsCount => _headers.Count;
+        public bool HeaderDividersEnabled { get; private set; } = true;
+        public bool FooterDividersEnabled { get; private set; } = true;
+        public void SetHeaderDividersEnabled(bool headerDividersEnabled) => HeaderDividersEnabled = headerDividersEnabled;
+        public void SetFooterDividersEnabled(bool footerDividersEnabled) => FooterDividersEnabled = footerDividersEnabled;
         public int FooterViewsCount => _footers.Count;
 
         public void AddHeaderView(View v) => AddHeaderView(v, null, true);
@@ -872,9 +930,6 @@ namespace Android.Widget
         internal override void SelectionChanged()
         {
         }
-
-        /// <summary>A list of rows: ListView's own MeasureSpec helpers are View's.</summary>
-        public void SetOnScrollListenerCompat(IOnScrollListener l) => SetOnScrollListener(l);
 
         sealed class HeaderViewListAdapter : Java.Lang.Object, IListAdapter, IFilterable
         {
@@ -949,6 +1004,7 @@ namespace Android.Widget
         }
 
         public int NumColumns { get; set; } = 1;
+        internal override int RowsOnScreen => ScreenRows * System.Math.Max(1, NumColumns);
         public void SetNumColumns(int numColumns) => NumColumns = numColumns;
         public int HorizontalSpacing { get; set; }
         public int VerticalSpacing { get; set; }

@@ -1,5 +1,6 @@
 // Stand-in for smaller parts of Mono.Android that the app's screens name: permissions, the
-// preference manager, external storage, the locale, dates and their formats, telephony and friends.
+// preference manager, external storage, the locale, dates and their formats, telephony and friends,
+// and the framework's own resources (android.R: its ids, simple row layouts, colours and strings).
 using System;
 using Android.Content;
 using Device;
@@ -179,12 +180,172 @@ namespace Android.Appwidget
 
 namespace Android
 {
-    /// <summary>The framework's own resource ids.</summary>
+    /// <summary>The framework's own resource ids; its simple list-row layouts are a TextView (with id text1).</summary>
     public static class Resource
     {
         public static class Id
         {
+            public const int Background = 16908288;
+            public const int Checkbox = 16908289;
             public const int Content = 16908290;
+            public const int Empty = 16908292;
+            public const int Icon = 16908294;
+            public const int List = 16908298;
+            public const int Message = 16908299;
+            public const int Progress = 16908301;
+            public const int Summary = 16908304;
+            public const int Tabcontent = 16908305;
+            public const int Tabhost = 16908306;
+            public const int Tabs = 16908307;
+            public const int Text1 = 16908308;
+            public const int Text2 = 16908309;
+            public const int Title = 16908310;
+            public const int Home = 16908332;
+            public const int Button1 = 16908313;
+            public const int Button2 = 16908314;
+            public const int Button3 = 16908315;
         }
+
+        public static class Layout
+        {
+            public const int ActivityListItem = 17367040;
+            public const int SimpleListItem1 = 17367043;
+            public const int SimpleListItem2 = 17367044;
+            public const int SimpleListItemChecked = 17367045;
+            public const int SimpleExpandableListItem1 = 17367046;
+            public const int SimpleExpandableListItem2 = 17367047;
+            public const int SimpleSpinnerItem = 17367048;
+            public const int SimpleSpinnerDropDownItem = 17367049;
+            public const int SimpleDropDownItem1Line = 17367050;
+            public const int SimpleGalleryItem = 17367051;
+            public const int SimpleListItemSingleChoice = 17367055;
+            public const int SimpleListItemMultipleChoice = 17367056;
+            public const int SelectDialogItem = 17367057;
+            public const int SelectDialogSingleChoice = 17367058;
+            public const int SelectDialogMultiChoice = 17367059;
+            public const int SimpleListItemActivated1 = 17367062;
+
+            /// <summary>A framework row layout as the device builds it; null for the app's own layouts.</summary>
+            internal static Android.Views.View Inflate(Android.Content.Context context, int layout)
+            {
+                switch (layout)
+                {
+                    case SimpleListItemChecked:
+                    case SimpleListItemSingleChoice:
+                    case SelectDialogSingleChoice:
+                        return new Android.Widget.CheckedTextView(context) { Id = Id.Text1 };
+                    case SimpleListItemMultipleChoice:
+                    case SelectDialogMultiChoice:
+                        return new Android.Widget.CheckedTextView(context) { Id = Id.Text1 };
+                    case SimpleListItem2:
+                    case SimpleExpandableListItem2:
+                    case ActivityListItem:
+                        var two = new Android.Widget.LinearLayout(context) { Orientation = Android.Widget.Orientation.Vertical };
+                        two.AddView(new Android.Widget.TextView(context) { Id = Id.Text1 });
+                        two.AddView(new Android.Widget.TextView(context) { Id = Id.Text2 });
+                        return two;
+                    case SimpleListItem1:
+                    case SimpleExpandableListItem1:
+                    case SimpleSpinnerItem:
+                    case SimpleSpinnerDropDownItem:
+                    case SimpleDropDownItem1Line:
+                    case SimpleGalleryItem:
+                    case SelectDialogItem:
+                    case SimpleListItemActivated1:
+                        return new Android.Widget.TextView(context) { Id = Id.Text1 };
+                    default:
+                        return null;
+                }
+            }
+        }
+
+        /// <summary>The framework colours, with the values Android gives them.</summary>
+        public static class Color
+        {
+            public const int DarkerGray = 17170432;
+            public const int White = 17170443;
+            public const int Black = 17170444;
+            public const int Transparent = 17170445;
+            public const int BackgroundDark = 17170446;
+            public const int BackgroundLight = 17170447;
+            public const int HoloBlueLight = 17170450;
+            public const int HoloBlueDark = 17170451;
+            public const int HoloGreenLight = 17170452;
+            public const int HoloGreenDark = 17170453;
+            public const int HoloRedLight = 17170454;
+            public const int HoloRedDark = 17170455;
+            public const int HoloOrangeLight = 17170456;
+            public const int HoloOrangeDark = 17170457;
+            public const int HoloPurple = 17170458;
+            public const int HoloBlueBright = 17170459;
+
+            internal static Android.Graphics.Color? Value(int id)
+            {
+                switch (id)
+                {
+                    case DarkerGray: return Android.Graphics.Color.ParseColor("#aaaaaa");
+                    case White: return Android.Graphics.Color.ParseColor("#ffffff");
+                    case Black: return Android.Graphics.Color.ParseColor("#000000");
+                    case Transparent: return Android.Graphics.Color.ParseColor("#00000000");
+                    case BackgroundDark: return Android.Graphics.Color.ParseColor("#ff000000");
+                    case BackgroundLight: return Android.Graphics.Color.ParseColor("#ffffffff");
+                    case HoloBlueLight: return Android.Graphics.Color.ParseColor("#ff33b5e5");
+                    case HoloBlueDark: return Android.Graphics.Color.ParseColor("#ff0099cc");
+                    case HoloGreenLight: return Android.Graphics.Color.ParseColor("#ff99cc00");
+                    case HoloGreenDark: return Android.Graphics.Color.ParseColor("#ff669900");
+                    case HoloRedLight: return Android.Graphics.Color.ParseColor("#ffff4444");
+                    case HoloRedDark: return Android.Graphics.Color.ParseColor("#ffcc0000");
+                    case HoloOrangeLight: return Android.Graphics.Color.ParseColor("#ffffbb33");
+                    case HoloOrangeDark: return Android.Graphics.Color.ParseColor("#ffff8800");
+                    case HoloPurple: return Android.Graphics.Color.ParseColor("#ffaa66cc");
+                    case HoloBlueBright: return Android.Graphics.Color.ParseColor("#ff00ddff");
+                    default: return null;
+                }
+            }
+        }
+
+        public static class Drawable
+        {
+            public const int IcDialogAlert = 17301543;
+            public const int IcDialogInfo = 17301659;
+            public const int IcMenuCamera = 17301559;
+            public const int IcMenuGallery = 17301567;
+            public const int ButtonOnoffIndicatorOn = 17301519;
+            public const int StatNotifyError = 17301624;
+        }
+
+        public static class String
+        {
+            public const int Cancel = 17039360;
+            public const int Copy = 17039361;
+            public const int No = 17039369;
+            public const int Ok = 17039370;
+            public const int Yes = 17039379;
+        }
+
+        public static class Style
+        {
+            public const int ThemeHoloLightDialog = 16973935;
+            public const int ThemeDeviceDefaultLightDialog = 16974130;
+            public const int ThemeMaterialLightDialog = 16974393;
+            public const int ThemeTranslucentNoTitleBar = 16973840;
+        }
+
+        public static class Attribute
+        {
+            public const int SelectableItemBackground = 16843534;
+            public const int ActionBarSize = 16843499;
+            public const int TextColorPrimary = 16842806;
+        }
+    }
+}
+
+namespace Android.Content.PM
+{
+    /// <summary>The launcher's app shortcuts; the device keeps the dynamic ones the app adds.</summary>
+    public class ShortcutManager : Java.Lang.Object
+    {
+        public System.Collections.Generic.List<string> DynamicShortcutIds { get; } = new System.Collections.Generic.List<string>();
+        public void RemoveAllDynamicShortcuts() => DynamicShortcutIds.Clear();
     }
 }

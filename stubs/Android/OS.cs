@@ -87,6 +87,11 @@ namespace Android.OS
         public void RemoveCallbacksAndMessages(Java.Lang.Object token)
         {
         }
+
+        /// <summary>Posted work is not taken back: it runs, as the device's loop has no way to remove one post.</summary>
+        public void RemoveCallbacks(Action action)
+        {
+        }
     }
 
     public enum BuildVersionCodes
@@ -149,6 +154,17 @@ namespace Android.Graphics
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Red => new Color(unchecked((int)0xFFFF0000));
         public static Color Gray => new Color(unchecked((int)0xFF888888));
+        public static Color Argb(int alpha, int red, int green, int blue) => new Color(alpha, red, green, blue);
+        public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
+        public static int GetAlphaComponent(int color) => (color >> 24) & 0xFF;
+        public static int GetRedComponent(int color) => (color >> 16) & 0xFF;
+        public static int GetGreenComponent(int color) => (color >> 8) & 0xFF;
+        public static int GetBlueComponent(int color) => color & 0xFF;
+        public static Color DarkGray => new Color(unchecked((int)0xFF444444));
+        public static Color LightGray => new Color(unchecked((int)0xFFCCCCCC));
+        public static Color Green => new Color(unchecked((int)0xFF00FF00));
+        public static Color Blue => new Color(unchecked((int)0xFF0000FF));
+        public static Color Yellow => new Color(unchecked((int)0xFFFFFF00));
         public static Color ParseColor(string color)
         {
             var hex = color.TrimStart('#');

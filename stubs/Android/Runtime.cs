@@ -3,6 +3,12 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+
+// The AndroidX and third-party stand-ins are part of the same device: they hook into the
+// activity's menus and the device's lists. The tests drive the device's lifecycle hooks.
+[assembly: InternalsVisibleTo("AndroidLibs")]
+[assembly: InternalsVisibleTo("Solderel.Tests")]
 
 namespace Android.Runtime
 {

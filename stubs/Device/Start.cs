@@ -33,6 +33,7 @@ namespace Device
             var token = Store.IssueSession(profileId);
             var profile = Store.Find("profiles", profileId).ToJsonString();
             Phone.Preferences(Phone.PackageName).Edit().PutString("AuthToken", token).PutString("Profile", profile).Commit();
+            Phone.Preferences(Phone.PackageName + "_preferences").Edit().PutBoolean("islogout", false).Commit();
         }
 
         public void Dispose()
@@ -77,6 +78,7 @@ namespace Device
             else if (signedOut)
             {
                 start.Phone.Preferences(start.Phone.PackageName).Edit().Remove("AuthToken").Remove("Profile").Commit();
+                start.Phone.Preferences(start.Phone.PackageName + "_preferences").Edit().PutBoolean("islogout", true).Commit();
             }
             Console.WriteLine("server " + start.ServerUrl + ", app data " + dataDir);
             start.Phone.Boot();

@@ -29,6 +29,12 @@ namespace StubServer
             return profileId;
         }
 
+        /// <summary>True when the request carries a session token, valid or not.</summary>
+        public static bool HasToken(HttpContext context)
+        {
+            return !string.IsNullOrEmpty(context.Request.Query["auth"]) || !string.IsNullOrEmpty(context.Request.Headers["x-bz-authToken"]);
+        }
+
         /// <summary>
         /// The request's JSON body; null when the x-bz-appToken header is not the SHA-256 digest
         /// of the body text.

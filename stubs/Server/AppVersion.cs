@@ -12,7 +12,10 @@ namespace StubServer
         {
             app.MapGet("/api/appversion", (HttpContext context, string platform) =>
             {
-                Api.Caller(context, store);
+                if (Api.Caller(context, store) == null && Api.HasToken(context))
+                {
+                    return Api.Unauthorized(context);
+                }
                 lock (store.Lock)
                 {
                     var version = store.Table("appVersion").OfType<JsonObject>().FirstOrDefault(v => (string)v["platform"] == platform);

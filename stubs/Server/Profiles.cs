@@ -19,7 +19,7 @@ namespace StubServer
                 lock (store.Lock)
                 {
                     var profile = store.Find("profiles", id);
-                    return profile == null ? Api.Failed(context, "no such profile", StatusCodes.Status404NotFound) : Api.Success(context, new JsonObject { ["profile"] = profile.DeepClone() });
+                    return profile == null ? Api.Failed(context, "no such profile", StatusCodes.Status404NotFound) : Api.Success(context, (JsonObject)profile.DeepClone());
                 }
             });
 
@@ -44,6 +44,14 @@ namespace StubServer
                             {
                                 profile[field.Key] = field.Value?.DeepClone();
                             }
+                            if ((body["text"] as JsonObject)?.ContainsKey("photoid") == true)
+                            {
+                                var photoId = (string)body["text"]["photoid"];
+                                profile["photo"] = photoId == null ? "/images/person-placeholder.png" : (string)store.Find("files", photoId)?["url"];
+                            }
+                            break;
+                        case "hideCalendarTooltip":
+                            profile["hideCalendarToolTip"] = true;
                             break;
                         default:
                             return Api.Failed(context, "unknown action");

@@ -99,6 +99,11 @@ namespace StubServer
                     {
                         return Api.Failed(context, "no uploaded file for this state");
                     }
+                    var albumId = (string)body["albumId"];
+                    if (albumId != null && (store.Find("albums", albumId) is not JsonObject album || !Albums.CanUpload(store, album, caller)))
+                    {
+                        return Api.Failed(context, "can't add photos to this album");
+                    }
                     store.Table("uploads").Remove(upload);
                     var mimeType = (string)body["type"] ?? (string)upload["type"];
                     var file = new JsonObject

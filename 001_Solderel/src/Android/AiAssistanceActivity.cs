@@ -242,7 +242,7 @@ namespace Solderel.Android
                     assistanceAdapter.UpdateData(lstchatItems);
                     ScrollToBottom();
                     // Call API for Post and Alerts news post appearance
-                    await APIClient.Instance.AiChatAsync(aichatitem.prompt, IssAIPrompt: true, context: strContext, GroupId: GroupId);
+                    await APIClient.Instance.AiChatAsync(aichatitem.prompt, IsresetContextFlag: true, context: strContext, GroupId: GroupId);
                 }
             }
             catch (Exception ex)
@@ -394,7 +394,7 @@ namespace Solderel.Android
                     txtEnterMsg.Text = string.Empty;
 
                     // Call for API for getting the response from server.
-                    await APIClient.Instance.AiChatAsync(message: message, IssAIPrompt: false, context: strContext, GroupId: GroupId);
+                    await APIClient.Instance.AiChatAsync(strmsg: message, IsresetContextFlag: false, context: strContext, GroupId: GroupId);
                 }
             }
             catch (Exception ex)

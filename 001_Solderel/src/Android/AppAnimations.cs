@@ -7,5 +7,6 @@ namespace Solderel.Android
     {
         PushToLeft,
         PushToRight,
+        Default,
     }
 }

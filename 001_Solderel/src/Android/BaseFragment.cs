@@ -21,5 +21,10 @@ namespace Solderel.Android
         {
             Activity?.RunOnUiThread(action);
         }
+
+        public void OverridePendingTransition(int enterAnim, int exitAnim)
+        {
+            Activity?.OverridePendingTransition(enterAnim, exitAnim);
+        }
     }
 }

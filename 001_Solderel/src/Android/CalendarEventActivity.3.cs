@@ -565,6 +565,9 @@ namespace Solderel.Android
             }
         }
 
+        // Built instead: the LoadTimeSlotsData of CalendarEventActivity.6, which fits this screen's fields; this version
+        // needs a recycler list of occurrences and model members (RepeatType.Until, CalendarEntryFeed) the app lacks.
+#if RECURRING_TIMESLOTS
         async public Task LoadTimeSlotsData(bool fromAdapter = false,bool fromDelete = false,string deleteDate = null)
         {
             try
@@ -766,6 +769,7 @@ namespace Solderel.Android
                 Comman.MintException("CalendarEventActivity", "LoadTimeSlotsData", ex);
             }
         }
+#endif
 
         public void ChangeDecline_Click()
         {

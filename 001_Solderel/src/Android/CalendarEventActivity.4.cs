@@ -209,8 +209,8 @@ namespace Solderel.Android
 
                                     // Listeners are told only after the cached row has been
                                     // written, so they read the new flags.
-                                    if (this.UpdateCalendarData != null)
-                                        this.UpdateCalendarData.Invoke();
+                                    if (UpdateCalendarData != null)
+                                        UpdateCalendarData.Invoke();
                                 }
                             }
 

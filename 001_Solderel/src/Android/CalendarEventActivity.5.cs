@@ -64,7 +64,7 @@ namespace Solderel.Android
 					// Parent-teacher conferences use the time-slot tab instead of volunteer tasks.
 					if (calendarEntryFeed.IsParentTeacherConf)
 					{
-						await LoadTimeSlotsData(false, false, null);
+						await LoadTimeSlotsData(false, null, false);
 						cHolder.llVolTabs.Visibility = ViewStates.Visible;
 						cHolder.btnVolunteer.Visibility = ViewStates.Gone;
 						cHolder.btnTimeSlots.Visibility = ViewStates.Visible;

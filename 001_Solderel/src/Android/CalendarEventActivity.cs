@@ -197,7 +197,7 @@ namespace Solderel.Android
         /// the header becomes a list header; otherwise it is appended to ll. The same holder type
         /// serves both, and one of lst or ll must be non-null.
         /// </summary>
-        public void CalendarAddHeaderView(CalendarHeaderViewHolder calendarHeaderViewHolder, ListView lst, LinearLayout ll)
+        public void CalendarAddHeaderView(CalendarHeaderViewHolder calendarHeaderViewHolder, ListView lst, LinearLayout ll = null)
         {
 
             try

@@ -106,7 +106,7 @@ namespace Solderel.Android
                     var ColnderEventDT = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate);
 
                     //date compare
-                    if (DateTime.Today.Date <= ColnderEventDT.Date)
+                    if (DateTime.Today.AddDays(1) >= ColnderEventDT.Date)
                     {
                         // For an event today, day-before reminders can no longer fire, so both day
                         // rows are disabled first.

@@ -597,7 +597,7 @@ namespace Solderel.Android
 
                             // The other profile fields are sent with their current values, so only
                             // the photo changes.
-                            await APIClient.Instance.UpdateProfileAsync(Comman.Profile.FirstName, Comman.Profile.LastName, Comman.Profile.Gender, Comman.Profile.ZipCode, uploadId, isRemovePhoto: isRemovePhoto);
+                            await APIClient.Instance.UpdateProfileAsync(Comman.Profile.FirstName, Comman.Profile.LastName, Comman.Profile.Gender, Comman.Profile.ZipCode, uploadId, isPicRemoved: isRemovePhoto);
                             dialog.Dismiss();
                         }
                         catch (Exception ex)
@@ -796,7 +796,7 @@ namespace Solderel.Android
                                 IsHeader = false,
                                 Id = Resources.GetString(Resource.String.lbl_demo_classes),
                                 PrimarybgColor = Util.SideMenuColorCode(GroupedList[i].PrimaryBgColor),
-                                IsChild = true,
+                                IsChild = false,
                                 IsChildHeder = true
                             });
                         }

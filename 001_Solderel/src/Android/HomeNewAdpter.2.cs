@@ -386,6 +386,7 @@ namespace Solderel.Android
             }
         }
 
+#if HEADUP_SQLDATA_MODELS
         void renderFlagInappropriatePost(RenderFlagInappropriatePostHolder holder, Posts post)
         {
             try
@@ -952,5 +953,6 @@ namespace Solderel.Android
                 Comman.MintException(this.GetType().Name, "renderFlagInappropriatePost", ex);
             }
         }
+#endif
     }
 }

@@ -619,7 +619,7 @@ namespace Solderel.Android
         /// </summary>
         public override long GetItemId(int position)
         {
-            if (position < 0 || position >= items.Count)
+            if (position < 0 || position > items.Count)
                 return -1;
             if (position == 0)
                 return 1000;
@@ -648,7 +648,7 @@ namespace Solderel.Android
         {
             try
             {
-                if ((position == 0 && !fromScheduled) || position < 0 || position >= items.Count)
+                if ((position == 0 && !fromScheduled) || position < 0 || position > items.Count)
                 {
                     return 0;
                 }

@@ -242,7 +242,7 @@ namespace Solderel.Android
                             var allContactLst = SQLClient.Instance.GetAllContactsAsDict(Util.IsDemo);//To get the contact count
                             // The spouse row is offered only while the profile has no spouse email
                             // and the screen was not opened for multi parent admin selection.
-                            if (string.IsNullOrEmpty(Comman.Profile.SpouseEmail) && !Intent.GetBooleanExtra("FromSelectMultiParentAdmin", false) && !Intent.GetBooleanExtra("SelectedItemLst", false))
+                            if ((string.IsNullOrEmpty(Comman.Profile.RelationshipStr) || string.IsNullOrEmpty(Comman.Profile.Relationship.Spouse?.Email)) && !Intent.GetBooleanExtra("FromSelectMultiParentAdmin", false) && !Intent.GetBooleanExtra("SelectedItemLst", false))
                                 inviteItemList.Add(new InviteItems { GroupCount = allContactLst.Count, GroupTitle = "Add Spouse", isSection = false });
                             inviteItemList.Add(new InviteItems { GroupCount = allContactLst.Count, GroupTitle = "Add to Personal Connections", isSection = false });
                         }

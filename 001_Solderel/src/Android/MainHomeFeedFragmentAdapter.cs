@@ -118,6 +118,9 @@ namespace Solderel.Android
                         }
 
                         break;
+                    case "Calendar":
+                        frag = CalendarActivity.newInstance(position);
+                        break;
                     case "Signups":
                         {
 

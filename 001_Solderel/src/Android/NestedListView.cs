@@ -4,7 +4,6 @@ using Android.Widget;
 using Android.Util;
 using Android.Views;
 using Android.Runtime;
-using Solderel.Android.HorizontalListView;
 using Solderel.Core;
 using Square.Timessquare;
 

@@ -85,7 +85,7 @@ namespace Solderel.Android
 
                 var listhomenewadapter = new HomeNewAdpter(this,
                                                      false,
-                                                     isShowCommentlikerellayout: true, isShowRequirYourReview: false
+                                                     fromReview: true
                                                      );
 
                 adapter = new RequireYourReviewAdapter(this, listhomenewadapter, Id, isDemo, _footerview);

@@ -50,7 +50,7 @@ namespace Solderel.Android
             }
             catch (Exception ex)
             {
-                Comman.MintException(nameof(ClassPortfoliosStudentAdapter), nameof(UpdateData), ex);
+                Comman.MintException(nameof(StudentActivitiesFragmentAdapter), nameof(UpdateData), ex);
             }
         }
 
@@ -96,15 +96,15 @@ namespace Solderel.Android
                 if (((_activity as StudentActivitiesActivity).tempSkillAwardsList.Count > 0) && ( _titles.Count > 0)
                     && (((_activity as StudentActivitiesActivity).tempSkillAwardsList.Any(x => x.Type == _titles[pos]))))
                 {
-                ((_activity as StudentActivitiesActivity).btnundoenabledisable(true));
+                (_activity as StudentActivitiesActivity).btnundoenabledisable(true);
                 }
                 else if ((_activity as StudentActivitiesActivity).FromBehaviorSetting)
                 {
-                    ((_activity as StudentActivitiesActivity).btnundoenabledisable(true));
+                    (_activity as StudentActivitiesActivity).btnundoenabledisable(true);
                 }
                 else
                 {
-                    ((_activity as StudentActivitiesActivity).btnundoenabledisable(false));
+                    (_activity as StudentActivitiesActivity).btnundoenabledisable(false);
                 }
                 
             }

@@ -97,6 +97,7 @@ namespace Solderel.Android
                     txtA.Text = Resources.GetString(Resource.String.absent_capital);
                 }
 
+                txtAttandanceOpt = view.FindViewById<TextView>(Resource.Id.txtAttandanceOpt);
                 Util.SetUnderLineInText(txtAttandanceOpt, txtAttandanceOpt.Text);
 
                 // Created even in list mode, because the span-size lookup is attached to it below
@@ -583,7 +584,7 @@ namespace Solderel.Android
                     intent.PutExtra("Title", _group.DisplayName);
                     intent.PutExtra("GroupId", _group.GroupId);
                     this.Activity.StartActivity(intent);
-                    Activity.OverridePendingTransition(Resource.Animation.Enter, Resource.Animation.Leave);
+                    Activity.OverridePendingTransition(Resource.Animation.enter, Resource.Animation.Leave);
                     // The flag is cleared and the dialog dismissed before returning, otherwise all
                     // later taps would be ignored.
                     _isStudentItemClicked = false;

@@ -1,6 +1,5 @@
 using Android.OS;
 using AndroidX.Fragment.App;
-using Solderel.Android.Comman.Adapter;
 using Solderel.Core;
 using System;
 using System.Collections.Generic;

@@ -196,7 +196,7 @@ namespace Solderel.Android
                     LinearLayout.LayoutParams layoutParameters2 = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
 
                     RelativeLayout.LayoutParams layoutParameters3 = new RelativeLayout.LayoutParams(RelativeLayout.LayoutParams.WrapContent, RelativeLayout.LayoutParams.WrapContent);
-                    layoutParameters3.AddRule(LayoutRules.ToRightOf, Resource.Id.home_teacher_item_photo);
+                    layoutParameters3.AddRule(LayoutRules.RightOf, Resource.Id.home_teacher_item_photo);
                     layoutParameters3.AddRule(LayoutRules.Below, Resource.Id.attachments);
                     // The time line sits to the right of the photo and below the attachments view,
                     // with a 35 dp right margin.

@@ -21,6 +21,8 @@ namespace Solderel.Android
     {
         public static bool IsDemo { get; set; }
         public static string RoleStudent = "Student";
+        public static global::Android.Content.PM.ShortcutManager shortcutManager;
+        public static HelperClasses.MediaPlayerClass PreviousMediaPlayerClass;
         public const string ARG_POSITION = "position";
         public static List<string> DownloadUrlList = new List<string>();
         public static string DownloadFileUrl;
@@ -38,6 +40,40 @@ namespace Solderel.Android
         public static bool isShowRating;
         public static string zwibblerTest;
         public static List<DrawingMedia> zwibblerSnapshots = new List<DrawingMedia>();
+
+        /// <summary>
+        /// The recipients picked for the post, album or event being made; the pickers add to it
+        /// and the editors read it.
+        /// </summary>
+        public static List<PostGroupList> _postGroupList = new List<PostGroupList>();
+
+        /// <summary>
+        /// The side menu's headers as last built, with whether each was expanded.
+        /// </summary>
+        public static List<TrayHedeaderItem> _expandCommanlistHeaderItem = new List<TrayHedeaderItem>();
+
+        /// <summary>
+        /// The person picked, or found by search, to sign up for a task of the open event.
+        /// </summary>
+        public static SignupPickerUser SignupPickerUser = new SignupPickerUser();
+        public static SignupPickerUser SignupPickerSearchedUser = new SignupPickerUser();
+
+        /// <summary>
+        /// The stored announcement that the announcement editor opens.
+        /// </summary>
+        public static Posts _announcementItem;
+
+        /// <summary>
+        /// The display's size in pixels.
+        /// </summary>
+        public static global::Android.Graphics.Point _screenSize
+        {
+            get
+            {
+                var metrics = Application.Context.Resources.DisplayMetrics;
+                return new global::Android.Graphics.Point(metrics.WidthPixels, metrics.HeightPixels);
+            }
+        }
 
         /// <summary>
         /// The aspect ratio that the crop screen keeps for the picture picked after SetCropImage.
@@ -120,7 +156,7 @@ namespace Solderel.Android
             return dialog;
         }
 
-        public static void EnterAnim(Activity activity)
+        public static void EnterAnim(this Activity activity)
         {
             activity.OverridePendingTransition(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left);
         }
@@ -241,6 +277,7 @@ namespace Solderel.Android
                     Settings.Instance.lstSwitchProfile = null;
                     Settings.Instance.lstSwitchProfile = saved;
                 }
+                Comman.SetLogout(true);
                 Comman.AuthToken = string.Empty;
                 Comman.DemoAuthToken = string.Empty;
                 Settings.Instance.Profile = string.Empty;
@@ -308,6 +345,11 @@ namespace Solderel.Android
             }
         }
 
+        public static void DownloadFile(global::Android.Net.Uri uri, string fileName, Activity activity)
+        {
+            DownloadFile(uri?.ToString(), fileName, activity);
+        }
+
         public static async Task DownloadVideoAsync(Activity activity, string fileName)
         {
             try
@@ -329,6 +371,51 @@ namespace Solderel.Android
             {
                 File.WriteAllBytes(Path.Combine(dir, fileName), await client.GetByteArrayAsync(url));
             }
+        }
+
+        /// <summary>
+        /// Opens a student's profile screen (portfolio, awards, …) once the profile is loaded.
+        /// </summary>
+        public static async Task CallStudentDetailsActivityAsync(Activity activity, string groupId, string studentId, string studentName, bool isDemo, int tabPosition, bool isChild, bool isFromNotification, bool isShowTabs, int unreadCount, int pointBalance, bool isOwnProfile)
+        {
+            try
+            {
+                await APIClient.Instance.GetProfile(studentId, isDemo, string.IsNullOrEmpty(groupId) ? null : groupId);
+                OpenMemberDetails(activity, studentId, studentName, groupId);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "CallStudentDetailsActivityAsync", ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens another member's details screen once their profile is loaded.
+        /// </summary>
+        public static async Task CallMemberDetailsAndProfileActivityAsync(Activity activity, string memberId, string memberName)
+        {
+            try
+            {
+                await APIClient.Instance.GetProfile(memberId, IsDemo);
+                OpenMemberDetails(activity, memberId, memberName, string.Empty);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "CallMemberDetailsAndProfileActivityAsync", ex);
+            }
+        }
+
+        static void OpenMemberDetails(Activity activity, string memberId, string memberName, string groupId)
+        {
+            if (!IsActivityNotFinished(activity))
+            {
+                return;
+            }
+            var intent = new Intent(activity, typeof(MemberDetailsActivity));
+            intent.PutExtra("MemberId", memberId);
+            intent.PutExtra("MemberName", memberName);
+            intent.PutExtra("GroupId", groupId);
+            activity.StartActivity(intent);
         }
 
         /// <summary>
@@ -359,7 +446,7 @@ namespace Solderel.Android
         /// <summary>
         /// "1 file", "2 files": the count, then the singular label with an "s" unless the count is 1.
         /// </summary>
-        public static string GetCountString(int count, string label)
+        public static string GetCountString(long count, string label)
         {
             return string.Format("{0} {1}{2}", count, label, count == 1 ? string.Empty : "s");
         }
@@ -728,6 +815,293 @@ namespace Solderel.Android
                 Comman.MintException("Util", "UploadAsync", ex);
             }
             return null;
+        }
+
+        public static int DpToPixels(int dp)
+        {
+            return (int)Math.Round(dp * Application.Context.Resources.DisplayMetrics.Density);
+        }
+
+        public static void SetUnderLineInText(TextView textView, string text)
+        {
+            try
+            {
+                var content = new global::Android.Text.SpannableString(text ?? string.Empty);
+                content.SetSpan(new global::Android.Text.Style.UnderlineSpan(), 0, content.Length(), global::Android.Text.SpanTypes.ExclusiveExclusive);
+                textView.TextFormatted = content;
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "SetUnderLineInText", ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the picked recipients (_postGroupList) in container as name chips, in rows (kept
+        /// in rows) no wider than layoutWidth; with canRemove a tapped chip drops its recipient.
+        /// </summary>
+        public static void SetRecipientList(Activity activity, LinearLayout container, LinearLayout[] rows, int layoutWidth, bool canRemove)
+        {
+            try
+            {
+                if (container == null)
+                {
+                    return;
+                }
+                container.RemoveAllViews();
+                int row = -1;
+                int rowWidth = 0;
+                foreach (var recipient in _postGroupList.ToList())
+                {
+                    var chip = new TextView(activity) { Text = recipient.name };
+                    chip.SetPadding(DpToPixels(8), DpToPixels(4), DpToPixels(8), DpToPixels(4));
+                    int chipWidth = (int)chip.Paint.MeasureText(chip.Text) + DpToPixels(20);
+                    if (row < 0 || (layoutWidth > 0 && rowWidth > 0 && rowWidth + chipWidth > layoutWidth))
+                    {
+                        if (row + 1 >= rows.Length)
+                        {
+                            break;
+                        }
+                        row++;
+                        rows[row] = new LinearLayout(activity) { Orientation = Orientation.Horizontal };
+                        container.AddView(rows[row]);
+                        rowWidth = 0;
+                    }
+                    if (canRemove)
+                    {
+                        chip.Click += (sender, e) =>
+                        {
+                            _postGroupList.Remove(recipient);
+                            SetRecipientList(activity, container, rows, layoutWidth, canRemove);
+                        };
+                    }
+                    rows[row].AddView(chip);
+                    rowWidth += chipWidth;
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "SetRecipientList", ex);
+            }
+        }
+
+        /// <summary>
+        /// Clears the notification of that kind when its screen is opened.
+        /// </summary>
+        public static void ClearNotification(NotificationType type, Context context)
+        {
+            try
+            {
+                var manager = (NotificationManager)(context ?? Application.Context).GetSystemService(Context.NotificationService);
+                manager?.Cancel((int)type);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "ClearNotification", ex);
+            }
+        }
+
+        /// <summary>
+        /// Reloads the signed-in user's contacts of the tab ("showall", …); APIClient's
+        /// UpdateContactData tells the pickers.
+        /// </summary>
+        public static async void GetContacts(Activity activity, string tabType)
+        {
+            try
+            {
+                if (Comman.Profile != null && IsActivityNotFinished(activity))
+                {
+                    await APIClient.Instance.GetContactsAsync(tabType, Comman.Profile.ProfileId, IsDemo, null, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "GetContacts", ex);
+            }
+        }
+
+        /// <summary>
+        /// Starts inviting people into the group (InviteGroupActivity) in one of the roles it may
+        /// invite; the caller gets Result.Ok (RequestCodes.GroupRole) once the invitations are sent.
+        /// </summary>
+        public static void InviteGroupRoleTypeActivity(Activity activity, List<GroupInvitableRoles> roles, string groupId, string groupTitle, string groupType, string fromActivity)
+        {
+            try
+            {
+                var intent = new Intent(activity, typeof(InviteGroupActivity));
+                intent.PutExtra("GroupId", groupId);
+                intent.PutExtra("GroupTitle", groupTitle);
+                intent.PutExtra("GroupType", groupType);
+                intent.PutExtra("GroupInvitableRoles", (roles ?? new List<GroupInvitableRoles>()).Serialize());
+                intent.PutExtra("FromActivity", fromActivity);
+                activity.StartActivityForResult(intent, (int)Constants.RequestCodes.GroupRole);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "InviteGroupRoleTypeActivity", ex);
+            }
+        }
+
+        /// <summary>
+        /// The files a picker (request 1000) returned, each as a path on the device: a file uri's
+        /// own path, a content uri's file copied into the cache folder under its display name.
+        /// isVideo, isDocument and isAudio name the kind picked; they only give the extension of
+        /// a copy whose content has no name. Of a multiple pick, the result's uri is listed.
+        /// </summary>
+        public static List<UploadVideoPhotoFile> MakeUploadVideoPhotoFileListDefault(Activity activity, bool isVideo, Intent data, bool isDocument = false, bool isAudio = false, bool isMultiple = false)
+        {
+            var files = new List<UploadVideoPhotoFile>();
+            try
+            {
+                var uri = data?.Data;
+                if (uri == null)
+                {
+                    return files;
+                }
+                var path = "content".Equals(uri.Scheme, StringComparison.OrdinalIgnoreCase) ? CopyContentToCache(activity, uri, isVideo ? ".mp4" : isAudio ? ".m4a" : isDocument ? string.Empty : ".jpg") : uri.Path;
+                if (!string.IsNullOrEmpty(path))
+                {
+                    files.Add(new UploadVideoPhotoFile { UriPath = path });
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "MakeUploadVideoPhotoFileListDefault", ex);
+            }
+            return files;
+        }
+
+        static string CopyContentToCache(Context context, global::Android.Net.Uri uri, string extension)
+        {
+            string name = null;
+            using (var cursor = context.ContentResolver.Query(uri, new[] { "_display_name" }, null, null, null))
+            {
+                if (cursor != null && cursor.MoveToFirst())
+                {
+                    name = cursor.GetString(0);
+                }
+            }
+            var target = Path.Combine(context.CacheDir.AbsolutePath, string.IsNullOrEmpty(name) ? generateID() + extension : Path.GetFileName(name));
+            using (var input = context.ContentResolver.OpenInputStream(uri))
+            using (var output = File.Create(target))
+            {
+                input.CopyTo(output);
+            }
+            return target;
+        }
+
+        /// <summary>
+        /// The picture at uri scaled down to fit maxWidth × maxHeight and saved as a JPEG (at
+        /// outputPath, else in the cache folder); uri itself when it fits already or is no picture.
+        /// </summary>
+        public static global::Android.Net.Uri getResizeImagePath(Context context, global::Android.Net.Uri uri, int maxWidth, int maxHeight, string outputPath)
+        {
+            try
+            {
+                var path = uri?.Path;
+                var options = new global::Android.Graphics.BitmapFactory.Options { InJustDecodeBounds = true };
+                global::Android.Graphics.BitmapFactory.DecodeFile(path, options);
+                if (options.OutWidth <= 0 || options.OutHeight <= 0 || (options.OutWidth <= maxWidth && options.OutHeight <= maxHeight))
+                {
+                    return uri;
+                }
+                var scale = Math.Min((float)maxWidth / options.OutWidth, (float)maxHeight / options.OutHeight);
+                var bitmap = global::Android.Graphics.BitmapFactory.DecodeFile(path);
+                var scaled = global::Android.Graphics.Bitmap.CreateScaledBitmap(bitmap, Math.Max(1, (int)(options.OutWidth * scale)), Math.Max(1, (int)(options.OutHeight * scale)), true);
+                var target = outputPath ?? Path.Combine(context.CacheDir.AbsolutePath, "resized_" + generateID() + ".jpg");
+                using (var stream = File.Create(target))
+                {
+                    scaled.Compress(global::Android.Graphics.Bitmap.CompressFormat.Jpeg, 90, stream);
+                }
+                bitmap.Recycle();
+                scaled.Recycle();
+                return GetUri(target);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "getResizeImagePath", ex);
+            }
+            return uri;
+        }
+
+        /// <summary>
+        /// Offers the first product the server lets the user buy (v1/products) through Google
+        /// Play; a paid purchase is recorded by InAppPurchase, which closes dialog when one is
+        /// given, and the subscription is then reloaded for CallApiType.UserSubscription.
+        /// </summary>
+        public static async void GetPurchaseProduct(Activity activity, Dialog dialog, CallApiType callApiType)
+        {
+            try
+            {
+                var response = await APIClient.Instance.GetProductsDataFromURL(null, IsDemo);
+                var product = response?.Data?.Products?.FirstOrDefault(p => p.CanPurchase && !string.IsNullOrEmpty(p.PpId));
+                if (product == null)
+                {
+                    return;
+                }
+                var purchase = new InAppPurchase(activity, dialog, product.PpId, string.IsNullOrEmpty(product.ProdType) ? global::Android.BillingClient.Api.BillingClient.ProductType.Subs : product.ProdType);
+                purchase.ActionConnected += () => LaunchBillingFlow(activity, purchase, product.PpId);
+                purchase.ActionDownloaded += async (bought) =>
+                {
+                    if (callApiType == CallApiType.UserSubscription)
+                    {
+                        await APIClient.Instance.GetUserSubscriptions();
+                    }
+                };
+                await purchase.StartSetup();
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "GetPurchaseProduct", ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens Google Play's purchase of the product; a subscription is bought with its last
+        /// offer's token.
+        /// </summary>
+        static void LaunchBillingFlow(Activity activity, InAppPurchase purchase, string productId)
+        {
+            try
+            {
+                purchase._selectedProduct = purchase._InAppProducts?.FirstOrDefault(p => p.ProductId == productId);
+                if (purchase._selectedProduct == null)
+                {
+                    return;
+                }
+                var builder = global::Android.BillingClient.Api.BillingFlowParams.ProductDetailsParams.NewBuilder().SetProductDetails(purchase._selectedProduct);
+                var offers = purchase._selectedProduct.GetSubscriptionOfferDetails();
+                if (offers != null && offers.Count > 0)
+                {
+                    builder.SetOfferToken(offers[offers.Count - 1].OfferToken);
+                }
+                var flowParams = global::Android.BillingClient.Api.BillingFlowParams.NewBuilder().SetProductDetailsParamsList(new List<global::Android.BillingClient.Api.BillingFlowParams.ProductDetailsParams> { builder.Build() }).Build();
+                purchase._serviceConnection.LaunchBillingFlow(activity, flowParams);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "LaunchBillingFlow", ex);
+            }
+        }
+
+        /// <summary>
+        /// Download credits were bought: the profile is reloaded for the new balance, which the
+        /// user is then shown.
+        /// </summary>
+        public static async void DownloadReady(Activity activity, global::Android.BillingClient.Api.Purchase purchase)
+        {
+            try
+            {
+                await APIClient.Instance.RefreshProfileAsync(IsDemo);
+                if (IsActivityNotFinished(activity) && Comman.Profile?.CreditsData != null)
+                {
+                    activity.RunOnUiThread(() => CustomToastShort(activity, string.Format("{0} Download credits available", Comman.Profile.CreditsData.CreditsBalance)));
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("Util", "DownloadReady", ex);
+            }
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Solderel.Core
         {
             try
             {
-                var body = new JObject { { JsonConstant.ACTION, "joinByAccessCode" } };
+                var body = new JObject { { "groupId", groupId } };
                 if (childIds != null)
                 {
                     body.Add("childIds", new JArray(childIds));
@@ -62,7 +62,7 @@ namespace Solderel.Core
                 {
                     body.Add("role", role);
                 }
-                var response = await ProcessRequestAsync(string.Format("v9/group/{0}", groupId), JsonConstant.APPLICATION_JSON, JsonConstant.POST, body, isDemo);
+                var response = await ProcessRequestAsync("v3/code/join", JsonConstant.APPLICATION_JSON, JsonConstant.POST, body, isDemo);
                 return response.HasValues && response.GetWithDefault(JsonConstant.STATUS, string.Empty).Equals(JsonConstant.SUCCESS, StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception ex)
@@ -70,6 +70,35 @@ namespace Solderel.Core
                 Comman.MintException("APIClient", "JoinGroupAndClassByAccessCode", ex);
             }
             return false;
+        }
+
+        /// <summary>
+        /// Signs a student in with their class code (or badge QR code) and chosen name; the
+        /// session and the student's profile are kept as for any sign-in.
+        /// </summary>
+        public async Task<bool> GetStudentAuthCodeAsync(JObject auth, bool isDemo = false)
+        {
+            try
+            {
+                var response = await ProcessRequestAsync("v3/student/auth", JsonConstant.APPLICATION_JSON, JsonConstant.POST, auth, isDemo);
+                if (response.HasValues && response.GetWithDefault(JsonConstant.STATUS, string.Empty).Equals(JsonConstant.SUCCESS, StringComparison.OrdinalIgnoreCase))
+                {
+                    Comman.AuthToken = response.GetWithDefault("authToken", string.Empty);
+                    Comman.SetLogout(false);
+                    _saveProfile(response.SelectToken("profile"));
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("APIClient", "GetStudentAuthCodeAsync", ex);
+            }
+            return false;
+        }
+
+        public async Task<List<string>> GetStudentProfile(string studentId, bool isDemo = false)
+        {
+            return await GetProfile(studentId, isDemo);
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace Solderel.Core
                 volenteerEntryFeed.ThemePrimaryBGColor = jtheme.GetWithDefault("primaryBgColor", string.Empty);
                 volenteerEntryFeed.ThemePrimaryFontColor = jtheme.GetWithDefault("primaryFontColor", string.Empty);
                 volenteerEntryFeed.ThemeMascot = jtheme.GetWithDefault("mascot", string.Empty);
-                volenteerEntryFeed.CalendarId = res.GetWithDefault("calendarId", string.Empty);
+                volenteerEntryFeed.CalendarId = CalendarId;
                 volenteerEntryFeed.FinishedPct = res.GetWithDefault("finishedPct", 0);
                 volenteerEntryFeed.NextOccurrenceFinishedPct = res.GetWithDefault("nextOccurrenceFinishedPct", 0);
                 volenteerEntryFeed.ItemCount = res.GetWithDefault("itemCount", 0);

@@ -30,6 +30,7 @@ namespace Solderel.Core
         public static bool canAddPhotos;
         public static bool GroupCanAddPhotos;
         public static List<AiMessageSuggestionsData> aiMessageSuggestionsData = new List<AiMessageSuggestionsData>();
+        public static List<AiPrompt> aiPromptslst = new List<AiPrompt>();
         public static int draftCountGroup;
         public static int templateCountGroup;
         public static int scheduledPostsCountGroup;
@@ -104,9 +105,19 @@ namespace Solderel.Core
             set { Preferences.Edit().PutBoolean("IsSetSingaporeURL", value).Apply(); }
         }
 
+        /// <summary>
+        /// The "islogout" flag of the default preferences: true until a sign-in clears it and again
+        /// once Util.Logout runs, so a failed request that has already dropped the token does not
+        /// count as a sign-out.
+        /// </summary>
         public static bool IsLogout()
         {
-            return string.IsNullOrEmpty(AuthToken);
+            return global::Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetBoolean("islogout", true);
+        }
+
+        public static void SetLogout(bool isLogout)
+        {
+            global::Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().PutBoolean("islogout", isLogout).Commit();
         }
 
         /// <summary>
@@ -159,9 +170,9 @@ namespace Solderel.Core
             }
         }
 
-        public static void MintException(string className, string methodName, Exception ex)
+        public static void MintException(string className, string clsMethod, Exception ex)
         {
-            Console.Error.WriteLine("[{0}.{1}] {2}", className, methodName, ex);
+            Console.Error.WriteLine("[{0}.{1}] {2}", className, clsMethod, ex);
         }
 
         public static void LogInsightException(Exception ex)

@@ -39,3 +39,6 @@ namespace Solderel.Core.AmazonS3Class { }
 namespace Solderel.Core.UserModel { }
 namespace Solderel.Core.UploadsUtil { }
 namespace Solderel.Core.NotificationQueue { }
+namespace Solderel.Core.Mint { }
+namespace Solderel.Core.Service { }
+namespace Solderel.Core.SegmentAnalytics.Events { }

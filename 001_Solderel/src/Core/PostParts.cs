@@ -10,6 +10,10 @@ namespace Solderel.Core
     public class PostTranslated
     {
         public string PostsId { get; set; }
+        [JsonProperty("title")]
+        public string Title { get; set; }
+        [JsonProperty("message")]
+        public string Message { get; set; }
     }
 
     public class PostData
@@ -75,8 +79,24 @@ namespace Solderel.Core
     {
     }
 
+    /// <summary>
+    /// One student's response to an assignment, as the responses list hands it to the class
+    /// student screen.
+    /// </summary>
     public class StudentRespons
     {
+        public string id { get; set; }
+        public string name { get; set; }
+        public string photo { get; set; }
+        public string coverImage { get; set; }
+        public string studentResponseStatus { get; set; }
+        public StudentResponsePost response { get; set; }
+    }
+
+    public class StudentResponsePost
+    {
+        public string id { get; set; }
+        public ZwibblerData zwibblerData { get; set; }
     }
 
     public class BehaviorSummaryPost

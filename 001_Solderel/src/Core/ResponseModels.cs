@@ -47,8 +47,14 @@ namespace Solderel.Core
     {
     }
 
+    /// <summary>
+    /// The recipient filter answer: the properties a filter row can use, and how many recipients
+    /// the sent criteria match.
+    /// </summary>
     public class FilterItemData
     {
+        public List<FilterProperty> filters { get; set; }
+        public int totalCount { get; set; }
     }
 
     public class EmailStationery
@@ -81,10 +87,13 @@ namespace Solderel.Core
 
     public class Owner
     {
+        public string id { get; set; }
+        public string name { get; set; }
     }
 
     public class Accept
     {
+        public string name { get; set; }
     }
 
     public class Tentative

@@ -146,6 +146,15 @@ namespace Solderel.Core
             return !string.IsNullOrEmpty(profileId) && Comman.Profile != null && profileId == Comman.Profile.ProfileId;
         }
 
+        /// <summary>
+        /// The signed-in user owns the event that is open (Util.calendarEntryFeed).
+        /// </summary>
+        public static bool OwnEventOwner()
+        {
+            var feed = Solderel.Android.Util.calendarEntryFeed;
+            return feed?.owner != null && IsOwnProfile(feed.owner.id);
+        }
+
         public static bool CalendarIsPTC(CalendarEntryFeedCollection feed)
         {
             return feed != null && (feed.IsParentTeacherConf || "tagPTMeeting".Equals(feed.tag));

@@ -1,6 +1,7 @@
 // The device stand-in: plays the phone for the app. It creates the app's [Application] class,
-// starts the launcher activity, keeps the activity stack and the open dialogs, shows toasts,
-// keeps the app's data folder, and takes the commands a tester types.
+// starts the launcher activity, keeps the activity stack, the open dialogs, popups and menus,
+// shows toasts and snackbars, keeps the app's data folder, and takes the commands a tester types
+// (tap, type, check, row, scroll, refresh, menu, slide, link, longtap, enter, js, back, start...).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +45,12 @@ namespace Device
             Loop = new UiLoop(Crash);
             Services[Context.ConnectivityService] = Connectivity;
             Services[Context.NotificationService] = new NotificationManager();
+            Services[Context.InputMethodService] = new Android.Views.InputMethods.InputMethodManager();
+            Services[Context.ClipboardService] = new ClipboardManager();
+            Services[Context.AudioService] = new Android.Media.AudioManager();
+            Services[Context.WindowService] = WindowManager;
+            Services[Context.JobSchedulerService] = new Android.App.Job.JobScheduler();
+            Services[Context.TelephonyService] = new Android.Telephony.TelephonyManager();
             var idFile = Path.Combine(dataDir, "device_id");
             if (!File.Exists(idFile))
             {
@@ -81,6 +88,66 @@ namespace Device
             (Intent.ActionGetContent, "com.android.gallery3d", "com.android.gallery3d.app.GalleryActivity"),
         };
         public Activity Top => Activities.LastOrDefault(a => !a.IsFinishing);
+        public IWindowManager WindowManager { get; } = new Screen.WindowManagerImpl();
+        public List<(BroadcastReceiver receiver, IntentFilter filter)> Receivers { get; } = new List<(BroadcastReceiver, IntentFilter)>();
+
+        /// <summary>Files that other apps (camera, gallery) handed the app as content:// uris, by uri.</summary>
+        public Dictionary<string, string> ContentFiles { get; } = new Dictionary<string, string>();
+
+        /// <summary>The popup menus open on the screen, the last on top.</summary>
+        public List<OpenMenu> OpenMenus { get; } = new List<OpenMenu>();
+
+        public void OpenMenu(OpenMenu menu)
+        {
+            OpenMenus.RemoveAll(m => m.Menu == menu.Menu);
+            OpenMenus.Add(menu);
+        }
+
+        /// <summary>Closes an open menu; false if it was not open.</summary>
+        public bool CloseMenu(IMenu menu) => menu != null && OpenMenus.RemoveAll(m => m.Menu == menu) > 0;
+
+        /// <summary>Shows the screen's options menu as the overflow button would.</summary>
+        public void OpenOptionsMenu(Activity activity)
+        {
+            var menu = activity.OptionsMenu ?? activity.PerformCreateOptionsMenu();
+            if (menu != null)
+            {
+                OpenMenu(new OpenMenu(menu, item => activity.PerformOptionsItemSelected(item), () => activity.OnOptionsMenuClosed(menu)));
+            }
+        }
+
+        /// <summary>An item chosen: its own listener first, then the menu's owner; a submenu opens instead.</summary>
+        public bool ChooseMenuItem(IMenu menu, DeviceMenuItem item)
+        {
+            if (!item.IsEnabled)
+            {
+                return false;
+            }
+            var open = OpenMenus.LastOrDefault(m => m.Menu == menu);
+            if (item.HasSubMenu)
+            {
+                var top = Top;
+                var owner = open?.Choose ?? (top != null && menu == top.OptionsMenu ? sub => top.PerformOptionsItemSelected(sub) : (Func<IMenuItem, bool>)null);
+                OpenMenu(new OpenMenu(item.SubMenu, sub => { Dismiss(open); return owner?.Invoke(sub) ?? false; }, null));
+                return true;
+            }
+            bool handled = item.InvokeOwnListener()
+                || (open != null ? open.Choose(item) : Top != null && menu == Top.OptionsMenu && Top.PerformOptionsItemSelected(item));
+            Dismiss(open);
+            return handled;
+        }
+
+        /// <summary>Closes an open menu after a choice, telling its owner (unless it closed itself).</summary>
+        void Dismiss(OpenMenu open)
+        {
+            if (open == null || !OpenMenus.Contains(open))
+            {
+                return;
+            }
+            open.Dismiss?.Invoke();
+            OpenMenus.Remove(open);
+        }
+
         public Dictionary<string, object> Services { get; } = new Dictionary<string, object>();
 
         static Type ResourceClass(Assembly app)
@@ -124,6 +191,9 @@ namespace Device
             {
                 Activities.Clear();
                 Dialogs.Clear();
+                Popups.Clear();
+                OpenMenus.Clear();
+                Snackbar = null;
                 lock (_preferences)
                 {
                     _preferences.Clear();
@@ -146,6 +216,18 @@ namespace Device
         }
 
         public object SystemService(string name) => Services.TryGetValue(name, out var s) ? s : null;
+
+        /// <summary>Prints a line of what the phone shows outside the screen's views (a snackbar, a billing sheet).</summary>
+        public void Log(string line) => _print(line);
+
+        /// <summary>The snackbar at the bottom of the screen and its action, if it has one.</summary>
+        public (string Text, string ActionText, Action Action)? Snackbar { get; private set; }
+
+        public void ShowSnackbar(string text, string actionText, Action action)
+        {
+            Snackbar = (text, actionText, action);
+            _print("SNACKBAR " + text + (actionText != null ? " [" + actionText + "]" : ""));
+        }
 
         public void ShowToast(string text)
         {
@@ -207,6 +289,19 @@ namespace Device
 
         public void HideDialog(Dialog dialog) => Dialogs.Remove(dialog);
 
+        /// <summary>The popup windows open on the screen, the last on top.</summary>
+        public List<PopupWindow> Popups { get; } = new List<PopupWindow>();
+
+        public void ShowPopup(PopupWindow popup)
+        {
+            if (!Popups.Contains(popup))
+            {
+                Popups.Add(popup);
+            }
+        }
+
+        public void HidePopup(PopupWindow popup) => Popups.Remove(popup);
+
         void Callbacks(Action<Application.IActivityLifecycleCallbacks> call)
         {
             foreach (var c in Application?.Callbacks.ToList() ?? new List<Application.IActivityLifecycleCallbacks>())
@@ -258,6 +353,13 @@ namespace Device
                     Callbacks(c => c.OnActivityStarted(activity));
                     activity.PerformResume();
                     Callbacks(c => c.OnActivityResumed(activity));
+                    Loop.Post(() =>
+                    {
+                        if (!activity.IsFinishing && activity.OptionsMenu == null)
+                        {
+                            activity.PerformCreateOptionsMenu();
+                        }
+                    });
                 }
                 if (previous != null && !previous.IsFinishing)
                 {
@@ -280,6 +382,8 @@ namespace Device
                 bool wasTop = Activities.LastOrDefault() == activity;
                 Activities.Remove(activity);
                 Dialogs.RemoveAll(d => d.Context == activity);
+                Popups.RemoveAll(p => p.ContentView?.Context == activity);
+                OpenMenus.RemoveAll(m => (m.Menu as DeviceMenu)?.Context == activity);
                 if (wasTop)
                 {
                     activity.PerformPause();
@@ -312,8 +416,18 @@ namespace Device
         {
             Loop.Invoke(() =>
             {
+                var menu = OpenMenus.LastOrDefault();
                 var dialog = Dialogs.LastOrDefault();
-                if (dialog != null)
+                var popup = Popups.LastOrDefault();
+                if (menu != null)
+                {
+                    Dismiss(menu);
+                }
+                else if (popup != null && popup.Focusable)
+                {
+                    popup.Dismiss();
+                }
+                else if (dialog != null)
                 {
                     dialog.OnBackPressed();
                 }
@@ -327,6 +441,11 @@ namespace Device
         /// <summary>The views a tester can reach: the top dialog's, else the current screen's.</summary>
         public IEnumerable<View> Roots()
         {
+            var popup = Popups.LastOrDefault();
+            if (popup?.ContentView != null)
+            {
+                yield return popup.ContentView;
+            }
             var dialog = Dialogs.LastOrDefault();
             if (dialog?.ContentView != null)
             {
@@ -349,13 +468,80 @@ namespace Device
                     return view;
                 }
             }
+            if (!idName.StartsWith("android:") && !ResourceTable.HasName("Id", idName))
+            {
+                return Find("android:" + idName);
+            }
             throw new InvalidOperationException("no view " + idName + " on this screen");
+        }
+
+        /// <summary>The shown view whose text is exactly this, such as a tab or a menu row.</summary>
+        public View FindText(string text)
+        {
+            foreach (var root in Roots())
+            {
+                var view = Screen.Walk(root).OfType<TextView>().FirstOrDefault(v => v.IsShown && v.Text == text);
+                if (view != null)
+                {
+                    return view;
+                }
+            }
+            throw new InvalidOperationException("no view showing \"" + text + "\" on this screen");
         }
 
         public Type ActivityType(string name)
         {
             return AppAssembly.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && (t.Name == name || t.FullName == name))
                 ?? throw new InvalidOperationException("no activity " + name);
+        }
+
+        static int Number(string[] parts, int index)
+        {
+            var words = string.Join(" ", parts.Skip(index)).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            return words.Length > 0 && int.TryParse(words[0], out var n) ? n : throw new InvalidOperationException("a number is needed");
+        }
+
+        IRowsView Rows(string idName) => Find(idName) as IRowsView ?? throw new InvalidOperationException(idName + " is not a list");
+
+        /// <summary>Chooses the item with that id name from the top open menu, else from the screen's options menu ("home" is the up arrow).</summary>
+        void ChooseMenu(string idName)
+        {
+            int id = idName == "home" || idName == "android:home" ? global::Android.Resource.Id.Home : ResourceTable.IdOf("Id", idName);
+            var open = OpenMenus.LastOrDefault();
+            IMenu menu = open?.Menu ?? Top?.OptionsMenu ?? Top?.PerformCreateOptionsMenu();
+            if (id == global::Android.Resource.Id.Home && open == null && Top != null)
+            {
+                var home = new DeviceMenu(Top).Add(0, id, 0, new Java.Lang.String("Navigate up"));
+                if (!Top.PerformOptionsItemSelected(home))
+                {
+                    Top.OnBackPressed();
+                }
+                return;
+            }
+            var item = (id == 0 ? null : menu?.FindItem(id)) as DeviceMenuItem
+                ?? throw new InvalidOperationException("no menu item " + idName + " in " + (open != null ? "the open menu" : "this screen's options menu"));
+            if (!item.IsVisible)
+            {
+                throw new InvalidOperationException("menu item " + idName + " is hidden");
+            }
+            ChooseMenuItem(menu, item);
+        }
+
+        /// <summary>A tap on the Nth link (clickable span) of a text view; without LinkMovementMethod the tap goes to the text view itself, as on a phone.</summary>
+        static void TapLink(TextView text, int index)
+        {
+            if (!(text.MovementMethod is Android.Text.Method.LinkMovementMethod))
+            {
+                text.PerformClick();
+                return;
+            }
+            var spans = (text.TextFormatted as Android.Text.SpannableString)?.Spans ?? (text.TextFormatted as Android.Text.SpannableStringBuilder)?.Spans;
+            var links = spans?.Select(s => s.what).OfType<Android.Text.Style.ClickableSpan>().ToList() ?? new List<Android.Text.Style.ClickableSpan>();
+            if (index < 0 || index >= links.Count)
+            {
+                throw new InvalidOperationException("no link " + index + " in that text (it has " + links.Count + ")");
+            }
+            links[index].OnClick(text);
         }
 
         /// <summary>Runs one command line and waits until the app is quiet.</summary>
@@ -368,6 +554,12 @@ namespace Device
             }
             switch (parts[0])
             {
+                case "tap" when parts.Length > 1 && parts[1] == "snackbar":
+                    Loop.Invoke(() => (Snackbar?.Action ?? throw new InvalidOperationException("no snackbar action on the screen"))());
+                    break;
+                case "tap" when parts[1].StartsWith("\""):
+                    Loop.Invoke(() => FindText(line.Trim().Substring(3).Trim().Trim('"')).PerformClick());
+                    break;
                 case "tap":
                     Loop.Invoke(() => Find(parts[1]).PerformClick());
                     break;
@@ -375,7 +567,55 @@ namespace Device
                     Loop.Invoke(() => ((TextView)Find(parts[1])).Text = parts.Length > 2 ? parts[2] : string.Empty);
                     break;
                 case "check":
-                    Loop.Invoke(() => ((CompoundButton)Find(parts[1])).Toggle());
+                    Loop.Invoke(() => ((CompoundButton)Find(parts[1])).PerformClick());
+                    break;
+                case "row":
+                    Loop.Invoke(() => Rows(parts[1]).TapRow(Number(parts, 2)));
+                    break;
+                case "scroll":
+                    if (parts.Length > 2)
+                    {
+                        Loop.Invoke(() => Rows(parts[1]).ScrollTo(Number(parts, 2)));
+                    }
+                    else
+                    {
+                        Loop.Invoke(() =>
+                        {
+                            var view = Find(parts[1]);
+                            if (view is IRowsView rows)
+                            {
+                                rows.ScrollToEnd();
+                            }
+                            else
+                            {
+                                view.ScrollTo(view.ScrollX, 100000);
+                            }
+                        });
+                    }
+                    break;
+                case "refresh":
+                    Loop.Invoke(() => (Find(parts[1]) as IRefreshable ?? throw new InvalidOperationException(parts[1] + " can't be pulled to refresh")).PullToRefresh());
+                    break;
+                case "menu":
+                    Loop.Invoke(() => ChooseMenu(parts[1]));
+                    break;
+                case "slide":
+                    Loop.Invoke(() => ((SeekBar)Find(parts[1])).Slide(Number(parts, 2)));
+                    break;
+                case "link":
+                    Loop.Invoke(() => TapLink((TextView)Find(parts[1]), parts.Length > 2 ? Number(parts, 2) : 0));
+                    break;
+                case "longtap":
+                    Loop.Invoke(() => Find(parts[1]).PerformLongClick());
+                    break;
+                case "enter":
+                    Loop.Invoke(() => ((TextView)Find(parts[1])).PressActionKey());
+                    break;
+                case "js":
+                    var call = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    var target = call[2].Split('.', 2);
+                    var web = Loop.Invoke(() => Find(call[1]) as Android.Webkit.WebView ?? throw new InvalidOperationException(call[1] + " is not a web view"));
+                    web.CallJavascriptInterface(target[0], target[1], call.Skip(3).ToArray());
                     break;
                 case "back":
                     Back();

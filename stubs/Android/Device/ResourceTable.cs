@@ -1,5 +1,6 @@
 // Part of the device stand-in: finds the app's resources by id through its Resource class and
-// reads them from the resource files that the build copies next to the app.
+// reads them from the resource files that the build copies next to the app (layouts, menus,
+// strings, colours, arrays, dimensions, integers).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +22,9 @@ namespace Device
         readonly Dictionary<string, string> _strings = new Dictionary<string, string>();
         readonly Dictionary<string, string> _colors = new Dictionary<string, string>();
         readonly Dictionary<string, string[]> _arrays = new Dictionary<string, string[]>();
+        readonly Dictionary<string, string> _dimens = new Dictionary<string, string>();
+        readonly Dictionary<string, string> _integers = new Dictionary<string, string>();
+        static readonly Dictionary<int, string> FrameworkIds = typeof(global::Android.Resource.Id).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => (int)f.GetValue(null), f => "android:" + f.Name.ToLowerInvariant());
         readonly string _dir;
         static readonly Dictionary<string, Type> _viewTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 
@@ -52,6 +56,9 @@ namespace Device
                             case "string": _strings[name] = Unescape(e.Value); break;
                             case "color": _colors[name] = e.Value.Trim(); break;
                             case "string-array": _arrays[name] = e.Elements("item").Select(i => Resolve(Unescape(i.Value))).ToArray(); break;
+                            case "dimen": _dimens[name] = e.Value.Trim(); break;
+                            case "integer":
+                            case "bool": _integers[name] = e.Value.Trim(); break;
                         }
                     }
                 }
@@ -60,7 +67,63 @@ namespace Device
 
         static string Unescape(string s) => s.Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\n", "\n");
 
-        public string Name(string kind, int id) => _names.TryGetValue(kind, out var m) && m.TryGetValue(id, out var n) ? n : null;
+        /// <summary>The name of a resource id; the framework's own view ids are named "android:button1" and so on.</summary>
+        public string Name(string kind, int id)
+        {
+            if (_names.TryGetValue(kind, out var m) && m.TryGetValue(id, out var n))
+            {
+                return n;
+            }
+            return kind == "Id" && FrameworkIds.TryGetValue(id, out var f) ? f : null;
+        }
+
+        public bool HasName(string kind, string name) => _names.TryGetValue(kind, out var m) && m.ContainsValue(name);
+
+        /// <summary>"package:kind/name", as Resources.GetResourceName gives it.</summary>
+        public string FullName(int id)
+        {
+            foreach (var kv in _names)
+            {
+                if (kv.Value.TryGetValue(id, out var n))
+                {
+                    return Phone.Current.PackageName + ":" + kv.Key.ToLowerInvariant() + "/" + n;
+                }
+            }
+            return null;
+        }
+
+        public float? Dimension(int id)
+        {
+            var name = Name("Dimension", id);
+            if (name == null || !_dimens.TryGetValue(name, out var v))
+            {
+                return null;
+            }
+            var m = Regex.Match(Resolve(v), @"^(-?[\d.]+)(dp|dip|sp|px|pt)?$");
+            if (!m.Success)
+            {
+                return null;
+            }
+            var n = float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+            var metrics = new DisplayMetrics();
+            switch (m.Groups[2].Value)
+            {
+                case "px": return n;
+                case "sp": return n * metrics.ScaledDensity;
+                case "pt": return n * metrics.Xdpi / 72;
+                default: return n * metrics.Density;
+            }
+        }
+
+        public int Integer(int id)
+        {
+            var name = Name("Integer", id) ?? Name("Boolean", id);
+            if (name == null || !_integers.TryGetValue(name, out var v))
+            {
+                throw new Android.Content.Res.Resources.NotFoundException("Resource ID #0x" + id.ToString("x"));
+            }
+            return v == "true" ? 1 : v == "false" ? 0 : int.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
+        }
 
         public int IdOf(string kind, string name)
         {
@@ -87,6 +150,11 @@ namespace Device
 
         public Android.Graphics.Color Color(int id)
         {
+            var framework = global::Android.Resource.Color.Value(id);
+            if (framework != null)
+            {
+                return framework.Value;
+            }
             var name = Name("Color", id);
             return name != null && _colors.TryGetValue(name, out var c) ? Android.Graphics.Color.ParseColor(Resolve(c)) : Android.Graphics.Color.Black;
         }
@@ -124,9 +192,80 @@ namespace Device
             return InflateFile(context, name);
         }
 
+        /// <summary>The resource file of that name in the folder, whatever the case of its name (aapt saw it lower-cased).</summary>
+        string FileOf(string folder, string name)
+        {
+            var dir = Path.Combine(_dir, folder);
+            var exact = Path.Combine(dir, name + ".xml");
+            if (File.Exists(exact) || !Directory.Exists(dir))
+            {
+                return exact;
+            }
+            return Directory.GetFiles(dir, "*.xml").FirstOrDefault(f => Path.GetFileNameWithoutExtension(f).Equals(name, StringComparison.OrdinalIgnoreCase)) ?? exact;
+        }
+
+        /// <summary>Fills a menu from menu/NAME.xml: items, groups (their items get the group's id) and submenus.</summary>
+        public void InflateMenu(Context context, int menuId, Device.DeviceMenu menu)
+        {
+            var name = Name("Menu", menuId) ?? throw new InvalidOperationException("no menu with id " + menuId);
+            var path = FileOf("menu", name);
+            if (!File.Exists(path))
+            {
+                throw new FileNotFoundException("menu " + name + " is missing", path);
+            }
+            AddMenuItems(menu, XDocument.Load(path).Root, 0);
+        }
+
+        void AddMenuItems(Device.DeviceMenu menu, XElement parent, int groupId)
+        {
+            foreach (var e in parent.Elements())
+            {
+                switch (e.Name.LocalName)
+                {
+                    case "group":
+                        var gid = (string)e.Attribute(AndroidNs + "id");
+                        AddMenuItems(menu, e, gid == null ? 0 : IdOf("Id", gid.Split('/')[1]));
+                        if ((string)e.Attribute(AndroidNs + "visible") == "false")
+                        {
+                            menu.SetGroupVisible(gid == null ? 0 : IdOf("Id", gid.Split('/')[1]), false);
+                        }
+                        break;
+                    case "item":
+                        var id = (string)e.Attribute(AndroidNs + "id");
+                        int itemId = id == null ? 0 : IdOf("Id", id.Split('/')[1]);
+                        int order = int.TryParse((string)e.Attribute(AndroidNs + "orderInCategory"), out var o) ? o : 0;
+                        var title = Resolve((string)e.Attribute(AndroidNs + "title"));
+                        var sub = e.Element("menu");
+                        IMenuItem item;
+                        if (sub != null)
+                        {
+                            var subMenu = (Device.DeviceMenu)menu.AddSubMenu(groupId, itemId, order, new Java.Lang.String(title));
+                            AddMenuItems(subMenu, sub, 0);
+                            item = ((ISubMenu)subMenu).Item;
+                        }
+                        else
+                        {
+                            item = menu.Add(groupId, itemId, order, new Java.Lang.String(title));
+                        }
+                        item.SetVisible((string)e.Attribute(AndroidNs + "visible") != "false");
+                        item.SetEnabled((string)e.Attribute(AndroidNs + "enabled") != "false");
+                        item.SetCheckable((string)e.Attribute(AndroidNs + "checkable") == "true" || (string)parent.Attribute(AndroidNs + "checkableBehavior") is "single" or "all");
+                        item.SetChecked((string)e.Attribute(AndroidNs + "checked") == "true");
+                        var icon = (string)e.Attribute(AndroidNs + "icon");
+                        if (icon != null && icon.Contains('/'))
+                        {
+                            item.SetIcon(IdOf("Drawable", icon.Split('/')[1]));
+                        }
+                        var show = ((string)e.Attributes().FirstOrDefault(a => a.Name.LocalName == "showAsAction") ?? "never").Split('|');
+                        item.SetShowAsAction(show.Aggregate(ShowAsAction.Never, (acc, f) => acc | (f == "ifRoom" ? ShowAsAction.IfRoom : f == "always" ? ShowAsAction.Always : f == "withText" ? ShowAsAction.WithText : f == "collapseActionView" ? ShowAsAction.CollapseActionView : ShowAsAction.Never)));
+                        break;
+                }
+            }
+        }
+
         View InflateFile(Context context, string name)
         {
-            var path = Path.Combine(_dir, "layout", name.ToLowerInvariant() + ".xml");
+            var path = FileOf("layout", name);
             if (!File.Exists(path))
             {
                 throw new FileNotFoundException("layout " + name + " is missing", path);
@@ -172,7 +311,12 @@ namespace Device
                 {
                     Build(context, c).ForEach(group.AddView);
                 }
+                if (view is RadioGroup radios && (string)e.Attribute(AndroidNs + "checkedButton") is string checkedButton)
+                {
+                    radios.Check(IdOf("Id", checkedButton.Split('/')[1]));
+                }
             }
+            view.FinishInflate();
             result.Add(view);
             return result;
         }
@@ -210,6 +354,53 @@ namespace Device
             {
                 button.Checked = true;
             }
+            if (view is TextView field)
+            {
+                var inputType = (string)e.Attribute(AndroidNs + "inputType") ?? string.Empty;
+                if (inputType.Contains("Password") && !inputType.Contains("VisiblePassword") || (string)e.Attribute(AndroidNs + "password") == "true")
+                {
+                    field.TransformationMethod = Android.Text.Method.PasswordTransformationMethod.Instance;
+                }
+                if (int.TryParse((string)e.Attribute(AndroidNs + "maxLines"), out var maxLines))
+                {
+                    field.SetMaxLines(maxLines);
+                }
+            }
+            if (view is LinearLayout linear && (string)e.Attribute(AndroidNs + "orientation") is string orientation)
+            {
+                linear.Orientation = orientation == "vertical" ? Orientation.Vertical : Orientation.Horizontal;
+            }
+            if ((string)e.Attribute(AndroidNs + "entries") is string entries && entries.StartsWith("@") && entries.Contains('/'))
+            {
+                var items = _arrays.TryGetValue(entries.Split('/')[1], out var a) ? a : new string[0];
+                var rows = items.Select(i => (object)new Java.Lang.String(i)).ToList();
+                if (view is Spinner spinner)
+                {
+                    var adapter = new ArrayAdapter(view.Context, global::Android.Resource.Layout.SimpleSpinnerItem, rows);
+                    adapter.SetDropDownViewResource(global::Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                    spinner.Adapter = adapter;
+                }
+                else if (view is ListView entryList)
+                {
+                    entryList.Adapter = new ArrayAdapter(view.Context, global::Android.Resource.Layout.SimpleListItem1, rows);
+                }
+            }
+            if (view is ImageView image && (string)e.Attribute(AndroidNs + "src") is string src && src.StartsWith("@") && src.Contains('/'))
+            {
+                var kind = src.TrimStart('@', '+').Split('/')[0];
+                image.SetImageResource(IdOf(char.ToUpperInvariant(kind[0]) + kind.Substring(1), src.Split('/')[1]));
+            }
+            if (view is ProgressBar bar)
+            {
+                if (int.TryParse((string)e.Attribute(AndroidNs + "max"), out var max))
+                {
+                    bar.Max = max;
+                }
+                if (int.TryParse((string)e.Attribute(AndroidNs + "progress"), out var progress))
+                {
+                    bar.Progress = progress;
+                }
+            }
         }
 
         static Type ViewType(string tag)
@@ -218,6 +409,18 @@ namespace Device
             {
                 if (_viewTypes.Count == 0)
                 {
+                    // The app's libraries (AndroidX, Material, the bindings) may not be loaded yet
+                    // when the first layout names one of their views.
+                    foreach (var name in Phone.Current?.AppAssembly.GetReferencedAssemblies() ?? new AssemblyName[0])
+                    {
+                        try
+                        {
+                            Assembly.Load(name);
+                        }
+                        catch (Exception ex) when (ex is FileNotFoundException || ex is BadImageFormatException || ex is FileLoadException)
+                        {
+                        }
+                    }
                     foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
                     {
                         Type[] types;
@@ -246,7 +449,12 @@ namespace Device
                         return type;
                     }
                 }
-                return null;
+                // A support-library or Java package name (android.support.v7.widget.RecyclerView,
+                // com.prolificinteractive.materialcalendarview.MaterialCalendarView): the one view
+                // class with that simple name.
+                var simple = tag.Substring(tag.LastIndexOf('.') + 1);
+                var named = _viewTypes.Values.Distinct().Where(t => t.Name.Equals(simple, StringComparison.OrdinalIgnoreCase)).ToList();
+                return named.Count == 1 ? named[0] : null;
             }
         }
 

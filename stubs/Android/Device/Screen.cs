@@ -1,5 +1,6 @@
 // Part of the device stand-in: prints the current screen as text, the activity, its visible
-// view tree and any open dialog on top.
+// view tree (list rows are the lists' children), any open dialog on top, and the options menu and
+// open popup menus with their items.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -10,6 +11,11 @@ namespace Device
 {
     public static class Screen
     {
+        internal sealed class WindowManagerImpl : Java.Lang.Object, IWindowManager
+        {
+            public Display DefaultDisplay { get; } = new Display();
+        }
+
         public static IEnumerable<View> Walk(View root)
         {
             yield return root;
@@ -44,7 +50,45 @@ namespace Device
                     Print(phone, dialog.ContentView, 0, sb);
                 }
             }
+            foreach (var popup in phone.Popups.Where(p => p.IsShowing && p.ContentView != null))
+            {
+                sb.AppendLine("== popup");
+                Print(phone, popup.ContentView, 0, sb);
+            }
+            if (top?.OptionsMenu != null && top.OptionsMenu.HasVisibleItems && !phone.OpenMenus.Any(m => m.Menu == top.OptionsMenu))
+            {
+                sb.AppendLine("== options menu");
+                PrintMenu(phone, top.OptionsMenu, 1, sb);
+            }
+            foreach (var menu in phone.OpenMenus)
+            {
+                sb.AppendLine("== menu");
+                PrintMenu(phone, menu.Menu as DeviceMenu, 1, sb);
+            }
             return sb.ToString();
+        }
+
+        static void PrintMenu(Phone phone, DeviceMenu menu, int depth, StringBuilder sb)
+        {
+            foreach (var item in menu?.Items.Where(i => i.IsVisible) ?? Enumerable.Empty<DeviceMenuItem>())
+            {
+                sb.Append(new string(' ', depth * 2)).Append("MenuItem");
+                var id = phone.ResourceTable.Name("Id", item.ItemId);
+                if (id != null)
+                {
+                    sb.Append(" #").Append(id);
+                }
+                sb.Append(" \"").Append(item.Title).Append('"');
+                if (item.IsCheckable)
+                {
+                    sb.Append(item.IsChecked ? " [x]" : " [ ]");
+                }
+                if (!item.IsEnabled)
+                {
+                    sb.Append(" (disabled)");
+                }
+                sb.AppendLine();
+            }
         }
 
         static void Print(Phone phone, View view, int depth, StringBuilder sb)
@@ -63,20 +107,25 @@ namespace Device
             {
                 if (text.Text.Length > 0)
                 {
-                    sb.Append(" \"").Append(text.Text.Replace("\n", "\\n")).Append('"');
+                    var shown = text.TransformationMethod is Android.Text.Method.PasswordTransformationMethod ? new string('•', text.Text.Length) : text.Text;
+                    sb.Append(" \"").Append(shown.Replace("\n", "\\n")).Append('"');
                 }
                 else if (!string.IsNullOrEmpty(text.Hint))
                 {
                     sb.Append(" hint=\"").Append(text.Hint).Append('"');
                 }
             }
-            if (view is CompoundButton button)
+            if (view is ICheckable button)
             {
                 sb.Append(button.Checked ? " [x]" : " [ ]");
             }
             if (!view.Enabled)
             {
                 sb.Append(" (disabled)");
+            }
+            if (view is TextView field && !string.IsNullOrEmpty(field.Error))
+            {
+                sb.Append(" error=\"").Append(field.Error).Append('"');
             }
             sb.AppendLine();
             if (view is ViewGroup group)
@@ -87,5 +136,19 @@ namespace Device
                 }
             }
         }
+    }
+
+    /// <summary>A view whose rows the device can tap and scroll (list views, recycler views).</summary>
+    public interface IRowsView
+    {
+        void TapRow(int position);
+        void ScrollToEnd();
+        void ScrollTo(int position);
+    }
+
+    /// <summary>A view the user can pull down to refresh.</summary>
+    public interface IRefreshable
+    {
+        void PullToRefresh();
     }
 }

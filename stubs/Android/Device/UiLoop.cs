@@ -2,6 +2,8 @@
 // SynchronizationContext, so posts and await continuations come back to it.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 
@@ -60,9 +62,14 @@ namespace Device
         public void Post(Action action) => Post(_ => action(), null);
 
         /// <summary>Runs later; a short delay counts as pending work, so the device waits for it.</summary>
-        public void PostDelayed(Action action, long delayMillis)
+        public void PostDelayed(Action action, long delayMillis) => PostDelayed(action, delayMillis, delayMillis <= 3000);
+
+        /// <summary>
+        /// Runs later; counted work makes the device wait for it before the next command. Things
+        /// that happen in real time on a phone (a clip playing to its end) are not counted.
+        /// </summary>
+        public void PostDelayed(Action action, long delayMillis, bool counted)
         {
-            bool counted = delayMillis <= 3000;
             if (counted)
             {
                 Interlocked.Increment(ref _pending);
@@ -124,12 +131,46 @@ namespace Device
         public override SynchronizationContext CreateCopy() => this;
 
         /// <summary>Waits until no work is queued or running and the loop has been quiet for a moment.</summary>
+        static int _requests;
+
+        /// <summary>Counts the HTTP requests under way, so the device also waits for the network.</summary>
+        static UiLoop()
+        {
+            DiagnosticListener.AllListeners.Subscribe(new RequestCounter());
+        }
+
+        sealed class RequestCounter : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                {
+                    listener.Subscribe(this, name => name.StartsWith("System.Net.Http.HttpRequestOut"));
+                }
+            }
+
+            public void OnNext(KeyValuePair<string, object> value)
+            {
+                if (value.Key.EndsWith(".Start"))
+                {
+                    Interlocked.Increment(ref _requests);
+                }
+                else if (value.Key.EndsWith(".Stop"))
+                {
+                    Interlocked.Decrement(ref _requests);
+                }
+            }
+
+            public void OnCompleted() { }
+            public void OnError(Exception error) { }
+        }
+
         public void WaitIdle(int quietMillis = 150, int maxMillis = 20000)
         {
             var start = Environment.TickCount64;
             while (Environment.TickCount64 - start < maxMillis)
             {
-                if (Volatile.Read(ref _pending) <= 0 && Volatile.Read(ref _operations) <= 0
+                if (Volatile.Read(ref _pending) <= 0 && Volatile.Read(ref _operations) <= 0 && Volatile.Read(ref _requests) <= 0
                     && Environment.TickCount64 - Interlocked.Read(ref _lastActivity) >= quietMillis)
                 {
                     return;

@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using Solderel.Core;
+
+namespace Solderel.Android
+{
+    /// <summary>
+    /// The calendar tab's list of upcoming events: a row per day, then that day's events. The
+    /// stored days show at once; the server's feed from today replaces them, and later days are
+    /// added a page at a time. Tapping an event opens it in CalendarEventActivity.
+    /// </summary>
+    public class CommunitiesEventsNewAdapter : BaseAdapter<CalandarEventItem>
+    {
+        Activity _activity;
+        List<CalandarEventItem> items = new List<CalandarEventItem>();
+        ListView _list;
+        bool noMoreEvents;
+
+        /// <summary>
+        /// Counts the reloads from today, so a next page that a reload overtook isn't taken for the end.
+        /// </summary>
+        int reloads;
+
+        public CommunitiesEventsNewAdapter(Activity activity)
+        {
+            _activity = activity;
+            try
+            {
+                ShowStoredDays();
+                Reload();
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("CommunitiesEventsNewAdapter", "CommunitiesEventsNewAdapter", ex);
+            }
+        }
+
+        public override CalandarEventItem this[int position] => items[position];
+
+        public override int Count => items.Count;
+
+        public override long GetItemId(int position) => position;
+
+        public override int ViewTypeCount => 3;
+
+        public override int GetItemViewType(int position) => items[position].header ? 0 : items[position].footer ? 2 : 1;
+
+        /// <summary>
+        /// Shows the stored days, then (fromServer) reloads the feed from today.
+        /// </summary>
+        public async Task LoadDataAsync(bool fromServer = true)
+        {
+            try
+            {
+                ShowStoredDays();
+                if (!fromServer || Comman.Profile == null || !Comman.IsNetworkAvailable)
+                {
+                    return;
+                }
+                noMoreEvents = false;
+                reloads++;
+                await APIClient.Instance.GetEventsAfterAsync(Comman.Profile.ProfileId, DateTime.Now.Date, Comman.RenameTimeZone(""), null, true, null, Util.IsDemo);
+                ShowStoredDays();
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("CommunitiesEventsNewAdapter", "LoadDataAsync", ex);
+            }
+        }
+
+        /// <summary>
+        /// reload: the feed again from today (an answer to an invitation changed it); otherwise
+        /// the next page, from the day after the last day shown.
+        /// </summary>
+        public async Task LoadMoreEvents(bool reload)
+        {
+            try
+            {
+                if (reload)
+                {
+                    await LoadDataAsync();
+                    return;
+                }
+                var last = items.Where(x => x.header).Select(x => x.EventDate).LastOrDefault();
+                if (noMoreEvents || last == null || Comman.Profile == null || !Comman.IsNetworkAvailable)
+                {
+                    return;
+                }
+                var before = items.Count(x => x.header);
+                var reloadsBefore = reloads;
+                var next = DateTime.ParseExact(last, "yyyy-MM-dd", CultureInfo.InvariantCulture).AddDays(1);
+                if (!await APIClient.Instance.GetEventsAfterAsync(Comman.Profile.ProfileId, next, Comman.RenameTimeZone(""), null, false, null, Util.IsDemo))
+                {
+                    return;
+                }
+                ShowStoredDays();
+                noMoreEvents = reloadsBefore == reloads && items.Count(x => x.header) == before;
+                if (noMoreEvents)
+                {
+                    ShowStoredDays();
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("CommunitiesEventsNewAdapter", "LoadMoreEvents", ex);
+            }
+        }
+
+        public void Instance_CalendarEventCreatedOrUpdated(string calendarEntryId)
+        {
+            Reload();
+        }
+
+        public void Instance_EventUpdateInvite(string calendarEntryId, string status)
+        {
+            Reload();
+        }
+
+        public void Instance_CalendarEventDeleted(string calendarEntryId, string day)
+        {
+            Reload();
+        }
+
+        void Reload()
+        {
+            if (Util.IsActivityNotFinished(_activity))
+            {
+                _activity.RunOnUiThread(async () => await LoadDataAsync());
+            }
+        }
+
+        /// <summary>
+        /// The stored days from today on, as day rows and event rows; a last row says when there
+        /// is nothing (more) to come.
+        /// </summary>
+        void ShowStoredDays()
+        {
+            var today = DateTime.Now.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            var rows = new List<CalandarEventItem>();
+            foreach (var day in SQLClient.Instance.GetCalendarEntryFeedNew(null, false, Util.IsDemo).Where(x => string.CompareOrdinal(x.Day, today) >= 0).GroupBy(x => x.Day))
+            {
+                var events = day.SelectMany(x => x.Collections ?? new List<CalendarEntryFeedCollection>()).GroupBy(x => x.id).Select(x => x.First()).ToList();
+                if (events.Count == 0)
+                {
+                    continue;
+                }
+                rows.Add(new CalandarEventItem { header = true, EventDate = day.Key });
+                rows.AddRange(events.Select(x => new CalandarEventItem { EventDate = day.Key, CollectionItem = x }));
+            }
+            if (rows.Count == 0 || noMoreEvents)
+            {
+                rows.Add(new CalandarEventItem { footer = true });
+            }
+            items = rows;
+            NotifyDataSetChanged();
+        }
+
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            View view = null;
+            try
+            {
+                if (parent is ListView list && list != _list)
+                {
+                    _list = list;
+                    _list.ItemClick += List_ItemClick;
+                }
+                var item = items[position];
+                if (item.header)
+                {
+                    view = _activity.LayoutInflater.Inflate(Resource.Layout.row_calendar_day, parent, false);
+                    var date = DateTime.ParseExact(item.EventDate, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    view.FindViewById<TextView>(Resource.Id.txtCalendarDay).Text = date == DateTime.Today
+                        ? _activity.Resources.GetString(Resource.String.today)
+                        : date == DateTime.Today.AddDays(1) ? _activity.Resources.GetString(Resource.String.tomorrow) : date.ToString("dddd, MMM d", CultureInfo.InvariantCulture);
+                }
+                else if (item.footer)
+                {
+                    view = _activity.LayoutInflater.Inflate(Resource.Layout.row_calendar_footer, parent, false);
+                    view.FindViewById<TextView>(Resource.Id.txtCalendarFooter).Text = items.Count == 1
+                        ? _activity.Resources.GetString(Resource.String.calendar_no_upcoming_events)
+                        : _activity.Resources.GetString(Resource.String.calendar_no_more_events);
+                }
+                else
+                {
+                    view = _activity.LayoutInflater.Inflate(Resource.Layout.row_calendar_event, parent, false);
+                    var entry = item.CollectionItem;
+                    view.FindViewById<TextView>(Resource.Id.txtEventTitle).Text = entry.title;
+                    var start = Comman.GetDateFromString(entry.ScheduleStartDate).ToLocalTime();
+                    var end = Comman.GetDateFromString(entry.ScheduleEndDate).ToLocalTime();
+                    view.FindViewById<TextView>(Resource.Id.txtEventTime).Text = entry.ScheduleAllDay
+                        ? "All day"
+                        : start.ToString("h:mm tt", CultureInfo.InvariantCulture) + " - " + end.ToString("h:mm tt", CultureInfo.InvariantCulture);
+                    view.FindViewById<TextView>(Resource.Id.txtEventTag).Text = entry.EventTagText;
+                    view.FindViewById<TextView>(Resource.Id.txtEventCalendar).Text = entry.calendarName;
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("CommunitiesEventsNewAdapter", "GetView", ex);
+            }
+            return view ?? new View(_activity);
+        }
+
+        /// <summary>
+        /// The event screen reads the event from Util.calendarEntryFeed.
+        /// </summary>
+        void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        {
+            try
+            {
+                var position = e.Position - _list.HeaderViewsCount;
+                if (position < 0 || position >= items.Count || items[position].CollectionItem == null)
+                {
+                    return;
+                }
+                Util.calendarEntryFeed = items[position].CollectionItem;
+                _activity.StartActivity(new Intent(_activity, typeof(CalendarEventActivity)));
+                _activity.OverridePendingTransition(Resource.Animation.right_in, Resource.Animation.left_out);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("CommunitiesEventsNewAdapter", "List_ItemClick", ex);
+            }
+        }
+    }
+}
