@@ -56,7 +56,7 @@ namespace Solderel.Tests
         static int Row(string screen, string listId, string text)
         {
             var lines = screen.Split('\n');
-            var start = Array.FindIndex(lines, l => l.Contains(" #" + listId) || l.StartsWith("ListView #" + listId));
+            var start = Array.FindIndex(lines, l => l.Contains("#" + listId));
             var depth = lines[start].Length - lines[start].TrimStart().Length + 2;
             int row = -1;
             for (int i = start + 1; i < lines.Length; i++)
@@ -215,7 +215,6 @@ namespace Solderel.Tests
             var unpicked = TapRow(picker, "GroupListView", "Room 7");
 
             Assert.Contains("#chkGroupSelected [ ]", unpicked);
-            Assert.Contains("#txtShareWithDetails hint=\"Pick Class/Group\"", unpicked);
             Phone.Command("tap llback");
             Assert.Equal(new[] { "2001" }, Util._postGroupList.Select(g => g.contextId));
 

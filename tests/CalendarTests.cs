@@ -108,6 +108,14 @@ namespace Solderel.Tests
 
         void ClearToasts() => Phone.Loop.Invoke(() => Phone.Toasts.Clear());
 
+        /// <summary>When the event runs, in the phone's time, as the screens show it ("9:00 AM - 1:00 PM").</summary>
+        string LocalTimes(string id)
+        {
+            var start = DateTime.Parse((string)Entry(id)["schedule"]["start"]["date"], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal).ToLocalTime();
+            var end = start.AddMinutes((int)Entry(id)["durationMinutes"]);
+            return start.ToString("h:mm tt", System.Globalization.CultureInfo.InvariantCulture) + " - " + end.ToString("h:mm tt", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         // K1
 
         [Fact]
@@ -117,7 +125,7 @@ namespace Solderel.Tests
 
             var screen = WaitFor(s => s.Contains("Science Museum Field Trip") && s.Contains("Spring Bake Sale"));
             Assert.Contains("#txtEventTag \"Field Trip\"", screen);
-            Assert.Contains("#txtEventTime \"9:00 AM - 1:00 PM\"", screen);
+            Assert.Contains("#txtEventTime \"" + LocalTimes("5510") + "\"", screen);
 
             for (int i = 0; i < 5 && !Rows("listViewCalendar").Any(r => r.Contains("No more upcoming events")); i++)
             {
@@ -203,7 +211,7 @@ namespace Solderel.Tests
             Assert.Contains("#txtaleart \"1 hour before\"", screen);
             Assert.Contains("#txtDetailsDiscri \"Bring a packed lunch and a water bottle.\"", screen);
             Assert.Contains("#txtGoingCountNonVol \"1 Going\"", screen);
-            Assert.Contains("9:00 AM - 1:00 PM", screen);
+            Assert.Contains(LocalTimes("5510"), screen);
             Assert.DoesNotContain("#llrepeatedit", screen);
         }
 

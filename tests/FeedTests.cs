@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Views;
@@ -34,10 +33,25 @@ namespace Solderel.Tests
 
         JsonObject Stored(string table, string id) => _device.Start.Store.Find(table, id);
 
-        string OpenFeed(string profileId)
+        /// <summary>
+        /// Signs the user in on a phone with the network and nothing (dialog, menu, popup) left
+        /// open by an earlier test.
+        /// </summary>
+        void SignIn(string profileId)
         {
+            Phone.Loop.Invoke(() =>
+            {
+                Phone.Dialogs.ToList().ForEach(d => d.Dismiss());
+                Phone.Popups.ToList().ForEach(p => p.Dismiss());
+                Phone.OpenMenus.Clear();
+            });
             _device.SignIn(profileId);
             Phone.Command("network on");
+        }
+
+        string OpenFeed(string profileId)
+        {
+            SignIn(profileId);
             return Phone.Command("start MainActivity");
         }
 
@@ -97,7 +111,11 @@ namespace Solderel.Tests
                 Assert.Contains("\"" + tab + "\"", screen);
             }
             Assert.Contains("#lstHomeFeed", screen);
+
+            screen = Phone.Command("tap imgMenu");
             Assert.Contains("#txtDrawerName \"Dana Reyes\"", screen);
+            Assert.Contains("#txtMenuTitle \"Room 7\"", screen);
+            Assert.Contains("#txtMenuTitle \"Lincoln PTA\"", screen);
         }
 
         [Fact]
@@ -143,8 +161,18 @@ namespace Solderel.Tests
             Assert.Contains("2 · Liked", FindRow("Welcome back to Room 7"));
             Assert.True(SQLClient.Instance.GetPostsById("4001").Like);
 
-            Assert.True(Phone.Loop.Invoke(() => APIClient.Instance.PostCommentAsync("4001", "Thank you!")).Result);
-            Phone.Command("screen");
+            Assert.StartsWith("== UpdatePostCommentsActivity", TapInRow("Welcome back to Room 7", "llComments"));
+            Phone.Command("tap btnSendComment");
+            Assert.Contains("Please write a comment first.", Phone.Toasts);
+            Phone.Command("type edtComment Thank you!");
+            Assert.Contains("\"Dana Reyes: Thank you!\"", Phone.Command("tap btnSendComment"));
+            Assert.Equal(3, (int)Stored("posts", "4001")["commentcount"]);
+
+            var diag = Phone.Loop.Invoke(() => "menus " + Phone.OpenMenus.Count + " popups " + string.Join(",", Phone.Popups.Select(p => p.Focusable + "/" + p.IsShowing)) + " dialog " + Phone.TopDialog + " dialogs " + string.Join(",", Phone.Dialogs.Select(d => d.GetType().Name + d.IsShowing)));
+            var before = Phone.Loop.Invoke(() => string.Join(",", Phone.Activities.Skip(Phone.Activities.Count - 4).Select(a => a.GetType().Name + (a.IsFinishing ? "(f)" : ""))));
+            var backScreen = Phone.Command("back");
+            var after = Phone.Loop.Invoke(() => string.Join(",", Phone.Activities.Skip(Phone.Activities.Count - 4).Select(a => a.GetType().Name + (a.IsFinishing ? "(f)" : ""))));
+            Assert.True(backScreen.StartsWith("== MainActivity"), diag + "\nBEFORE " + before + "\nAFTER " + after);
             Assert.Contains("3 Comments", FindRow("Welcome back to Room 7"));
         }
 
@@ -290,8 +318,7 @@ namespace Solderel.Tests
         [Fact]
         public void ScheduledPostsListAndCountFollowADeletion()
         {
-            _device.SignIn("1001");
-            Phone.Command("network on");
+            SignIn("1001");
 
             var screen = Phone.Command("start PostScheduledActivity GroupId=1001");
 
@@ -336,8 +363,7 @@ namespace Solderel.Tests
         [Fact]
         public void NotificationCentreShowsATabPerKind()
         {
-            _device.SignIn("1001");
-            Phone.Command("network on");
+            SignIn("1001");
 
             var screen = Phone.Command("start NotificationCenterActivity");
 
@@ -350,8 +376,7 @@ namespace Solderel.Tests
         [Fact]
         public void ProfileSlidesAndSlideshowPagersMapTheirPages()
         {
-            _device.SignIn("1001");
-            Phone.Command("network on");
+            SignIn("1001");
 
             var screen = Phone.Command("start MemberDetailsActivity MemberName=Maya");
             Assert.Contains("#txtMemberName \"Maya\"", screen);
@@ -388,8 +413,7 @@ namespace Solderel.Tests
         [Fact]
         public void AwardCategoriesAreTabsAndUndoFollowsThePendingAwards()
         {
-            _device.SignIn("1002");
-            Phone.Command("network on");
+            SignIn("1002");
 
             var screen = Phone.Command("start StudentActivitiesActivity GroupId=2001 StudentName=Maya");
 

@@ -282,7 +282,16 @@ namespace Android.Content
         public SharedPreferences(string path)
         {
             _path = path;
-            _values = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+            Reload();
+        }
+
+        /// <summary>Reads the file again, dropping what is only in memory (as a restarted app would).</summary>
+        public void Reload()
+        {
+            lock (_lock)
+            {
+                _values = File.Exists(_path) ? JObject.Parse(File.ReadAllText(_path)) : new JObject();
+            }
         }
 
         T Get<T>(string key, T defValue)
@@ -428,7 +437,8 @@ namespace Android.Content
         public long GetLongExtra(string name, long defaultValue) => Extras.GetLong(name, defaultValue);
         public double GetDoubleExtra(string name, double defaultValue) => Extras.GetDouble(name, defaultValue);
         public string[] GetStringArrayExtra(string name) => Extras.GetStringArray(name);
-        public IList<string> GetStringArrayListExtra(string name) => Extras.Get(name) as IList<string>;
+        /// <summary>A list put as a list; a text given on the device's start command ("a,b") is split at commas.</summary>
+        public IList<string> GetStringArrayListExtra(string name) => Extras.Get(name) as IList<string> ?? (Extras.Get(name) is string text ? new List<string>(text.Split(',')) : null);
         public Bundle GetBundleExtra(string name) => Extras.GetBundle(name);
     }
 }

@@ -69,7 +69,10 @@ namespace Device
                 Directory.Delete(dataDir, true);
             }
             bool newPhone = !Directory.Exists(dataDir);
-            using var start = new Start(dataDir, Console.WriteLine);
+            // What the app writes to the console goes to the log (standard error), as on a phone.
+            var screen = Console.Out;
+            Console.SetOut(Console.Error);
+            using var start = new Start(dataDir, screen.WriteLine);
             var stored = start.Phone.Preferences(start.Phone.PackageName).GetString("Profile", string.Empty);
             if (!signedOut && (profileId != null || newPhone || stored.Length > 0))
             {
@@ -80,19 +83,19 @@ namespace Device
                 start.Phone.Preferences(start.Phone.PackageName).Edit().Remove("AuthToken").Remove("Profile").Commit();
                 start.Phone.Preferences(start.Phone.PackageName + "_preferences").Edit().PutBoolean("islogout", true).Commit();
             }
-            Console.WriteLine("server " + start.ServerUrl + ", app data " + dataDir);
+            screen.WriteLine("server " + start.ServerUrl + ", app data " + dataDir);
             start.Phone.Boot();
-            Console.Write(start.Phone.Command("screen"));
+            screen.Write(start.Phone.Command("screen"));
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
                 try
                 {
-                    Console.Write(start.Phone.Command(line));
+                    screen.Write(start.Phone.Command(line));
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("ERROR " + (ex.InnerException ?? ex).Message);
+                    screen.WriteLine("ERROR " + (ex.InnerException ?? ex).Message);
                 }
             }
         }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
-using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using Newtonsoft.Json.Linq;

@@ -24,16 +24,17 @@ namespace Solderel.Android
         bool noMoreEvents;
 
         /// <summary>
-        /// Counts the reloads from today, so a next page that a reload overtook isn't taken for the end.
+        /// The days shown, by "yyyy-MM-dd". A next page is added to them, so another list's load
+        /// from today (which replaces the stored days) doesn't take it off this one.
         /// </summary>
-        int reloads;
+        SortedDictionary<string, List<CalendarEntryFeedCollection>> days = new SortedDictionary<string, List<CalendarEntryFeedCollection>>(StringComparer.Ordinal);
 
         public CommunitiesEventsNewAdapter(Activity activity)
         {
             _activity = activity;
             try
             {
-                ShowStoredDays();
+                ShowStoredDays(true);
                 Reload();
             }
             catch (Exception ex)
@@ -59,15 +60,14 @@ namespace Solderel.Android
         {
             try
             {
-                ShowStoredDays();
+                ShowStoredDays(false);
                 if (!fromServer || Comman.Profile == null || !Comman.IsNetworkAvailable)
                 {
                     return;
                 }
                 noMoreEvents = false;
-                reloads++;
                 await APIClient.Instance.GetEventsAfterAsync(Comman.Profile.ProfileId, DateTime.Now.Date, Comman.RenameTimeZone(""), null, true, null, Util.IsDemo);
-                ShowStoredDays();
+                ShowStoredDays(true);
             }
             catch (Exception ex)
             {
@@ -88,24 +88,18 @@ namespace Solderel.Android
                     await LoadDataAsync();
                     return;
                 }
-                var last = items.Where(x => x.header).Select(x => x.EventDate).LastOrDefault();
+                var last = days.Keys.LastOrDefault();
                 if (noMoreEvents || last == null || Comman.Profile == null || !Comman.IsNetworkAvailable)
                 {
                     return;
                 }
-                var before = items.Count(x => x.header);
-                var reloadsBefore = reloads;
                 var next = DateTime.ParseExact(last, "yyyy-MM-dd", CultureInfo.InvariantCulture).AddDays(1);
                 if (!await APIClient.Instance.GetEventsAfterAsync(Comman.Profile.ProfileId, next, Comman.RenameTimeZone(""), null, false, null, Util.IsDemo))
                 {
                     return;
                 }
-                ShowStoredDays();
-                noMoreEvents = reloadsBefore == reloads && items.Count(x => x.header) == before;
-                if (noMoreEvents)
-                {
-                    ShowStoredDays();
-                }
+                noMoreEvents = string.CompareOrdinal(StoredDays().Keys.LastOrDefault(), last) <= 0;
+                ShowStoredDays(false);
             }
             catch (Exception ex)
             {
@@ -137,22 +131,46 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// The stored days from today on, as day rows and event rows; a last row says when there
-        /// is nothing (more) to come.
+        /// The stored days from today on, with their events.
         /// </summary>
-        void ShowStoredDays()
+        SortedDictionary<string, List<CalendarEntryFeedCollection>> StoredDays()
         {
             var today = DateTime.Now.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
-            var rows = new List<CalandarEventItem>();
+            var stored = new SortedDictionary<string, List<CalendarEntryFeedCollection>>(StringComparer.Ordinal);
             foreach (var day in SQLClient.Instance.GetCalendarEntryFeedNew(null, false, Util.IsDemo).Where(x => string.CompareOrdinal(x.Day, today) >= 0).GroupBy(x => x.Day))
             {
                 var events = day.SelectMany(x => x.Collections ?? new List<CalendarEntryFeedCollection>()).GroupBy(x => x.id).Select(x => x.First()).ToList();
-                if (events.Count == 0)
+                if (events.Count > 0)
                 {
-                    continue;
+                    stored[day.Key] = events;
                 }
+            }
+            return stored;
+        }
+
+        /// <summary>
+        /// Shows the stored days (replace: only those; otherwise added to the days shown) as day
+        /// rows and event rows; a last row says when there is nothing (more) to come.
+        /// </summary>
+        void ShowStoredDays(bool replace)
+        {
+            var stored = StoredDays();
+            if (replace)
+            {
+                days = stored;
+            }
+            else
+            {
+                foreach (var day in stored)
+                {
+                    days[day.Key] = day.Value;
+                }
+            }
+            var rows = new List<CalandarEventItem>();
+            foreach (var day in days)
+            {
                 rows.Add(new CalandarEventItem { header = true, EventDate = day.Key });
-                rows.AddRange(events.Select(x => new CalandarEventItem { EventDate = day.Key, CollectionItem = x }));
+                rows.AddRange(day.Value.Select(x => new CalandarEventItem { EventDate = day.Key, CollectionItem = x }));
             }
             if (rows.Count == 0 || noMoreEvents)
             {

@@ -84,6 +84,7 @@ namespace Solderel.Android
                     // in use goes.
                     await Util.Logout(true, false);
                     Comman.AuthToken = profile.ProfileAuthToken;
+                    Comman.SetLogout(false);
                     Comman.Profile = new Profile { ProfileId = profile.ProfileId, DisplayName = profile.DisplayName };
                     await APIClient.Instance.RefreshProfileAsync();
                     progressDialog.Dismiss();

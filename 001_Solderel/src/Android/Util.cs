@@ -953,7 +953,9 @@ namespace Solderel.Android
             var files = new List<UploadVideoPhotoFile>();
             try
             {
-                var uri = data?.Data;
+                // A camera capture comes back without data; its photo is where AddPhotoDialog asked
+                // the camera to write it.
+                var uri = data?.Data ?? AddPhotoDialog.selectedImageUri;
                 if (uri == null)
                 {
                     return files;

@@ -196,7 +196,10 @@ namespace Device
                 Snackbar = null;
                 lock (_preferences)
                 {
-                    _preferences.Clear();
+                    foreach (var preferences in _preferences.Values)
+                    {
+                        preferences.Reload();
+                    }
                 }
             });
             Boot();
@@ -318,6 +321,10 @@ namespace Device
                 if (intent.Component == null)
                 {
                     ExternalIntents.Add(intent);
+                    if (caller != null && requestCode >= 0)
+                    {
+                        PendingResult = (intent, caller, requestCode);
+                    }
                     var target = intent.Extras.Get(Intent.ExtraIntent) as Intent;
                     _print("INTENT " + intent.Action + " " + intent.Data + (target != null ? " (" + target.Action + " " + target.Type + ")" : ""));
                     return;
@@ -417,7 +424,7 @@ namespace Device
             Loop.Invoke(() =>
             {
                 var menu = OpenMenus.LastOrDefault();
-                var dialog = Dialogs.LastOrDefault();
+                var dialog = TopDialog;
                 var popup = Popups.LastOrDefault();
                 if (menu != null)
                 {
@@ -438,6 +445,54 @@ namespace Device
             });
         }
 
+        /// <summary>An intent another app (the gallery, the camera) was asked to answer.</summary>
+        public (Intent intent, Activity caller, int requestCode)? PendingResult { get; private set; }
+
+        /// <summary>The device's gallery: a picture it holds (a PNG it makes once, or the given file).</summary>
+        public string GalleryPicture(string name = null)
+        {
+            var dir = Path.Combine(ExternalDir, "DCIM");
+            Directory.CreateDirectory(dir);
+            var path = Path.Combine(dir, name ?? "IMG_0001.png");
+            if (!File.Exists(path))
+            {
+                var bitmap = Android.Graphics.Bitmap.CreateBitmap(64, 48, Android.Graphics.Bitmap.Config.Argb8888);
+                bitmap.EraseColor(Android.Graphics.Color.ParseColor("#2A9FD8"));
+                using (var file = File.Create(path))
+                {
+                    bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+                }
+            }
+            return path;
+        }
+
+        /// <summary>
+        /// The other app answers: the gallery with the picked picture, the camera by writing its
+        /// photo where the app asked; ok=false is the user backing out.
+        /// </summary>
+        public void AnswerPending(bool ok, string picture = null)
+        {
+            var pending = PendingResult ?? throw new InvalidOperationException("no other app is open");
+            PendingResult = null;
+            var target = pending.intent.Extras.Get(Intent.ExtraIntent) as Intent ?? pending.intent;
+            Intent data = null;
+            if (ok && target.Action == Android.Provider.MediaStore.ActionImageCapture)
+            {
+                var output = target.Extras.Get(Android.Provider.MediaStore.ExtraOutput)?.ToString();
+                var path = output?.Contains("/root/") == true ? output.Substring(output.IndexOf("/root/") + 5) : output?.Replace("file://", "");
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.Copy(GalleryPicture(picture), path, true);
+            }
+            else if (ok)
+            {
+                data = new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(GalleryPicture(picture))));
+            }
+            Loop.Post(() => pending.caller.PerformActivityResult(pending.requestCode, ok ? Result.Ok : Result.Canceled, data));
+        }
+
+        /// <summary>The dialog on top of the current screen, if any.</summary>
+        public Dialog TopDialog => Dialogs.LastOrDefault(d => d.IsShowing && (d.Context == Top || !(d.Context is Activity)));
+
         /// <summary>The views a tester can reach: the top dialog's, else the current screen's.</summary>
         public IEnumerable<View> Roots()
         {
@@ -446,7 +501,7 @@ namespace Device
             {
                 yield return popup.ContentView;
             }
-            var dialog = Dialogs.LastOrDefault();
+            var dialog = TopDialog;
             if (dialog?.ContentView != null)
             {
                 yield return dialog.ContentView;
@@ -617,8 +672,15 @@ namespace Device
                     var web = Loop.Invoke(() => Find(call[1]) as Android.Webkit.WebView ?? throw new InvalidOperationException(call[1] + " is not a web view"));
                     web.CallJavascriptInterface(target[0], target[1], call.Skip(3).ToArray());
                     break;
+                case "back" when PendingResult?.caller == Top:
+                    AnswerPending(false);
+                    break;
                 case "back":
                     Back();
+                    break;
+                case "pick":
+                case "photo":
+                    AnswerPending(true, parts.Length > 1 ? parts[1] : null);
                     break;
                 case "start":
                     var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);

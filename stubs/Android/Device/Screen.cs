@@ -42,7 +42,7 @@ namespace Device
             {
                 Print(phone, top.ContentView, 0, sb);
             }
-            foreach (var dialog in phone.Dialogs.Where(d => d.IsShowing))
+            foreach (var dialog in phone.Dialogs.Where(d => d.IsShowing && (d.Context == top || !(d.Context is Android.App.Activity))))
             {
                 sb.AppendLine("== dialog " + dialog.GetType().Name + (dialog.Title != null ? " \"" + dialog.Title + "\"" : ""));
                 if (dialog.ContentView != null)
