@@ -22,8 +22,6 @@ namespace Solderel.Tests
         public AccountTests(DeviceFixture device)
         {
             _device = device;
-            // A test that restarted the app leaves Settings on the preference copy from before.
-            Settings.Instance = null;
         }
 
         /// <summary>Shows a dialog on the running screen, as its host would, and returns the screen.</summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
-using Android.App;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
@@ -168,11 +167,7 @@ namespace Solderel.Tests
             Assert.Contains("\"Dana Reyes: Thank you!\"", Phone.Command("tap btnSendComment"));
             Assert.Equal(3, (int)Stored("posts", "4001")["commentcount"]);
 
-            var diag = Phone.Loop.Invoke(() => "menus " + Phone.OpenMenus.Count + " popups " + string.Join(",", Phone.Popups.Select(p => p.Focusable + "/" + p.IsShowing)) + " dialog " + Phone.TopDialog + " dialogs " + string.Join(",", Phone.Dialogs.Select(d => d.GetType().Name + d.IsShowing)));
-            var before = Phone.Loop.Invoke(() => string.Join(",", Phone.Activities.Skip(Phone.Activities.Count - 4).Select(a => a.GetType().Name + (a.IsFinishing ? "(f)" : ""))));
-            var backScreen = Phone.Command("back");
-            var after = Phone.Loop.Invoke(() => string.Join(",", Phone.Activities.Skip(Phone.Activities.Count - 4).Select(a => a.GetType().Name + (a.IsFinishing ? "(f)" : ""))));
-            Assert.True(backScreen.StartsWith("== MainActivity"), diag + "\nBEFORE " + before + "\nAFTER " + after);
+            Assert.StartsWith("== MainActivity", Phone.Command("back"));
             Assert.Contains("3 Comments", FindRow("Welcome back to Room 7"));
         }
 
@@ -233,10 +228,7 @@ namespace Solderel.Tests
 
             Assert.Contains("#txtSelectFileType", TapInRow("Add a picture of Maya", "imgProfilePictureUpdatePhoto"));
             Phone.Command("tap txtBrowse");
-            var picture = System.IO.Path.Combine(Phone.FilesDir, "maya.png");
-            System.IO.File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
-            Phone.Loop.Invoke(() => Phone.Top.PerformActivityResult(1000, Result.Ok, new Intent().SetData(global::Android.Net.Uri.Parse("file://" + picture))));
-            Phone.Command("screen");
+            Phone.Command("pick maya.png");
 
             Assert.Contains("Successfully updated profile picture", Phone.Toasts);
             Assert.False(string.IsNullOrEmpty((string)Stored("profiles", "1101")["photoid"]));
@@ -259,10 +251,7 @@ namespace Solderel.Tests
 
             TapInRow("Add a profile picture", "imgProfilePictureUpdatePhoto");
             Phone.Command("tap txtBrowse");
-            var picture = System.IO.Path.Combine(Phone.FilesDir, "sam.png");
-            System.IO.File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
-            Phone.Loop.Invoke(() => Phone.Top.PerformActivityResult(1000, Result.Ok, new Intent().SetData(global::Android.Net.Uri.Parse("file://" + picture))));
-            Phone.Command("screen");
+            Phone.Command("pick sam.png");
 
             Assert.Contains("Unable to upload the file. Please try again.", Phone.Toasts);
             Assert.NotNull(FindRow("Add a profile picture"));

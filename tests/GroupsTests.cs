@@ -115,10 +115,7 @@ namespace Solderel.Tests
             Assert.Contains("#txtRemoveProfilePic", screen);
 
             Phone.Command("tap txtUploadNewPhoto");
-            var picture = System.IO.Path.Combine(Phone.FilesDir, "face.png");
-            System.IO.File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
-            Phone.Loop.Invoke(() => Phone.Top.PerformActivityResult(1000, Result.Ok, new Intent().SetData(global::Android.Net.Uri.Parse("file://" + picture))));
-            Assert.StartsWith("== CropImage", Phone.Command("screen"));
+            Assert.StartsWith("== CropImage", Phone.Command("pick"));
             Phone.Command("tap btnCropSave");
 
             Assert.Contains("Successfully updated profile picture", Phone.Toasts);
@@ -189,7 +186,29 @@ namespace Solderel.Tests
             Assert.Contains("#textViewTitle \"Mascot Options\"", screen);
             Assert.DoesNotContain("#tvRemovePhoto", screen);
             Assert.DoesNotContain("#textViewTitle", Phone.Command("tap textViewCancel"));
-            Assert.Contains("#textViewTitle \"Cover Photo Options\"", Phone.Command("tap txtEditCoverPhoto"));
+
+            screen = Phone.Command("tap txtEditCoverPhoto");
+            Assert.Contains("#textViewTitle \"Cover Photo Options\"", screen);
+            Assert.DoesNotContain("#tvRemovePhoto", screen);
+            Phone.Command("tap tvPhotoLibrary");
+            Assert.StartsWith("== CropImage", Phone.Command("pick"));
+            screen = Phone.Command("tap btnCropSave");
+            Assert.Contains("Cover photo updated", Phone.Toasts);
+            Assert.Contains("#txtCoverPhotoState \"Cover photo set\"", screen);
+            Assert.StartsWith("http", (string)Stored("groups", "3201")["coverUrl"]);
+
+            Phone.Command("tap txtEditCoverPhoto");
+            screen = Phone.Command("tap tvRemovePhoto");
+            Assert.Contains("Cover photo removed", Phone.Toasts);
+            Assert.Contains("#txtCoverPhotoState \"No cover photo\"", screen);
+            Assert.Equal(string.Empty, (string)Stored("groups", "3201")["coverUrl"]);
+
+            Phone.Command("tap txtEditMascot");
+            Phone.Command("tap tvTakePhoto");
+            Assert.StartsWith("== CropImage", Phone.Command("photo"));
+            screen = Phone.Command("tap btnCropSave");
+            Assert.Contains("Mascot updated", Phone.Toasts);
+            Assert.Contains("#txtMascotState \"Mascot set\"", screen);
         }
 
         [Fact]

@@ -188,6 +188,7 @@ namespace Solderel.Tests
                 var screen = Start("RecipientFilterActivity", ("GroupId", "2001"), ("IsFromDashbordMessage", true), ("lstDashboardFilter", properties), ("offset", "0"), ("nextPage", "10"));
                 Assert.Contains("Message Filter", screen);
                 Assert.DoesNotContain("#txt_done", screen);
+                var filter = Phone.Top;
 
                 Phone.Command("row spnFilterOperator 1");
                 Phone.Command("type edtFilterValue field trip");
@@ -195,7 +196,7 @@ namespace Solderel.Tests
 
                 Assert.Equal(new[] { "6504", "6501" }, page["collection"].Select(m => (string)m["id"]));
                 Assert.True(Comman.IsNotLoadAllTab);
-                Assert.False(OnFilterScreen);
+                Assert.True(filter.IsFinishing);
             }
             finally
             {

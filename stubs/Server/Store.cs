@@ -33,7 +33,7 @@ namespace StubServer
 
         public JsonObject Data { get; }
         public ConcurrentDictionary<string, byte[]> Blobs { get; } = new ConcurrentDictionary<string, byte[]>();
-        long _nextId = 5000;
+        long _nextId = 100000;
 
         /// <summary>A fresh id for a record the server creates.</summary>
         public string NewId() => System.Threading.Interlocked.Increment(ref _nextId).ToString();

@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Provider;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
@@ -145,7 +144,7 @@ namespace Solderel.Android
             try
             {
                 dialogAction.Dismiss();
-                StartActivityForResult(new Intent(MediaStore.ActionImageCapture), PickPhotoRequest);
+                PermissionManager.TakePhoto(this);
             }
             catch (Exception ex)
             {
@@ -186,26 +185,28 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// A picked picture (request 1000) goes to the crop screen; the cropped one (request 1024)
-        /// is uploaded and becomes the cover photo or the mascot, as the menu was opened for.
+        /// A picked picture, or the camera's photo in AddPhotoDialog.selectedImageUri (request
+        /// 1000), goes to the crop screen; the cropped one (request 1024) is uploaded and becomes
+        /// the cover photo or the mascot, as the menu was opened for.
         /// </summary>
         protected override async void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
             try
             {
-                if (resultCode != Result.Ok || data == null)
+                if (resultCode != Result.Ok)
                 {
                     return;
                 }
-                if (requestCode == PickPhotoRequest && data.Data != null)
+                var picked = data?.Data ?? AddPhotoDialog.selectedImageUri;
+                if (requestCode == PickPhotoRequest && picked != null)
                 {
                     var intent = new Intent(this, typeof(CropImage));
-                    intent.PutExtra("image-path", data.Data.Path);
+                    intent.PutExtra("image-path", picked.Path);
                     intent.PutExtra("scale", true);
                     StartActivityForResult(intent, CropPhotoRequest);
                 }
-                else if (requestCode == CropPhotoRequest && !string.IsNullOrWhiteSpace(data.GetStringExtra("Path")))
+                else if (requestCode == CropPhotoRequest && !string.IsNullOrWhiteSpace(data?.GetStringExtra("Path")))
                 {
                     bool isMascot = IsMascot;
                     using (var dialog = Util.GetProgressDialog(this, "Please wait ..."))
