@@ -103,7 +103,6 @@ namespace Solderel.Tests
         string FiltersJson(string groupId) => new JsonArray(Rows("groupFilters").Where(f => (string)f["groupId"] == groupId)
             .Select(f => (JsonNode)new JsonObject { ["name"] = (string)f["name"], ["criteria"] = f["criteria"].DeepClone() }).ToArray()).ToJsonString();
 
-        bool OnFilterScreen => Phone.Top?.GetType().Name == "RecipientFilterActivity";
 
         void PickRole(string value)
         {
@@ -118,6 +117,7 @@ namespace Solderel.Tests
             await SignInAsTeacher();
             var screen = Start("RecipientFilterActivity", ("GroupId", "2001"), ("GroupDisplayname", "Room 7"), ("lstFilterData", FiltersJson("2001")));
             Assert.Contains("Recipient Filter(Room 7)", screen);
+            var filter = Phone.Top;
 
             PickRole("Parent");
             screen = Phone.Command("tap btnApply");
@@ -131,7 +131,7 @@ namespace Solderel.Tests
             var names = Rows("groupFilters").Where(f => (string)f["groupId"] == "2001").Select(f => (string)f["name"]).ToList();
             Assert.Equal(new[] { "Room 7 parents", "Joined this spring", "Room 7 families" }, names);
             Assert.Contains("Room 7 families", SQLClient.Instance.GetGroupById("2001").DynamicFilterslist.Select(f => f.name));
-            Assert.False(OnFilterScreen);
+            Assert.True(filter.IsFinishing);
         }
 
         [Fact]

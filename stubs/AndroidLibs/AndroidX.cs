@@ -512,14 +512,14 @@ namespace AndroidX.ViewPager.Widget
             if (_adapter is AndroidX.Fragment.App.FragmentStatePagerAdapter fragments)
             {
                 var fragment = (AndroidX.Fragment.App.Fragment)_shown;
-                fragments.Manager.ShowPage(fragment, this);
                 fragment.UserVisibleHint = true;
+                fragments.Manager.ShowPage(fragment, this);
             }
             else if (_adapter is AndroidX.Fragment.App.FragmentPagerAdapter kept)
             {
                 var fragment = (AndroidX.Fragment.App.Fragment)_shown;
-                kept.Manager.ShowPage(fragment, this);
                 fragment.UserVisibleHint = true;
+                kept.Manager.ShowPage(fragment, this);
             }
             _adapter.SetPrimaryItem(this, _current, _shown);
             _adapter.FinishUpdate(this);
