@@ -7,6 +7,7 @@ using Android.App;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
+using Newtonsoft.Json.Linq;
 using Solderel.Core;
 
 namespace Solderel.Android
@@ -22,6 +23,7 @@ namespace Solderel.Android
         List<CalandarEventItem> items = new List<CalandarEventItem>();
         ListView _list;
         bool noMoreEvents;
+        Task loading = Task.CompletedTask;
 
         /// <summary>
         /// The days shown, by "yyyy-MM-dd". A next page is added to them, so another list's load
@@ -56,7 +58,27 @@ namespace Solderel.Android
         /// <summary>
         /// Shows the stored days, then (fromServer) reloads the feed from today.
         /// </summary>
-        public async Task LoadDataAsync(bool fromServer = true)
+        public Task LoadDataAsync(bool fromServer = true) => InTurn(() => LoadFromTodayAsync(fromServer));
+
+        /// <summary>
+        /// reload: the feed again from today (an answer to an invitation changed it); otherwise
+        /// the next page, from the day after the last day shown.
+        /// </summary>
+        public Task LoadMoreEvents(bool reload) => reload ? LoadDataAsync() : InTurn(LoadNextPageAsync);
+
+        /// <summary>
+        /// The list's loads run one after another, so a reload from today never lands while a
+        /// page is loading.
+        /// </summary>
+        Task InTurn(Func<Task> load) => loading = AfterAsync(loading, load);
+
+        static async Task AfterAsync(Task previous, Func<Task> load)
+        {
+            await previous;
+            await load();
+        }
+
+        async Task LoadFromTodayAsync(bool fromServer)
         {
             try
             {
@@ -76,30 +98,35 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// reload: the feed again from today (an answer to an invitation changed it); otherwise
-        /// the next page, from the day after the last day shown.
+        /// The next page is added from the server's answer itself, and an empty page means there
+        /// are no more events; the stored days may meanwhile have been replaced by another list's
+        /// reload from today.
         /// </summary>
-        public async Task LoadMoreEvents(bool reload)
+        async Task LoadNextPageAsync()
         {
             try
             {
-                if (reload)
-                {
-                    await LoadDataAsync();
-                    return;
-                }
                 var last = days.Keys.LastOrDefault();
                 if (noMoreEvents || last == null || Comman.Profile == null || !Comman.IsNetworkAvailable)
                 {
                     return;
                 }
                 var next = DateTime.ParseExact(last, "yyyy-MM-dd", CultureInfo.InvariantCulture).AddDays(1);
-                if (!await APIClient.Instance.GetEventsAfterAsync(Comman.Profile.ProfileId, next, Comman.RenameTimeZone(""), null, false, null, Util.IsDemo))
+                var timeStamp = (int)next.ToUniversalTime().Subtract(new DateTime(1970, 1, 1)).TotalSeconds;
+                var page = await APIClient.Instance.GetDataAsync(string.Format("{0}/calendarEntryFeed?startDate={1}000&tz={2}", Comman.Profile.ProfileId, timeStamp, Comman.RenameTimeZone("")), Util.IsDemo);
+                if (!page.HasValues)
                 {
                     return;
                 }
-                noMoreEvents = string.CompareOrdinal(StoredDays().Keys.LastOrDefault(), last) <= 0;
-                ShowStoredDays(false);
+                var pageDays = page.GetWithDefault("collection", new JArray()).OfType<JObject>()
+                    .Select(x => new CalendarEntryFeedNew { IsDemo = Util.IsDemo, Day = x.GetWithDefault("day", string.Empty), strCollection = x.GetWithDefault("collection", new JArray()).ToString() }).ToList();
+                noMoreEvents = pageDays.Count == 0;
+                SQLClient.Instance.SaveMySignUp(pageDays);
+                foreach (var day in pageDays.Where(x => x.Collections?.Count > 0))
+                {
+                    days[day.Day] = day.Collections;
+                }
+                ShowDays();
             }
             catch (Exception ex)
             {
@@ -149,8 +176,7 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// Shows the stored days (replace: only those; otherwise added to the days shown) as day
-        /// rows and event rows; a last row says when there is nothing (more) to come.
+        /// Shows the stored days: only those (replace), or added to the days shown.
         /// </summary>
         void ShowStoredDays(bool replace)
         {
@@ -166,6 +192,15 @@ namespace Solderel.Android
                     days[day.Key] = day.Value;
                 }
             }
+            ShowDays();
+        }
+
+        /// <summary>
+        /// The days shown as day rows and event rows; a last row says when there is nothing
+        /// (more) to come.
+        /// </summary>
+        void ShowDays()
+        {
             var rows = new List<CalandarEventItem>();
             foreach (var day in days)
             {
