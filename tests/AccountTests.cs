@@ -143,8 +143,9 @@ namespace Solderel.Tests
         [Fact]
         public void ASavedAccountThatIsSignedInSwitchesToIt()
         {
+            Settings.Instance.lstSwitchProfile = null;
+            _device.SignIn("1002");
             _device.SignOut();
-            SaveAccounts(new SwitchProfile { ProfileId = "1002", DisplayName = "Omar Haddad", ProfileAuthToken = _device.Start.Store.IssueSession("1002") });
             try
             {
                 _device.Phone.Command("start StartupScreenActivity");
@@ -246,7 +247,8 @@ namespace Solderel.Tests
         public void TheAssistantDraftsAPostFromASuggestedPrompt()
         {
             _device.SignIn("1002");
-            OnUi(() => APIClient.Instance.GetAiPromptsAsync()).Wait();
+            Comman.aiPromptslst.Clear();
+            _device.Phone.Command("start MainActivity");
             var screen = _device.Phone.Command("start AiAssistanceActivity title=Assistant GroupId=2001");
             Assert.Contains("#txtAiHeaderTitle \"Assistant\"", screen);
             Assert.Contains("#txtAiPromptTitle \"Class field trip\"", screen);
@@ -523,9 +525,10 @@ namespace Solderel.Tests
             try
             {
                 _device.Phone.Loop.Invoke(() => PermissionManager.TakePhoto(_device.Phone.Top));
-                _device.Phone.Command("screen");
+                var screen = _device.Phone.Command("screen");
                 Assert.Equal(intents, _device.Phone.ExternalIntents.Count);
-                Assert.Equal(PermissionManager.OpenCameraType.TakePhoto, PermissionManager.SelectedOpenCameraType);
+                Assert.Contains("== dialog NotificationTroubleshootConfirmationDialog", screen);
+                Assert.Contains("camera", screen);
             }
             finally
             {

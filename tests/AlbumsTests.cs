@@ -103,17 +103,16 @@ namespace Solderel.Tests
 
         static readonly string[] StoragePermissions = { global::Android.Manifest.Permission.ReadMediaImages, global::Android.Manifest.Permission.ReadMediaVideo, global::Android.Manifest.Permission.ReadExternalStorage, global::Android.Manifest.Permission.WriteExternalStorage };
 
-        /// <summary>The user allowed the app's storage access before; taken back when the test ends.</summary>
+        /// <summary>The user allows the app's storage access when the app first asks; taken back when the test ends.</summary>
         void WithStorageAllowed(Action test)
         {
-            var added = StoragePermissions.Where(Phone.GrantedPermissions.Add).ToList();
             try
             {
                 test();
             }
             finally
             {
-                added.ForEach(p => Phone.GrantedPermissions.Remove(p));
+                StoragePermissions.ToList().ForEach(p => Phone.GrantedPermissions.Remove(p));
             }
         }
 

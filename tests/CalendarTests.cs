@@ -189,9 +189,12 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public void SomeoneWithoutEventsIsToldThereAreNone()
+        public void AfterASignOutSomeoneWithoutEventsIsToldThereAreNone()
         {
-            SQLClient.Instance.DeleteMySignUpByCalendarId(null, false, false);
+            OpenTab("1001", "Calendar");
+            Phone.Command("tap imgDrawerProfile");
+            Phone.Command("tap txtSignout");
+            Assert.StartsWith("== LoginActivity", Phone.Command("tap \"Yes\""));
             OpenTab("1005", "Calendar");
 
             WaitFor(s => s.Contains("#txtCalendarFooter \"No upcoming events\""));

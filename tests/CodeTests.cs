@@ -1,5 +1,4 @@
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using Solderel.Android;
 using Solderel.Core;
 using Xunit;
@@ -60,19 +59,25 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public void AScannedCodeIsRoutedLikeATypedOne()
+        public void AScannedStudentCodeListsTheClassesNamesOnAFreshPhone()
         {
+            SQLClient.Instance.DeleteClassStudentByGroupId("2001");
             _device.Phone.Command("start QrCodeEnterCodeActivity");
             _device.Phone.Command("tap \"Scan QR Code\"");
 
-            Assert.StartsWith("== StudentNameActivity", _device.Phone.Command("camera MAYA7"));
+            var screen = _device.Phone.Command("camera MAYA7");
+            Assert.StartsWith("== StudentNameActivity", screen);
+            Assert.Contains("#txtClassname \"Room 7\"", screen);
+            Assert.Contains("\"Maya Reyes\"", screen);
         }
 
         [Fact]
         public void ATeacherScansAStudentBadgeAgainstTheLocalRoster()
         {
             _device.SignIn("1002");
-            APIClient.Instance.InsertClassStudent(new JObject { { "status", "success" }, { "data", new JObject { { "collection", new JArray(new JObject { { "id", "1101" }, { "displayName", "Maya Reyes" } }) } } } }, "2001");
+            SQLClient.Instance.DeleteClassStudentByGroupId("2001");
+            _device.Phone.Command("start MainActivity");
+            _device.Phone.Command("start GroupMainActivity GroupId=2001");
             _device.Phone.Command("start QrCodeEnterCodeActivity GroupId=2001 IsFromBarcodeScan=true");
 
             var unknown = _device.Phone.Command("camera 9999");

@@ -4,6 +4,8 @@ using Device;
 using Solderel.Core;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Solderel.Tests
 {
     /// <summary>

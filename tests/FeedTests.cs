@@ -222,16 +222,21 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public void ProfilePicturePromptTakesAPhotoForAChildOrIsSkipped()
+        public void ProfilePicturePromptTakesAPhotoForTheCardThatAskedOrIsSkipped()
         {
             OpenFeed("1001");
+            TapInRow("Add a profile picture", "imgProfilePictureUpdatePhoto");
+            Phone.Command("tap txtBrowse");
+            Phone.Command("back");
 
             Assert.Contains("#txtSelectFileType", TapInRow("Add a picture of Maya", "imgProfilePictureUpdatePhoto"));
-            Phone.Command("tap txtBrowse");
-            Phone.Command("pick maya.png");
+            Phone.Command("tap txtTakePhoto");
+            var toasts = Phone.Toasts.Count;
+            Phone.Command("photo");
 
-            Assert.Contains("Successfully updated profile picture", Phone.Toasts);
+            Assert.Equal(new[] { "Successfully updated profile picture" }, Phone.Toasts.Skip(toasts));
             Assert.False(string.IsNullOrEmpty((string)Stored("profiles", "1101")["photoid"]));
+            Assert.Null(Stored("profiles", "1001")["photoid"]);
             Assert.Null(FindRow("Add a picture of Maya"));
 
             TapInRow("Add a profile picture", "txtSkip");

@@ -241,6 +241,8 @@ namespace Solderel.Tests
 
             Assert.StartsWith("== AddToContactActivity", TapRow("recycler_invite", "Add to Personal Connections"));
             Phone.Command("back");
+            Assert.StartsWith("== VideoPlayerActivity", Phone.Command("link txt_invite_watchover_text"));
+            Phone.Command("back");
             screen = TapRow("recycler_invite", "Add to try Solderel 1 teacher");
             Assert.StartsWith("== RecommendActivity", screen);
             Assert.Contains("Ravi Shah", screen);

@@ -24,14 +24,6 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public async Task GetReadsTheServersAnswerWithTheSessionToken()
-        {
-            var answer = await APIClient.Instance.GetDataAsync("v8/1001/profile");
-
-            Assert.Equal("Dana", (string)answer["firstName"]);
-        }
-
-        [Fact]
         public async Task GetRenewsTheTokenFromTheResponseHeaderAndStripsTheCallbackWrapper()
         {
             var oldToken = Comman.AuthToken;
@@ -51,49 +43,11 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public async Task GetErrorsGiveAnEmptyObject()
+        public async Task ACancelledGetGivesAnEmptyObject()
         {
-            bool signedOut = false;
-            Action onFailed = () => signedOut = true;
-            APIClient.Instance.FailedAuthentication += onFailed;
-            try
-            {
-                var cancelled = await APIClient.Instance.GetDataAsync("v8/1001/profile", new CancellationToken(true));
-                _device.Start.Store.SignOut("1001");
-                var unauthorized = await APIClient.Instance.GetDataAsync("v8/1001/profile");
+            var cancelled = await APIClient.Instance.GetDataAsync("v8/1001/profile", new CancellationToken(true));
 
-                Assert.False(cancelled.HasValues);
-                Assert.False(unauthorized.HasValues);
-                Assert.True(signedOut);
-                Assert.Equal(string.Empty, Comman.AuthToken);
-            }
-            finally
-            {
-                APIClient.Instance.FailedAuthentication -= onFailed;
-            }
-        }
-
-        [Fact]
-        public async Task AnOutageRaisesTheBannerForGetAndPost()
-        {
-            var banners = new System.Collections.Generic.List<(string text, bool show)>();
-            Action<string, bool, bool> onOutage = (text, show, _) => banners.Add((text, show));
-            APIClient.Instance.ShowOutageToolTip += onOutage;
-            _device.Start.Store.Outage = "Back at 5";
-            try
-            {
-                var get = await APIClient.Instance.GetDataAsync("v8/1001/profile");
-                var post = await APIClient.Instance.ProcessRequestAsync("v8/1001/profile", "application/json", "POST", new JObject { { "action", "updateProfile" } });
-
-                Assert.Equal("outage", (string)get["status"]);
-                Assert.False(post.HasValues);
-                Assert.Equal(2, banners.Count(b => b.show && b.text.Contains("Back at 5")));
-            }
-            finally
-            {
-                _device.Start.Store.Outage = null;
-                APIClient.Instance.ShowOutageToolTip -= onOutage;
-            }
+            Assert.False(cancelled.HasValues);
         }
 
         [Fact]

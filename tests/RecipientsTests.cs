@@ -283,7 +283,7 @@ namespace Solderel.Tests
         public async Task AttendanceMarksOneStudentThenEveryoneAndSwitchesToTheGrid()
         {
             await SignInAsTeacher();
-            await APIClient.Instance.GetAllClassStudentAsync("2001");
+            SQLClient.Instance.DeleteClassStudentByGroupId("2001");
             Settings.Instance.AttendanceUIState = "list";
             var today = DateTime.Now.ToString("yyyy-MM-dd");
             var screen = Start("GroupMainActivity", ("GroupId", "2001"));

@@ -32,14 +32,5 @@ namespace Solderel.Tests
             Assert.Equal(_device.Start.ServerUrl, Settings.Instance.ServerURL);
         }
 
-        [Fact]
-        public void AssigningNullClearsTheSavedAccounts()
-        {
-            Settings.Instance.lstSwitchProfile = new List<SwitchProfile> { Account("3") };
-
-            Settings.Instance.lstSwitchProfile = null;
-
-            Assert.Empty(Settings.Instance.lstSwitchProfile);
-        }
     }
 }

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Solderel.Android;
 using Solderel.Core;
 using Xunit;
@@ -108,7 +110,7 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public void AnOutageShowsTheBanner()
+        public async Task AnOutageShowsTheBannerAndAPostGetsNothing()
         {
             _device.SignOut();
             _device.Start.Store.Outage = "Back at 5";
@@ -117,6 +119,7 @@ namespace Solderel.Tests
                 var screen = _device.Phone.Command("start StartupScreenActivity");
 
                 Assert.Contains("#txtOutageToolTip \"Back at 5\"", screen);
+                Assert.False((await APIClient.Instance.ProcessRequestAsync("v8/1001/profile", "application/json", "POST", new JObject { { "action", "updateProfile" } })).HasValues);
             }
             finally
             {

@@ -2,7 +2,9 @@
 // 127.0.0.1 and a device whose app data points the app's server setting at it.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using StubServer;
@@ -26,13 +28,27 @@ namespace Device
 
         /// <summary>
         /// Signs a seed user in the way a phone that signed in before holds it: the session the
-        /// server issued and the user's profile, in the app's preferences.
+        /// server issued and the user's profile, in the app's preferences, and the account among
+        /// the saved ones (switchprofile) as the app's sign-in screen leaves it.
         /// </summary>
         public void SignIn(string profileId)
         {
             var token = Store.IssueSession(profileId);
-            var profile = Store.Find("profiles", profileId).ToJsonString();
-            Phone.Preferences(Phone.PackageName).Edit().PutString("AuthToken", token).PutString("Profile", profile).Commit();
+            var profile = Store.Find("profiles", profileId);
+            var preferences = Phone.Preferences(Phone.PackageName);
+            var saved = JsonNode.Parse(preferences.GetString("switchprofile", null) ?? "[]").AsArray();
+            saved.Remove(saved.FirstOrDefault(a => (string)a["ProfileId"] == profileId));
+            saved.Add(new JsonObject
+            {
+                ["ProfileId"] = profileId,
+                ["DisplayName"] = (string)profile["displayName"],
+                ["ProfileEmail"] = (string)profile["primaryEmail"],
+                ["ProfilePhone"] = (string)profile["primaryPhone"],
+                ["ProfileImage"] = (string)profile["photo"],
+                ["ProfileRole"] = (string)profile["role"],
+                ["ProfileAuthToken"] = token,
+            });
+            preferences.Edit().PutString("AuthToken", token).PutString("Profile", profile.ToJsonString()).PutString("switchprofile", saved.ToJsonString()).Commit();
             Phone.Preferences(Phone.PackageName + "_preferences").Edit().PutBoolean("islogout", false).Commit();
         }
 

@@ -52,6 +52,7 @@ namespace StubServer
                         {
                             ["codeType"] = (string)code["codeType"],
                             ["groupId"] = (string)code["groupId"],
+                            ["groupName"] = (string)group?["name"],
                             ["role"] = (string)code["role"],
                             ["studentId"] = (string)code["studentId"],
                             ["childId"] = (string)code["childId"],

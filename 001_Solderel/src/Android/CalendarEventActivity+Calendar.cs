@@ -726,8 +726,8 @@ namespace Solderel.Android
         #endregion
 
         /// <summary>
-        /// The organizer's options: invite more people, send a reminder, and for a parent-teacher
-        /// conference edit its details or its slots.
+        /// The organizer's options: invite more people, send a reminder, invite from the calendar's
+        /// group, and for a parent-teacher conference edit its details or its slots.
         /// </summary>
         void EventTaskOpctionDialog()
         {
@@ -745,6 +745,8 @@ namespace Solderel.Android
                 llEditPTCOptionSlots.Visibility = calendarEntryFeed.IsParentTeacherConf ? ViewStates.Visible : ViewStates.Gone;
                 llSetInviteMorePeople.Click += llSetInviteMorePeopleHandleClick;
                 llSendReminder.Click += LlSendReminder_Click;
+                llTaskInvite = view.FindViewById<LinearLayout>(Resource.Id.llTaskInvite);
+                llTaskInvite.Click += llTaskInvite_Click;
                 llEditPTCOptionDetails.Click += (s, e) => OpenPTCEditor(typeof(PTCEditDetailsActivity));
                 llEditPTCOptionSlots.Click += (s, e) => OpenPTCEditor(typeof(CalendarPTCTimeSlotsActivity));
                 dialogAction = new AlertDialog.Builder(this).SetView(view).Create();

@@ -375,8 +375,8 @@ namespace Solderel.Android
             {
                 bool isSelect = false;
                 // The mode is read from the label text, so the label must hold exactly the
-                // select_all resource string for a tap to select.
-                if (txtSelectDeselect.Text.Equals(this.Resources.GetString(Resource.String.select_all)))
+                // Select_All resource string for a tap to select.
+                if (txtSelectDeselect.Text.Equals(this.Resources.GetString(Resource.String.Select_All)))
                 {
                     isSelect = true;
                     // Only MatchItems changes, so Select All and Deselect All act on the rows the

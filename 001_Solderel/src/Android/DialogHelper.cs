@@ -203,7 +203,7 @@ namespace Solderel.Android
                                 if (IsDemo)
                                 {
                                     Util.IsDemo = false;
-                                    SQLClient.Instance.DeleteMySignUpByCalendarId(groupsLst?.CalendarId, true, true);
+                                    SQLClient.Instance.DeleteMySignUpByCalendarId();
                                     SQLClient.Instance.DeleteGroupByDemo();
                                 }
                                 // Outside manage mode the app returns to MainActivity. ClearTop

@@ -116,7 +116,7 @@ namespace Solderel.Android
                     if (result != null)
                     {
                         drawingToolActivity.count++; 
-                        string imgUrl = result.GetWithDefault("snippet", "imgUrl", string.Empty);
+                        string imgUrl = result.GetWithDefault("snippet.imgUrl", string.Empty);
                         drawingToolActivity.ReplaceNodeUrl(id,imgUrl);
                     }
                 }

@@ -4,7 +4,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using AndroidX.DrawerLayout.Widget;
 using Solderel.Core;
 
 namespace Solderel.Android
@@ -24,10 +23,7 @@ namespace Solderel.Android
         public string strSelectedDate = string.Empty;
         public string newPhotoUrl;
         public ImageView imgSearchIcon;
-        public ExpandableListView listMenu;
         public string GroupId;
-        DrawerLayout drawerLayout;
-        SectionedListAdapter sectionedListAdapter;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -44,7 +40,6 @@ namespace Solderel.Android
                     isDeleteBtnShow = groupsLst.CanDeleteGroup;
                     FindViewById<TextView>(Resource.Id.txtGroupTitle).Text = groupsLst.DisplayName;
                 }
-                listMenu = FindViewById<ExpandableListView>(Resource.Id.listMenu);
                 ShowGroupPages();
                 SetUpSideMenu();
             }
@@ -64,67 +59,12 @@ namespace Solderel.Android
             if (groupsLst != null && isAdmin && groupsLst.Type == "class")
             {
                 titles.Add(Resources.GetString(Resource.String.tab_attendance));
+                APIClient.Instance.GetAllClassStudentAsync(GroupId, IsDemo);
             }
             titles.Add(Resources.GetString(Resource.String.tab_signups));
             var pager = FindViewById<AndroidX.ViewPager.Widget.ViewPager>(Resource.Id.groupPager);
             pager.Adapter = new GroupMainPagerAdapter(titles, SupportFragmentManager, this);
             FindViewById<Google.Android.Material.Tabs.TabLayout>(Resource.Id.groupTabs).SetupWithViewPager(pager);
-        }
-
-        /// <summary>
-        /// The side menu: imgMenu opens the drawer; the profile photo opens the profile options;
-        /// the list opens a group, class, child or section; the rows below it invite, open the
-        /// group's settings and the support options. The list follows the stored groups and the
-        /// profile.
-        /// </summary>
-        void SetUpSideMenu()
-        {
-            drawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawerLayout);
-            var imgDrawerProfile = FindViewById<ImageView>(Resource.Id.imgDrawerProfile);
-            FindViewById<TextView>(Resource.Id.txtDrawerName).Text = Comman.Profile.DisplayName;
-            Util.SetRoundImageUrl(this, Comman.Profile.Photo, 420, Resource.Drawable.defaultuser, imgDrawerProfile);
-            FindViewById<ImageView>(Resource.Id.imgMenu).Click += (sender, e) => drawerLayout.OpenDrawer((int)GravityFlags.Left);
-            imgDrawerProfile.Click += (sender, e) => ShowProfileOptionDialog(imgDrawerProfile);
-            FindViewById<TextView>(Resource.Id.txtMenuInvite).Click += (sender, e) => InviteGroupOption();
-            FindViewById<TextView>(Resource.Id.txtMenuSettings).Click += (sender, e) => ShowSettingOptionDialog();
-            FindViewById<TextView>(Resource.Id.txtMenuSupport).Click += (sender, e) => ShowSupportOptionDialog();
-            sectionedListAdapter = new SectionedListAdapter(this, FindViewById<ImageView>(Resource.Id.imgCheckVerified));
-            listMenu.SetAdapter(sectionedListAdapter);
-            listMenu.GroupClick += ListMenu_GroupClick;
-            listMenu.ChildClick += (sender, e) => NavigateTo(sectionedListAdapter.GetRow(e.GroupPosition, e.ChildPosition), drawerLayout, LastCommunityUsedId);
-            APIClient.Instance.GroupsUpdated += Instance_GroupsUpdated;
-            APIClient.Instance.ProfileRefreshed += Instance_ProfileRefreshed;
-            LoadGroupsClassesAndCommunities(sectionedListAdapter);
-        }
-
-        /// <summary>
-        /// A section without rows (Library, Archived) opens like a row; the others expand or
-        /// collapse.
-        /// </summary>
-        void ListMenu_GroupClick(object sender, ExpandableListView.GroupClickEventArgs e)
-        {
-            e.Handled = sectionedListAdapter.GetChildrenCount(e.GroupPosition) == 0;
-            if (e.Handled)
-            {
-                NavigateTo(new TrayItem { Title = sectionedListAdapter.GetHeader(e.GroupPosition).Title, IsHeader = true }, drawerLayout, LastCommunityUsedId);
-            }
-        }
-
-        void Instance_GroupsUpdated()
-        {
-            RunOnUiThread(() => LoadGroupsClassesAndCommunities(sectionedListAdapter, true));
-        }
-
-        void Instance_ProfileRefreshed()
-        {
-            Instance_ProfileRefresh(sectionedListAdapter, true);
-        }
-
-        protected override void OnDestroy()
-        {
-            APIClient.Instance.GroupsUpdated -= Instance_GroupsUpdated;
-            APIClient.Instance.ProfileRefreshed -= Instance_ProfileRefreshed;
-            base.OnDestroy();
         }
     }
 }

@@ -183,6 +183,8 @@ namespace Solderel.Android
             {
                 base.OnDestroy();
                 APIClient.Instance.FailedAuthentication -= HandleFailedAuthenticationEvent;
+                APIClient.Instance.GroupsUpdated -= Instance_GroupsUpdated;
+                APIClient.Instance.ProfileRefreshed -= Instance_ProfileRefreshed;
             }
             catch (Exception ex)
             {
@@ -1299,6 +1301,65 @@ namespace Solderel.Android
             {
                 Comman.MintException(Class.SimpleName, "OpenAiAssistance", ex);
             }
+        }
+
+        public ExpandableListView listMenu;
+        DrawerLayout drawerLayout;
+        protected SectionedListAdapter sectionedListAdapter;
+
+        /// <summary>
+        /// The side menu: imgMenu opens the drawer; the profile photo opens the profile options;
+        /// the list opens a group, class, child or section; the rows below it invite, open the
+        /// settings and the support options. The list shows the stored groups at once and
+        /// follows the server's list and the profile.
+        /// </summary>
+        protected void SetUpSideMenu()
+        {
+            listMenu = FindViewById<ExpandableListView>(Resource.Id.listMenu);
+            drawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawerLayout);
+            var imgDrawerProfile = FindViewById<ImageView>(Resource.Id.imgDrawerProfile);
+            FindViewById<TextView>(Resource.Id.txtDrawerName).Text = Comman.Profile.DisplayName;
+            Util.SetRoundImageUrl(this, Comman.Profile.Photo, 420, Resource.Drawable.defaultuser, imgDrawerProfile);
+            FindViewById<ImageView>(Resource.Id.imgMenu).Click += (sender, e) => drawerLayout.OpenDrawer((int)GravityFlags.Left);
+            imgDrawerProfile.Click += (sender, e) => ShowProfileOptionDialog(imgDrawerProfile);
+            FindViewById<TextView>(Resource.Id.txtMenuInvite).Click += (sender, e) => InviteGroupOption();
+            FindViewById<TextView>(Resource.Id.txtMenuSettings).Click += (sender, e) => ShowSettingOptionDialog();
+            FindViewById<TextView>(Resource.Id.txtMenuSupport).Click += (sender, e) => ShowSupportOptionDialog();
+            sectionedListAdapter = new SectionedListAdapter(this, FindViewById<ImageView>(Resource.Id.imgCheckVerified));
+            listMenu.SetAdapter(sectionedListAdapter);
+            listMenu.GroupClick += ListMenu_GroupClick;
+            listMenu.ChildClick += (sender, e) => NavigateTo(sectionedListAdapter.GetRow(e.GroupPosition, e.ChildPosition), drawerLayout, LastCommunityUsedId);
+            APIClient.Instance.GroupsUpdated += Instance_GroupsUpdated;
+            APIClient.Instance.ProfileRefreshed += Instance_ProfileRefreshed;
+            LoadGroupsClassesAndCommunities(sectionedListAdapter);
+        }
+
+        /// <summary>
+        /// A section without rows opens like a row, except Library on the main screen, which is
+        /// that screen: the drawer closes. The other sections expand or collapse.
+        /// </summary>
+        void ListMenu_GroupClick(object sender, ExpandableListView.GroupClickEventArgs e)
+        {
+            e.Handled = sectionedListAdapter.GetChildrenCount(e.GroupPosition) == 0;
+            var title = sectionedListAdapter.GetHeader(e.GroupPosition).Title;
+            if (e.Handled && this is MainActivity && title == Resources.GetString(Resource.String.grouph_title_library))
+            {
+                CloseDrawer(drawerLayout);
+            }
+            else if (e.Handled)
+            {
+                NavigateTo(new TrayItem { Title = title, IsHeader = true }, drawerLayout, LastCommunityUsedId);
+            }
+        }
+
+        void Instance_GroupsUpdated()
+        {
+            RunOnUiThread(() => LoadGroupsClassesAndCommunities(sectionedListAdapter, true));
+        }
+
+        void Instance_ProfileRefreshed()
+        {
+            Instance_ProfileRefresh(sectionedListAdapter, true);
         }
     }
 }

@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using AndroidX.DrawerLayout.Widget;
 using Solderel.Core;
 
 namespace Solderel.Android
@@ -25,9 +24,6 @@ namespace Solderel.Android
         public bool isSinglePortfolio;
         public bool isAllSignUp = true;
         public ImageView imgSearchIcon;
-        public ExpandableListView listMenu;
-        DrawerLayout drawerLayout;
-        SectionedListAdapter sectionedListAdapter;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -36,11 +32,14 @@ namespace Solderel.Android
             {
                 SetContentView(Resource.Layout.MainActivityLayout);
                 imgSearchIcon = FindViewById<ImageView>(Resource.Id.imgSearchIcon);
-                listMenu = FindViewById<ExpandableListView>(Resource.Id.listMenu);
                 // A parent with one child sees that child's portfolio and awards directly.
                 isSinglePortfolio = !Validations.UserIsStudent() && Comman.Profile?.Children?.Count == 1;
                 SupportFragmentManager.BeginTransaction().Replace(Resource.Id.mainContent, new MainHomeFeedFragment()).Commit();
                 SetUpSideMenu();
+                APIClient.Instance.UpdateArchivedClassesList += Instance_UpdateArchivedClassesList;
+                APIClient.Instance.GetGroupsAsync(Comman.Profile.ProfileId);
+                APIClient.Instance.GetArchivedClassesAsync(Comman.Profile.ProfileId);
+                APIClient.Instance.GetAiPromptsAsync();
             }
             catch (Exception ex)
             {
@@ -49,89 +48,41 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// A picture picked for a feed card (request 1000 while the side menu isn't changing the
-        /// profile photo) is uploaded; FileUploaded tells the card the new file's id, or failure.
+        /// A picture picked or taken for a feed card (request 1000 while the side menu isn't
+        /// changing the profile photo) is uploaded; FileUploaded tells the card that asked last
+        /// (each tap subscribes its card) the new file's id, or failure, and the cards of
+        /// cancelled picks are let go.
         /// </summary>
         protected override async void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
             try
             {
-                if (requestCode != 1000 || isUpdateProfilePhoto || FileUploaded == null || resultCode != Result.Ok || data == null)
+                if (requestCode != 1000 || isUpdateProfilePhoto || FileUploaded == null)
+                {
+                    return;
+                }
+                var cards = FileUploaded.GetInvocationList();
+                var fileUploaded = (Action<bool, string, global::Android.Net.Uri>)cards[cards.Length - 1];
+                FileUploaded = null;
+                if (resultCode != Result.Ok)
                 {
                     return;
                 }
                 var files = Util.MakeUploadVideoPhotoFileListDefault(this, false, data);
                 if (files.Count == 0)
                 {
-                    FileUploaded?.Invoke(false, null, null);
+                    fileUploaded(false, null, null);
                     return;
                 }
                 var uri = global::Android.Net.Uri.Parse("file://" + files[0].UriPath);
                 var photo = await Util.UploadFileAndGetPhotoInfoAsync(this, uri);
-                FileUploaded?.Invoke(photo != null, photo?.Id, uri);
+                fileUploaded(photo != null, photo?.Id, uri);
             }
             catch (Exception ex)
             {
                 Comman.MintException(Class.SimpleName, "OnActivityResult", ex);
             }
-        }
-
-        /// <summary>
-        /// The side menu: imgMenu opens the drawer; the profile photo opens the profile options;
-        /// the list opens a group, class, child or section; the rows below it invite, open the
-        /// settings and the support options. The list shows the stored groups at once and
-        /// follows the server's list and the profile.
-        /// </summary>
-        void SetUpSideMenu()
-        {
-            drawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawerLayout);
-            var imgDrawerProfile = FindViewById<ImageView>(Resource.Id.imgDrawerProfile);
-            FindViewById<TextView>(Resource.Id.txtDrawerName).Text = Comman.Profile.DisplayName;
-            Util.SetRoundImageUrl(this, Comman.Profile.Photo, 420, Resource.Drawable.defaultuser, imgDrawerProfile);
-            FindViewById<ImageView>(Resource.Id.imgMenu).Click += (sender, e) => drawerLayout.OpenDrawer((int)GravityFlags.Left);
-            imgDrawerProfile.Click += (sender, e) => ShowProfileOptionDialog(imgDrawerProfile);
-            FindViewById<TextView>(Resource.Id.txtMenuInvite).Click += (sender, e) => InviteGroupOption();
-            FindViewById<TextView>(Resource.Id.txtMenuSettings).Click += (sender, e) => ShowSettingOptionDialog();
-            FindViewById<TextView>(Resource.Id.txtMenuSupport).Click += (sender, e) => ShowSupportOptionDialog();
-            sectionedListAdapter = new SectionedListAdapter(this, FindViewById<ImageView>(Resource.Id.imgCheckVerified));
-            listMenu.SetAdapter(sectionedListAdapter);
-            listMenu.GroupClick += ListMenu_GroupClick;
-            listMenu.ChildClick += (sender, e) => NavigateTo(sectionedListAdapter.GetRow(e.GroupPosition, e.ChildPosition), drawerLayout, LastCommunityUsedId);
-            APIClient.Instance.GroupsUpdated += Instance_GroupsUpdated;
-            APIClient.Instance.ProfileRefreshed += Instance_ProfileRefreshed;
-            APIClient.Instance.UpdateArchivedClassesList += Instance_UpdateArchivedClassesList;
-            LoadGroupsClassesAndCommunities(sectionedListAdapter);
-            APIClient.Instance.GetGroupsAsync(Comman.Profile.ProfileId);
-            APIClient.Instance.GetArchivedClassesAsync(Comman.Profile.ProfileId);
-        }
-
-        /// <summary>
-        /// A section without rows opens like a row, except Library, which is this screen: the
-        /// drawer closes. The other sections expand or collapse.
-        /// </summary>
-        void ListMenu_GroupClick(object sender, ExpandableListView.GroupClickEventArgs e)
-        {
-            e.Handled = sectionedListAdapter.GetChildrenCount(e.GroupPosition) == 0;
-            var title = sectionedListAdapter.GetHeader(e.GroupPosition).Title;
-            if (e.Handled && title == Resources.GetString(Resource.String.grouph_title_library))
-            {
-                CloseDrawer(drawerLayout);
-            }
-            else if (e.Handled)
-            {
-                NavigateTo(new TrayItem { Title = title, IsHeader = true }, drawerLayout, LastCommunityUsedId);
-            }
-        }
-
-        void Instance_GroupsUpdated()
-        {
-            RunOnUiThread(() => LoadGroupsClassesAndCommunities(sectionedListAdapter, true));
-        }
-
-        void Instance_ProfileRefreshed()
-        {
-            Instance_ProfileRefresh(sectionedListAdapter, true);
         }
 
         /// <summary>
@@ -145,8 +96,6 @@ namespace Solderel.Android
 
         protected override void OnDestroy()
         {
-            APIClient.Instance.GroupsUpdated -= Instance_GroupsUpdated;
-            APIClient.Instance.ProfileRefreshed -= Instance_ProfileRefreshed;
             APIClient.Instance.UpdateArchivedClassesList -= Instance_UpdateArchivedClassesList;
             base.OnDestroy();
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 
@@ -29,14 +30,30 @@ namespace Solderel.Core
 
         /// <summary>
         /// Checks a typed code or a scanned QR code with the server; the answer says what the code
-        /// is for, or why it was refused.
+        /// is for, or why it was refused. A valid code's class name and roster are kept.
         /// </summary>
         public async Task<JObject> ValidateCodeAsync(string code, string qrcode)
         {
             try
             {
                 var body = new JObject { { "code", code ?? string.Empty }, { "qrcode", qrcode ?? string.Empty } };
-                return await ProcessRequestAsync("v3/code/validate", JsonConstant.APPLICATION_JSON, JsonConstant.POST, body);
+                var response = await ProcessRequestAsync("v3/code/validate", JsonConstant.APPLICATION_JSON, JsonConstant.POST, body);
+                var data = response.GetWithDefault(JsonConstant.DATA, _defaultObject);
+                var groupId = data.GetWithDefault("groupId", string.Empty);
+                if (response.GetWithDefault(JsonConstant.STATUS, string.Empty).Equals(JsonConstant.SUCCESS, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(groupId))
+                {
+                    // The student name screen reads the class's name from here, and its roster
+                    // from the stored students, which a signed-out phone doesn't hold yet.
+                    Solderel.Android.Settings.Instance.StudentGroupName = data.GetWithDefault("groupName", string.Empty);
+                    if (Comman.IsLogout())
+                    {
+                        var students = data.GetWithDefault("studentList", _defaultArray).Select(x => x.ToString().Deserialize<ClassStudent>()).ToList();
+                        students.ForEach(x => x.GroupId = groupId);
+                        SQLClient.Instance.DeleteClassStudentByGroupId(groupId);
+                        SQLClient.Instance.SaveClassStudents(students);
+                    }
+                }
+                return response;
             }
             catch (Exception ex)
             {

@@ -4,13 +4,13 @@ namespace Solderel.Core
 {
     /// <summary>
     /// Reads a value from a server reply without throwing: a missing key, a null value or a value
-    /// of another shape gives the default.
+    /// of another shape gives the default. A dotted key ("snippet.imgUrl") reads a nested value.
     /// </summary>
     public static class JsonExtensions
     {
         public static T GetWithDefault<T>(this JToken token, string key, T defaultValue = default(T))
         {
-            var value = token is JObject obj ? obj[key] : null;
+            var value = token is JObject obj ? obj[key] ?? (key.Contains('.') ? obj.SelectToken(key) : null) : null;
             if (value == null || value.Type == JTokenType.Null)
             {
                 return defaultValue;

@@ -951,6 +951,25 @@ namespace Solderel.Core
             }
         }
 
+        /// <summary>
+        /// Removes the demo class's stored calendar days (its feed and sign-ups), as the demo
+        /// class is deleted.
+        /// </summary>
+        public void DeleteMySignUpByCalendarId()
+        {
+            try
+            {
+                lock (_lock)
+                {
+                    Db<CalendarEntryFeedNew>().Table<CalendarEntryFeedNew>().Delete(x => x.IsDemo);
+                }
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException("SQLClient", "DeleteMySignUpByCalendarId", ex);
+            }
+        }
+
         public void DeleteMySignUpByCalendarId(string calendarId, bool isMySignUp, bool isDemo)
         {
             try
