@@ -589,8 +589,9 @@ namespace Solderel.Tests
                 var titles = Enumerable.Range(0, pager.Adapter.Count).Select(i => pager.Adapter.GetPageTitleFormatted(i).ToString()).ToList();
                 pager.CurrentItem = titles.IndexOf("Signups");
             });
-            var screen = WaitFor(s => s.Contains("Create Volunteer Requests"));
+            var screen = WaitFor(s => s.Contains("Create Volunteer Requests") && s.Contains("Spring Bake Sale"));
             Assert.Contains("#llCreateVolunteerRequests", screen);
+            Assert.DoesNotContain("Library Reading Helpers", screen);
 
             screen = Phone.Command("link txtVolFriendlyLine1");
 

@@ -2,6 +2,7 @@
 // conference slots, RSVPs, reminders, the event posts' comments and the message thread a user
 // opens with an event's owner. Each event is stored once (table calendarEntries) with its
 // RSVPs, reminders and sign-ups; every answer is built for the signed-in viewer from that row.
+// A group's calendar is its calendarId; {id}/calendars lists those of the caller's groups.
 // Seed events give their start as days from today (startInDays, startTime), so they stay
 // upcoming; the dates are fixed when the store is loaded.
 using System;
@@ -49,6 +50,23 @@ namespace StubServer
                             ["collection"] = new JsonArray(d.Select(e => (JsonNode)View(store, e.entry, caller, e.date)).ToArray()),
                         });
                     return Api.Success(context, new JsonObject { ["collection"] = new JsonArray(days.ToArray()) });
+                }
+            });
+
+            app.MapGet("/api/{profileId}/calendars", (HttpContext context, string profileId) =>
+            {
+                var caller = Api.Caller(context, store);
+                if (caller == null)
+                {
+                    return Api.Unauthorized(context);
+                }
+                lock (store.Lock)
+                {
+                    var calendars = store.Table("groups").OfType<JsonObject>()
+                        .Where(g => g["calendarId"] != null && new[] { "memberIds", "adminIds" }.Any(k => (g[k] as JsonArray)?.Any(m => (string)m == caller) == true))
+                        .Select(g => (JsonNode)new JsonObject { ["id"] = (string)g["calendarId"] })
+                        .ToArray();
+                    return Api.Success(context, new JsonObject { ["collection"] = new JsonArray(calendars) });
                 }
             });
 

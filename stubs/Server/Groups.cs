@@ -68,6 +68,7 @@ namespace StubServer
                 ["canDeleteGroup"] = (string)g["ownerId"] == caller,
                 ["canCreateSubgroups"] = admin,
                 ["healthCheckEnabled"] = (bool?)g["healthCheckEnabled"] ?? false,
+                ["calendarId"] = (string)g["calendarId"] ?? string.Empty,
                 ["childIds"] = new JsonArray(mine),
                 ["memberCount"] = Ids(g, "memberIds").Count,
                 ["adminCount"] = Ids(g, "adminIds").Count,
