@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Solderel.Android;
 using Solderel.Core;
@@ -27,6 +29,26 @@ namespace Solderel.Tests
             Assert.IsType<MainActivity>(signedIn);
             Assert.IsType<StartupScreenActivity>(_device.Phone.Top);
             Assert.Same(_device.Phone.Top, Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity);
+        }
+
+        [Fact]
+        public void AStartFindsTheCalendarsAndTheGroupSignatures()
+        {
+            _device.SignIn("1001");
+            var log = new StringWriter();
+            var stderr = Console.Error;
+            Console.SetError(TextWriter.Synchronized(log));
+            try
+            {
+                _device.Phone.Restart();
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+
+            Assert.Contains("/api/1001/calendars Response OK", log.ToString());
+            Assert.Contains("/api/v2/signatures?groupIds=2002 Response OK", log.ToString());
         }
 
         [Fact]

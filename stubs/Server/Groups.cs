@@ -1,7 +1,7 @@
 // Part of the server stand-in: groups, classes and sub-groups as each member sees them
 // (v10/{id}/groups, v9/group/{id}, the archived ones), inviting, leaving and removing, the demo
 // class, teachers you may know (tymk), spouse invitations, children, and the posts that wait for
-// review.
+// review; the groups' signatures (v2/signatures).
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -247,6 +247,24 @@ namespace StubServer
                         default:
                             return Api.Failed(context, "unknown action");
                     }
+                }
+            });
+
+            app.MapGet("/api/v2/signatures", (HttpContext context) =>
+            {
+                var caller = Api.Caller(context, store);
+                if (caller == null)
+                {
+                    return Api.Unauthorized(context);
+                }
+                lock (store.Lock)
+                {
+                    var groups = ((string)context.Request.Query["groupIds"] ?? string.Empty).Split(',')
+                        .Select(id => store.Find("groups", id)).Where(g => g != null && Sees(store, g, caller));
+                    return Api.Success(context, new JsonObject
+                    {
+                        ["data"] = new JsonArray(groups.Select(g => (JsonNode)new JsonObject { ["signatures"] = g["signatures"]?.DeepClone() ?? new JsonArray() }).ToArray()),
+                    });
                 }
             });
 
