@@ -601,6 +601,20 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task AParentMemberSeesTheClassRequests()
+        {
+            _device.SignIn("1001");
+            Phone.Command("network on");
+            await APIClient.Instance.GetGroupsAsync("1001");
+            Phone.Command("start GroupMainActivity GroupId=2001");
+
+            var screen = Phone.Command("tap \"Signups\"");
+
+            Assert.DoesNotContain(Phone.Resources.GetString(Resource.String.unverified_group_message), screen);
+            WaitFor(s => s.Contains("Library Reading Helpers"));
+        }
+
+        [Fact]
         public void MySignUpsSaysWhenThereAreNone()
         {
             OpenTab("1005", "Signups");

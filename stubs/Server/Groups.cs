@@ -69,6 +69,7 @@ namespace StubServer
                 ["canCreateSubgroups"] = admin,
                 ["healthCheckEnabled"] = (bool?)g["healthCheckEnabled"] ?? false,
                 ["calendarId"] = (string)g["calendarId"] ?? string.Empty,
+                ["verified"] = (bool?)g["verified"] ?? false,
                 ["childIds"] = new JsonArray(mine),
                 ["memberCount"] = Ids(g, "memberIds").Count,
                 ["adminCount"] = Ids(g, "adminIds").Count,
