@@ -323,6 +323,7 @@ namespace Solderel.Tests
             var ella = tiles.Single(t => View(() => Screen.TextOf(t)).Contains("Ella"));
             Assert.Equal(ViewStates.Visible, View(() => ella.FindViewById(Resource.Id.viewBlur).Visibility));
             var chloe = tiles.Single(t => View(() => Screen.TextOf(t)).Contains("Chloe"));
+            Assert.Equal("6 Chloe Martin", View(() => Screen.TextOf(chloe)));
             Assert.Equal(1, View(() => ((ViewGroup)((ViewGroup)chloe.FindViewById(Resource.Id.lnrFlagView)).GetChildAt(0)).ChildCount));
 
             Phone.Command("row studentsGrid " + RowIndex("studentsGrid", "Add"));

@@ -70,6 +70,7 @@ namespace StubServer
                 ["healthCheckEnabled"] = (bool?)g["healthCheckEnabled"] ?? false,
                 ["calendarId"] = (string)g["calendarId"] ?? string.Empty,
                 ["verified"] = (bool?)g["verified"] ?? false,
+                ["behaviorSettings"] = g["behaviorSettings"]?.DeepClone() ?? new JsonObject(),
                 ["childIds"] = new JsonArray(mine),
                 ["memberCount"] = Ids(g, "memberIds").Count,
                 ["adminCount"] = Ids(g, "adminIds").Count,
