@@ -129,6 +129,23 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public void ChangeProfilePhotoOpensOnThePlaceholderPhoto()
+        {
+            foreach (var profileId in new[] { "1001", "1002" })
+            {
+                _device.SignIn(profileId);
+                Phone.Command("start MainActivity");
+                Phone.Command("tap imgDrawerProfile");
+
+                var screen = Phone.Command("tap txtChangeProfilePhoto");
+
+                Assert.Contains("#txtUploadNewPhoto", screen);
+                Assert.DoesNotContain("#txtRemoveProfilePic", screen);
+                Phone.Command("tap btnCancle");
+            }
+        }
+
+        [Fact]
         public async Task SignOutAsksFirstAndNeedsTheNetwork()
         {
             await SignInWithGroups("3004");
