@@ -316,6 +316,7 @@ namespace Solderel.Tests
             Assert.Contains("#txtHeading \"Requires Your Review\"", screen);
             Assert.Contains("Could we start a reading corner in Room 12?", screen);
             Assert.Contains("Leo's volcano project, for the class to see.", screen);
+            Assert.Contains("#txtProfileName \"Priya Nair\"", screen);
             Assert.Contains("#txtDeletedPosts \"1 deleted\"", screen);
 
             screen = Phone.Command("tap txtDeletedPosts");

@@ -362,7 +362,7 @@ namespace StubServer
             return store.Find("groups", (string)post["groupId"]) is JsonObject g && Sees(store, g, caller);
         }
 
-        static JsonObject Person(Store store, string id)
+        public static JsonObject Person(Store store, string id)
         {
             var profile = store.Find("profiles", id) ?? store.Find("feedAuthors", id);
             var name = (string)profile?["displayName"] ?? (string)profile?["name"];

@@ -453,7 +453,12 @@ namespace StubServer
                     var pending = store.Table("reviewPosts").OfType<JsonObject>()
                         .Where(p => groupId != null ? (string)p["groupId"] == groupId : store.Find("groups", (string)p["groupId"]) is JsonObject g && (Has(g, "adminIds", caller) || (string)g["ownerId"] == caller))
                         .ToList();
-                    var shown = pending.Where(p => ((string)p["status"] == "discarded") == discarded).Select(p => (JsonNode)((JsonObject)p["post"]).DeepClone()).ToArray();
+                    var shown = pending.Where(p => ((string)p["status"] == "discarded") == discarded).Select(p =>
+                    {
+                        var post = (JsonObject)p["post"].DeepClone();
+                        post["by"] = Feed.Person(store, (string)p["byId"]);
+                        return (JsonNode)post;
+                    }).ToArray();
                     answer = Api.Json(context, new JsonObject
                     {
                         ["status"] = "success",
