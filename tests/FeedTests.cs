@@ -138,6 +138,17 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public void TheTeachersFeedWelcomesTheNewMembers()
+        {
+            OpenFeed("1002");
+
+            var row = FindRow("New families joined Room 7");
+
+            Assert.Contains("Welcome Lucia Lopez", row);
+            Assert.Contains("Welcome Min Kim", row);
+        }
+
+        [Fact]
         public void StoredPostsShowWithoutTheNetwork()
         {
             OpenFeed("1001");

@@ -400,6 +400,11 @@ namespace StubServer
                     image.Remove("translation");
                 }
             }
+            if (post["joinedIds"] is JsonArray joined)
+            {
+                view.Remove("joinedIds");
+                view["recentlyJoinedGroupMembers"] = new JsonArray(joined.Select(m => (JsonNode)new JsonObject { ["profile"] = Person(store, (string)m) }).ToArray());
+            }
             if (post["post"] is JsonObject flagged && store.Find("posts", (string)flagged["id"]) is JsonObject original)
             {
                 view["post"] = View(store, original, caller);
