@@ -592,14 +592,29 @@ namespace Solderel.Tests
                 var titles = Enumerable.Range(0, pager.Adapter.Count).Select(i => pager.Adapter.GetPageTitleFormatted(i).ToString()).ToList();
                 pager.CurrentItem = titles.IndexOf("Signups");
             });
-            var screen = WaitFor(s => s.Contains("Create Volunteer Requests"));
+            var screen = WaitFor(s => s.Contains("Create Volunteer Requests") && s.Contains("Spring Bake Sale"));
             Assert.Contains("#llCreateVolunteerRequests", screen);
+            Assert.DoesNotContain("Library Reading Helpers", screen);
 
             screen = Phone.Command("link txtVolFriendlyLine1");
 
             Assert.StartsWith("== SignupSheetActivity", screen);
             Assert.Equal("2002", Phone.Top.Intent.GetStringExtra("GroupId"));
             Phone.Command("back");
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task AParentMemberSeesTheClassRequests()
+        {
+            _device.SignIn("1001");
+            Phone.Command("network on");
+            await APIClient.Instance.GetGroupsAsync("1001");
+            Phone.Command("start GroupMainActivity GroupId=2001");
+
+            var screen = Phone.Command("tap \"Signups\"");
+
+            Assert.DoesNotContain(Phone.Resources.GetString(Resource.String.unverified_group_message), screen);
+            WaitFor(s => s.Contains("Library Reading Helpers"));
         }
 
         [Fact]

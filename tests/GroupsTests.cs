@@ -129,6 +129,23 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public void ChangeProfilePhotoOpensOnThePlaceholderPhoto()
+        {
+            foreach (var profileId in new[] { "1001", "1002" })
+            {
+                _device.SignIn(profileId);
+                Phone.Command("start MainActivity");
+                Phone.Command("tap imgDrawerProfile");
+
+                var screen = Phone.Command("tap txtChangeProfilePhoto");
+
+                Assert.Contains("#txtUploadNewPhoto", screen);
+                Assert.DoesNotContain("#txtRemoveProfilePic", screen);
+                Phone.Command("tap btnCancle");
+            }
+        }
+
+        [Fact]
         public async Task SignOutAsksFirstAndNeedsTheNetwork()
         {
             await SignInWithGroups("3004");
@@ -301,6 +318,7 @@ namespace Solderel.Tests
             Assert.Contains("#txtHeading \"Requires Your Review\"", screen);
             Assert.Contains("Could we start a reading corner in Room 12?", screen);
             Assert.Contains("Leo's volcano project, for the class to see.", screen);
+            Assert.Contains("#txtProfileName \"Priya Nair\"", screen);
             Assert.Contains("#txtDeletedPosts \"1 deleted\"", screen);
 
             screen = Phone.Command("tap txtDeletedPosts");

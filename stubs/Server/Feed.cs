@@ -362,7 +362,7 @@ namespace StubServer
             return store.Find("groups", (string)post["groupId"]) is JsonObject g && Sees(store, g, caller);
         }
 
-        static JsonObject Person(Store store, string id)
+        public static JsonObject Person(Store store, string id)
         {
             var profile = store.Find("profiles", id) ?? store.Find("feedAuthors", id);
             var name = (string)profile?["displayName"] ?? (string)profile?["name"];
@@ -399,6 +399,11 @@ namespace StubServer
                     image["showTranslateLink"] = image["translation"] != null;
                     image.Remove("translation");
                 }
+            }
+            if (post["joinedIds"] is JsonArray joined)
+            {
+                view.Remove("joinedIds");
+                view["recentlyJoinedGroupMembers"] = new JsonArray(joined.Select(m => (JsonNode)new JsonObject { ["profile"] = Person(store, (string)m) }).ToArray());
             }
             if (post["post"] is JsonObject flagged && store.Find("posts", (string)flagged["id"]) is JsonObject original)
             {

@@ -1,7 +1,7 @@
 // Part of the server stand-in: groups, classes and sub-groups as each member sees them
 // (v10/{id}/groups, v9/group/{id}, the archived ones), inviting, leaving and removing, the demo
 // class, teachers you may know (tymk), spouse invitations, children, and the posts that wait for
-// review.
+// review; the groups' signatures (v2/signatures).
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -68,6 +68,9 @@ namespace StubServer
                 ["canDeleteGroup"] = (string)g["ownerId"] == caller,
                 ["canCreateSubgroups"] = admin,
                 ["healthCheckEnabled"] = (bool?)g["healthCheckEnabled"] ?? false,
+                ["calendarId"] = (string)g["calendarId"] ?? string.Empty,
+                ["verified"] = (bool?)g["verified"] ?? false,
+                ["behaviorSettings"] = g["behaviorSettings"]?.DeepClone() ?? new JsonObject(),
                 ["childIds"] = new JsonArray(mine),
                 ["memberCount"] = Ids(g, "memberIds").Count,
                 ["adminCount"] = Ids(g, "adminIds").Count,
@@ -246,6 +249,24 @@ namespace StubServer
                         default:
                             return Api.Failed(context, "unknown action");
                     }
+                }
+            });
+
+            app.MapGet("/api/v2/signatures", (HttpContext context) =>
+            {
+                var caller = Api.Caller(context, store);
+                if (caller == null)
+                {
+                    return Api.Unauthorized(context);
+                }
+                lock (store.Lock)
+                {
+                    var groups = ((string)context.Request.Query["groupIds"] ?? string.Empty).Split(',')
+                        .Select(id => store.Find("groups", id)).Where(g => g != null && Sees(store, g, caller));
+                    return Api.Success(context, new JsonObject
+                    {
+                        ["data"] = new JsonArray(groups.Select(g => (JsonNode)new JsonObject { ["signatures"] = g["signatures"]?.DeepClone() ?? new JsonArray() }).ToArray()),
+                    });
                 }
             });
 
@@ -432,7 +453,12 @@ namespace StubServer
                     var pending = store.Table("reviewPosts").OfType<JsonObject>()
                         .Where(p => groupId != null ? (string)p["groupId"] == groupId : store.Find("groups", (string)p["groupId"]) is JsonObject g && (Has(g, "adminIds", caller) || (string)g["ownerId"] == caller))
                         .ToList();
-                    var shown = pending.Where(p => ((string)p["status"] == "discarded") == discarded).Select(p => (JsonNode)((JsonObject)p["post"]).DeepClone()).ToArray();
+                    var shown = pending.Where(p => ((string)p["status"] == "discarded") == discarded).Select(p =>
+                    {
+                        var post = (JsonObject)p["post"].DeepClone();
+                        post["by"] = Feed.Person(store, (string)p["byId"]);
+                        return (JsonNode)post;
+                    }).ToArray();
                     answer = Api.Json(context, new JsonObject
                     {
                         ["status"] = "success",
