@@ -389,6 +389,23 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public async Task AddedStudentsJoinTheClassAndAnEmptyRowIsLeftOut()
+        {
+            await SignInAsTeacher();
+            Settings.Instance.AttendanceUIState = "grid";
+            Start("GroupMainActivity", ("GroupId", "9001"));
+            Phone.Command("row mainToDo " + RowIndex("mainToDo", "Add"));
+
+            Phone.Command("type addwithout_edtstudentname Ann Lee,,Ben Cruz");
+            var screen = Phone.Command("tap btnSaveStudents");
+            Settings.Instance.AttendanceUIState = "list";
+
+            Assert.IsType<GroupMainActivity>(Phone.Top);
+            Assert.Contains("#txtAttendanceStudentName \"Ben Cruz\"", screen);
+            Assert.Equal(new[] { "Ann Lee", "Ben Cruz" }, SQLClient.Instance.GetClassStudent("9001").Select(s => s.DisplayName));
+        }
+
+        [Fact]
         public async Task PastedNamesFillRowsWelcomesShowAndClassesArePicked()
         {
             await SignInAsTeacher();

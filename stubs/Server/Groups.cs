@@ -1,7 +1,7 @@
 // Part of the server stand-in: groups, classes and sub-groups as each member sees them
-// (v10/{id}/groups, v9/group/{id}, the archived ones), inviting, leaving and removing, the demo
-// class, teachers you may know (tymk), spouse invitations, children, and the posts that wait for
-// review.
+// (v10/{id}/groups, v9/group/{id}, the archived ones), inviting, leaving and removing, adding a
+// class's students, the demo class, teachers you may know (tymk), spouse invitations, children,
+// and the posts that wait for review.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -230,6 +230,13 @@ namespace StubServer
                                 store.Table("invitations").Add(new JsonObject { ["id"] = store.NewId(), ["fromId"] = caller, ["type"] = "group", ["groupId"] = id, ["role"] = role, ["email"] = email, ["status"] = "pending" });
                             }
                             return Api.Success(context, new JsonObject());
+                        case "addStudents":
+                            if (!admin || (string)g["type"] != "class")
+                            {
+                                return Api.Failed(context, "only the class's teachers add students");
+                            }
+                            var students = Recipients.AddStudents(store, g, body["students"] as JsonArray);
+                            return students == null ? Api.Failed(context, "every student needs a first name") : Api.Success(context, new JsonObject { ["data"] = new JsonObject { ["collection"] = students } });
                         case "removeMember":
                             var memberId = (string)body["memberId"];
                             if (memberId != caller && !admin)

@@ -1,8 +1,9 @@
-// Part of the server stand-in: recipients and students. A class's students (v9/{groupId}/students)
-// and their attendance (v3/{groupId}/attendance), a profile's contacts (v3/{id}/contacts), recipient
-// filters (v3/{groupId}/recipientsFilter, v3/{groupId}/dynamicFilters), the sent messages of the
-// group dashboard (v3/{groupId}/dashboard/messages), and saved templates and drafts
-// (v4/{ownerId}/templates, v4/post/{id}).
+// Part of the server stand-in: recipients and students. A class's students (v9/{groupId}/students,
+// added through Groups' addStudents) and their attendance (v3/{groupId}/attendance), a profile's
+// contacts (v3/{id}/contacts), recipient filters (v3/{groupId}/recipientsFilter,
+// v3/{groupId}/dynamicFilters), the sent messages of the group dashboard
+// (v3/{groupId}/dashboard/messages), and saved templates and drafts (v4/{ownerId}/templates,
+// v4/post/{id}).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -160,6 +161,31 @@ namespace StubServer
             var group = store.Find("groups", (string)row["groupId"]);
             bool mine = (string)row["ownerId"] == caller;
             return (string)row["kind"] == "draft" ? mine : mine || (group != null && IsMember(group, caller));
+        }
+
+        /// <summary>
+        /// New students of a class from their names ({firstName, lastName}): a profile each, on
+        /// the class's roster. Null when there is no name or a first name is blank.
+        /// </summary>
+        public static JsonArray AddStudents(Store store, JsonObject group, JsonArray students)
+        {
+            var names = (students ?? new JsonArray()).OfType<JsonObject>().ToList();
+            if (names.Count == 0 || names.Any(s => string.IsNullOrWhiteSpace((string)s["firstName"])))
+            {
+                return null;
+            }
+            var roster = group["studentIds"] as JsonArray ?? (JsonArray)(group["studentIds"] = new JsonArray());
+            var added = new JsonArray();
+            foreach (var name in names)
+            {
+                var first = ((string)name["firstName"]).Trim();
+                var last = ((string)name["lastName"] ?? string.Empty).Trim();
+                var id = store.NewId();
+                store.Table("profiles").Add(new JsonObject { ["id"] = id, ["firstName"] = first, ["lastName"] = last, ["displayName"] = (first + " " + last).Trim(), ["role"] = "Student", ["joinedOn"] = Today() });
+                roster.Add(id);
+                added.Add(ClassStudent(store, group, id));
+            }
+            return added;
         }
 
         public static void Map(WebApplication app, Store store)
