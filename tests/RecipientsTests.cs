@@ -363,6 +363,22 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public void TheOwnProfileListsItsTemplatesAndSearchesThem()
+        {
+            _device.SignIn("1101");
+            Phone.Command("network on");
+            Phone.Command("start MainActivity");
+            Phone.Command("tap imgDrawerProfile");
+            Phone.Command("tap txtMyProfile");
+
+            var screen = Phone.Command("tap \"Templates\"");
+            Assert.Contains("\"Book report outline\"", screen);
+            screen = Phone.Command("type edtTemplateSearch log");
+            Assert.Contains("\"Reading log\"", screen);
+            Assert.DoesNotContain("Book report outline", screen);
+        }
+
+        [Fact]
         public async Task TemplateActionsFollowOwnershipAndTheNetwork()
         {
             await SignInAsTeacher();
