@@ -400,30 +400,25 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public void AwardCategoriesAreTabsAndUndoFollowsThePendingAwards()
+        public void ATappedBehaviourIsAwardedAndUndoTakesItBack()
         {
-            SignIn("1002");
+            OpenFeed("1002");
 
-            var screen = Phone.Command("start StudentActivitiesActivity GroupId=2001 StudentName=Maya");
-
+            var screen = Phone.Command("start StudentActivitiesActivity GroupId=2001 StudentName=Maya StudentIds=1101");
             foreach (var tab in new[] { "Positive", "Needs Work", "Teamwork" })
             {
                 Assert.Contains("\"" + tab + "\"", screen);
             }
             Assert.Contains("#btnUndo \"Undo\" (disabled)", screen);
 
-            var activity = (StudentActivitiesActivity)Phone.Top;
-            Phone.Loop.Invoke(() =>
-            {
-                activity.tempSkillAwardsList.Add(new SkillAwards { Name = "Helping others", Type = "Needs Work" });
-                ((ViewPager)Phone.Find("activitiesPager")).Adapter.NotifyDataSetChanged();
-                ((AndroidX.Fragment.App.FragmentStatePagerAdapter)((ViewPager)Phone.Find("activitiesPager")).Adapter).GetItem(0);
-            });
-            Assert.DoesNotContain("(disabled)", Phone.Command("screen").Split('\n').First(l => l.Contains("#btnUndo")));
+            screen = Phone.Command("row lstSkillAwards 0");
+            Assert.DoesNotContain("(disabled)", screen.Split('\n').First(l => l.Contains("#btnUndo")));
+            Assert.Contains("Total: 23", Phone.Command("start EditStudentClassActivity GroupId=2001"));
 
+            Phone.Command("back");
             screen = Phone.Command("tap btnUndo");
-            Assert.Empty(activity.tempSkillAwardsList);
             Assert.Contains("#btnUndo \"Undo\" (disabled)", screen);
+            Assert.Contains("Total: 22", Phone.Command("start EditStudentClassActivity GroupId=2001"));
         }
     }
 }

@@ -2,7 +2,8 @@
 // Groups answers), likes and deletions (v4/post/{id}), comments on feed posts, a moderator's
 // answer to a flagged post (v4/post/{id}/flag), translations of posts and photo captions
 // (v1/translate, through Calendar's route), a child's profile (child/{id}/profile), the
-// notification centre (v2/{id}/notifications) and a class's award categories ({groupId}/skills).
+// notification centre (v2/{id}/notifications), a class's award categories ({groupId}/skills)
+// and giving their behaviours (skill/{id}; Groups' undoLastAward takes the last one back).
 // Posts are stored once (table posts) and every answer is built for the signed-in viewer: who
 // posted it, whether they like it, what they may do with it. Seed posts give their age in
 // minutes (ageMinutes), so they stay recent; the times are fixed when the store is loaded.
@@ -270,11 +271,103 @@ namespace StubServer
                         return Api.Failed(context, "not a member", StatusCodes.Status403Forbidden);
                     }
                     var skills = store.Table("skills").OfType<JsonObject>().Where(s => (string)s["groupId"] == groupId)
-                        .Select(s => (JsonNode)new JsonObject { ["id"] = (string)s["id"], ["name"] = (string)s["name"], ["sortPosition"] = (double?)s["sortPosition"] ?? 0 })
+                        .Select(s => (JsonNode)new JsonObject { ["id"] = (string)s["id"], ["name"] = (string)s["name"], ["sortPosition"] = (double?)s["sortPosition"] ?? 0, ["awards"] = s["awards"]?.DeepClone() ?? new JsonArray() })
                         .ToArray();
                     return Api.Success(context, new JsonObject { ["data"] = new JsonObject { ["collection"] = new JsonArray(skills) } });
                 }
             });
+
+            // A class's teacher gives one of its behaviours to students (studentIds): an award
+            // each, and its points on their class record.
+            app.MapPost("/api/skill/{skillId}", async (HttpContext context, string skillId) =>
+            {
+                var (caller, body, refused) = await Api.Post(context, store);
+                if (refused != null)
+                {
+                    return refused;
+                }
+                lock (store.Lock)
+                {
+                    var category = store.Table("skills").OfType<JsonObject>().FirstOrDefault(s => (s["awards"] as JsonArray)?.Any(a => (string)a["id"] == skillId) == true);
+                    var group = category == null ? null : store.Find("groups", (string)category["groupId"]);
+                    if (group == null)
+                    {
+                        return Api.Failed(context, "no such behaviour", StatusCodes.Status404NotFound);
+                    }
+                    if (!IsAdmin(group, caller))
+                    {
+                        return Api.Failed(context, "only the class's teachers give awards", StatusCodes.Status403Forbidden);
+                    }
+                    var award = ((JsonArray)category["awards"]).OfType<JsonObject>().First(a => (string)a["id"] == skillId);
+                    var studentIds = (body["studentIds"] as JsonArray ?? new JsonArray()).Select(x => (string)x).ToList();
+                    var roster = Recipients.StudentIds(store, group);
+                    if (studentIds.Count == 0 || studentIds.Any(id => !roster.Contains(id)))
+                    {
+                        return Api.Failed(context, "unknown student");
+                    }
+                    var batch = store.NewId();
+                    var points = (double?)award["points"] ?? 0;
+                    foreach (var studentId in studentIds)
+                    {
+                        store.Table("awards").Add(new JsonObject
+                        {
+                            ["id"] = store.NewId(),
+                            ["studentId"] = studentId,
+                            ["groupId"] = (string)group["id"],
+                            ["awardName"] = (string)award["name"],
+                            ["points"] = points,
+                            ["type"] = points < 0 ? "negative" : "positive",
+                            ["message"] = (string)body["message"] ?? string.Empty,
+                            ["by"] = (string)store.Find("profiles", caller)?["displayName"],
+                            ["byId"] = caller,
+                            ["batch"] = batch,
+                            ["ats"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                        });
+                        AddPoints(store, (string)group["id"], studentId, points, 1);
+                    }
+                    return Api.Success(context, new JsonObject());
+                }
+            });
+        }
+
+        /// <summary>
+        /// Takes back the caller's last award in the group from every student it went to; what was
+        /// taken back, or null when the caller gave none there.
+        /// </summary>
+        public static string UndoLastAward(Store store, JsonObject group, string caller)
+        {
+            var given = store.Table("awards").OfType<JsonObject>().Where(a => (string)a["groupId"] == (string)group["id"] && (string)a["byId"] == caller).ToList();
+            if (given.Count == 0)
+            {
+                return null;
+            }
+            var last = given.Where(a => (string)a["batch"] == (string)given.Last()["batch"]).ToList();
+            foreach (var award in last)
+            {
+                store.Table("awards").Remove(award);
+                AddPoints(store, (string)group["id"], (string)award["studentId"], (double)award["points"], -1);
+            }
+            var names = last.Select(a => (string)store.Find("profiles", (string)a["studentId"])?["displayName"]);
+            return string.Format("{0} taken back from {1}", (string)last[0]["awardName"], string.Join(", ", names));
+        }
+
+        /// <summary>
+        /// Adds (times 1) or takes off (times -1) an award's points on the student's class record:
+        /// the point balance, the positive or negative score and the total.
+        /// </summary>
+        static void AddPoints(Store store, string groupId, string studentId, double points, int times)
+        {
+            var kept = store.Table("classStudents").OfType<JsonObject>().FirstOrDefault(s => (string)s["id"] == studentId && (string)s["groupId"] == groupId);
+            if (kept == null)
+            {
+                kept = new JsonObject { ["id"] = studentId, ["groupId"] = groupId };
+                store.Table("classStudents").Add(kept);
+            }
+            var behavior = kept["behavior"] as JsonObject ?? (JsonObject)(kept["behavior"] = new JsonObject());
+            var score = points < 0 ? "currentNegativeScore" : "currentPositiveScore";
+            kept["totalPointBalance"] = ((double?)kept["totalPointBalance"] ?? 0) + points * times;
+            behavior[score] = ((double?)behavior[score] ?? 0) + points * times;
+            behavior["currentTotalScore"] = ((double?)behavior["currentTotalScore"] ?? 0) + points * times;
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 // Part of the server stand-in: groups, classes and sub-groups as each member sees them
 // (v10/{id}/groups, v9/group/{id}, the archived ones), inviting, leaving and removing, adding a
-// class's students, the demo class, teachers you may know (tymk), spouse invitations, children,
-// and the posts that wait for review.
+// class's students, taking back the last award, the demo class, teachers you may know (tymk),
+// spouse invitations, children, and the posts that wait for review.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -237,6 +237,9 @@ namespace StubServer
                             }
                             var students = Recipients.AddStudents(store, g, body["students"] as JsonArray);
                             return students == null ? Api.Failed(context, "every student needs a first name") : Api.Success(context, new JsonObject { ["data"] = new JsonObject { ["collection"] = students } });
+                        case "undoLastAward":
+                            var undone = admin ? Feed.UndoLastAward(store, g, caller) : null;
+                            return undone == null ? Api.Failed(context, "no award to take back") : Api.Success(context, new JsonObject { ["data"] = new JsonObject { ["message"] = undone } });
                         case "removeMember":
                             var memberId = (string)body["memberId"];
                             if (memberId != caller && !admin)

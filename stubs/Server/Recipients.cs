@@ -27,7 +27,7 @@ namespace StubServer
         static bool IsMember(JsonObject group, string caller) => IsAdmin(group, caller) || Has(group, "memberIds", caller);
 
         /// <summary>The ids of a class's students: its roster and the class students kept for it.</summary>
-        static List<string> StudentIds(Store store, JsonObject group)
+        public static List<string> StudentIds(Store store, JsonObject group)
         {
             var ids = (group["studentIds"] as JsonArray ?? new JsonArray()).Select(x => (string)x).ToList();
             ids.AddRange(Rows(store, "classStudents").Where(s => (string)s["groupId"] == (string)group["id"]).Select(s => (string)s["id"]));

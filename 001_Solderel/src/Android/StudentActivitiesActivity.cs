@@ -13,7 +13,7 @@ namespace Solderel.Android
 {
     /// <summary>
     /// A student's (or the room's) award categories; the pages' adapter reads the awards given
-    /// here and switches the undo button.
+    /// here and switches the undo button, which takes the last one back.
     /// </summary>
     [Activity(Label = "Activities", ScreenOrientation = ScreenOrientation.Portrait)]
     public class StudentActivitiesActivity : BaseSolderelFragmentActivity
@@ -41,14 +41,7 @@ namespace Solderel.Android
                 FromBehaviorSetting = Intent.GetBooleanExtra("FromBehaviorSetting", false);
                 FindViewById<TextView>(Resource.Id.txtStudentName).Text = Intent.GetStringExtra("StudentName") ?? string.Empty;
                 btnUndo = FindViewById<Button>(Resource.Id.btnUndo);
-                btnUndo.Click += (sender, e) =>
-                {
-                    if (tempSkillAwardsList.Count > 0)
-                    {
-                        tempSkillAwardsList.RemoveAt(tempSkillAwardsList.Count - 1);
-                    }
-                    btnundoenabledisable(tempSkillAwardsList.Count > 0 || FromBehaviorSetting);
-                };
+                btnUndo.Click += BtnUndo_Click;
                 btnundoenabledisable(FromBehaviorSetting);
                 adapter = new StudentActivitiesFragmentAdapter(SupportFragmentManager, this);
                 pager = FindViewById<ViewPager>(Resource.Id.activitiesPager);
@@ -80,6 +73,32 @@ namespace Solderel.Android
         {
             adapter.UpdateData(SQLClient.Instance.GetSkillsByGroupId(GroupId).Select(x => x.Name).ToList());
             RunOnUiThread(() => tabs.SetupWithViewPager(pager));
+        }
+
+        /// <summary>
+        /// The last pending award is taken back on the server, then from the pending list.
+        /// </summary>
+        async void BtnUndo_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (tempSkillAwardsList.Count > 0)
+                {
+                    var message = await APIClient.Instance.UndoAward(GroupId, Util.IsDemo);
+                    if (string.IsNullOrEmpty(message))
+                    {
+                        Util.CustomToastShort(this, Resources.GetString(Resource.String.commonerrormsg));
+                        return;
+                    }
+                    tempSkillAwardsList.RemoveAt(tempSkillAwardsList.Count - 1);
+                    Util.CustomToastShort(this, message);
+                }
+                btnundoenabledisable(tempSkillAwardsList.Count > 0 || FromBehaviorSetting);
+            }
+            catch (Exception ex)
+            {
+                Comman.MintException(Class.SimpleName, "BtnUndo_Click", ex);
+            }
         }
 
         public void btnundoenabledisable(bool enable)
