@@ -29,9 +29,10 @@ namespace Solderel.Tests
             Comman.Profile = null;
         }
 
-        /// <summary>The app holds no session, as after a sign-out.</summary>
+        /// <summary>The app holds no session nor stored data, as after a sign-out.</summary>
         public void SignOut()
         {
+            SQLClient.Instance.DeleteAllData();
             Phone.Preferences(Phone.PackageName).Edit().Remove("AuthToken").Remove("Profile").Commit();
             Phone.Preferences(Phone.PackageName + "_preferences").Edit().PutBoolean("islogout", true).Commit();
             Comman.Profile = null;
