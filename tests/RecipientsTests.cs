@@ -364,6 +364,22 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public void TheOwnProfileListsItsTemplatesAndSearchesThem()
+        {
+            _device.SignIn("1101");
+            Phone.Command("network on");
+            Phone.Command("start MainActivity");
+            Phone.Command("tap imgDrawerProfile");
+            Phone.Command("tap txtMyProfile");
+
+            var screen = Phone.Command("tap \"Templates\"");
+            Assert.Contains("\"Book report outline\"", screen);
+            screen = Phone.Command("type edtTemplateSearch log");
+            Assert.Contains("\"Reading log\"", screen);
+            Assert.DoesNotContain("Book report outline", screen);
+        }
+
+        [Fact]
         public async Task TemplateActionsFollowOwnershipAndTheNetwork()
         {
             await SignInAsTeacher();
@@ -387,6 +403,23 @@ namespace Solderel.Tests
             var editor = Assert.IsType<PostTypeSelectActivity>(Phone.Top);
             Assert.Equal("6401", editor.Intent.GetStringExtra("DraftOrTempID"));
             Assert.Equal("Announcement", editor.Intent.GetStringExtra("PostType"));
+        }
+
+        [Fact]
+        public async Task AddedStudentsJoinTheClassAndAnEmptyRowIsLeftOut()
+        {
+            await SignInAsTeacher();
+            Settings.Instance.AttendanceUIState = "grid";
+            Start("GroupMainActivity", ("GroupId", "9001"));
+            Phone.Command("row mainToDo " + RowIndex("mainToDo", "Add"));
+
+            Phone.Command("type addwithout_edtstudentname Ann Lee,,Ben Cruz");
+            var screen = Phone.Command("tap btnSaveStudents");
+            Settings.Instance.AttendanceUIState = "list";
+
+            Assert.IsType<GroupMainActivity>(Phone.Top);
+            Assert.Contains("#txtAttendanceStudentName \"Ben Cruz\"", screen);
+            Assert.Equal(new[] { "Ann Lee", "Ben Cruz" }, SQLClient.Instance.GetClassStudent("9001").Select(s => s.DisplayName));
         }
 
         [Fact]
