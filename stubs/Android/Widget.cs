@@ -581,10 +581,16 @@ namespace Android.Widget
             public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
             public LayoutParams(ViewGroup.LayoutParams p) : base(p) { }
             public LayoutParams(MarginLayoutParams source) : base(source) { }
-            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
+            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
+            {
+                Weight = float.TryParse(attrs.GetAttributeValue("http://schemas.android.com/apk/res/android", "layout_weight"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var weight) ? weight : 0;
+            }
             public GravityFlags Gravity { get; set; } = (GravityFlags)(-1);
             public float Weight { get; set; }
         }
+
+        /// <summary>As on Android, an inflated child gets its parent's kind of layout params.</summary>
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
     }
 
     public enum Orientation
@@ -644,6 +650,8 @@ namespace Android.Widget
             public int GetRule(LayoutRules verb) => _rules[(int)verb];
             public int[] GetRules() => (int[])_rules.Clone();
         }
+
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
     }
 
     public class FrameLayout : ViewGroup
@@ -663,6 +671,8 @@ namespace Android.Widget
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
             public GravityFlags Gravity { get; set; } = (GravityFlags)(-1);
         }
+
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
     }
 
     public class ScrollView : FrameLayout

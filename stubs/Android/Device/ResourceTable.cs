@@ -309,7 +309,7 @@ namespace Device
             {
                 foreach (var c in e.Elements())
                 {
-                    Build(context, c).ForEach(group.AddView);
+                    Build(context, c).ForEach(child => group.AddView(child, group.GenerateLayoutParams(new Attributes(c, this))));
                 }
                 if (view is RadioGroup radios && (string)e.Attribute(AndroidNs + "checkedButton") is string checkedButton)
                 {
