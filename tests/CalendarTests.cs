@@ -479,6 +479,17 @@ namespace Solderel.Tests
             Assert.Equal(900, (int)Entry("5515")["reminders"]["1001"][0]);
         }
 
+        [Fact]
+        public void TheOrganizerInvitesFromTheEventsClass()
+        {
+            OpenEvent("1002", "Science Museum Field Trip");
+            Phone.Command("tap txtTaskOption");
+            Phone.Command("tap llTaskInvite");
+
+            var picker = Assert.IsType<ClassMemberTabActivity>(Phone.Top);
+            Assert.Equal("2001", picker.Intent.GetStringExtra("GroupId"));
+        }
+
         // K8
 
         [Fact]

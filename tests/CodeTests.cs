@@ -61,7 +61,6 @@ namespace Solderel.Tests
         [Fact]
         public void AScannedStudentCodeListsTheClassesNamesOnAFreshPhone()
         {
-            SQLClient.Instance.DeleteClassStudentByGroupId("2001");
             _device.Phone.Command("start QrCodeEnterCodeActivity");
             _device.Phone.Command("tap \"Scan QR Code\"");
 
@@ -75,7 +74,6 @@ namespace Solderel.Tests
         public void ATeacherScansAStudentBadgeAgainstTheLocalRoster()
         {
             _device.SignIn("1002");
-            SQLClient.Instance.DeleteClassStudentByGroupId("2001");
             _device.Phone.Command("start MainActivity");
             _device.Phone.Command("start GroupMainActivity GroupId=2001");
             _device.Phone.Command("start QrCodeEnterCodeActivity GroupId=2001 IsFromBarcodeScan=true");

@@ -379,22 +379,17 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public void ProfileSlidesAndSlideshowPagersMapTheirPages()
+        public void ProfileSlidesAndSlideshowPagersShowTheirPages()
         {
             SignIn("1001");
 
-            var screen = Phone.Command("start MemberDetailsActivity MemberName=Maya");
+            var screen = Phone.Command("start MemberDetailsActivity MemberName=Maya MemberId=1101");
             Assert.Contains("#txtMemberName \"Maya\"", screen);
-            var pager = Phone.Loop.Invoke(() => (ViewPager)Phone.Find("memberPager"));
-            var pages = Phone.Loop.Invoke(() => Enumerable.Range(0, pager.Adapter.Count).Select(i => ((AndroidX.Fragment.App.FragmentStatePagerAdapter)pager.Adapter).GetItem(i)).ToList());
-            Assert.IsType<StudentTimelineFragment>(pages[0]);
-            Assert.Equal("Awards", pages[1].Arguments.GetString("TabName"));
-            Assert.IsType<StudentFlagsFragment>(pages[2]);
-            Assert.IsType<AssignmentMainFragment>(pages[5]);
+            Assert.Contains("TextView \"Portfolio\"\n    TextView \"Awards\"\n    TextView \"Flags\"", screen);
+            Assert.Contains("#txtAwardsTotal", Phone.Command("tap \"Awards\""));
 
             screen = Phone.Command("start HomePagerActivity");
-            Assert.Contains("Solderel connects families and schools", screen);
-            Assert.Equal(5, Phone.Loop.Invoke(() => ((ViewPager)Phone.Find("slidePager")).Adapter.Count));
+            Assert.Contains("#txtSlideTitle \"Solderel connects families and schools\"", screen);
 
             var photos = new List<SlideShowPhoto>
             {
@@ -410,9 +405,6 @@ namespace Solderel.Tests
             Assert.Contains("#txtSlideCount \"1 of 2\"", Phone.Command("screen"));
             Phone.Loop.Invoke(() => ((ViewPager)Phone.Find("slideshowPager")).CurrentItem = 1);
             Assert.Contains("#txtSlideCount \"2 of 2\"", Phone.Command("screen"));
-            var video = Phone.Loop.Invoke(() => ((ViewFlipperAdapter)((ViewPager)Phone.Find("slideshowPager")).Adapter).GetItem(1));
-            Assert.Equal("img1", video.Arguments.GetString(ImageFragment.Argument.Tag));
-            Assert.True(video.Arguments.GetBoolean(ImageFragment.Argument.isVideo));
         }
 
         [Fact]

@@ -282,8 +282,8 @@ namespace Solderel.Tests
         [Fact]
         public async Task AttendanceMarksOneStudentThenEveryoneAndSwitchesToTheGrid()
         {
+            _device.SignOut();
             await SignInAsTeacher();
-            SQLClient.Instance.DeleteClassStudentByGroupId("2001");
             Settings.Instance.AttendanceUIState = "list";
             var today = DateTime.Now.ToString("yyyy-MM-dd");
             var screen = Start("GroupMainActivity", ("GroupId", "2001"));

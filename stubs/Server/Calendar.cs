@@ -2,7 +2,8 @@
 // conference slots, RSVPs, reminders, the event posts' comments and the message thread a user
 // opens with an event's owner. Each event is stored once (table calendarEntries) with its
 // RSVPs, reminders and sign-ups; every answer is built for the signed-in viewer from that row.
-// A group's calendar is its calendarId; {id}/calendars lists those of the caller's groups.
+// A group's calendar is its calendarId; {id}/calendars lists those of the caller's groups,
+// editable where the caller is an admin.
 // Seed events give their start as days from today (startInDays, startTime), so they stay
 // upcoming; the dates are fixed when the store is loaded.
 using System;
@@ -62,11 +63,20 @@ namespace StubServer
                 }
                 lock (store.Lock)
                 {
-                    var calendars = store.Table("groups").OfType<JsonObject>()
+                    var groups = store.Table("groups").OfType<JsonObject>()
                         .Where(g => g["calendarId"] != null && new[] { "memberIds", "adminIds" }.Any(k => (g[k] as JsonArray)?.Any(m => (string)m == caller) == true))
-                        .Select(g => (JsonNode)new JsonObject { ["id"] = (string)g["calendarId"] })
-                        .ToArray();
-                    return Api.Success(context, new JsonObject { ["collection"] = new JsonArray(calendars) });
+                        .ToList();
+                    return Api.Success(context, new JsonObject
+                    {
+                        ["collection"] = new JsonArray(groups.Select(g => (JsonNode)new JsonObject { ["id"] = (string)g["calendarId"] }).ToArray()),
+                        ["all"] = new JsonArray(groups.Select(g => (JsonNode)new JsonObject
+                        {
+                            ["id"] = (string)g["calendarId"],
+                            ["name"] = (string)g["name"],
+                            ["ownerId"] = (string)g["id"],
+                            ["isEditable"] = (g["adminIds"] as JsonArray)?.Any(m => (string)m == caller) == true,
+                        }).ToArray()),
+                    });
                 }
             });
 

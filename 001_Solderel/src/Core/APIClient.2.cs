@@ -907,6 +907,7 @@ namespace Solderel.Core
                 var data = await GetDataAsync(requestString, isDemo);
                 if (data.HasValues)
                 {
+                    await InsertCalendars(data, isDemo);
                     // All entries are written in one transaction, so a failure part way leaves the
                     // calendar table as it was.
                     SQLClient.Instance.RunInTransaction(() =>
