@@ -141,18 +141,26 @@ namespace Solderel.Tests
         }
 
         [Fact]
-        public void ASavedAccountThatIsSignedInSwitchesToIt()
+        public void AfterASignOutTheSavedAccountsShowAndOneStillSignedInSwitchesToIt()
         {
             Settings.Instance.lstSwitchProfile = null;
             _device.SignIn("1002");
-            _device.SignOut();
+            _device.SignIn("1001");
             try
             {
+                _device.Phone.Command("start MainActivity");
+                _device.Phone.Command("tap imgDrawerProfile");
+                _device.Phone.Command("tap txtSignout");
+                _device.Phone.Command("tap \"Yes\"");
                 _device.Phone.Command("start StartupScreenActivity");
-                _device.Phone.Command("tap btnSignIn");
 
-                var screen = _device.Phone.Command("row lstSwitchProfile 0");
+                var screen = _device.Phone.Command("tap btnSignIn");
+                Assert.Contains("== dialog SwitchProfileDialog", screen);
+                Assert.Contains("\"Omar Haddad\"", screen);
+                Assert.Contains("\"Dana Reyes\"", screen);
+                Assert.Single(screen.Split('\n'), l => l.Contains("#txtsignout \"Signed out\""));
 
+                screen = _device.Phone.Command("row lstSwitchProfile 0");
                 Assert.StartsWith("== MainActivity", screen);
                 Assert.Equal("Omar", Comman.Profile.FirstName);
             }

@@ -264,16 +264,18 @@ namespace Solderel.Android
 
         /// <summary>
         /// Ends the session on this device: the tokens and the profile go; clearData empties the
-        /// local database, removeSavedAccount drops this account from the saved accounts.
+        /// local database, signOutSavedAccount keeps this account among the saved ones without its
+        /// session, so the saved accounts show it as signed out.
         /// </summary>
-        public static async Task Logout(bool clearData, bool removeSavedAccount)
+        public static async Task Logout(bool clearData, bool signOutSavedAccount)
         {
             await Task.Run(() =>
             {
                 var profileId = Comman.Profile?.ProfileId;
-                if (removeSavedAccount && profileId != null)
+                if (signOutSavedAccount && profileId != null)
                 {
-                    var saved = Settings.Instance.lstSwitchProfile.FindAll(p => p.ProfileId != profileId);
+                    var saved = Settings.Instance.lstSwitchProfile;
+                    saved.FindAll(p => p.ProfileId == profileId).ForEach(p => p.ProfileAuthToken = string.Empty);
                     Settings.Instance.lstSwitchProfile = null;
                     Settings.Instance.lstSwitchProfile = saved;
                 }
