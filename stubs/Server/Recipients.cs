@@ -24,6 +24,20 @@ namespace StubServer
 
         static bool IsAdmin(JsonObject group, string caller) => (string)group["ownerId"] == caller || Has(group, "adminIds", caller);
 
+        /// <summary>
+        /// The group the caller is an admin of; otherwise the refusal (no such group, or the
+        /// message for someone who isn't an admin).
+        /// </summary>
+        static IResult AdminOnly(HttpContext context, Store store, string groupId, string caller, string refusal, out JsonObject group)
+        {
+            group = store.Find("groups", groupId);
+            if (group == null)
+            {
+                return Api.Failed(context, "no such group", StatusCodes.Status404NotFound);
+            }
+            return IsAdmin(group, caller) ? null : Api.Failed(context, refusal, StatusCodes.Status403Forbidden);
+        }
+
         static bool IsMember(JsonObject group, string caller) => IsAdmin(group, caller) || Has(group, "memberIds", caller);
 
         /// <summary>The ids of a class's students: its roster and the class students kept for it.</summary>
@@ -224,14 +238,10 @@ namespace StubServer
                 }
                 lock (store.Lock)
                 {
-                    var group = store.Find("groups", groupId);
-                    if (group == null)
+                    var notAdmin = AdminOnly(context, store, groupId, caller, "only the class's teachers take attendance", out var group);
+                    if (notAdmin != null)
                     {
-                        return Api.Failed(context, "no such group", StatusCodes.Status404NotFound);
-                    }
-                    if (!IsAdmin(group, caller))
-                    {
-                        return Api.Failed(context, "only the class's teachers take attendance", StatusCodes.Status403Forbidden);
+                        return notAdmin;
                     }
                     string date = (string)body["date"];
                     var marks = body["students"] as JsonArray;
@@ -305,14 +315,10 @@ namespace StubServer
                 }
                 lock (store.Lock)
                 {
-                    var group = store.Find("groups", groupId);
-                    if (group == null)
+                    var notAdmin = AdminOnly(context, store, groupId, caller, "only the group's admins filter its recipients", out var group);
+                    if (notAdmin != null)
                     {
-                        return Api.Failed(context, "no such group", StatusCodes.Status404NotFound);
-                    }
-                    if (!IsAdmin(group, caller))
-                    {
-                        return Api.Failed(context, "only the group's admins filter its recipients", StatusCodes.Status403Forbidden);
+                        return notAdmin;
                     }
                     var criteria = (body["filters"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().ToList();
                     var matches = RecipientsOf(store, group).Where(p => criteria.All(c => Holds(c, FieldOf(p, (string)c["label"])))).Count();
@@ -336,14 +342,10 @@ namespace StubServer
                 }
                 lock (store.Lock)
                 {
-                    var group = store.Find("groups", groupId);
-                    if (group == null)
+                    var notAdmin = AdminOnly(context, store, groupId, caller, "only the group's admins save its filters", out var group);
+                    if (notAdmin != null)
                     {
-                        return Api.Failed(context, "no such group", StatusCodes.Status404NotFound);
-                    }
-                    if (!IsAdmin(group, caller))
-                    {
-                        return Api.Failed(context, "only the group's admins save its filters", StatusCodes.Status403Forbidden);
+                        return notAdmin;
                     }
                     var filters = (body["filters"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().ToList();
                     if (filters.Any(f => string.IsNullOrWhiteSpace((string)f["name"]) || (f["criteria"] as JsonArray)?.Count > 0 != true))
@@ -376,14 +378,10 @@ namespace StubServer
                 }
                 lock (store.Lock)
                 {
-                    var group = store.Find("groups", groupId);
-                    if (group == null)
+                    var notAdmin = AdminOnly(context, store, groupId, caller, "only the group's admins see its dashboard", out var group);
+                    if (notAdmin != null)
                     {
-                        return Api.Failed(context, "no such group", StatusCodes.Status404NotFound);
-                    }
-                    if (!IsAdmin(group, caller))
-                    {
-                        return Api.Failed(context, "only the group's admins see its dashboard", StatusCodes.Status403Forbidden);
+                        return notAdmin;
                     }
                     var criteria = (body["filters"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().ToList();
                     string search = (string)body["search"] ?? string.Empty;
