@@ -49,10 +49,9 @@ namespace Solderel.Android
                 {
                     for (int i = 0; i < lstParent.Count; i++)
                     {
-                        // The search runs again on every pass. The row just given a parent still
-                        // has an empty ChildName, so each parent goes to that same first blank
-                        // row.
-                        lastEmptyPosition = _lstParent.FindIndex(0, x => x.ChildName == string.Empty);
+                        // The search runs again on every pass, starting after the row just given
+                        // a parent, so each parent goes to the next blank row.
+                        lastEmptyPosition = _lstParent.FindIndex(i == 0 ? 0 : lastEmptyPosition, x => x.ChildName == string.Empty);
                         // This throws when no row has an empty ChildName, because FindIndex then
                         // returns -1.
                         _lstParent[lastEmptyPosition].parentItem.Add(new ParentItem
@@ -177,8 +176,8 @@ namespace Solderel.Android
                 adapter._lstParent[(int)mEditText.Tag].ChildName = mEditText.Text;
                 int lstposition = (int)mEditText.Tag;
                 // A paste of "Ann,Ben;Cal" splits into three names. Newlines, commas and
-                // semicolons all count as separators, and the trim drops a trailing separator
-                // before the split.
+                // semicolons all count as separators, and an empty piece, such as the one after a
+                // trailing separator, leaves its row as it is.
                 var _nameList = mEditText.Text.Trim().Split('\n', ',', ';');
                 _context.RunOnUiThread(() =>
                 {
@@ -186,6 +185,8 @@ namespace Solderel.Android
                     {
                         for (int i = 0; i < _nameList.Length; i++)
                         {
+                            if (string.IsNullOrWhiteSpace(_nameList[i]))
+                                continue;
                             // The row counter is advanced before use, so the first piece lands on
                             // this row (the Tag) and each later piece lands on the row after it.
                             lstposition++;
