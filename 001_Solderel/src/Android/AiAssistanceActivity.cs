@@ -53,7 +53,7 @@ namespace Solderel.Android
                 assistanceAdapter = new AiAssistanceAdapter(this, lstchatItems);
                 AiChatListview.Adapter = assistanceAdapter;
                 // The handler is removed and then added, so it is never attached twice to the
-                // shared APIClient instance. It is never removed when the activity is destroyed.
+                // shared APIClient instance. It is removed again when the activity is destroyed.
                 APIClient.Instance.UpdateAiChatData -= Instance_UpdateAiChatData;
                 APIClient.Instance.UpdateAiChatData += Instance_UpdateAiChatData;
 
@@ -412,13 +412,17 @@ namespace Solderel.Android
             llback.Click -= Llback_Click;
             sendbtn.Click -= Sendbtn_Click;
             AiChatListview.ItemClick -= AiChatListview_ItemClick;
-            // Pausing drops the whole chat history and the server context. Items already passed to
-            // the adapter stay on screen until the next UpdateData, and later messages start from
-            // an empty list without the header or prompts.
+        }
+
+        protected override void OnDestroy()
+        {
+            APIClient.Instance.UpdateAiChatData -= Instance_UpdateAiChatData;
+            // Destroying drops the whole chat history and the server context.
             lstchatItems = new List<AiChatItem>();
             // With a null context, the next AiChatAsync call does not carry on the previous server
             // conversation.
             strContext = null;
+            base.OnDestroy();
         }
 
         private void Llback_Click(object sender, EventArgs e)
