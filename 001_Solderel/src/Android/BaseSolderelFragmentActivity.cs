@@ -341,6 +341,7 @@ namespace Solderel.Android
         {
             try
             {
+                base.OnActivityResult(requestCode, resultCode, data);
                 if (AddPhotoDialog.selectedImageUri != null)
                 {
                     var ImageFile = new Java.IO.File(AddPhotoDialog.selectedImageUri.ToString().Replace("file://", ""));
