@@ -197,6 +197,8 @@ namespace Solderel.Android
                             {
                                 existPostGroupItem.RTypelst.Add(parentRole);
                                 Util._postGroupList[index].RTypelst = existPostGroupItem.RTypelst;
+                                _singleORGroupAdapters.MatchItems[e.Position]._groupsItem.IsSelected = true;
+                                _singleORGroupAdapters.MatchItems[e.Position].isSelected = true;
                             }
                             else
                             if (existPostGroupItem.RTypelst.Count == 1)
