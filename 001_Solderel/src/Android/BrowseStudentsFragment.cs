@@ -77,6 +77,7 @@ namespace Solderel.Android
         /// </summary>
         void FetchData()
         {
+            isFirst = false;
             try
             {
                 StudentsLst = FindViewById<ListView>(Resource.Id.StudentsLst);
@@ -184,6 +185,7 @@ namespace Solderel.Android
                             if (_group != null && _selectPostGrouplst.RTypelst.Where(x => x.id == studentRole.id).Count() == 0)
                             {
                                 _selectPostGrouplst.RTypelst.Add(studentRole);
+                                _singleORGroupAdapters.MatchItems[e.Position].isSelected = true;
                                 Util._postGroupList[foundIndex].RTypelst = _selectPostGrouplst.RTypelst;
                             }
                             else
@@ -486,8 +488,8 @@ namespace Solderel.Android
                     if (UserVisibleHint && View != null)
                     {
 
-                        // isFirst is never reset here, so every time the tab becomes visible the
-                        // adapter and footer are built again.
+                        // FetchData resets isFirst, so the adapter and footer are built only once
+                        // per created view.
                         if (View != null && isFirst)
                         {
                             this.isViewShown = true;
