@@ -78,6 +78,7 @@ namespace Solderel.Android
                 // isFirst stays true until fetchData has run once, so the setter of
                 // UserVisibleHint knows whether setup is still pending.
                 isFirst = true;
+                isViewShown = false;
                 // The first OnResume after creation is skipped, because CallOnResume is already
                 // run here or from the visibility setter.
                 isFirstResumeTime = true;
@@ -225,8 +226,7 @@ namespace Solderel.Android
                 if (communityAdapter != null)
                     await communityAdapter.LoadDataAsync();
 
-                // The flag is reset only after the await. If the load throws, the catch leaves
-                // refreshInProgress set, and later refreshes return early.
+                // The flag is reset after the await. If the load throws, the catch resets it.
                 refreshInProgress = false;
                 footer.Visibility = ViewStates.Visible;
 
@@ -240,6 +240,9 @@ namespace Solderel.Android
             }
             catch (Exception oEx)
             {
+                refreshInProgress = false;
+                if (refresher != null)
+                    refresher.Refreshing = false;
                 Comman.MintException("CalendarActivity", "HandleRefresh", oEx);
 
             }
