@@ -714,9 +714,9 @@ namespace Solderel.Android
                         Util.calendarEntryFeed = calendarEntryFeed;
                         BindData(ListCalendarHeaderViewHolder);
                         BindData(LayoutCalendarHeaderViewHolder);
-                        await System.Threading.Tasks.Task.Run(() =>
+                        RunOnUiThread(() =>
                         {
-                            // Removes the row at SelectedPosition from the adapter on a worker
+                            // Removes the row at SelectedPosition from the adapter on the UI
                             // thread. SelectedPosition has to still point at the deleted slot.
                             TimeSlotsAdapter.RemoveItem(SelectedPosition);
                         });
