@@ -409,7 +409,7 @@ namespace Solderel.Android
                     int reminder = 0;
                     // Only the first reminder is shown. With no reminder list, 0 is passed as the
                     // reminder value.
-                    if(item.reminders != null)
+                    if(item.reminders != null && item.reminders.Count > 0)
                     {
                         reminder = item.reminders[0];
                     }
@@ -433,7 +433,7 @@ namespace Solderel.Android
                 {
                     CreateDialogPicker(null);
                     tvSignupTaskTitle.Text = item.title;
-                    GetAlertType(tvTaskAlert, item.reminders[0]);
+                    GetAlertType(tvTaskAlert, item.reminders != null && item.reminders.Count > 0 ? item.reminders[0] : 0);
                     tvPickPerson.Text = item.assignedto.name;
                     txtComment.Text = item.comment;
                     tvPickPerson.Enabled = false;
