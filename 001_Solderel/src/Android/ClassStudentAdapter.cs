@@ -232,8 +232,8 @@ namespace Solderel.Android
             }
 
             /// <summary>
-            /// Android runs this on a worker thread, so MatchItems is replaced here and the
-            /// activity's views are only touched through RunOnUiThread. Matching is a
+            /// Android runs this on a worker thread, so MatchItems and the activity's views are
+            /// only touched through RunOnUiThread. Matching is a
             /// case-insensitive substring test on DisplayName against AllItems, so each search
             /// starts from the full list rather than from the previous result.
             /// </summary>
@@ -254,7 +254,12 @@ namespace Solderel.Android
                         {
                             matches.Add(item);
                         }
-                        _adapter.MatchItems = matches.ToArray();
+                        ClassStudent[] matchArray = matches.ToArray();
+                        this._adapter._activity.RunOnUiThread(() =>
+                        {
+                            _adapter.MatchItems = matchArray;
+                            _adapter.NotifyDataSetChanged();
+                        });
 
                         //get array of Strings
                         Java.Lang.Object[] matchObjects = new Java.Lang.Object[matches.Count];
@@ -299,6 +304,20 @@ namespace Solderel.Android
                     else
                     {
                         _adapter.ResetSearch();
+                        if (_adapter._activity is ClassStudentActivity && Util.IsActivityNotFinished(_adapter._activity) && _adapter.AllItems.Length > 0)
+                        {
+                            ClassStudentActivity studentActivity = _adapter._activity as ClassStudentActivity;
+                            this._adapter._activity.RunOnUiThread(() =>
+                            {
+                                studentActivity.txtnoitem.Visibility = ViewStates.Gone;
+                                if (studentActivity.FromActivity.Equals("StudentRosterActivity") || studentActivity.RPActivity || studentActivity.IsAddStudentActivity)
+                                {
+                                    studentActivity.rlselectheader.Visibility = ViewStates.Visible;
+                                    studentActivity.vselectdelect.Visibility = ViewStates.Visible;
+                                    studentActivity.viewLineSearch.Visibility = ViewStates.Visible;
+                                }
+                            });
+                        }
                     }
 
                 }
