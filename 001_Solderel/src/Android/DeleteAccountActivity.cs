@@ -235,10 +235,10 @@ namespace Solderel.Android
                                 Settings.Instance.LoginEmail = Comman.Profile.PrimaryEmail;
                                 await Util.Logout(true, true);
                                 Intent intent = new Intent(this, typeof(StartupScreenActivity));
-                                // ClearTop removes this activity and anything above the start
-                                // screen from the back stack, so Back cannot return to the deleted
+                                // NewTask with ClearTask empties the whole back stack before the
+                                // start screen opens, so Back cannot return to the deleted
                                 // account.
-                                intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.BroughtToFront);
+                                intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
                                 intent.PutExtra("IsSignout", true);
                                 StartActivity(intent);
                                 Finish();
