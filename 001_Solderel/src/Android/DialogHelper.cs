@@ -151,14 +151,15 @@ namespace Solderel.Android
                                 if (!Comman.IsNetworkAvailable)
                                 {
                                     Util.CustomToastShort(_activity, _activity.Resources.GetString(Resource.String.no_network_connection));
+                                    progressDialog.Dismiss();
                                     return;
                                 }
 
+                                bool isRemove = false;
                                 if (groupsLst != null)
                                 {
-                                    // The result decides only the success toast. A false result
-                                    // shows nothing in this branch.
-                                    bool isRemove;
+                                    // In this branch the result decides only the success toast. A
+                                    // false result shows nothing here.
                                     if(isFromManage)
                                     {
                                         if (lstGroupId != null && lstGroupId.Count > 0)
@@ -176,8 +177,8 @@ namespace Solderel.Android
                                         isRemove = await APIClient.Instance.DeleteGroupAsync(groupsLst.GroupId, IsDemo);
                                     }
                                                   
-                                    // If an await above throws, this line is skipped and disposal
-                                    // at the end of the using block closes the progress dialog.
+                                    // If an await above throws, this line is skipped and the catch
+                                    // below closes the progress dialog.
                                     progressDialog.Dismiss();
                                     if(isRemove)
                                     {
@@ -215,13 +216,17 @@ namespace Solderel.Android
                                     intent.AddFlags(ActivityFlags.ClearTop);
                                     _activity.StartActivity(intent);
                                 }
-                                else
+                                else if (!isRemove)
                                 {
                                     Util.CustomToastShort(_activity, "failed to delete Group");
                                 }
                             }
                             catch (System.Exception ex)
                             {
+                                if (progressDialog.IsShowing)
+                                {
+                                    progressDialog.Dismiss();
+                                }
                                 Comman.MintException(Class.SimpleName, "DeleteGroupHandleClick", ex);
                             }
                         }
@@ -245,6 +250,7 @@ namespace Solderel.Android
                                 if (!Comman.IsNetworkAvailable)
                                 {
                                     Util.CustomToastShort(_activity, _activity.Resources.GetString(Resource.String.no_network_connection));
+                                    progressDialog.Dismiss();
                                     return;
                                 }
                                 // An empty or blank response is treated as success. Any other text
@@ -274,8 +280,8 @@ namespace Solderel.Android
                                 Comman.MintException(Class.SimpleName, "BtnYes_Click", ex);
                             }
                             // Placed after the try so it also runs after a caught exception. On
-                            // the no-network return it is skipped and the using disposal closes
-                            // the dialog.
+                            // the no-network return it is skipped, so that return dismisses the
+                            // dialog itself.
                             progressDialog.Dismiss();
                         }
                     }
@@ -560,6 +566,11 @@ namespace Solderel.Android
                             Util.CustomToastShort(_activity, "Failed to Cancel Invite");
                         }
                     }
+                    catch
+                    {
+                        progressDialog.Dismiss();
+                        throw;
+                    }
                     finally
                     {
                         if (progressDialog != null)
@@ -592,6 +603,11 @@ namespace Solderel.Android
                             Util.CustomToastShort(_activity, "Failed to Cancel Invite");
                         }
                     }
+                    catch
+                    {
+                        progressDialog.Dismiss();
+                        throw;
+                    }
                     finally
                     {
                         if (progressDialog != null)
@@ -619,6 +635,11 @@ namespace Solderel.Android
                         // shows no toast in this branch.
                         progressDialog.Dismiss();
                         progressDialog.Dispose();
+                    }
+                    catch
+                    {
+                        progressDialog.Dismiss();
+                        throw;
                     }
                     finally
                     {
