@@ -131,31 +131,31 @@ namespace Solderel.Android
                             }
                             else
                             {
-                                // The cascade reads the Hours and Minutes components of the
-                                // remaining time, not total minutes. Example: 1 h 20 m left
-                                // disables 2H and 1H but keeps 30M, 15M and 5M. 0 h 10 m left also
-                                // disables 30M and 15M, leaving only 5M and "same time".
+                                // The cascade reads the total minutes of the remaining time.
+                                // Example: 1 h 20 m left disables 2H but keeps 1H, 30M, 15M and
+                                // 5M. 10 m left disables 2H, 1H, 30M and 15M, leaving only 5M and
+                                // "same time".
                                 TimeSpan getTime = ColnderEventDT - DateTime.Now;
                                 // Each nested level disables one more offset, and its else branch
                                 // re-enables just that offset. Offsets at the outer levels keep
                                 // whatever state the layout gave them.
-                                if (getTime.Hours <= 2)
+                                if (getTime.TotalMinutes <= 120)
                                 {
                                     radio2H.Enabled = false;
 
-                                    if (getTime.Hours <= 1)
+                                    if (getTime.TotalMinutes <= 60)
                                     {
                                         radio1H.Enabled = false;
 
-                                        if (getTime.Minutes <= 30)
+                                        if (getTime.TotalMinutes <= 30)
                                         {
                                             radio30M.Enabled = false;
 
-                                            if (getTime.Minutes <= 15)
+                                            if (getTime.TotalMinutes <= 15)
                                             {
                                                 radio15M.Enabled = false;
 
-                                                if (getTime.Minutes <= 5)
+                                                if (getTime.TotalMinutes <= 5)
                                                 {
                                                     radio5M.Enabled = false;
                                                 }
@@ -211,6 +211,11 @@ namespace Solderel.Android
 
         private void Llback_Click(object sender, EventArgs e)
         {
+            if (SelectedRB == null)
+            {
+                OnBackPressed();
+                return;
+            }
             AlertOptionHandleClick();
         }
 
@@ -522,27 +527,27 @@ namespace Solderel.Android
                         int time = 0;
 
                         //check which alert id going to set then add date to it.
-                        if (Util.AlertType.Contains("minutes"))
+                        if (TheResultText.Contains("minutes"))
                         {
-                            time = Convert.ToInt32(Util.AlertType.Substring(0, 2)) * 60;
+                            time = Convert.ToInt32(TheResultText.Substring(0, 2)) * 60;
                         }
-                        else if (Util.AlertType.Contains("hour"))
+                        else if (TheResultText.Contains("hour"))
                         {
-                            time = Convert.ToInt32(Util.AlertType.Substring(0, 1)) * 60 * 60;
+                            time = Convert.ToInt32(TheResultText.Substring(0, 1)) * 60 * 60;
                         }
-                        else if (Util.AlertType.Contains("day"))
+                        else if (TheResultText.Contains("day"))
                         {
                             // For a day option, the reminder moment is the chosen time N days
                             // before the start date, and the offset is the start minus that
                             // moment. Example: a start of 03/10 09:00 with "1 day before (08:30
                             // PM)" gives 03/09 20:30, which is 12.5 h, or 45000 s.
-                            var eventTime = Util.AlertType.Substring(Util.AlertType.IndexOf('(') + 1).Replace(")", "");
+                            var eventTime = TheResultText.Substring(TheResultText.IndexOf('(') + 1).Replace(")", "");
                             var aaa = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate);
-                            aaa = aaa.AddDays(-Convert.ToInt32(Util.AlertType.Substring(0, 1)));
+                            aaa = aaa.AddDays(-Convert.ToInt32(TheResultText.Substring(0, 1)));
                             var difference = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate) - Comman.GetDateFromString(aaa.ToString("MM/dd/yyyy") + " " + eventTime);
                             time = (int)difference.TotalSeconds;
                         }
-                        else if (Util.AlertType.Contains("At time of event"))
+                        else if (TheResultText.Contains("At time of event"))
                         {
                             // "At time of event" is sent as 1 second, while "No Reminders" leaves
                             // time at 0. This keeps the two cases distinct for the server.
