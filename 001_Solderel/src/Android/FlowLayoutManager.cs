@@ -9,6 +9,9 @@ namespace Solderel.Android
 {
     public class FlowLayoutManager : RecyclerView.LayoutManager
     {
+        private int verticalScrollOffset;
+        private int totalContentHeight;
+
         public override RecyclerView.LayoutParams GenerateDefaultLayoutParams()
         {
             return new RecyclerView.LayoutParams(RecyclerView.LayoutParams.WrapContent, RecyclerView.LayoutParams.WrapContent);
@@ -17,6 +20,17 @@ namespace Solderel.Android
         public override bool CanScrollVertically()
         {
             return true;
+        }
+
+        public override int ScrollVerticallyBy(int dy, RecyclerView.Recycler recycler, RecyclerView.State state)
+        {
+            if (ChildCount == 0)
+                return 0;
+            int maxOffset = Math.Max(0, totalContentHeight - Height);
+            int delta = Math.Max(-verticalScrollOffset, Math.Min(dy, maxOffset - verticalScrollOffset));
+            verticalScrollOffset += delta;
+            OffsetChildrenVertical(-delta);
+            return delta;
         }
 
         public override void OnLayoutChildren(RecyclerView.Recycler recycler, RecyclerView.State state)
@@ -68,6 +82,9 @@ namespace Solderel.Android
 
                 // Report the total height used
                 offsetY += maxHeight;
+                totalContentHeight = offsetY;
+                verticalScrollOffset = Math.Max(0, Math.Min(verticalScrollOffset, offsetY - Height));
+                OffsetChildrenVertical(-verticalScrollOffset);
                 // The height is the sum of the row heights. For example, rows of 40 and 60 give
                 // 100.
                 SetMeasuredDimension(totalWidth, offsetY);  // Set height dynamically
