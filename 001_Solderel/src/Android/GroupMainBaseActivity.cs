@@ -605,6 +605,7 @@ namespace Solderel.Android
                         catch (Exception ex)
                         {
                             Comman.MintException(Class.SimpleName, "UpdateProfilePhoto1", ex);
+                            dialog.Dismiss();
                         }
                     }
 
@@ -816,7 +817,7 @@ namespace Solderel.Android
                             // under each child below. The exception is when the user teaches or
                             // administers that class.
                             if (!item.CollectionName.Equals("Classes") ||
-                                 (item.CollectionName.Equals("Classes") && item.ChildIds != null && item.ChildIds.Count == 0) ||
+                                 (item.CollectionName.Equals("Classes") && (item.ChildIds == null || item.ChildIds.Count == 0)) ||
                                  (item.IsTeacher || item.IsAdmin))
 
                             {
