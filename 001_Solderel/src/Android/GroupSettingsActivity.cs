@@ -290,10 +290,10 @@ namespace Solderel.Android
                             rlHealth.Visibility = ViewStates.Visible;
                             vwPermission.Visibility = ViewStates.Gone;
                             CommuscrollView.Visibility = ViewStates.Visible;
-                            // llManuallyApprove is hidden only in this case. The other cases never
+                            // llManuallyApprove is set only in this case. The other cases never
                             // change it, so its state carries over when the user moves away from
                             // this tab.
-                            llManuallyApprove.Visibility = ViewStates.Gone;
+                            llManuallyApprove.Visibility = ViewStates.Visible;
                             rlAutonotices.Visibility = ViewStates.Gone;
                             llFetureOptions.Visibility = ViewStates.Gone;
                             llNotificationDefaultView.Visibility = ViewStates.Gone;
