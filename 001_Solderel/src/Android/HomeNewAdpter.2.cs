@@ -587,10 +587,11 @@ namespace Solderel.Android
                 else if (post.SqlData.videoList != null && post.SqlData.videoList.Count > 0)
                 {
                     holder.imgDescription.Tag = Position;
-                    // A delay of 0 still defers frame extraction to a later turn of the UI message
-                    // loop, after binding has finished.
-                    new global::Android.OS.Handler().PostDelayed(() =>
+                    // Frame extraction runs on a background thread, after binding has finished.
+                    System.Threading.Tasks.Task.Run(() =>
                     {
+                      try
+                      {
                         var mediaMetadataRetriever = new MediaMetadataRetriever();
                         if (post.SqlData.videoList != null && post.SqlData.videoList.Count > 0 &&
                             post.SqlData.videoList[0].videoTag == "LocalVideo")
@@ -612,9 +613,17 @@ namespace Solderel.Android
                         // frame nearest 1 µs, which is effectively the first frame.
                         var bmFrame = mediaMetadataRetriever.GetFrameAtTime(1);
 
-                        if (holder?.imgDescription == null) { return;}
-                        holder.imgDescription.SetImageBitmap(bmFrame);
-                    }, 0);
+                        activity?.RunOnUiThread(() =>
+                        {
+                            if (holder?.imgDescription == null) { return;}
+                            holder.imgDescription.SetImageBitmap(bmFrame);
+                        });
+                      }
+                      catch (System.Exception ex)
+                      {
+                          Comman.MintException(this.GetType().Name, "renderFlagInappropriatePost -> videoFrame", ex);
+                      }
+                    });
                 }
 
                 // Remove and Ignore both carry the bind-time Position. Handlers read it back from
