@@ -165,6 +165,8 @@ namespace Solderel.Android
                 {
                     RunOnUiThread(() =>
                     {
+                        try
+                        {
                         // Stopping and closing the timer here makes each SetData call rebuild the
                         // list about once; the timer is found through sender because SetData keeps
                         // no reference to it.
@@ -247,7 +249,16 @@ namespace Solderel.Android
                             inviteItemList.Add(new InviteItems { GroupCount = allContactLst.Count, GroupTitle = "Add to Personal Connections", isSection = false });
                         }
                         adapter.UpdateData(inviteItemList);
+                        }
+                        catch (System.Exception ex)
+                        {
+                            Comman.MintException(this.Class.SimpleName, "T_Elapsed", ex);
+                        }
                     });
+                }
+                else
+                {
+                    ((System.Timers.Timer)sender).Close();
                 }
             }
             catch (System.Exception ex)
@@ -369,6 +380,19 @@ namespace Solderel.Android
             {
                 Comman.MintException(this.Class.SimpleName, "OnPause", ex);
             }
+        }
+
+        protected override void OnDestroy()
+        {
+            try
+            {
+                APIClient.Instance.UpdateTYMKData -= Instance_UpdateTYMKData;
+            }
+            catch (System.Exception ex)
+            {
+                Comman.MintException(this.Class.SimpleName, "OnDestroy", ex);
+            }
+            base.OnDestroy();
         }
 
         public override void OnBackPressed()
