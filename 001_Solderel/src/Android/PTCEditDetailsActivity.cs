@@ -341,7 +341,7 @@ namespace Solderel.Android
                             // for example 1700000000 s becomes 1700000000000 ms.
                             double startTime = Util.GetUnixtimeStamp(Comman.GetDateFromString(item.startTime));
                             pevtaskSchedule.startDateTime = (long)(startTime * 1000);
-                            double endTime = Util.GetUnixtimeStamp(Comman.GetDateFromString(item.startTime));
+                            double endTime = Util.GetUnixtimeStamp(Comman.GetDateFromString(item.endTime));
                             pevtaskSchedule.endDateTime = (long)(endTime) * 1000;
                             pevtask.schedule = pevtaskSchedule;
                             pstask.Add(pevtask);
