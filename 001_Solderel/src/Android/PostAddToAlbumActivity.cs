@@ -290,8 +290,15 @@ namespace Solderel.Android
 
                                 using (ProgressDialog progressDialog = Util.GetProgressDialog(this, "Please wait ..."))
                                 {
-                                    bool flag = await APIClient.Instance.UpdateAnAlbum(jsonAlbumObj, _groupId, _albumId, false);
-                                    progressDialog.Dismiss();
+                                    bool flag;
+                                    try
+                                    {
+                                        flag = await APIClient.Instance.UpdateAnAlbum(jsonAlbumObj, _groupId, _albumId, false);
+                                    }
+                                    finally
+                                    {
+                                        progressDialog.Dismiss();
+                                    }
                                     if (flag)
                                     {
                                         Util.CustomToast(this, "successfully photo added into the album");
@@ -433,6 +440,7 @@ namespace Solderel.Android
                                 Util._postGroupList.Clear();
                             }else
                             {
+                                progressDialog.Dismiss();
                                 Util.CustomToast(this, "Failed to create album");
                             }
 
@@ -440,7 +448,7 @@ namespace Solderel.Android
                         catch (Exception error)
                         {
                             progressDialog.Dismiss();
-                            Console.Error.WriteLine("Error:" + error.Message);
+                            System.Console.Error.WriteLine("Error:" + error.Message);
                         }
                     }
                 }
