@@ -122,17 +122,14 @@ namespace Solderel.Android
         #endregion
 
         /// <summary>
-        /// The indexer is offset by one and returns null at 0, but Count, GetView, GetItemId and
-        /// GetItemViewType all index items directly. With three items, this[3] returns items[2]
-        /// while GetView(3) would read items[3].
+        /// The indexer, Count, GetView, GetItemId and GetItemViewType all index items directly,
+        /// so this[n] returns the same row that GetView(n) shows.
         /// </summary>
         public override PostsWrapper this[int index]
         {
             get
             {
-                if (index == 0)
-                    return null;
-                return items[index - 1];
+                return items[index];
             }
         }
 
