@@ -306,9 +306,15 @@ namespace Solderel.Android
                     {
                         using (ProgressDialog dialog = Util.GetProgressDialog(this, this.Resources.GetString(Resource.String.please_wait)))
                         {
-                            response = await APIClient.Instance.ValidateCodeAsync(Code, Qrcode);
-                            if (Util.IsActivityNotFinished(this))
-                                dialog.Dismiss();
+                            try
+                            {
+                                response = await APIClient.Instance.ValidateCodeAsync(Code, Qrcode);
+                            }
+                            finally
+                            {
+                                if (Util.IsActivityNotFinished(this))
+                                    dialog.Dismiss();
+                            }
                         }
                     }
                     else
@@ -430,9 +436,15 @@ namespace Solderel.Android
                                                     // Join first and then refresh the group details, so
                                                     // GroupMainActivity opens with up-to-date local
                                                     // data.
-                                                    await APIClient.Instance.JoinGroupAndClassByAccessCode(GroupId, null, null, false);
-                                                    await APIClient.Instance.UpdateGroupDetailsAsync(GroupId, false, false, false);
-                                                    dialog.Dismiss();
+                                                    try
+                                                    {
+                                                        await APIClient.Instance.JoinGroupAndClassByAccessCode(GroupId, null, null, false);
+                                                        await APIClient.Instance.UpdateGroupDetailsAsync(GroupId, false, false, false);
+                                                    }
+                                                    finally
+                                                    {
+                                                        dialog.Dismiss();
+                                                    }
 
                                                     Intent groupIntent = new Intent(this, typeof(GroupMainActivity));
                                                     groupIntent.PutExtra("GroupId", GroupId);
@@ -502,9 +514,15 @@ namespace Solderel.Android
                                             {
                                                 using (ProgressDialog dialog = Util.GetProgressDialog(this, "Please wait ..."))
                                                 {
-                                                    await APIClient.Instance.JoinGroupAndClassByAccessCode(GroupId, null, null, false);
-                                                    await APIClient.Instance.UpdateGroupDetailsAsync(GroupId, false, false, false);
-                                                    dialog.Dismiss();
+                                                    try
+                                                    {
+                                                        await APIClient.Instance.JoinGroupAndClassByAccessCode(GroupId, null, null, false);
+                                                        await APIClient.Instance.UpdateGroupDetailsAsync(GroupId, false, false, false);
+                                                    }
+                                                    finally
+                                                    {
+                                                        dialog.Dismiss();
+                                                    }
 
                                                     Intent intent = new Intent(this, typeof(GroupMainActivity));
                                                     intent.PutExtra("GroupId", GroupId);
@@ -567,7 +585,7 @@ namespace Solderel.Android
                         }
                     }
                     else if (response.HasValues && response.Value<string>("status").Equals("Failure", StringComparison.OrdinalIgnoreCase)
-                    && response.HasValues && response.Value<string>("errorCode").Equals("StudentLimitReached", StringComparison.OrdinalIgnoreCase))
+                    && response.HasValues && string.Equals(response.Value<string>("errorCode"), "StudentLimitReached", StringComparison.OrdinalIgnoreCase))
                     {
                         string errorMessage = response.Value<string>("error");
                         Util.CustomToast(this, errorMessage);
