@@ -66,6 +66,7 @@ namespace Solderel.Android {
             {
                 _attrs = attrs;
                 _context = context;
+                ReadRadiusAttributes();
             }
             catch (Exception ex)
             {
@@ -78,27 +79,30 @@ namespace Solderel.Android {
             {
                 _attrs = attrs;
                 _context = context;
+                ReadRadiusAttributes();
             }
             catch (Exception ex)
             {
                 Core.Comman.MintException("RadiusImageView", "RadiusImageView(context,attrs,defStyle)", ex);
             }
         }
+        private void ReadRadiusAttributes()
+        {
+            // Attributes are read once at construction; property setters change the values
+            // afterwards. The indices follow the styleable's entry order, so renaming or adding
+            // an attribute in that styleable can shift them.
+            _typedArray = _context.ObtainStyledAttributes(_attrs, Resource.Styleable.RadiusImageView);
+            _radiusAll = _typedArray.GetInt(2, this._radiusAll);
+            _radiusTopLeft = _typedArray.GetInt(3, this._radiusTopLeft);
+            _radiusTopRight = _typedArray.GetInt(4, this._radiusTopRight);
+            _radiusBottomLeft = _typedArray.GetInt(0, this._radiusBottomLeft);
+            _radiusBottomRight = _typedArray.GetInt(1, this._radiusBottomRight);
+            _typedArray.Recycle();
+        }
         protected override void OnDraw(Canvas canvas)
         {
             try
             {
-                // Attributes are read again on every draw, and a value set in XML overrides
-                // whatever a property setter assigned; the current field value is only the
-                // fallback when the attribute is absent. The indices follow the styleable's entry
-                // order, so renaming or adding an attribute in that styleable can shift them.
-                _typedArray = _context.ObtainStyledAttributes(_attrs, Resource.Styleable.RadiusImageView);
-                _radiusAll = _typedArray.GetInt(2, this._radiusAll);
-                _radiusTopLeft = _typedArray.GetInt(3, this._radiusTopLeft);
-                _radiusTopRight = _typedArray.GetInt(4, this._radiusTopRight);
-                _radiusBottomLeft = _typedArray.GetInt(0, this._radiusBottomLeft);
-                _radiusBottomRight = _typedArray.GetInt(1, this._radiusBottomRight);
-                _typedArray.Recycle();
                 var path = new global::Android.Graphics.Path();
                 var rect = new global::Android.Graphics.RectF(0, 0, this.Width, this.Height);
                 float[] radiusArray;
