@@ -422,6 +422,12 @@ namespace Solderel.Android
             btnApply.Click -= BtnApply_Click;
         }
 
+        protected override void OnDestroy()
+        {
+            APIClient.Instance.UpdateRecipientsData -= Instance_UpdateRecipientsData;
+            base.OnDestroy();
+        }
+
         public override void OnBackPressed()
         {
             // Returning from the dashboard filter sets a shared flag that the dashboard reads. It
