@@ -73,6 +73,10 @@ namespace Solderel.Android
                     totalItemCount = _gridLayoutManager.ItemCount;
                     firstVisibleItem = _gridLayoutManager.FindFirstVisibleItemPosition();
                 }
+                else if (recyclerView.GetLayoutManager() is LinearLayoutManager layoutManager)
+                {
+                    firstVisibleItem = layoutManager.FindFirstVisibleItemPosition();
+                }
 
                 // The adapter's count replaces any count read from the layout manager, so the
                 // adapter decides the total.
