@@ -120,9 +120,9 @@ namespace Solderel.Android
                 txtReviewHeaderView = postScheduledHeaderView.FindViewById<TextView>(Resource.Id.txtDeletedPosts);
                 var frlt_ShowRightArrow = postScheduledHeaderView.FindViewById<LinearLayout>(Resource.Id.frlt_ShowRightArrow);
                 frlt_ShowRightArrow.Visibility = ViewStates.Gone;
-                // This lambda is never removed, so the singleton keeps a reference to this
-                // activity after it is destroyed.
-                APIClient.Instance.PostScheduledHeaderView += () => setPostScheduledHeaderViewText();
+                // This handler is removed in OnDestroy, so the singleton does not keep a
+                // reference to this activity after it is destroyed.
+                APIClient.Instance.PostScheduledHeaderView += setPostScheduledHeaderViewText;
                 // For example, a count of 3 shows as an underlined "3 deleted".
                 var deletedCount = string.Format("{0} deleted", Comman.GetDiscardedPostsCount());
                 Util.SetUnderLineInText(txtReviewHeaderView, deletedCount);
@@ -303,6 +303,7 @@ namespace Solderel.Android
             try
             {
                 base.OnDestroy();
+                APIClient.Instance.PostScheduledHeaderView -= setPostScheduledHeaderViewText;
 
                 if (adapter != null)
                 {
