@@ -40,7 +40,7 @@ namespace Solderel.Android
                     {
                         if (match.DisplayName == null)
                         {
-                            if (results.Count(x => x.CollectionName == match.CollectionName) > 0)
+                            if (results.Count(x => x.CollectionName == match.CollectionName && x.DisplayName != null) > 0)
                                 matchList.Add(match);
                         }
                         else
