@@ -1075,7 +1075,7 @@ namespace Solderel.Android
                     // them, and duplicates are kept. Assigning the list the getter returned adds
                     // every entry a second time. To replace the contents, assign null first and
                     // then the new list.
-                    _lstSwitchProfile.AddRange(value);
+                    lstSwitchProfile.AddRange(value);
                   
                 }
                 else
