@@ -76,8 +76,7 @@ namespace Solderel.Android
         /// </summary>
         public override Fragment GetItem(int position)
         {
-            // Page 0 checks the title at index 1, every other page checks index 0, so this needs
-            // at least two titles when position is 0.
+            // Each page checks the title at its own position.
             int pos = 0;
             if (position == 0)
             {
@@ -94,7 +93,7 @@ namespace Solderel.Android
                 // behavior settings, otherwise disabled; this cast assumes the host is a
                 // StudentActivitiesActivity.
                 if (((_activity as StudentActivitiesActivity).tempSkillAwardsList.Count > 0) && ( _titles.Count > 0)
-                    && (((_activity as StudentActivitiesActivity).tempSkillAwardsList.Any(x => x.Type == _titles[pos]))))
+                    && (((_activity as StudentActivitiesActivity).tempSkillAwardsList.Any(x => x.Type == _titles[position]))))
                 {
                 (_activity as StudentActivitiesActivity).btnundoenabledisable(true);
                 }
