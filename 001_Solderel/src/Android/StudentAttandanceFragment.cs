@@ -127,7 +127,7 @@ namespace Solderel.Android
 
                 
                 // Removing before adding keeps a single subscription when the view is created
-                // again. The handler is never removed, so the singleton keeps this fragment alive.
+                // again. The handler is removed again in OnDestroyView.
                 Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= new Action(APIClient_Instance_UpdateAllClassStudent);
                 Solderel.Core.APIClient.Instance.UpdateAllClassStudent += new Action(APIClient_Instance_UpdateAllClassStudent);
 
@@ -399,6 +399,12 @@ namespace Solderel.Android
             {
                 Comman.MintException("StudentAttandanceFragment", "OnResume12", ex);
             }
+        }
+
+        public override void OnDestroyView()
+        {
+            Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= new Action(APIClient_Instance_UpdateAllClassStudent);
+            base.OnDestroyView();
         }
 
         /// <summary>
