@@ -159,9 +159,10 @@ namespace Solderel.Android
         {
             try
             {
-                // IsScanCompleted is reset only here, so a new scan becomes possible once the
-                // preview surface is gone.
+                // IsScanCompleted and scanSuccess are reset only here, so a new scan becomes
+                // possible once the preview surface is gone.
                 cameraSource.Stop();
+                scanSuccess = false;
                 (Activity as QrCodeEnterCodeActivity).IsScanCompleted = false;
             }
             catch (Exception ex)
