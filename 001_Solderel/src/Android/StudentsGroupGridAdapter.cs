@@ -201,6 +201,7 @@ namespace Solderel.Android
                         localHolder.imgoption.Visibility = ViewStates.Invisible;
                         localHolder.ViewLine.Visibility = ViewStates.Invisible;
                         localHolder.imgFolder.SetImageResource(Resource.Drawable.AllStudent);
+                        localHolder.imgFolder.Tag = null;
 
                         localHolder.txtdegit.Visibility = ViewStates.Invisible;
 
@@ -214,6 +215,7 @@ namespace Solderel.Android
                         int imagepaddValue = Util.DpToPixels(15);
                         localHolder.imgFolder.SetPadding(imagepaddValue, imagepaddValue, imagepaddValue, imagepaddValue);
                         localHolder.imgFolder.SetImageResource(Resource.Drawable.Add_ic);
+                        localHolder.imgFolder.Tag = null;
                         localHolder.txtdegit.Visibility = ViewStates.Invisible;
 
                         localHolder.txtNegativePoint.Visibility = ViewStates.Invisible;
@@ -235,6 +237,7 @@ namespace Solderel.Android
                             else
                             {
                                 Util.SetImageUrl(_context, _items[position].PhotoUrl, 160, localHolder.imgFolder);
+                                localHolder.imgFolder.Tag = null;
                             }
                         }
                         localHolder.lnrGridvw.Background = _context.Resources.GetDrawable(Resource.Drawable.student_frame);
@@ -278,6 +281,11 @@ namespace Solderel.Android
                         gridViewFlagCategory.SetBackgroundColor(_context.Resources.GetColor(Resource.Color.loginpage_signup_color));
                         LinearLayout.LayoutParams para = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent);
                         gridViewFlagCategory.LayoutParameters = para;
+                        for (int c = localHolder.lnrFlagView.ChildCount - 1; c >= 0; c--)
+                        {
+                            if (localHolder.lnrFlagView.GetChildAt(c) is GridLayout)
+                                localHolder.lnrFlagView.RemoveViewAt(c);
+                        }
                         localHolder.lnrFlagView.AddView(gridViewFlagCategory);
 
                         if (_items[position].flags != null && _items[position].flags.Count > 0)
