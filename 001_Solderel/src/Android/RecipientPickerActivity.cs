@@ -168,6 +168,7 @@ namespace Solderel.Android
                         if (fragment is SuggestedFragment suggested && suggested._singleORGroupAdapters != null)
                         {
                             suggested._singleORGroupAdapters.UpdateData(_singleORGroupItems);
+                            suggested.noItemFooterView.Visibility = _singleORGroupItems.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
                         }
                         else if (fragment is BrowseParentsFragment parents && parents._singleORGroupAdapters != null)
                         {

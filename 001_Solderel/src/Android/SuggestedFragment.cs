@@ -58,6 +58,7 @@ namespace Solderel.Android
         {
             try
             {
+                isFirst = false;
                 SuggestedLst = this.FindViewById<global::Android.Widget.ListView>(Resource.Id.suggestedListView);
                 PrgressLoader = MainView.FindViewById<global::Android.Widget.ProgressBar>(Resource.Id.progressBar1);
                 PrgressLoader.Visibility = global::Android.Views.ViewStates.Visible;
@@ -72,8 +73,9 @@ namespace Solderel.Android
                 this.noItemFooterView.Visibility = global::Android.Views.ViewStates.Gone;
                 // The "no result" footer is added once per FetchData, and its visibility is
                 // switched rather than adding or removing it.
+                _singleORGroupAdapters.UpdateData((Activity as RecipientPickerActivity)._singleORGroupItems);
                 SuggestedLst.AddFooterView(this.noItemFooterView);
-                if (SuggestedLst.Count != 0)
+                if (_singleORGroupAdapters.Count != 0)
                 {
                     SuggestedLst.DividerHeight = 0;
                     this.noItemFooterView.Visibility = global::Android.Views.ViewStates.Gone;
@@ -82,7 +84,6 @@ namespace Solderel.Android
                 {
                     this.noItemFooterView.Visibility = global::Android.Views.ViewStates.Visible;
                 }
-                _singleORGroupAdapters.UpdateData((Activity as RecipientPickerActivity)._singleORGroupItems);
                 SetData();
                 // Removing before adding keeps exactly one subscription on the shared APIClient
                 // instance, however many times FetchData runs (first show via OnCreateView, or
@@ -200,7 +201,7 @@ namespace Solderel.Android
                                     primaryFontColor = group.PrimaryFontColor,
                                     RTypelst = rTypes,
                                     SelectedFilterName = group.SelectedFilterName,
-                                    selectedFilterItem = group.DynamicFilterslist.Find(x => x.name.Equals(group.SelectedFilterName))
+                                    selectedFilterItem = group.DynamicFilterslist?.Find(x => x.name.Equals(group.SelectedFilterName))
                                 };
                             }
                             else
@@ -504,6 +505,7 @@ namespace Solderel.Android
         {
             try
             {
+                APIClient.Instance.UpdateGroupFilters -= Instance_UpdateGroupFilters;
                 base.OnDestroyView();
             }
             catch (Exception ex)
