@@ -834,9 +834,14 @@ namespace Solderel.Android
                         {
                             matchList.Add(sg);
                         }
-                        // MatchItems is assigned here, during filtering, and again from matchList
-                        // in PublishResults.
-                        _adapter.MatchItems = matchList.ToArray();
+                        // MatchItems is assigned on the UI thread here, during filtering, and again
+                        // from matchList in PublishResults.
+                        var matched = matchList.ToArray();
+                        _adapter._activity.RunOnUiThread(() =>
+                        {
+                            _adapter.MatchItems = matched;
+                            _adapter.NotifyDataSetChanged();
+                        });
                         Object[] ob = new Object[matchList.Count];
                         for (int i = 0; i < matchList.Count; i++)
                         {
