@@ -81,8 +81,11 @@ namespace Solderel.Android
         {
         }
 
+        private int startedActivities;
+
         public void OnActivityStarted(Activity activity)
         {
+            startedActivities++;
             Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity = activity;
 
         }
@@ -90,7 +93,11 @@ namespace Solderel.Android
         public void OnActivityStopped(Activity activity)
         {
             // Cleared again only when an activity resumes.
-            Comman.AppInBackground = true;
+            startedActivities--;
+            if (startedActivities <= 0)
+            {
+                Comman.AppInBackground = true;
+            }
         }
 
         public void OnActivityResumed(Activity activity)
