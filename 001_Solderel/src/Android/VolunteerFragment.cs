@@ -354,7 +354,7 @@ namespace Solderel.Android
 							}
 						}
 						// The flag and spinner are reset after the await. If RefreshData throws,
-						// control jumps to the catch and neither is reset.
+						// the catch resets them.
 						refreshInProgress = false;
 						if (refresher != null)
 						{
@@ -401,6 +401,15 @@ namespace Solderel.Android
 			catch (Exception _e)
 			{
 				Comman.MintException(this.Class.SimpleName, "HandleRefresh", _e);
+				refreshInProgress = false;
+				if (refresher != null)
+				{
+					refresher.Refreshing = false;
+				}
+				if (refresherMySignUp != null)
+				{
+					refresherMySignUp.Refreshing = false;
+				}
 			}
 		}
 
