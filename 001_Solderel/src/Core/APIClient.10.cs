@@ -78,7 +78,7 @@ namespace Solderel.Core
                 // The roster is reloaded only when the status is "success". The awarded students'
                 // points are read from that reload rather than changed locally.
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
-                    await APIClient.Instance.GetAllClassStudentAsync(GroupId, false);
+                    await APIClient.Instance.GetAllClassStudentAsync(GroupId, isDemo);
 
                 // The response is parsed whatever its status was. GoalReachedData is raised
                 // whenever parsing gives an object, even on a non-success status.
