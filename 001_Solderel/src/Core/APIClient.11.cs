@@ -148,7 +148,7 @@ namespace Solderel.Core
                     throw new System.Exception(updateProfileTask.Status.ToString());
 
             }
-            catch (WebException ex)
+            catch (Exception ex)
             {
                 System.Console.WriteLine("UpdateProfileNames : " + ex.Message);
             }
