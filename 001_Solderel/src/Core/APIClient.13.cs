@@ -183,14 +183,14 @@ namespace Solderel.Core
                         // before the updated report arrives, and any failure in the refresh never
                         // reaches the caller here.
                         GetbehaviourReportAsync(studentId, GroupId).ConfigureAwait(false);
+                        return true;
                     }
                     
                 }
 
               
-                // True only means no WebException was thrown; it is returned even when the server
-                // status is not "success".
-                return true;
+                // False is returned when the server status is not "success".
+                return false;
             }
             catch ( WebException ex)
             {
