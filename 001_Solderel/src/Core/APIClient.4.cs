@@ -375,7 +375,7 @@ namespace Solderel.Core
                     body.Add("parentToParentCommunication", PTPCommunication);
                 }
 
-                var groupTask = ProcessGroupCreateAsync(body);
+                var groupTask = ProcessGroupCreateAsync(body, isDemo);
                 var group = await groupTask;
 
                 if (groupTask.Status == TaskStatus.RanToCompletion)
