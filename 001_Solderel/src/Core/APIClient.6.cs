@@ -172,7 +172,7 @@ namespace Solderel.Core
                         {
                             response.CreatedTimestamp = tempTime;
 
-                            var localTime = TimeZoneInfo.ConvertTimeFromUtc(tempTime, TimeZoneInfo.Local);
+                            var localTime = tempTime.Kind == DateTimeKind.Local ? tempTime : TimeZoneInfo.ConvertTimeFromUtc(tempTime, TimeZoneInfo.Local);
                             response.Timestamp = Comman.lastMessageTime(localTime);
                         }
 
@@ -235,7 +235,7 @@ namespace Solderel.Core
                             list1.Add(response.MessagesImageStr);
                             response.MessageImageList = list1;
                         }
-                        else
+                        else if (resourceUri == null)
                         {
                             response.MessagesImageStr = null;
                         }
