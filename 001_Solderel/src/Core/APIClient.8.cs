@@ -18,8 +18,8 @@ namespace Solderel.Core
     {
         /// <summary>
         /// Maps one volunteer entry JSON object into a VolunteerEntryFeed and saves it. Missing
-        /// sections fall back to _defaultObject or _defaultArray, so only the direct SelectToken
-        /// reads can fail on absent keys.
+        /// sections fall back to _defaultObject or _defaultArray, and absent keys read by
+        /// SelectToken fall back to an empty string.
         /// </summary>
         public void InsertVolunteerEntryFeed(JObject res, string CalendarId, bool isDemo = false)
         {
@@ -39,10 +39,9 @@ namespace Solderel.Core
                 volenteerEntryFeed.Subscribed = res.GetWithDefault("subscribed", false);
                 volenteerEntryFeed.Title = res.GetWithDefault("title", string.Empty);
                 volenteerEntryFeed.Muted = res.GetWithDefault("muted", false);
-                // SelectToken returns null when "nextOccurrence" is absent, so this ToString
-                // throws a NullReferenceException. The catch below only handles WebException, so
-                // that exception reaches the caller.
-                volenteerEntryFeed.NextOccurrence = res.SelectToken("nextOccurrence").ToString();
+                // SelectToken returns null when "nextOccurrence" is absent, so an empty string is
+                // stored instead.
+                volenteerEntryFeed.NextOccurrence = res.SelectToken("nextOccurrence")?.ToString() ?? string.Empty;
                 volenteerEntryFeed.CalendarName = res.GetWithDefault("calendarName", string.Empty);
 
                 volenteerEntryFeed.Tag = res.GetWithDefault("tag", string.Empty);
@@ -50,9 +49,9 @@ namespace Solderel.Core
                 volenteerEntryFeed.ScheduleFrequency = schedule.GetWithDefault("frequency", string.Empty);
                 volenteerEntryFeed.ScheduleIsAllDay = schedule.GetWithDefault("allDay", false);
                 // Same rule as nextOccurrence: a schedule without start.date (or end.date below)
-                // throws here, and nothing is saved.
-                volenteerEntryFeed.ScheduleStartdate = start.SelectToken("date").ToString();
-                volenteerEntryFeed.ScheduleEnddate = end.SelectToken("date").ToString();
+                // stores an empty string.
+                volenteerEntryFeed.ScheduleStartdate = start.SelectToken("date")?.ToString() ?? string.Empty;
+                volenteerEntryFeed.ScheduleEnddate = end.SelectToken("date")?.ToString() ?? string.Empty;
                 volenteerEntryFeed.ScheduleWeekOfTheMonth = schedule.GetWithDefault("weekOfTheMonth", 0);
                 volenteerEntryFeed.ScheduleDayOfTheMonth = schedule.GetWithDefault("dayOfTheMonth", 0);
                 volenteerEntryFeed.ScheduleDayOfTheWeek = schedule.GetWithDefault("dayOfTheWeek", 0);
