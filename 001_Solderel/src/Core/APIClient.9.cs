@@ -137,7 +137,7 @@ namespace Solderel.Core
                         string NotificationPhrase = phrase.Substring(phrase.LastIndexOf('=') + 2);
                         // The length is the closing-quote index, so the same entry yields Hi with
                         // both quotes removed.
-                        phraseKeyWord = phrase.Substring(phrase.LastIndexOf('=') + 2, NotificationPhrase.LastIndexOf('"'));
+                        phraseKeyWord = NotificationPhrase.LastIndexOf('"') >= 0 ? phrase.Substring(phrase.LastIndexOf('=') + 2, NotificationPhrase.LastIndexOf('"')) : NotificationPhrase;
                     }
                 }
                 if (!string.IsNullOrWhiteSpace(phraseKeyWord))
