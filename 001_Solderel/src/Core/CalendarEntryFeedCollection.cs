@@ -115,8 +115,8 @@ namespace Solderel.Core
         public int ScheduleInterval => schedule != null ? schedule.interval : 0;
 
         /// <summary>
-        /// Can be null even when schedule is set; RepeatOptions passes this to AddRange, which
-        /// throws on null for a weekly schedule.
+        /// Can be null even when schedule is set; RepeatOptions skips it when null for a weekly
+        /// schedule.
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public List<int> ScheduleDaysOfTheWeek => schedule != null ? schedule.daysOfTheWeek : null;
@@ -260,7 +260,10 @@ namespace Solderel.Core
                             _repeatOptions.Type = RepeatType.Weekly;
                             _repeatOptions.WeeklyParams.NumWeeks = ScheduleInterval;
                             _repeatOptions.WeeklyParams.DaysOfTheWeek.Clear();
-                            _repeatOptions.WeeklyParams.DaysOfTheWeek.AddRange(ScheduleDaysOfTheWeek);
+                            if (ScheduleDaysOfTheWeek != null)
+                            {
+                                _repeatOptions.WeeklyParams.DaysOfTheWeek.AddRange(ScheduleDaysOfTheWeek);
+                            }
                             break;
 
                         case "monthly":
