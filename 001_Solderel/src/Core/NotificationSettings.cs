@@ -642,9 +642,10 @@ namespace Solderel.Core
         }
 
         /// <summary>
-        /// A plain list with no [Ignore]. SQLite-net has no column mapping for List&lt;string&gt;,
+        /// A plain list marked [Ignore] for SQLite only, so JSON still carries it. SQLite-net has no column mapping for List&lt;string&gt;,
         /// so the table mapping depends on how this member is treated.
         /// </summary>
+        [Ignore]
         public List<string> optedOutGroups { get; set; }
 
         [Ignore]
