@@ -2054,11 +2054,11 @@ namespace Solderel.Core
         public List<PostActions> PostAction
         {
             get { return postAction; }
-            // A null "actions" value from JSON is stored first. ToList then throws on it.
+            // A null "actions" value from JSON is stored as is.
             set
             {
                 postAction = value;
-                postAction.ToList<PostActions>();
+                postAction?.ToList<PostActions>();
             }
         }
 
@@ -2069,11 +2069,11 @@ namespace Solderel.Core
         public List<PostData> PostdataList
         {
             get { return postDataList; }
-            // A null "data" value from JSON is stored first. ToList then throws on it.
+            // A null "data" value from JSON is stored as is.
             set
             {
                 postDataList = value;
-                postDataList.ToList<PostData>();
+                postDataList?.ToList<PostData>();
             }
         }
 
@@ -2085,11 +2085,11 @@ namespace Solderel.Core
         public List<WebCarousel> WebhookCarousel
         {
             get { return webhookCarousel; }
-            // A null "items" value from JSON is stored first. ToList then throws on it.
+            // A null "items" value from JSON is stored as is.
             set
             {
                 webhookCarousel = value;
-                webhookCarousel.ToList<WebCarousel>();
+                webhookCarousel?.ToList<WebCarousel>();
             }
         }
 
