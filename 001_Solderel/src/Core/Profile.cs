@@ -437,14 +437,15 @@ namespace Solderel.Core
 
 		/// <summary>
 		/// Every spouse property below goes through Relationship, which parses RelationshipStr
-		/// anew, so reading all seven parses it seven times. These four also require a "spouse"
-		/// object; without one, Spouse is null and the access throws.
+		/// anew, so reading all seven parses it seven times. These four return null when there is
+		/// no "spouse" object.
 		/// </summary>
 		[SQLite.Ignore]
 		[JsonIgnore]
 		public string SpouseId {
 			get {
-				return  Relationship.Spouse.Id;
+				var spouse = Relationship.Spouse;
+				return spouse == null ? null : spouse.Id;
 			}
 		}
 
@@ -452,7 +453,8 @@ namespace Solderel.Core
 		[JsonIgnore]
 		public string SpousePhoto {
 			get {
-				return Relationship.Spouse.Photo;
+				var spouse = Relationship.Spouse;
+				return spouse == null ? null : spouse.Photo;
 			}
 		}
 
@@ -460,7 +462,8 @@ namespace Solderel.Core
 		[JsonIgnore]
 		public string SpouseEmail {
 			get {
-				return Relationship.Spouse.Email;
+				var spouse = Relationship.Spouse;
+				return spouse == null ? null : spouse.Email;
 			}
 		}
 
@@ -468,7 +471,8 @@ namespace Solderel.Core
 		[JsonIgnore]
 		public string SpouseName {
 			get {
-				return Relationship.Spouse.Name;
+				var spouse = Relationship.Spouse;
+				return spouse == null ? null : spouse.Name;
 			}
 		}
 
