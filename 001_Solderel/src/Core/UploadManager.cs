@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Net.Http.Handlers;
+using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 
@@ -58,10 +59,11 @@ namespace Solderel.Core
 	public static class UploadManager
 	{
 		/// <summary>
-		/// Shared static state: a second upload started before the first finishes replaces the file
-		/// info that the first one's later steps read.
+		/// Shared static state: uploads run one at a time, so each one's later steps read its own
+		/// file info.
 		/// </summary>
 		private static UploadFileInfo _currentFileUpload;
+		private static readonly SemaphoreSlim _uploadLock = new SemaphoreSlim(1, 1);
 		public static Activity _activity;
 		public static event Action<string> UploadVideoPercentage;
 
@@ -72,6 +74,7 @@ namespace Solderel.Core
 		/// </summary>
 		public async static Task<UploadedPhotoResponse> UploadFileAsyc(UploadFileInfo fileInfo, Activity activity, bool IsFeedbackMedia = false)
 		{
+			await _uploadLock.WaitAsync();
 			_currentFileUpload = fileInfo;
 			_activity = activity;
 			try
@@ -101,6 +104,10 @@ namespace Solderel.Core
 			{
 				Console.WriteLine("UploadFileAsyc : " + ex.Message);
 				Comman.MintException("UploadManager", "UploadFileAsyc", ex);
+			}
+			finally
+			{
+				_uploadLock.Release();
 			}
 
 			return null;
