@@ -7,6 +7,7 @@ using Android.Text.Util;
 using Android.Widget;
 using Android.Views;
 using Android.Text;
+using Android.Text.Method;
 using Solderel.Core;
 using Solderel.Core.Enums;
 using Android.Runtime;
@@ -131,6 +132,7 @@ namespace HelperClasses.Dialog
                 // Auto-linking is reset first so a previous WebUrls mask does not carry over to
                 // HTML that has its own anchors.
                 msg.AutoLinkMask = MatchOptions.None;
+                msg.MovementMethod = LinkMovementMethod.Instance;
                 if (!string.IsNullOrWhiteSpace(message))
                 {
                     msg.SetText(Html.FromHtml((message)), TextView.BufferType.Spannable);
