@@ -95,17 +95,20 @@ namespace HelperClasses
                         // The source is accepted only if it is a local file that exists or
                         // contains "http". Otherwise nothing is prepared and the label shows the
                         // unprepared player's values.
-                        if (!string.IsNullOrWhiteSpace(_postAudioUrl) && (System.IO.File.Exists(_postAudioUrl) || _postAudioUrl.Contains("http")))
+                        lock (_player)
                         {
-                            seekBarAudioVoiceView.Enabled = true;
-                            _player.Reset();
-                            _player.SetDataSource(_postAudioUrl);
-                            if (_postAudioUrl.Contains("http"))
+                            if (!string.IsNullOrWhiteSpace(_postAudioUrl) && (System.IO.File.Exists(_postAudioUrl) || _postAudioUrl.Contains("http")))
                             {
-                                _player.SetAudioStreamType(Stream.Music);
-                            }
-                            _player.Prepare();
+                                seekBarAudioVoiceView.Enabled = true;
+                                _player.Reset();
+                                _player.SetDataSource(_postAudioUrl);
+                                if (_postAudioUrl.Contains("http"))
+                                {
+                                    _player.SetAudioStreamType(Stream.Music);
+                                }
+                                _player.Prepare();
 
+                            }
                         }
                         // The text view can only be touched on the UI thread. Duration comes back
                         // in milliseconds and is stored as seconds, so 65000 ms becomes 65.
@@ -186,6 +189,7 @@ namespace HelperClasses
         {
             try
             {
+                ivAudioVoiceview.Selected = false;
                 if (_player != null)
                 {
                     _player.Stop();
@@ -364,32 +368,64 @@ namespace HelperClasses
                     ivAudioVoiceview.SetImageResource(Resource.Drawable.ic_audio_pause);
                     ivAudioVoiceview.Selected = true;
 
-                    // The source is prepared synchronously on the UI thread before Start. A remote
-                    // URL therefore blocks until it is buffered.
-                    if (!string.IsNullOrWhiteSpace(_postAudioUrl) && (System.IO.File.Exists(_postAudioUrl) || _postAudioUrl.Contains("http")))
+                    // The source is prepared on a worker thread, and playback starts on the UI
+                    // thread once it is buffered.
+                    bool hasSource = !string.IsNullOrWhiteSpace(_postAudioUrl) && (System.IO.File.Exists(_postAudioUrl) || _postAudioUrl.Contains("http"));
+                    if (hasSource)
                     {
                         seekBarAudioVoiceView.Enabled = true;
-                        _player.Reset();
-                        _player.SetDataSource(_postAudioUrl);
-                        if (_postAudioUrl.Contains("http"))
-                        {
-                            _player.SetAudioStreamType(Stream.Music);
-                        }
-                        _player.Prepare();
-
                     }
-                    // The seek bar range is in milliseconds, to match CurrentPosition and SeekTo.
-                    seekBarAudioVoiceView.Max = _player.Duration;
-                    isRunning = true;
-                    // The progress loop runs on a worker thread. It ends when isRunning is
-                    // cleared, on completion or takeover, or when the position reaches the
-                    // duration.
                     Task.Run(() =>
                     {
-                        Run();
-                    });
+                        try
+                        {
+                            lock (_player)
+                            {
+                                if (hasSource)
+                                {
+                                    _player.Reset();
+                                    _player.SetDataSource(_postAudioUrl);
+                                    if (_postAudioUrl.Contains("http"))
+                                    {
+                                        _player.SetAudioStreamType(Stream.Music);
+                                    }
+                                    _player.Prepare();
 
-                    _player.Start();
+                                }
+                            }
+                            context.RunOnUiThread(() =>
+                            {
+                                try
+                                {
+                                    // A pause, a takeover or StopPlaying while buffering cancels the start.
+                                    if (!ivAudioVoiceview.Selected)
+                                    {
+                                        return;
+                                    }
+                                    // The seek bar range is in milliseconds, to match CurrentPosition and SeekTo.
+                                    seekBarAudioVoiceView.Max = _player.Duration;
+                                    isRunning = true;
+                                    // The progress loop runs on a worker thread. It ends when isRunning is
+                                    // cleared, on completion or takeover, or when the position reaches the
+                                    // duration.
+                                    Task.Run(() =>
+                                    {
+                                        Run();
+                                    });
+
+                                    _player.Start();
+                                }
+                                catch (Exception startEx)
+                                {
+                                    Comman.MintException(Class.SimpleName, "IvAudioVoiceview_Click", startEx);
+                                }
+                            });
+                        }
+                        catch (Exception prepareEx)
+                        {
+                            Comman.MintException(Class.SimpleName, "IvAudioVoiceview_Click", prepareEx);
+                        }
+                    });
 
 
                 }
