@@ -51,6 +51,7 @@ namespace Solderel.Android
                 // isFirst and isFirstResumeTime are set again on every view creation, so each new
                 // view runs its first load and skips its first OnResume refresh.
                 isFirst = true;
+                isViewShown = false;
                 isFirstResumeTime = true;
                 MainView = inflater.Inflate(Resource.Layout.SingORGroupFragment, null);
                 MainView.FindViewById(Resource.Id.ll_refresh).Visibility = ViewStates.Gone;
@@ -77,6 +78,7 @@ namespace Solderel.Android
         }
         private void FetchData()
         {
+            isFirst = false;
             try
             {
                 ParentsLst = FindViewById<ListView>(Resource.Id.ParentLst);
@@ -91,18 +93,17 @@ namespace Solderel.Android
                 txtSubject.SetBackgroundColor(Resources.GetColor(Resource.Color.timer_daysleft_text));
                 txtSubject.Gravity = GravityFlags.Center;
                 noItemFooterView.Visibility = ViewStates.Gone;
+                // The items come from the activity's _singleORGroupItemsparent list; this cast
+                // fails if the host is not a RecipientPickerActivity, and the catch below logs it.
+                _singleORGroupAdapters.UpdateData((Activity as RecipientPickerActivity)._singleORGroupItemsparent);
                 ParentsLst.AddFooterView(noItemFooterView);
-                // The footer was just added and the adapter has not been filled yet, so this check
-                // runs before UpdateData and reflects the list before its data arrives.
-                if (ParentsLst.Count != 0)
+                // The adapter is filled before this check, so the footer shows when it is empty.
+                if (_singleORGroupAdapters.Count != 0)
                 {
                     noItemFooterView.Visibility = ViewStates.Gone;
                 }
                 else
                     noItemFooterView.Visibility = ViewStates.Visible;
-                // The items come from the activity's _singleORGroupItemsparent list; this cast
-                // fails if the host is not a RecipientPickerActivity, and the catch below logs it.
-                _singleORGroupAdapters.UpdateData((Activity as RecipientPickerActivity)._singleORGroupItemsparent);
                 SetData();
             }
             catch (Exception ex)
@@ -495,8 +496,8 @@ namespace Solderel.Android
                     base.UserVisibleHint = value;
                     if (UserVisibleHint && View != null)
                     {
-                        // isFirst is never cleared in this class, so FetchData runs, and creates a
-                        // new adapter and footer, every time the tab becomes visible.
+                        // FetchData resets isFirst, so the adapter and footer are built only once
+                        // per created view.
                         if (View != null && isFirst)
                         {
                             isViewShown = true;

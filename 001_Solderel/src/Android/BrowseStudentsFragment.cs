@@ -52,6 +52,7 @@ namespace Solderel.Android
                 // isFirst lets the visibility setter know a fresh view exists and still needs
                 // FetchData.
                 this.isFirst = true;
+                this.isViewShown = false;
                 // Skips the first OnResume after creation, because CallOnResume has either just
                 // run here or will run from the visibility setter.
                 this.isFirstResumeTime = true;
@@ -94,10 +95,11 @@ namespace Solderel.Android
                 noItemFooterViewTextView.SetBackgroundColor(Resources.GetColor(Resource.Color.color_footer_textview));
                 noItemFooterViewTextView.Gravity = GravityFlags.Center;
                 noItemFooterView.Visibility = ViewStates.Gone;
-                // The footer is added before the adapter is filled, so the count check below
-                // counts only the footer row and the adapter's state at that moment.
+                // The adapter is filled before the footer is added, so the count check below
+                // shows the footer when there are no students.
+                _singleORGroupAdapters.UpdateData((Activity as RecipientPickerActivity)._singleORGroupItemsstudent);
                 StudentsLst.AddFooterView(noItemFooterView);
-                if (StudentsLst.Count != 0)
+                if (_singleORGroupAdapters.Count != 0)
                 {
                     noItemFooterView.Visibility = ViewStates.Gone;
                 }
@@ -105,7 +107,6 @@ namespace Solderel.Android
                 {
                     noItemFooterView.Visibility = ViewStates.Visible;
                 }
-                _singleORGroupAdapters.UpdateData((Activity as RecipientPickerActivity)._singleORGroupItemsstudent);
                 SetData();
             }
             catch (Exception ex)

@@ -173,10 +173,12 @@ namespace Solderel.Android
                         else if (fragment is BrowseParentsFragment parents && parents._singleORGroupAdapters != null)
                         {
                             parents._singleORGroupAdapters.UpdateData(_singleORGroupItemsparent);
+                            parents.noItemFooterView.Visibility = _singleORGroupItemsparent.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
                         }
                         else if (fragment is BrowseStudentsFragment students && students._singleORGroupAdapters != null)
                         {
                             students._singleORGroupAdapters.UpdateData(_singleORGroupItemsstudent);
+                            students.noItemFooterView.Visibility = _singleORGroupItemsstudent.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
                         }
                     }
                 }

@@ -35,6 +35,7 @@ namespace Solderel.Android
             try
             {
                 isFirst = true;
+                isViewShown = false;
                 isFirstResumeTime = true;
                 MainView = inflater.Inflate(Resource.Layout.SuggestedFragment, null);
                 MainView.FindViewById<global::Android.Views.View>(Resource.Id.view1).Visibility = global::Android.Views.ViewStates.Gone;

@@ -133,6 +133,7 @@ namespace Solderel.Android
 				// These flags let the lazy-load logic run FetchData once, whether the fragment
 				// becomes visible before or after its view exists.
 				this.isFirst = true;
+				this.isViewShown = false;
 				this.isFirstResumeTime = true;
 				MainView = inflater.Inflate(Resource.Layout.volunteerlist, null);
 				Mixpanel = SolderelMixpanel.GetInstance(global::Android.App.Application.Context);
