@@ -113,7 +113,7 @@ namespace Solderel.Core
                             _repeatOptions.WeeklyParams.DaysOfTheWeek.Clear();
                             // Expects a comma-separated list of integers such as "1,3,5". A null
                             // value or a non-numeric item throws here.
-                            ScheduleDaysOfTheWeekArray = Array.ConvertAll(ScheduleDaysOfTheWeek.Split(','), s => int.Parse(s));
+                            ScheduleDaysOfTheWeekArray = Array.ConvertAll(ScheduleDaysOfTheWeek.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), s => int.Parse(s));
                             _repeatOptions.WeeklyParams.DaysOfTheWeek.AddRange(ScheduleDaysOfTheWeekArray.ToList());
                             break;
                         case "monthly":
