@@ -132,8 +132,8 @@ namespace Solderel.Android
                 FromWeek = Intent.GetBooleanExtra("FromWeek", false);
 
                 // Removing the handler before adding it means UpdateHealthreport is attached at
-                // most once, even if OnCreate runs again on the shared APIClient. The other
-                // handlers below are only added, so each extra OnCreate adds another copy of them.
+                // most once, even if OnCreate runs again on the shared APIClient. All of them are
+                // removed again in OnDestroy.
                 APIClient.Instance.UpdateHealthreport -= Instance_UpdateHealthreport;
                 APIClient.Instance.UpdateHealthreport += Instance_UpdateHealthreport;
                 APIClient.Instance.CalendarEventDetails += APIClient_Instance_CalendarEventDetails;
@@ -148,6 +148,15 @@ namespace Solderel.Android
             {
                 Comman.MintException("CalendarEventActivity", "OnCreate", ex);
             }
+        }
+
+        protected override void OnDestroy()
+        {
+            APIClient.Instance.UpdateHealthreport -= Instance_UpdateHealthreport;
+            APIClient.Instance.CalendarEventDetails -= APIClient_Instance_CalendarEventDetails;
+            APIClient.Instance.UpdateCommentTranslatePost -= Instance_UpdateCommentTranslatePost;
+            APIClient.Instance.CalendarEventCreatedOrUpdated -= Instance_CalendarEventCreatedOrUpdated;
+            base.OnDestroy();
         }
 
         private void SetMainViewMarging()
