@@ -55,6 +55,8 @@ namespace Solderel.Tests
         public void DeletingTheAccountRemovesItAndSignsOut()
         {
             _device.SignIn("8001");
+            _device.Phone.Loop.Invoke(_device.Phone.FinishAll);
+            _device.Phone.Command("start MainActivity");
             var screen = _device.Phone.Command("start DeleteAccountActivity");
             Assert.Contains("lena.park@example.org", screen);
 
@@ -72,6 +74,7 @@ namespace Solderel.Tests
             Assert.Equal("Moving schools", (string)deleted["comment"]);
             Assert.True(Comman.IsLogout());
             Assert.Equal("lena.park@example.org", Settings.Instance.LoginEmail);
+            Assert.DoesNotContain("== MainActivity", _device.Phone.Command("back"));
         }
 
         [Fact]
@@ -295,8 +298,14 @@ namespace Solderel.Tests
 
             _device.Phone.Command("type txtEnterMsg hello");
             var screen = _device.Phone.Command("tap sendbtn");
+            rows = OnUi(() => ((ListView)_device.Phone.Find("AiChatListview")).Count);
+            _device.Phone.Command("start QrCodeEnterCodeActivity");
+            _device.Phone.Command("back");
+            _device.Phone.Command("type txtEnterMsg hello");
+            _device.Phone.Command("tap sendbtn");
 
             Assert.Contains("#txtAiChat \"I can draft a post, an alert, an event, an announcement or a conference. What would you like to create?\"", screen);
+            Assert.Equal(rows + 2, OnUi(() => ((ListView)_device.Phone.Find("AiChatListview")).Count));
         }
 
         // T6 drawing tool bridge

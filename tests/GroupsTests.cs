@@ -378,6 +378,7 @@ namespace Solderel.Tests
             Phone.Command("tap leaveBtn");
 
             Assert.Contains("Group Deleted Successfully!", Phone.Toasts);
+            Assert.DoesNotContain("failed to delete Group", Phone.Toasts);
             Assert.Null(Stored("groups", "3211"));
             Assert.Null(Stored("groups", "3212"));
             Assert.NotNull(Stored("groups", "3201"));

@@ -413,7 +413,8 @@ namespace Solderel.Tests
             Start("GroupMainActivity", ("GroupId", "9001"));
             Phone.Command("row mainToDo " + RowIndex("mainToDo", "Add"));
 
-            Phone.Command("type addwithout_edtstudentname Ann Lee,,Ben Cruz");
+            Phone.Command("type addwithout_edtstudentname Ann Lee,Ben Cruz");
+            Phone.Command("type addwithout_edtstudentname Ann Lee,");
             var screen = Phone.Command("tap btnSaveStudents");
             Settings.Instance.AttendanceUIState = "list";
 
