@@ -267,7 +267,7 @@ namespace Git.WeeklyCalendarViewLibrary
 
 namespace ColorPickerLibrary.colorPicker
 {
-    /// <summary>The colour picker library's dialog (its resources are 004_velrador's): OK reports the chosen colour.</summary>
+    /// <summary>The colour picker library's dialog (its resources are velrador's): OK reports the chosen colour.</summary>
     public class AmbilWarnaDialog : Java.Lang.Object
     {
         readonly IOnAmbilWarnaListener _listener;

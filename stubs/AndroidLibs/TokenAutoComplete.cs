@@ -1,6 +1,6 @@
 // Stand-in for the TokenAutoComplete binding (Com.Tokenautocomplete): the managed side of Java's
 // abstract com.tokenautocomplete.FilteredArrayAdapter, with the members its Invoker
-// (003_ComTokenautocomplete, which the real binding assembly holds) uses. The Java side has the
+// (ComTokenautocomplete, which the real binding assembly holds) uses. The Java side has the
 // adapter that an app typically writes in Java.
 using System;
 using System.Collections.Generic;
