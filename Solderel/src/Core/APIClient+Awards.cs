@@ -73,7 +73,7 @@ namespace Solderel.Core
                 if (!string.IsNullOrEmpty(note))
                     param.Add("message", note);
 
-                var responseObj = await ProcessRequestAsync(string.Format("skill/{0}", (object)skillId), "application/json", "POST", param, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("skill/{0}", skillId), "application/json", "POST", param, isDemo);
 
                 // The roster is reloaded only when the status is "success". The awarded students'
                 // points are read from that reload rather than changed locally.
@@ -89,7 +89,7 @@ namespace Solderel.Core
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine((object)ex);
+                Console.Error.WriteLine(ex);
             }
             return null;
         }
@@ -102,9 +102,9 @@ namespace Solderel.Core
         {
             try
             {
-                var apiEndPoint = string.Format("{0}/awards", (object)studentId);
+                var apiEndPoint = string.Format("{0}/awards", studentId);
                 if (!string.IsNullOrEmpty(groupId))
-                    apiEndPoint += string.Format("?groupIds={0}", (object)groupId);
+                    apiEndPoint += string.Format("?groupIds={0}", groupId);
 
                 var responseData = await GetDataAsync<AwardsData>(apiEndPoint, new CancellationToken(), isDemo);
                 // The cache is cleared and refilled only when the list is non-empty. An empty or
@@ -147,7 +147,7 @@ namespace Solderel.Core
         {
             try
             {
-                var apiEndPoint = string.Format("skillicons");
+                var apiEndPoint = "skillicons";
                 var data = await GetDataAsync<SkillIconsData>(apiEndPoint, new CancellationToken(), isDemo);
                 // The icon cache is replaced only when the list is non-empty. Otherwise the old
                 // icons stay.
@@ -186,7 +186,7 @@ namespace Solderel.Core
                     param.Add("points", 0);
                 param.Add("name", name);
                 param.Add("action", "addSkill");
-                var responseObj = await ProcessRequestAsync(string.Format("{0}/skills", (object)groupId), "application/json", "POST", param, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("{0}/skills", groupId), "application/json", "POST", param, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     // The skill list is reloaded before returning, so callers see the new skill as
@@ -223,7 +223,7 @@ namespace Solderel.Core
                 // imageId is sent only when non-empty. Every other field is always sent.
                 if (!string.IsNullOrEmpty(imageId))
                     param.Add("imageId", imageId);
-                var respone = await ProcessRequestAsync(string.Format("skill/{0}", (object)skillId), "application/json", "PUT", param, isDemo);
+                var respone = await ProcessRequestAsync(string.Format("skill/{0}", skillId), "application/json", "PUT", param, isDemo);
                 if ((respone.HasValues && respone.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     await GetSkills(groupId, isDemo);
@@ -312,7 +312,7 @@ namespace Solderel.Core
                 var_struct.Add("type", "comm");
                 var_struct.Add("locations", new Newtonsoft.Json.Linq.JArray(lstLocation));
 
-                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", (object)groupId), "application/json", "POST", var_struct, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", var_struct, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     if (UpdateLocationDataList != null)
@@ -338,14 +338,14 @@ namespace Solderel.Core
                 var param = new Newtonsoft.Json.Linq.JObject();
                 param.Add("action", "undoLastAward");
 
-                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", (object)groupId), "application/json", "POST", param, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", param, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     // Not awaited, so the message is returned while the roster is still reloading.
                     GetAllClassStudentAsync(groupId, isDemo);
                     // Throws if data.message is missing; the catch below then turns that into an
                     // empty string.
-                    return ((object)responseObj.SelectToken("data.message")).ToString();
+                    return responseObj.SelectToken("data.message").ToString();
                 }
                 else if (responseObj.HasValues)
                 {
@@ -395,7 +395,7 @@ namespace Solderel.Core
             }
             catch (Exception ex)
             {
-                Console.WriteLine((object)ex);
+                Console.WriteLine(ex);
             }
             return new Tuple<bool, string>(false, "Failed");
         }
@@ -501,7 +501,7 @@ namespace Solderel.Core
                         // Throws if the body is not a JSON object or has no "result". That falls
                         // into the generic catch and returns null.
                         var json = Newtonsoft.Json.Linq.JObject.Parse(await tokenResponse.Content.ReadAsStringAsync());
-                        var jsonaaray = ((object)json.SelectToken("result")).ToString();
+                        var jsonaaray = json.SelectToken("result").ToString();
                         response = jsonaaray.Deserialize<List<SearchSupport>>();
                         if (response != null)
                             return response;
@@ -546,7 +546,7 @@ namespace Solderel.Core
                 for (var index = 0; index < teamIds.Count; ++index)
                     teamArray.Add(teamIds[index]);
                 var_struct.Add("teamIds", teamArray);
-                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", (object)groupId), "application/json", "POST", var_struct, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", var_struct, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     GetAllClassStudentAsync(groupId, isDemo);
@@ -675,12 +675,12 @@ namespace Solderel.Core
                 param.Add("role", "st");
                 if(!IsReset)
                     param.Add("value", isEnable);
-                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", (object)groupId), "application/json", "POST", param, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", param, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     // The group returned by the server is saved locally before returning true, so
                     // the cached access code state matches the server.
-                    var groupData = ((object)responseObj.SelectToken("data.group.data")) as Newtonsoft.Json.Linq.JObject;
+                    var groupData = responseObj.SelectToken("data.group.data") as Newtonsoft.Json.Linq.JObject;
                     var responceid = Newtonsoft.Json.Linq.Extensions.Value<string>(responseObj.SelectToken("data.group.data.id"));
                     await this.SaveAndUpdateGroups(groupData, responceid, isDemo, false, false);
                     return true;
@@ -688,7 +688,7 @@ namespace Solderel.Core
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine((object)ex);
+                Console.Error.WriteLine(ex);
             }
             return false;
         }
@@ -708,7 +708,7 @@ namespace Solderel.Core
 
                 // Sends a copy of the id array. An empty memberIds list still sends the request.
                 sData.Add("memberIds", new Newtonsoft.Json.Linq.JArray(userIds));
-                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", (object)groupId), "application/json", "POST", sData, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", sData, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     return true;
@@ -716,7 +716,7 @@ namespace Solderel.Core
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine((object)ex);
+                Console.Error.WriteLine(ex);
             }
             return false;
         }
@@ -735,7 +735,7 @@ namespace Solderel.Core
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine((object)ex);
+                Console.Error.WriteLine(ex);
             }
             return false;
         }
@@ -779,7 +779,7 @@ namespace Solderel.Core
                 var param = new Newtonsoft.Json.Linq.JObject();
                 param.Add("action", "updateTimezoneSettings");
                 param.Add("timezoneSettings", profileObj);
-                var updateProfileTask = ProcessRequestAsync(string.Format("{0}/profile", (object)id), "application/json", "POST", param, false);
+                var updateProfileTask = ProcessRequestAsync(string.Format("{0}/profile", id), "application/json", "POST", param, false);
                 // The task has already been awaited here, so its Status is RanToCompletion
                 // whenever this line is reached.
                 if ((await updateProfileTask).HasValues && updateProfileTask.Status == TaskStatus.RanToCompletion && updateProfileTask.Result.GetWithDefault("status", string.Empty).Equals("success", StringComparison.CurrentCultureIgnoreCase) )
