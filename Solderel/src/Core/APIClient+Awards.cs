@@ -223,16 +223,16 @@ namespace Solderel.Core
                 // imageId is sent only when non-empty. Every other field is always sent.
                 if (!string.IsNullOrEmpty(imageId))
                     param.Add("imageId", imageId);
-                var respone = await ProcessRequestAsync(string.Format("skill/{0}", skillId), "application/json", "PUT", param, isDemo);
-                if ((respone.HasValues && respone.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
+                var responseObj = await ProcessRequestAsync(string.Format("skill/{0}", skillId), "application/json", "PUT", param, isDemo);
+                if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     await GetSkills(groupId, isDemo);
                     return new Tuple<bool, string>(true, null);
                 }
-                else if (respone.HasValues && respone.GetWithDefault("status", string.Empty).Equals("error", StringComparison.CurrentCultureIgnoreCase))
+                else if (responseObj.HasValues && responseObj.GetWithDefault("status", string.Empty).Equals("error", StringComparison.CurrentCultureIgnoreCase))
                 {
                     // This fallback text is used only when an error response has no errorMessage.
-                    return new Tuple<bool, string>(false, respone.GetWithDefault("errorMessage", "Sorry, you do not have permission to edit or delete this award"));
+                    return new Tuple<bool, string>(false, responseObj.GetWithDefault("errorMessage", "Sorry, you do not have permission to edit or delete this award"));
                 }
 
 
@@ -306,13 +306,13 @@ namespace Solderel.Core
         {
             try
             {
-                var var_struct = new Newtonsoft.Json.Linq.JObject();
-                var_struct.Add("action", "updateLocationInfo");
-                var_struct.Add("id", groupId);
-                var_struct.Add("type", "comm");
-                var_struct.Add("locations", new Newtonsoft.Json.Linq.JArray(lstLocation));
+                var param = new Newtonsoft.Json.Linq.JObject();
+                param.Add("action", "updateLocationInfo");
+                param.Add("id", groupId);
+                param.Add("type", "comm");
+                param.Add("locations", new Newtonsoft.Json.Linq.JArray(lstLocation));
 
-                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", var_struct, isDemo);
+                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", param, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     if (UpdateLocationDataList != null)
@@ -501,8 +501,8 @@ namespace Solderel.Core
                         // Throws if the body is not a JSON object or has no "result". That falls
                         // into the generic catch and returns null.
                         var json = Newtonsoft.Json.Linq.JObject.Parse(await tokenResponse.Content.ReadAsStringAsync());
-                        var jsonaaray = json.SelectToken("result").ToString();
-                        response = jsonaaray.Deserialize<List<SearchSupport>>();
+                        var resultJson = json.SelectToken("result").ToString();
+                        response = resultJson.Deserialize<List<SearchSupport>>();
                         if (response != null)
                             return response;
                     }
@@ -536,17 +536,17 @@ namespace Solderel.Core
         {
             try
             {
-                var var_struct = new Newtonsoft.Json.Linq.JObject();
-                var_struct.Add("action", "resetBehaviorPoints");
+                var param = new Newtonsoft.Json.Linq.JObject();
+                param.Add("action", "resetBehaviorPoints");
                 var studentArray = new Newtonsoft.Json.Linq.JArray();
                 for (var index = 0; index < studentIds.Count; ++index)
                     studentArray.Add(studentIds[index]);
-                var_struct.Add("studentIds", studentArray);
+                param.Add("studentIds", studentArray);
                 var teamArray = new Newtonsoft.Json.Linq.JArray();
                 for (var index = 0; index < teamIds.Count; ++index)
                     teamArray.Add(teamIds[index]);
-                var_struct.Add("teamIds", teamArray);
-                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", var_struct, isDemo);
+                param.Add("teamIds", teamArray);
+                var responseObj = await ProcessRequestAsync(string.Format("v9/group/{0}?includeSignatures=false", groupId), "application/json", "POST", param, isDemo);
                 if ((responseObj.HasValues && responseObj.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase)) )
                 {
                     GetAllClassStudentAsync(groupId, isDemo);
@@ -681,8 +681,8 @@ namespace Solderel.Core
                     // The group returned by the server is saved locally before returning true, so
                     // the cached access code state matches the server.
                     var groupData = responseObj.SelectToken("data.group.data") as Newtonsoft.Json.Linq.JObject;
-                    var responceid = Newtonsoft.Json.Linq.Extensions.Value<string>(responseObj.SelectToken("data.group.data.id"));
-                    await this.SaveAndUpdateGroups(groupData, responceid, isDemo, false, false);
+                    var responseGroupId = Newtonsoft.Json.Linq.Extensions.Value<string>(responseObj.SelectToken("data.group.data.id"));
+                    await this.SaveAndUpdateGroups(groupData, responseGroupId, isDemo, false, false);
                     return true;
                 }
             }
