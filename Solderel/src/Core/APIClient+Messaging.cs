@@ -91,9 +91,8 @@ namespace Solderel.Core
                     url = string.Format("{0}?&entryId={1}", url, LastMesssageId);
                 }
 
-                var resultData = await NewProcessRequestAsync(url, "application/json", "POST", bodyJson, isDemo);
-                var res = resultData;
-                if (res != null && res.HasValues)
+                var reply = await NewProcessRequestAsync(url, "application/json", "POST", bodyJson, isDemo);
+                if (reply != null && reply.HasValues)
                 {
 
                     // Parsing runs off the calling thread, and the database write waits until the
@@ -106,20 +105,20 @@ namespace Solderel.Core
                         var messageType = string.Empty;
                         // Id, SyncMessageId and message type are read only when a "message" object
                         // is present. Otherwise they stay empty strings.
-                        if (!res.IsNullOrEmpty("message"))
+                        if (!reply.IsNullOrEmpty("message"))
                         {
-                            Id = res.GetWithDefault("message", "id", string.Empty);
-                            SyncMessageId1 = res.GetWithDefault("message", "SyncMessageId", string.Empty);
+                            Id = reply.GetWithDefault("message", "id", string.Empty);
+                            SyncMessageId1 = reply.GetWithDefault("message", "SyncMessageId", string.Empty);
 
-                            int msgType = res["messageType"].ToObject<int>();
+                            int msgType = reply["messageType"].ToObject<int>();
                             messageType = Comman.GetMessageType(msgType);
                         }
 
                         // "messageText" is used only as a fallback when "message.message" is empty
                         // or whitespace.
-                        var text = res.GetWithDefault("message", "message", string.Empty);
-                        var textOrDescription = res.GetWithDefault("message", "messageText", string.Empty);
-                        var datetime = res.GetWithDefault<string>("message", "timestamp", null);
+                        var text = reply.GetWithDefault("message", "message", string.Empty);
+                        var textOrDescription = reply.GetWithDefault("message", "messageText", string.Empty);
+                        var datetime = reply.GetWithDefault<string>("message", "timestamp", null);
                         // If "message.timestamp" is missing or does not parse, the current UTC
                         // time is used.
                         DateTime tempTime = DateTime.UtcNow;
@@ -135,22 +134,22 @@ namespace Solderel.Core
                             }
                         }
 
-                        var postedBy = res.GetWithDefault("message", "postedBy", string.Empty);
+                        var postedBy = reply.GetWithDefault("message", "postedBy", string.Empty);
                         if (string.IsNullOrWhiteSpace(text) && !string.IsNullOrWhiteSpace(textOrDescription))
                         {
                             text = textOrDescription;
                         }
 
-                        var blocked = res.GetWithDefault<bool>("message", "blocked", false);
+                        var blocked = reply.GetWithDefault<bool>("message", "blocked", false);
                         JObject resourceUri = null, pic = null;
 
-                        if (!res.IsNullOrEmpty("message"))
+                        if (!reply.IsNullOrEmpty("message"))
                         {
-                            resourceUri = res.GetWithDefault(
+                            resourceUri = reply.GetWithDefault(
                                             "message",
                                             "resourceUri",
                                             resourceUri);
-                            pic = res.GetWithDefault<JObject>(
+                            pic = reply.GetWithDefault<JObject>(
                                             "message",
                                             "pic",
                                             null);
@@ -168,7 +167,7 @@ namespace Solderel.Core
 
                         // The parsed time is stored only when the top level of the reply has a
                         // "timestamp" key. It is read as UTC and shown in local time.
-                        if (res.ContainsKey("timestamp"))
+                        if (reply.ContainsKey("timestamp"))
                         {
                             response.CreatedTimestamp = tempTime;
 
@@ -176,14 +175,14 @@ namespace Solderel.Core
                             response.Timestamp = Comman.lastMessageTime(localTime);
                         }
 
-                        if (!res.IsNullOrEmpty("message"))
+                        if (!reply.IsNullOrEmpty("message"))
                         {
 
-                            resourceUri = res.GetWithDefault(
+                            resourceUri = reply.GetWithDefault(
                                             "message",
                                             "resourceUri",
                                             resourceUri);
-                            pic = res.GetWithDefault<JObject>(
+                            pic = reply.GetWithDefault<JObject>(
                                             "message",
                                             "pic",
                                             null);
@@ -242,7 +241,7 @@ namespace Solderel.Core
 
                         // File details come from "message.fileInfo" and are set only when that
                         // object is present.
-                        var fileInfo = res.GetWithDefault<JObject>("message", "fileInfo", null);
+                        var fileInfo = reply.GetWithDefault<JObject>("message", "fileInfo", null);
                         if (fileInfo != null)
                         {
                             var FileDetails = new MessageFileDetails();
