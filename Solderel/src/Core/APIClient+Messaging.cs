@@ -49,7 +49,7 @@ namespace Solderel.Core
                 {
                     // The attachment is described as already fully uploaded ("succeeded",
                     // totalPercentage 100), so it has to be uploaded before this call.
-                    var fileInfoDatBtJson = new JObject()
+                    var attachmentJson = new JObject()
                     {
                         { "id",UploadInfo.Id },
                         { "url",UploadInfo.Url },
@@ -65,13 +65,13 @@ namespace Solderel.Core
                     // null, is sent as an image under "imageInfo".
                     if (UploadInfo.type == "file")
                     {
-                        bodyJson.Add("fileInfo", fileInfoDatBtJson);
+                        bodyJson.Add("fileInfo", attachmentJson);
                         bodyJson.Add("messageData", "File");
                         bodyJson.Add("messageType", "file");
                     }
                     else
                     {
-                        bodyJson.Add("imageInfo", fileInfoDatBtJson);
+                        bodyJson.Add("imageInfo", attachmentJson);
                         bodyJson.Add("messageData", "Photo");
                         bodyJson.Add("messageType", "image");
                     }
@@ -83,12 +83,12 @@ namespace Solderel.Core
                 }
                 // The newest locally stored message id in this thread is sent as entryId. With no
                 // stored message, the plain thread URL is used.
-                var LastMesssageId = string.Empty;
-                LastMesssageId = SQLClient.Instance.GetLatestMessageId(messageThreadId);
+                var lastMessageId = string.Empty;
+                lastMessageId = SQLClient.Instance.GetLatestMessageId(messageThreadId);
                 var url = "v3/message/" + messageThreadId + "/thread";
-                if (!string.IsNullOrWhiteSpace(LastMesssageId))
+                if (!string.IsNullOrWhiteSpace(lastMessageId))
                 {
-                    url = string.Format("{0}?&entryId={1}", url, LastMesssageId);
+                    url = string.Format("{0}?&entryId={1}", url, lastMessageId);
                 }
 
                 var reply = await NewProcessRequestAsync(url, "application/json", "POST", bodyJson, isDemo);
@@ -101,14 +101,14 @@ namespace Solderel.Core
                     {
                         var response = new MessagesResponse();
                         var Id = string.Empty;
-                        var SyncMessageId1 = string.Empty;
+                        var replySyncMessageId = string.Empty;
                         var messageType = string.Empty;
                         // Id, SyncMessageId and message type are read only when a "message" object
                         // is present. Otherwise they stay empty strings.
                         if (!reply.IsNullOrEmpty("message"))
                         {
                             Id = reply.GetWithDefault("message", "id", string.Empty);
-                            SyncMessageId1 = reply.GetWithDefault("message", "SyncMessageId", string.Empty);
+                            replySyncMessageId = reply.GetWithDefault("message", "SyncMessageId", string.Empty);
 
                             int msgType = reply["messageType"].ToObject<int>();
                             messageType = Comman.GetMessageType(msgType);
@@ -161,7 +161,7 @@ namespace Solderel.Core
                             PostedBy = postedBy,
                             Blocked = blocked,
                             Id = Id,
-                            SyncMessageId = SyncMessageId1,
+                            SyncMessageId = replySyncMessageId,
                             message_type = messageType
                         };
 
@@ -206,9 +206,9 @@ namespace Solderel.Core
                                 url = photo
 
                             };
-                            var list1 = response.MessagesImageStr.ToList();
-                            list1.Add(response.MessagesImageStr);
-                            response.MessageImageList = list1;
+                            var imageList = response.MessagesImageStr.ToList();
+                            imageList.Add(response.MessagesImageStr);
+                            response.MessageImageList = imageList;
                         }
                         else
                         {
@@ -230,9 +230,9 @@ namespace Solderel.Core
                                 type = "image",
                                 url = photo
                             };
-                            var list1 = response.MessagesImageStr.ToList();
-                            list1.Add(response.MessagesImageStr);
-                            response.MessageImageList = list1;
+                            var imageList = response.MessagesImageStr.ToList();
+                            imageList.Add(response.MessagesImageStr);
+                            response.MessageImageList = imageList;
                         }
                         else if (resourceUri == null)
                         {
@@ -340,7 +340,7 @@ namespace Solderel.Core
                 }
                 foreach (var messageThread in messagesCollection)
                 {
-                    var Temp = DBMessageThreads.Where(x => x.MessageThreadId == messageThread.MessageThreadId).ToList();
+                    var storedThreads = DBMessageThreads.Where(x => x.MessageThreadId == messageThread.MessageThreadId).ToList();
                     // Group ids are joined with commas and no spaces, for example groups "a" and
                     // "b" give "a,b". No groups gives an empty string.
                     string GroupLets = string.Empty;
@@ -372,10 +372,10 @@ namespace Solderel.Core
                     messageThread.isMuted = messageThread.isMuted;
                     messageThread.isFlagged = messageThread.isFlagged;
                     // A thread not yet stored gets -1 as its last-view timestamp.
-                    if (Temp != null && Temp.Count != 0)
+                    if (storedThreads != null && storedThreads.Count != 0)
                     {
-                        messageThread.LastThreadViewTimestamp = Temp[0].LastThreadViewTimestamp;
-                        messageThread.UserViewDetails = Temp[0].UserViewDetails;
+                        messageThread.LastThreadViewTimestamp = storedThreads[0].LastThreadViewTimestamp;
+                        messageThread.UserViewDetails = storedThreads[0].UserViewDetails;
                     }
                     else
                     {
@@ -547,12 +547,12 @@ namespace Solderel.Core
                     // stored post.
                     return await Task.Factory.StartNew(() =>
                     {
-                        var msg = InsertNewPostsData(postData, Id);
+                        var storeResult = InsertNewPostsData(postData, Id);
                         if (UpdatePostData != null)
                         {
                             UpdatePostData(isGroup);
                         }
-                        return msg;
+                        return storeResult;
                     });
                 }
                 else if (postData.HasValues && postData.GetWithDefault("status", string.Empty).Equals("failed", StringComparison.OrdinalIgnoreCase))
@@ -633,17 +633,17 @@ namespace Solderel.Core
 
 
                         var postComment = ParsePostComments(responseObject);
-                        var Item2 = new List<object>();
+                        var details = new List<object>();
                         // With no "commands" object, canBeFlagged falls back to false.
                         var commands = responseObject.GetWithDefault("commands", _defaultObject);
-                        Item2.Add(commands.GetWithDefault("canBeFlagged", false));
+                        details.Add(commands.GetWithDefault("canBeFlagged", false));
 
-                        Item2.Add(postComment);
+                        details.Add(postComment);
                         var PostType = ParsePostType(responseObject);
-                        Item2.Add(PostType);
+                        details.Add(PostType);
 
                         var PostLikesComments = ParsePostLikes(responseObject);
-                        Item2.Add(PostLikesComments);
+                        details.Add(PostLikesComments);
                         if (!responseObject.IsNullOrEmpty("recipients"))
                         {
                             if (isAnnouncements || postTags == "tagAnnouncements")
@@ -652,7 +652,7 @@ namespace Solderel.Core
                                 // it out of the result list.
                                 try
                                 {
-                                    Item2.Add(responseObject.SelectToken("recipients").ToString().Deserialize<List<AnnouncementRecipients>>());
+                                    details.Add(responseObject.SelectToken("recipients").ToString().Deserialize<List<AnnouncementRecipients>>());
                                 }
                                 catch (Exception e)
                                 {
@@ -661,20 +661,20 @@ namespace Solderel.Core
                             }
                         }
                         var PostRecipientLst = ParsePostRecipients(responseObject);
-                        Item2.Add(PostRecipientLst);
-                        Item2.Add(responseObject.GetWithDefault<int>("viewedCount", 0));
+                        details.Add(PostRecipientLst);
+                        details.Add(responseObject.GetWithDefault<int>("viewedCount", 0));
                         var ViewListOfCallingLst = new List<int>();
                         ViewListOfCallingLst.Add(responseObject.GetWithDefault<int>("viewedCount", 0));
                         ViewListOfCallingLst.Add(responseObject.GetWithDefault<int>("callReceivedCount", 0));
-                        Item2.Add(ViewListOfCallingLst);
+                        details.Add(ViewListOfCallingLst);
 
-                        Item2.Add(responseObject.GetWithDefault("calendarEntryId", string.Empty));
+                        details.Add(responseObject.GetWithDefault("calendarEntryId", string.Empty));
 
-                        Item2.Add(responseObject.GetWithDefault("type", string.Empty));
+                        details.Add(responseObject.GetWithDefault("type", string.Empty));
                         var ShareUrlLst = new List<string>();
                         ShareUrlLst.Add(responseObject.GetWithDefault("deepLink", string.Empty));
-                        Item2.Add(ShareUrlLst);
-                        return Item2;
+                        details.Add(ShareUrlLst);
+                        return details;
                     });
                 }
             }
