@@ -103,13 +103,13 @@ namespace Solderel.Core
                                 // so existing ones are never refreshed by this method.
                                 if (SQLClient.Instance.GetAllGroupsSignatureByType(groupLst[i].GroupId).Count == 0)
                                 {
-                                    JObject jsonObj1 = await GetDataAsync($"v2/signatures?groupIds={groupLst[i].GroupId}", isDemo);
-                                    if (jsonObj1.HasValues && jsonObj1.Value<string>("status").Equals("success", StringComparison.OrdinalIgnoreCase))
+                                    JObject signaturesReply = await GetDataAsync($"v2/signatures?groupIds={groupLst[i].GroupId}", isDemo);
+                                    if (signaturesReply.HasValues && signaturesReply.Value<string>("status").Equals("success", StringComparison.OrdinalIgnoreCase))
                                     {
                                         // Stored rows are removed only after a successful
                                         // response, so a failed fetch leaves the cache untouched.
                                         SQLClient.Instance.DeleteAllGroupSignaturesById(groupLst[i].GroupId);
-                                        JArray arrayGroupSignature = jsonObj1.GetWithDefault<JArray>("data", _defaultArray);
+                                        JArray arrayGroupSignature = signaturesReply.GetWithDefault<JArray>("data", _defaultArray);
                                         if (arrayGroupSignature.Count != 0)
                                         {
                                             // Only the first entry of "data" is read, since the
