@@ -280,7 +280,7 @@ namespace Solderel.Core
         /// <summary>
         /// Stores one subgroup of GroupId; itemMain is the collection the subgroup is listed under.
         /// </summary>
-        private async Task InsterSubGroup(string GroupId, JToken itemMain, JToken item)
+        private async Task InsertSubGroup(string GroupId, JToken itemMain, JToken item)
         {
             try
             {

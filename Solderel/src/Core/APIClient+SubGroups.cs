@@ -184,7 +184,7 @@ namespace Solderel.Core
                         // Empty entries are skipped, so no blank subgroup rows are stored.
                         if (item.HasValues)
                         {
-                            await InsterSubGroup(GroupId, itemMain, item);
+                            await InsertSubGroup(GroupId, itemMain, item);
                         }
                     }
                 }
