@@ -194,14 +194,14 @@ namespace Solderel.Core
         {
             try
             {
-                string data = string.Format("v8/{0}/profile", id);
+                string url = string.Format("v8/{0}/profile", id);
                 // The group id is appended as a query string, so GroupId must not already contain
                 // one.
                 if (!string.IsNullOrEmpty(GroupId))
                 {
-                    data = string.Format("{0}?groupId={1}", data, GroupId);
+                    url = string.Format("{0}?groupId={1}", url, GroupId);
                 }
-                JObject jObject = await GetDataAsync(data, isDemo);
+                JObject jObject = await GetDataAsync(url, isDemo);
                 List<string> jObjects = new List<string>();
                 jObjects.Add(jObject.ToString());
 
@@ -628,10 +628,10 @@ namespace Solderel.Core
 
         public async Task GetAnnouncementsAsync(bool showDismissed, string groupIds, bool isdemo = false , string ClassAccessMode = "" , bool showExpired = false)
         {
-            string data = string.Empty;
+            string url = string.Empty;
             if (string.IsNullOrWhiteSpace(groupIds))
             {
-                data = string.Format("v3/{0}/announcements?ignoreNotificationCenterPosts=true&showDismissed={1}&showExpiredCount=true", Comman.Profile.ProfileId, showDismissed);
+                url = string.Format("v3/{0}/announcements?ignoreNotificationCenterPosts=true&showDismissed={1}&showExpiredCount=true", Comman.Profile.ProfileId, showDismissed);
             }
             else
             {
@@ -639,24 +639,24 @@ namespace Solderel.Core
                 {
                     // In elementary mode the group ids take the place of the profile id in the
                     // path as well as in the query.
-                    data = string.Format("v3/{0}/announcements?studentAccessMode={1}&groupIds={2}&ignoreNotificationCenterPosts=true&showDismissed={3}&showExpiredCount=true",groupIds, ClassAccessMode, groupIds , showDismissed);
+                    url = string.Format("v3/{0}/announcements?studentAccessMode={1}&groupIds={2}&ignoreNotificationCenterPosts=true&showDismissed={3}&showExpiredCount=true",groupIds, ClassAccessMode, groupIds , showDismissed);
                 }
                 else
                 {
-                    data = string.Format("v3/{0}/announcements?groupIds={1}&ignoreNotificationCenterPosts=true&showDismissed={2}&showExpiredCount=true", Comman.Profile.ProfileId, groupIds, showDismissed);
+                    url = string.Format("v3/{0}/announcements?groupIds={1}&ignoreNotificationCenterPosts=true&showDismissed={2}&showExpiredCount=true", Comman.Profile.ProfileId, groupIds, showDismissed);
                 }
             }
 
             if(showExpired)
             {
                 // This is appended after the branch so that it applies to every URL form above.
-                data += "&showExpiredOnly=true";
+                url += "&showExpiredOnly=true";
             }
 
             try
             {
-                JObject data2 = await GetDataAsync(data, isdemo);
-                if (data2.HasValues && !data2.IsNullOrEmpty("collection"))
+                JObject response = await GetDataAsync(url, isdemo);
+                if (response.HasValues && !response.IsNullOrEmpty("collection"))
                 {
                     if (string.IsNullOrEmpty(groupIds))
                     {
@@ -665,7 +665,7 @@ namespace Solderel.Core
                         // that request.
                         groupIds = Comman.Profile.ProfileId;
                     }
-                    await ParseAnnouncements(data2, groupIds, isdemo , showExpired);
+                    await ParseAnnouncements(response, groupIds, isdemo , showExpired);
                 }
             }
             catch (Exception e)
@@ -690,18 +690,18 @@ namespace Solderel.Core
 
                 body.Add("id", announcementId);
 
-                string requestTitle = string.Empty;
+                string url = string.Empty;
 
                 if (delete)
                 {
-                    requestTitle = string.Format("announcement/{0}", announcementId);
+                    url = string.Format("announcement/{0}", announcementId);
                 }
                 else
                 {
-                    requestTitle = string.Format("v3/{0}/announcements", Comman.Profile.ProfileId);
+                    url = string.Format("v3/{0}/announcements", Comman.Profile.ProfileId);
                 }
 
-                JObject response = await ProcessRequestAsync(requestTitle, "application/json", delete ? "DELETE" : "POST", body, isDemo);
+                JObject response = await ProcessRequestAsync(url, "application/json", delete ? "DELETE" : "POST", body, isDemo);
                 // Value<string> returns null when "status" is absent, which throws here and yields
                 // false.
                 if (response.HasValues && response.Value<string>("status").Equals("success", StringComparison.OrdinalIgnoreCase))
