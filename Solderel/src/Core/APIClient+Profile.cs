@@ -50,18 +50,18 @@ namespace Solderel.Core
                 {
                     return await Task.Run(() =>
                     {
-                        JObject arg = JObject.Parse(data);
+                        JObject replyObj = JObject.Parse(data);
 
                         // A reply without a "status" field counts as success, so only an explicit
                         // non-success status is reported. Nothing is reported when Comman.IsDebug
                         // is set. The parsed object is returned either way, so callers must check
                         // the status themselves.
-                        if (arg != null && arg.HasValues && !arg.GetWithDefault("status", "success").Equals("success", StringComparison.OrdinalIgnoreCase) && !Comman.IsDebug)
+                        if (replyObj != null && replyObj.HasValues && !replyObj.GetWithDefault("status", "success").Equals("success", StringComparison.OrdinalIgnoreCase) && !Comman.IsDebug)
                         {
-                            Comman.MintException("APIClient", string.Format("NewProcessRequestAsync failed - {0}", uri), new Exception(arg.ToString()));
+                            Comman.MintException("APIClient", string.Format("NewProcessRequestAsync failed - {0}", uri), new Exception(replyObj.ToString()));
                         }
 
-                        return arg;
+                        return replyObj;
                     });
                 }
             }
@@ -912,29 +912,28 @@ namespace Solderel.Core
                     // calendar table as it was.
                     SQLClient.Instance.RunInTransaction(() =>
                     {
-                        var feed = new List<CalendarEntry>();
                         foreach (var token in data.GetWithDefault<JArray>("collection", new JArray()))
                         {
-                            var vu = SQLClient.Instance.GetOrCreatePost(new CalendarEntry(), token.GetWithDefault("id", string.Empty));
-                            vu.Data = token.ToString();
-                            vu.IsDemo = isDemo;
+                            var entry = SQLClient.Instance.GetOrCreatePost(new CalendarEntry(), token.GetWithDefault("id", string.Empty));
+                            entry.Data = token.ToString();
+                            entry.IsDemo = isDemo;
                             // Existing entries only get fresh data and the demo flag. GroupId,
                             // EventId and PushId are set once, when the entry is first created.
-                            if (vu.IsExist)
+                            if (entry.IsExist)
                             {
-                                SQLClient.Instance.UpdateCalendarFeed(vu);
+                                SQLClient.Instance.UpdateCalendarFeed(entry);
                             }
                             else
                             {
-                                vu.GroupId = Comman.Profile.ProfileId;
-                                vu.EventId = token.GetWithDefault("id", string.Empty);
+                                entry.GroupId = Comman.Profile.ProfileId;
+                                entry.EventId = token.GetWithDefault("id", string.Empty);
 
                                 var topic = token.SelectToken("topic");
                                 // PushId stays unset when the entry has no topic.
                                 if (topic != null)
-                                    vu.PushId = topic.Value<string>("id");
+                                    entry.PushId = topic.Value<string>("id");
 
-                                SQLClient.Instance.SaveCalendarFeed(vu);
+                                SQLClient.Instance.SaveCalendarFeed(entry);
                             }
                         }
 
