@@ -809,8 +809,8 @@ namespace Solderel.Core
                             // saves one request per group on later refreshes.
                             if (groupSignatures.Count == 0)
                             {
-                                string tag = "v2/signatures?groupIds=" + groupLst[i].GroupId;
-                                var response = await GetDataAsync(tag, isdemo);
+                                string signaturesUrl = "v2/signatures?groupIds=" + groupLst[i].GroupId;
+                                var response = await GetDataAsync(signaturesUrl, isdemo);
                                 // A success response with no "status" key makes the Equals call
                                 // throw, which ends the whole loop through the outer catch.
                                 if (response.HasValues && response.Value<string>("status").Equals("success", StringComparison.CurrentCultureIgnoreCase))

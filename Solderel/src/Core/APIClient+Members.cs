@@ -629,8 +629,8 @@ namespace Solderel.Core
                     await Instance.SortMemberStudentData(ClassId, "fName", Util.IsDemo, Validations.GroupIsCommunity(grp.Type));
                     return;
                 }
-                var key = string.Format("v9/{0}/students", ClassId);
-                JObject response = await GetDataAsync(key, isDemo);
+                var url = string.Format("v9/{0}/students", ClassId);
+                JObject response = await GetDataAsync(url, isDemo);
                 // The response is passed on as is. InsertClassStudent gets it even without a
                 // success status.
                 InsertClassStudent(response, ClassId);
