@@ -115,8 +115,8 @@ namespace Solderel.Core
         /// </summary>
         public async void GetDataStringFromFile()
         {
-            string dowmnloadUri = "https://app.example/notifications/notifications.txt";
-            string result = await GetDataStringAsync(dowmnloadUri);
+            string downloadUri = "https://app.example/notifications/notifications.txt";
+            string result = await GetDataStringAsync(downloadUri);
             JObject notificationMsg = null;
             // An empty or failed download shows nothing and leaves the tooltip untouched, unlike
             // the server path.
@@ -435,17 +435,17 @@ namespace Solderel.Core
             try
             {
                 var payload = new JObject();
-                JObject payload1 = new JObject();
+                JObject body = new JObject();
 
                 payload.Add("type", "friend");
                 payload.Add("source", "solderel");
                 payload.Add("buid", buidId);
                 payload.Add("context", "referralCard");
 
-                payload1.Add("action", "invite");
-                payload1.Add("invite", payload);
+                body.Add("action", "invite");
+                body.Add("invite", payload);
                 // The referral card invite is sent wrapped as {"action":"invite","invite":{...}}.
-                return await CallInvitationsOutgoing(payload1, isDemo);
+                return await CallInvitationsOutgoing(body, isDemo);
             }
             catch (Exception ex)
             {
@@ -481,24 +481,24 @@ namespace Solderel.Core
                 SQLClient.Instance.DeleteAllDocumentsFolders();
                 foreach (JToken document in resName.GetWithDefault<JArray>("data", APIClient._defaultArray))
                 {
-                    DocumentsFolders dfol = SQLClient.Instance.GetDocumentsFoldersById(document.GetWithDefault("id", string.Empty), resourceId);
-                    if (dfol == null)
+                    DocumentsFolders folder = SQLClient.Instance.GetDocumentsFoldersById(document.GetWithDefault("id", string.Empty), resourceId);
+                    if (folder == null)
                     {
-                        dfol = new DocumentsFolders();
+                        folder = new DocumentsFolders();
                     }
-                    dfol.count = document.GetWithDefault("count", 0);
-                    dfol.Name = document.GetWithDefault("name", string.Empty);
-                    dfol.DocumentsFoldersId = document.GetWithDefault("id", string.Empty);
-                    dfol.Type = document.GetWithDefault("type", string.Empty);
+                    folder.count = document.GetWithDefault("count", 0);
+                    folder.Name = document.GetWithDefault("name", string.Empty);
+                    folder.DocumentsFoldersId = document.GetWithDefault("id", string.Empty);
+                    folder.Type = document.GetWithDefault("type", string.Empty);
                     // An empty GroupId marks a new row, which is then saved. Otherwise the
                     // existing row is updated.
-                    if (string.IsNullOrWhiteSpace(dfol.GroupId))
+                    if (string.IsNullOrWhiteSpace(folder.GroupId))
                     {
-                        dfol.GroupId = resourceId;
-                        SQLClient.Instance.SaveDocumentsFolders(dfol);
+                        folder.GroupId = resourceId;
+                        SQLClient.Instance.SaveDocumentsFolders(folder);
                     }
                     else
-                        SQLClient.Instance.UpdateDocumentsFolders(dfol);
+                        SQLClient.Instance.UpdateDocumentsFolders(folder);
                 }
 
                 // Listeners are notified once, after all folders are written.
