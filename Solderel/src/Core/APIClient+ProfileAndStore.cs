@@ -274,7 +274,7 @@ namespace Solderel.Core
 
                 // A 401 is routed to handleAuthError and the body is never read, so callers get an
                 // empty JObject rather than an exception.
-                if ((int)response.StatusCode == 401)
+                if (response.StatusCode == HttpStatusCode.Unauthorized)
                 {
                     handleAuthError(isDemo);
                 }
@@ -301,7 +301,7 @@ namespace Solderel.Core
                         var json = await Task.Run(() => JObject.Parse(responseStr));
                         // A 503 still returns the parsed body, and the raw text is passed to the
                         // outage tooltip; any other status clears the tooltip.
-                        if ((int)response.StatusCode == 503)
+                        if (response.StatusCode == HttpStatusCode.ServiceUnavailable)
                         {
                             if (ShowOutageToolTip != null)
                                 ShowOutageToolTip(responseStr, true, false);
@@ -519,7 +519,7 @@ namespace Solderel.Core
                 var httpClient = new HttpClient();
                 var response = await httpClient.GetAsync(downloadUri, cancellationToken);
 
-                if ((int)response.StatusCode == 401)
+                if (response.StatusCode == HttpStatusCode.Unauthorized)
                 {
                     handleAuthError(isDemo);
                 }
@@ -535,7 +535,7 @@ namespace Solderel.Core
                         // not read on this path.
                         responseStr = responseStr.Replace("mycallback(", "").Replace(");", "");
                         var json = await Task.Run(() => JObject.Parse(responseStr));
-                        if ((int)response.StatusCode == 503)
+                        if (response.StatusCode == HttpStatusCode.ServiceUnavailable)
                         {
                             if (ShowOutageToolTip != null)
                                 ShowOutageToolTip(responseStr, true, false);
