@@ -248,9 +248,9 @@ namespace Solderel.Core
                         downloadPhotoResponse.Error = downloadTask.Result.GetWithDefault<string>("error", string.Empty).Deserialize<Error>();
                         if (downloadPhotoResponse.Error == null)
                         {
-                            Error x = new Error();
-                            x.Message = downloadTask.Result.GetWithDefault<string>("data", string.Empty);
-                            downloadPhotoResponse.Error = x;
+                            Error fallbackError = new Error();
+                            fallbackError.Message = downloadTask.Result.GetWithDefault<string>("data", string.Empty);
+                            downloadPhotoResponse.Error = fallbackError;
                         }
                         return downloadPhotoResponse;
                     }
@@ -527,10 +527,7 @@ namespace Solderel.Core
                 {
                     if (cancellationToken == CancellationToken.None || !cancellationToken.IsCancellationRequested)
                     {
-                        string responseStr = string.Empty;
-                        var task = await response.Content.ReadAsStringAsync();
-
-                        responseStr = task;
+                        string responseStr = await response.Content.ReadAsStringAsync();
                         // Same JSONP unwrapping as GetDataAsyncFixUrl; the auth token header is
                         // not read on this path.
                         responseStr = responseStr.Replace("mycallback(", "").Replace(");", "");
@@ -727,9 +724,9 @@ namespace Solderel.Core
                         // Only one CreationSettings row is kept; it holds the whole response as
                         // JSON text.
                         SQLClient.Instance.DeleteCreationSettings();
-                        CreationSettings reset = new CreationSettings();
-                        reset.strUIConstant = response.ToString();
-                        SQLClient.Instance.SaveCreationSettings(reset);
+                        CreationSettings settings = new CreationSettings();
+                        settings.strUIConstant = response.ToString();
+                        SQLClient.Instance.SaveCreationSettings(settings);
                     });
                 }
             }
