@@ -120,13 +120,13 @@ namespace Solderel.Core
 		{
 			try
 			{
-				var sb = new Newtonsoft.Json.Linq.JObject();
-				sb.Add("type", _currentFileUpload.MimeType);
-				sb.Add("action", "getUrlForUpload");
-				sb.Add("isFeedbackMedia", IsFeedbackMedia);
+				var body = new Newtonsoft.Json.Linq.JObject();
+				body.Add("type", _currentFileUpload.MimeType);
+				body.Add("action", "getUrlForUpload");
+				body.Add("isFeedbackMedia", IsFeedbackMedia);
 
 				string _url = "v3/upload";
-				return await APIClient.Instance.NewProcessRequestAsync<GetUploadUrlResponse>(_url, "application/json", "POST", sb, _currentFileUpload.IsDemo);
+				return await APIClient.Instance.NewProcessRequestAsync<GetUploadUrlResponse>(_url, "application/json", "POST", body, _currentFileUpload.IsDemo);
 			}
 			catch (Exception ex)
 			{
@@ -136,7 +136,7 @@ namespace Solderel.Core
 			return null;
 		}
 
-		private async static Task<bool> UploadSolderelFilesTmpAsyc(GetUploadUrlInfo jobjRes, Activity activity)
+		private async static Task<bool> UploadSolderelFilesTmpAsyc(GetUploadUrlInfo uploadUrlInfo, Activity activity)
 		{
 			try
 			{
@@ -156,7 +156,7 @@ namespace Solderel.Core
 
 							// Server-supplied form fields are sent as-is; a null Fields throws and
 							// the upload returns false.
-							foreach (var item in jobjRes.Fields)
+							foreach (var item in uploadUrlInfo.Fields)
 								dataProvider.Add(new StringContent(item.Value), item.Key);
 
 							//key should be name = "file"
@@ -169,7 +169,7 @@ namespace Solderel.Core
 							// Timeout is set before the first request, since HttpClient throws if
 							// it changes after sending.
 							httpClient.Timeout = TimeSpan.FromMinutes(30);
-							var resposnse = await dataProvider.ReadAsStreamAsync();
+							await dataProvider.ReadAsStreamAsync();
 
 							// Progress is raised only while the activity is alive and on its UI
 							// thread, so subscribers can update views directly.
@@ -197,11 +197,11 @@ namespace Solderel.Core
 								}
 
 							};
-							var uploadUrl = jobjRes.Url.Replace("https://", "");
+							var uploadUrl = uploadUrlInfo.Url.Replace("https://", "");
 							dataProvider.Headers.Add("authority", uploadUrl);
 							try
 							{
-								var response = await httpClient.PostAsync(jobjRes.Url, dataProvider);
+								var response = await httpClient.PostAsync(uploadUrlInfo.Url, dataProvider);
 								// The response body is read and logged before the status is
 								// checked.
 								Console.WriteLine(await response.Content.ReadAsStringAsync());
@@ -225,25 +225,25 @@ namespace Solderel.Core
 			return false;
 		}
 
-		private async static Task<UploadedPhotoResponse> CommitFileUploadToServer(GetUploadUrlInfo jobjRes)
+		private async static Task<UploadedPhotoResponse> CommitFileUploadToServer(GetUploadUrlInfo uploadUrlInfo)
 		{
 			try
 			{
-				var sb = new Newtonsoft.Json.Linq.JObject();
-				sb.Add("state", jobjRes.State);
-				sb.Add("name", _currentFileUpload.FileName);
-				sb.Add("type", _currentFileUpload.MimeType);
-				sb.Add("s3file", true);
-				sb.Add("action", "commitFile");
+				var body = new Newtonsoft.Json.Linq.JObject();
+				body.Add("state", uploadUrlInfo.State);
+				body.Add("name", _currentFileUpload.FileName);
+				body.Add("type", _currentFileUpload.MimeType);
+				body.Add("s3file", true);
+				body.Add("action", "commitFile");
 				if (!string.IsNullOrWhiteSpace(_currentFileUpload.AlbumId))
-					sb.Add("albumId", _currentFileUpload.AlbumId);
+					body.Add("albumId", _currentFileUpload.AlbumId);
 
 				string _url = "v2/upload";
 
 				var response = await APIClient.Instance.NewProcessRequestAsync<UploadedPhotoResponse>(_url,
 				                                                                                      "application/json",
 				                                                                                      "POST",
-				                                                                                      sb,
+				                                                                                      body,
 				                                                                                      _currentFileUpload.IsDemo);
 				// A null response throws here and the catch turns it into a null result.
 				if (String.Compare(response.Status, "success", StringComparison.OrdinalIgnoreCase) == 0)

@@ -52,13 +52,13 @@ namespace Solderel.Core
         {
             try
             {
-                var sb = new Newtonsoft.Json.Linq.JObject();
-                sb.Add("type", _currentFileUpload.MimeType);
-                sb.Add("action", "getUrlForUpload");                
-                sb.Add("isFeedbackMedia", IsFeedbackMedia);
+                var body = new Newtonsoft.Json.Linq.JObject();
+                body.Add("type", _currentFileUpload.MimeType);
+                body.Add("action", "getUrlForUpload");                
+                body.Add("isFeedbackMedia", IsFeedbackMedia);
 
                 string _url = "v3/upload";
-                return await APIClient.Instance.NewProcessRequestAsync<GetUploadUrlResponse>(_url, "application/json", "POST", sb, _currentFileUpload.IsDemo);
+                return await APIClient.Instance.NewProcessRequestAsync<GetUploadUrlResponse>(_url, "application/json", "POST", body, _currentFileUpload.IsDemo);
             }
             catch (Exception ex)
             {
@@ -72,7 +72,7 @@ namespace Solderel.Core
         /// Returns false on any exception or a non-success status; the file part goes under the
         /// form key "file".
         /// </summary>
-        private async Task<bool> UploadSolderelFilesTmpAsyc(GetUploadUrlInfo jobjRes)
+        private async Task<bool> UploadSolderelFilesTmpAsyc(GetUploadUrlInfo uploadUrlInfo)
         {
             try
             {               
@@ -87,7 +87,7 @@ namespace Solderel.Core
                             dataProvider.Add(new StringContent(_currentFileUpload.MimeType), "Content-Type");
                             dataProvider.Add(new StringContent("attachment; filename=" + _currentFileUpload.FileName), "Content-Disposition");
 
-                            foreach (var item in jobjRes.Fields)
+                            foreach (var item in uploadUrlInfo.Fields)
                                 dataProvider.Add(new StringContent(item.Value), item.Key);
 
                             //key should be name = "file"
@@ -100,18 +100,18 @@ namespace Solderel.Core
                             // Set before PostAsync; changing Timeout after a request has been sent
                             // throws.
                             httpClient.Timeout = TimeSpan.FromMinutes(30);
-                            var resposnse = await dataProvider.ReadAsStreamAsync();
+                            await dataProvider.ReadAsStreamAsync();
 
                             // No progress is reported by this version.
                             handler.HttpSendProgress += (s, e) =>
                             {
                                 
                             };
-                            var uploadUrl = jobjRes.Url.Replace("https://", "");
+                            var uploadUrl = uploadUrlInfo.Url.Replace("https://", "");
                             dataProvider.Headers.Add("authority", uploadUrl);
                             try
                             {
-                                var response = await httpClient.PostAsync(jobjRes.Url, dataProvider);
+                                var response = await httpClient.PostAsync(uploadUrlInfo.Url, dataProvider);
                                 Console.WriteLine(await response.Content.ReadAsStringAsync());
                                 return response.IsSuccessStatusCode;
                             }
@@ -137,25 +137,25 @@ namespace Solderel.Core
         /// Null unless the server answers "success" in any case; a null response throws and is
         /// caught.
         /// </summary>
-        private async Task<UploadedPhotoResponse> CommitFileUploadToServer(GetUploadUrlInfo jobjRes)
+        private async Task<UploadedPhotoResponse> CommitFileUploadToServer(GetUploadUrlInfo uploadUrlInfo)
         {
             try
             {
-                var sb = new Newtonsoft.Json.Linq.JObject();
-                sb.Add("state", jobjRes.State);
-                sb.Add("name", _currentFileUpload.FileName);
-                sb.Add("type", _currentFileUpload.MimeType);
-                sb.Add("s3file", true);
-                sb.Add("action", "commitFile");
+                var body = new Newtonsoft.Json.Linq.JObject();
+                body.Add("state", uploadUrlInfo.State);
+                body.Add("name", _currentFileUpload.FileName);
+                body.Add("type", _currentFileUpload.MimeType);
+                body.Add("s3file", true);
+                body.Add("action", "commitFile");
                 if (!string.IsNullOrWhiteSpace(_currentFileUpload.AlbumId))
-                    sb.Add("albumId", _currentFileUpload.AlbumId);
+                    body.Add("albumId", _currentFileUpload.AlbumId);
 
                 string _url = "v2/upload";
 
                 var response = await APIClient.Instance.NewProcessRequestAsync<UploadedPhotoResponse>(_url,
                                                                                                       "application/json",
                                                                                                       "POST",
-                                                                                                      sb,
+                                                                                                      body,
                                                                                                       _currentFileUpload.IsDemo);
                 if (String.Compare(response.Status, "success", StringComparison.OrdinalIgnoreCase) == 0)
                 {
