@@ -52,8 +52,8 @@ namespace Solderel.Core
                 var text = new JObject();
                 if (!string.IsNullOrWhiteSpace(photoId)) text.Add("photoid", photoId);
                 if (!string.IsNullOrWhiteSpace(gender)) text.Add("gender", gender);
-                JObject updatInfo = new JObject { { JsonConstant.ACTION, "updateProfile" }, { "text", text } };
-                var updateProfileTask = ProcessRequestAsync(string.Format("v8/{0}/profile", Comman.Profile.ProfileId), JsonConstant.APPLICATION_JSON, JsonConstant.POST, updatInfo, false);
+                JObject updateInfo = new JObject { { JsonConstant.ACTION, "updateProfile" }, { "text", text } };
+                var updateProfileTask = ProcessRequestAsync(string.Format("v8/{0}/profile", Comman.Profile.ProfileId), JsonConstant.APPLICATION_JSON, JsonConstant.POST, updateInfo, false);
                 var taskResult = await updateProfileTask;
                 // The Status check is always true after await returns normally, because a faulted
                 // task throws at the await instead.
@@ -89,8 +89,8 @@ namespace Solderel.Core
                 var array = new JArray();
                 foreach (var id in CommunityId)
                     array.Add(id);
-                JObject updatInfo = new JObject { { JsonConstant.ACTION, "updateCommunityInfo" }, { "communityIds", array } };
-                var updateProfileTask = ProcessRequestAsync(string.Format("v8/{0}/profile", Comman.Profile.ProfileId), JsonConstant.APPLICATION_JSON, JsonConstant.POST, updatInfo, false);
+                JObject updateInfo = new JObject { { JsonConstant.ACTION, "updateCommunityInfo" }, { "communityIds", array } };
+                var updateProfileTask = ProcessRequestAsync(string.Format("v8/{0}/profile", Comman.Profile.ProfileId), JsonConstant.APPLICATION_JSON, JsonConstant.POST, updateInfo, false);
                 var taskResult = await updateProfileTask;
                 if (taskResult.HasValues && updateProfileTask.Status == TaskStatus.RanToCompletion && updateProfileTask.Result.GetWithDefault(JsonConstant.STATUS, string.Empty).Equals(JsonConstant.SUCCESS, StringComparison.OrdinalIgnoreCase))
                 {
@@ -123,12 +123,12 @@ namespace Solderel.Core
         {
             try
             {
-                JObject updatInfo = new JObject {
+                JObject updateInfo = new JObject {
                     { JsonConstant.ACTION, "resetShowCoachMarks" },
                     {"coachMarkId","fre.createProfile"},
                     {"hideCoachMarks",false}
                 };
-                var updateProfileTask = ProcessRequestAsync(string.Format("v8/{0}/profile", Comman.Profile.ProfileId), JsonConstant.APPLICATION_JSON, JsonConstant.POST, updatInfo, false);
+                var updateProfileTask = ProcessRequestAsync(string.Format("v8/{0}/profile", Comman.Profile.ProfileId), JsonConstant.APPLICATION_JSON, JsonConstant.POST, updateInfo, false);
                 var taskResult = await updateProfileTask;
                 if (taskResult.HasValues && updateProfileTask.Status == TaskStatus.RanToCompletion && updateProfileTask.Result.GetWithDefault(JsonConstant.STATUS, string.Empty).Equals(JsonConstant.SUCCESS, StringComparison.OrdinalIgnoreCase))
                 {
