@@ -25,74 +25,74 @@ namespace Solderel.Core
         {
             try
             {
-                var volenteerEntryFeed = new VolunteerEntryFeed();
+                var volunteerEntryFeed = new VolunteerEntryFeed();
                 JObject schedule = res.GetWithDefault("schedule", _defaultObject);
                 JObject start = schedule.GetWithDefault("start", _defaultObject);
                 JObject end = schedule.GetWithDefault("end", _defaultObject);
                 JArray daysOfTheWeek = schedule.GetWithDefault("daysOfTheWeek", _defaultArray);
                 JObject jtheme = res.GetWithDefault("theme", _defaultObject);
 
-                volenteerEntryFeed.IsDemo = isDemo;
-                volenteerEntryFeed.NextOccurrenceItemCount = res.GetWithDefault("nextOccurrenceItemCount", 0);
-                volenteerEntryFeed.PostId = res.GetWithDefault("postId", string.Empty);
-                volenteerEntryFeed.HasVolunteerTasks = res.GetWithDefault("hasVolunteerTasks", false);
-                volenteerEntryFeed.Subscribed = res.GetWithDefault("subscribed", false);
-                volenteerEntryFeed.Title = res.GetWithDefault("title", string.Empty);
-                volenteerEntryFeed.Muted = res.GetWithDefault("muted", false);
+                volunteerEntryFeed.IsDemo = isDemo;
+                volunteerEntryFeed.NextOccurrenceItemCount = res.GetWithDefault("nextOccurrenceItemCount", 0);
+                volunteerEntryFeed.PostId = res.GetWithDefault("postId", string.Empty);
+                volunteerEntryFeed.HasVolunteerTasks = res.GetWithDefault("hasVolunteerTasks", false);
+                volunteerEntryFeed.Subscribed = res.GetWithDefault("subscribed", false);
+                volunteerEntryFeed.Title = res.GetWithDefault("title", string.Empty);
+                volunteerEntryFeed.Muted = res.GetWithDefault("muted", false);
                 // SelectToken returns null when "nextOccurrence" is absent, so an empty string is
                 // stored instead.
-                volenteerEntryFeed.NextOccurrence = res.SelectToken("nextOccurrence")?.ToString() ?? string.Empty;
-                volenteerEntryFeed.CalendarName = res.GetWithDefault("calendarName", string.Empty);
+                volunteerEntryFeed.NextOccurrence = res.SelectToken("nextOccurrence")?.ToString() ?? string.Empty;
+                volunteerEntryFeed.CalendarName = res.GetWithDefault("calendarName", string.Empty);
 
-                volenteerEntryFeed.Tag = res.GetWithDefault("tag", string.Empty);
-                volenteerEntryFeed.ScheduleDuration = schedule.GetWithDefault("duration", 0);
-                volenteerEntryFeed.ScheduleFrequency = schedule.GetWithDefault("frequency", string.Empty);
-                volenteerEntryFeed.ScheduleIsAllDay = schedule.GetWithDefault("allDay", false);
+                volunteerEntryFeed.Tag = res.GetWithDefault("tag", string.Empty);
+                volunteerEntryFeed.ScheduleDuration = schedule.GetWithDefault("duration", 0);
+                volunteerEntryFeed.ScheduleFrequency = schedule.GetWithDefault("frequency", string.Empty);
+                volunteerEntryFeed.ScheduleIsAllDay = schedule.GetWithDefault("allDay", false);
                 // Same rule as nextOccurrence: a schedule without start.date (or end.date below)
                 // stores an empty string.
-                volenteerEntryFeed.ScheduleStartdate = start.SelectToken("date")?.ToString() ?? string.Empty;
-                volenteerEntryFeed.ScheduleEnddate = end.SelectToken("date")?.ToString() ?? string.Empty;
-                volenteerEntryFeed.ScheduleWeekOfTheMonth = schedule.GetWithDefault("weekOfTheMonth", 0);
-                volenteerEntryFeed.ScheduleDayOfTheMonth = schedule.GetWithDefault("dayOfTheMonth", 0);
-                volenteerEntryFeed.ScheduleDayOfTheWeek = schedule.GetWithDefault("dayOfTheWeek", 0);
-                volenteerEntryFeed.ScheduleOccurrences = schedule.GetWithDefault("occurrences", 0);
+                volunteerEntryFeed.ScheduleStartdate = start.SelectToken("date")?.ToString() ?? string.Empty;
+                volunteerEntryFeed.ScheduleEnddate = end.SelectToken("date")?.ToString() ?? string.Empty;
+                volunteerEntryFeed.ScheduleWeekOfTheMonth = schedule.GetWithDefault("weekOfTheMonth", 0);
+                volunteerEntryFeed.ScheduleDayOfTheMonth = schedule.GetWithDefault("dayOfTheMonth", 0);
+                volunteerEntryFeed.ScheduleDayOfTheWeek = schedule.GetWithDefault("dayOfTheWeek", 0);
+                volunteerEntryFeed.ScheduleOccurrences = schedule.GetWithDefault("occurrences", 0);
                 // "endDate" sits directly on schedule and is separate from end.date read above.
                 // Both are kept.
-                volenteerEntryFeed.ScheduleDateEnddate = schedule.GetWithDefault("endDate", string.Empty);
-                volenteerEntryFeed.ScheduleEndType = schedule.GetWithDefault("endType", 0);
-                volenteerEntryFeed.ScheduleInterval = schedule.GetWithDefault("interval", 0);
+                volunteerEntryFeed.ScheduleDateEnddate = schedule.GetWithDefault("endDate", string.Empty);
+                volunteerEntryFeed.ScheduleEndType = schedule.GetWithDefault("endType", 0);
+                volunteerEntryFeed.ScheduleInterval = schedule.GetWithDefault("interval", 0);
                 // Each element is cast to int, so a non-numeric entry throws. An empty or missing
                 // array gives an empty array and an empty string below.
-                volenteerEntryFeed.ScheduleDaysOfTheWeekArray = daysOfTheWeek.Select(jv => (int)jv).ToArray();
+                volunteerEntryFeed.ScheduleDaysOfTheWeekArray = daysOfTheWeek.Select(jv => (int)jv).ToArray();
                 // Stored as a comma-separated copy, e.g. [1,3,5] becomes "1,3,5", so the record
                 // keeps the days in a text column as well as the array.
-                volenteerEntryFeed.ScheduleDaysOfTheWeek = String.Join(",", volenteerEntryFeed.ScheduleDaysOfTheWeekArray);
-                volenteerEntryFeed.helpCount = res.GetWithDefault("helpCount", 0);
-                volenteerEntryFeed.ExternalCalendarEntryId = res.GetWithDefault("externalCalendarEntryId", string.Empty);
-                volenteerEntryFeed.TotalInstances = res.GetWithDefault("totalInstances", 0);
-                volenteerEntryFeed.FilledInstances = res.GetWithDefault("filledInstances", 0);
-                volenteerEntryFeed.ThemeSecondaryFontColor = jtheme.GetWithDefault("secondaryFontColor", string.Empty);
-                volenteerEntryFeed.ThemeSecondaryBGColor = jtheme.GetWithDefault("secondaryBgColor", string.Empty);
-                volenteerEntryFeed.ThemeCoverUrl = jtheme.GetWithDefault("coverUrl", string.Empty);
-                volenteerEntryFeed.ThemeUseSecondaryColor = jtheme.GetWithDefault("useSecondaryColor", false);
-                volenteerEntryFeed.ThemePrimaryBGColor = jtheme.GetWithDefault("primaryBgColor", string.Empty);
-                volenteerEntryFeed.ThemePrimaryFontColor = jtheme.GetWithDefault("primaryFontColor", string.Empty);
-                volenteerEntryFeed.ThemeMascot = jtheme.GetWithDefault("mascot", string.Empty);
-                volenteerEntryFeed.CalendarId = CalendarId;
-                volenteerEntryFeed.FinishedPct = res.GetWithDefault("finishedPct", 0);
-                volenteerEntryFeed.NextOccurrenceFinishedPct = res.GetWithDefault("nextOccurrenceFinishedPct", 0);
-                volenteerEntryFeed.ItemCount = res.GetWithDefault("itemCount", 0);
-                volenteerEntryFeed.VolunteerEntryFeedId = res.GetWithDefault("id", string.Empty);
-                volenteerEntryFeed.NextOccurrenceHelpCount = res.GetWithDefault("nextOccurrenceHelpCount", 0);
+                volunteerEntryFeed.ScheduleDaysOfTheWeek = String.Join(",", volunteerEntryFeed.ScheduleDaysOfTheWeekArray);
+                volunteerEntryFeed.helpCount = res.GetWithDefault("helpCount", 0);
+                volunteerEntryFeed.ExternalCalendarEntryId = res.GetWithDefault("externalCalendarEntryId", string.Empty);
+                volunteerEntryFeed.TotalInstances = res.GetWithDefault("totalInstances", 0);
+                volunteerEntryFeed.FilledInstances = res.GetWithDefault("filledInstances", 0);
+                volunteerEntryFeed.ThemeSecondaryFontColor = jtheme.GetWithDefault("secondaryFontColor", string.Empty);
+                volunteerEntryFeed.ThemeSecondaryBGColor = jtheme.GetWithDefault("secondaryBgColor", string.Empty);
+                volunteerEntryFeed.ThemeCoverUrl = jtheme.GetWithDefault("coverUrl", string.Empty);
+                volunteerEntryFeed.ThemeUseSecondaryColor = jtheme.GetWithDefault("useSecondaryColor", false);
+                volunteerEntryFeed.ThemePrimaryBGColor = jtheme.GetWithDefault("primaryBgColor", string.Empty);
+                volunteerEntryFeed.ThemePrimaryFontColor = jtheme.GetWithDefault("primaryFontColor", string.Empty);
+                volunteerEntryFeed.ThemeMascot = jtheme.GetWithDefault("mascot", string.Empty);
+                volunteerEntryFeed.CalendarId = CalendarId;
+                volunteerEntryFeed.FinishedPct = res.GetWithDefault("finishedPct", 0);
+                volunteerEntryFeed.NextOccurrenceFinishedPct = res.GetWithDefault("nextOccurrenceFinishedPct", 0);
+                volunteerEntryFeed.ItemCount = res.GetWithDefault("itemCount", 0);
+                volunteerEntryFeed.VolunteerEntryFeedId = res.GetWithDefault("id", string.Empty);
+                volunteerEntryFeed.NextOccurrenceHelpCount = res.GetWithDefault("nextOccurrenceHelpCount", 0);
                 JToken ptConfDetails = res.SelectToken("ptConfDetails");
                 // ptConfDetails is optional. When absent, ptConfDetailsStr keeps its default.
                 if (ptConfDetails != null)
                 {
-                    volenteerEntryFeed.ptConfDetailsStr = ptConfDetails.Serialize();
+                    volunteerEntryFeed.ptConfDetailsStr = ptConfDetails.Serialize();
                 }
                 // Saving happens only after every field has been read. A failed read above means
                 // nothing is written for this entry.
-                SQLClient.Instance.SaveVolunteerEntryFeed(volenteerEntryFeed);
+                SQLClient.Instance.SaveVolunteerEntryFeed(volunteerEntryFeed);
             }
             catch (WebException e)
             {
@@ -113,16 +113,16 @@ namespace Solderel.Core
                 param.Add("isVerificationRequired", true);
                 // The server role name is taken from the profile role. "instructor" maps to
                 // "Teacher" and "RoomParent" maps to "Member". Any other role is sent unchanged.
-                var temp = Comman.Profile.Role;
+                var role = Comman.Profile.Role;
                 if (Comman.Profile.Role.Equals("instructor", StringComparison.OrdinalIgnoreCase))
                 {
-                    temp = "Teacher";
+                    role = "Teacher";
                 }
                 else if (Comman.Profile.Role.Equals("RoomParent", StringComparison.OrdinalIgnoreCase))
                 {
-                    temp = "Member";
+                    role = "Member";
                 }
-                param.Add("roles", new JArray(temp));
+                param.Add("roles", new JArray(role));
                 param.Add("userId", Comman.Profile.ProfileId);
 
 
