@@ -73,7 +73,7 @@ namespace Solderel.Core
                     // Throws when "message" is missing from the data, because SelectToken then
                     // returns null; that exception is not a WebException, so it reaches the
                     // caller.
-                    var messageToAppend = ((JToken)result).SelectToken("message").ToString();
+                    var messageToAppend = result.SelectToken("message").ToString();
                     UpdateAiChatData?.Invoke(result, messageToAppend);
                 }
             }

@@ -52,7 +52,7 @@ namespace Solderel.Core
 					// Parsed again on every read, so edits to the returned list are lost; the
 					// stored text is an object whose "collection" array holds the children. If
 					// that key is absent, SelectToken returns null and the ToString call throws.
-					_children = ((JToken)JObject.Parse (ChildrenStr)).SelectToken ("collection").ToString ().Deserialize<List<Children>> ();
+					_children = JObject.Parse (ChildrenStr).SelectToken ("collection").ToString ().Deserialize<List<Children>> ();
 				}
 
 
@@ -163,7 +163,7 @@ namespace Solderel.Core
 
 					// Same "collection" unwrapping as Children, parsed fresh on each read with
 					// nothing cached.
-					return ((JToken)JObject.Parse (FreCommunitesStr)).SelectToken ("collection").ToString ().Deserialize<List<FRECommunity>> ();
+					return JObject.Parse (FreCommunitesStr).SelectToken ("collection").ToString ().Deserialize<List<FRECommunity>> ();
 				}
 				return new List<FRECommunity> ();
 			}
