@@ -141,9 +141,9 @@ namespace Solderel.Core
                 {
                     // The report body is read from the "status" field, not from "data"; it is
                     // deserialized as a whole into BehaviourReportStatus.
-                    var dataas = Response.GetWithDefault("status", new JObject());
+                    var reportJson = Response.GetWithDefault("status", new JObject());
 
-                    behaviourReportData = dataas.ToString().Deserialize<BehaviourReportStatus>();
+                    behaviourReportData = reportJson.ToString().Deserialize<BehaviourReportStatus>();
                     if (behaviourReportData != null)
                     {
                         UpdateBehaviourReport?.Invoke(behaviourReportData);
@@ -175,9 +175,9 @@ namespace Solderel.Core
                 {
                     // The server nests the outcome here: the top-level "status" field is an object
                     // whose own "status" string holds the result.
-                    var data = Response.GetWithDefault("status", new JObject());
-                    var response = data.GetWithDefault("status", string.Empty);
-                    if (response.Equals("success", StringComparison.OrdinalIgnoreCase))
+                    var statusObj = Response.GetWithDefault("status", new JObject());
+                    var status = statusObj.GetWithDefault("status", string.Empty);
+                    if (status.Equals("success", StringComparison.OrdinalIgnoreCase))
                     {
                         // Not awaited: the refresh runs in the background, so this method returns
                         // before the updated report arrives, and any failure in the refresh never
