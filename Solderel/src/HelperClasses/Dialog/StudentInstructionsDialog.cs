@@ -24,7 +24,7 @@ namespace HelperClasses.Dialog
     public class StudentInstructionsDialog : AlertDialog
     {
         private Activity _activity;
-        MediaPlayerClass mediaPlayerClassstudent;
+        MediaPlayerClass audioPlayer;
         LinearLayout llAudioView;
         Button btnCancel;
         TextView txtStudentInstructionMessage;
@@ -110,9 +110,9 @@ namespace HelperClasses.Dialog
             base.Dismiss();
             try
             {
-                if (mediaPlayerClassstudent != null)
+                if (audioPlayer != null)
                 {
-                    mediaPlayerClassstudent.StopPlaying();
+                    audioPlayer.StopPlaying();
                 }
 
             }catch(Exception ex)
@@ -125,27 +125,27 @@ namespace HelperClasses.Dialog
         /// Renders the message as HTML. Plain web URLs are auto-linked only when the HTML holds no
         /// explicit anchors, which avoids re-linking over existing link spans.
         /// </summary>
-        private void SetInstruction(TextView msg, string message)
+        private void SetInstruction(TextView messageView, string message)
         {
             try
             {
                 // Auto-linking is reset first so a previous WebUrls mask does not carry over to
                 // HTML that has its own anchors.
-                msg.AutoLinkMask = MatchOptions.None;
-                msg.MovementMethod = LinkMovementMethod.Instance;
+                messageView.AutoLinkMask = MatchOptions.None;
+                messageView.MovementMethod = LinkMovementMethod.Instance;
                 if (!string.IsNullOrWhiteSpace(message))
                 {
-                    msg.SetText(Html.FromHtml((message)), TextView.BufferType.Spannable);
+                    messageView.SetText(Html.FromHtml((message)), TextView.BufferType.Spannable);
                     if (!message.Contains("<a href="))
                     {
-                        Linkify.AddLinks(msg, MatchOptions.WebUrls);
-                        msg.AutoLinkMask = MatchOptions.WebUrls;
+                        Linkify.AddLinks(messageView, MatchOptions.WebUrls);
+                        messageView.AutoLinkMask = MatchOptions.WebUrls;
                     }
                 }
-                msg.Visibility = ViewStates.Visible;
+                messageView.Visibility = ViewStates.Visible;
                 // The text is set again here even when it was set above, and this runs for an
                 // empty message as well.
-                msg.SetText(Html.FromHtml(message), TextView.BufferType.Spannable);
+                messageView.SetText(Html.FromHtml(message), TextView.BufferType.Spannable);
             }catch(Exception ex)
             {
                 Comman.MintException(Class.SimpleName, "SetInstruction", ex);
@@ -157,8 +157,8 @@ namespace HelperClasses.Dialog
             {
                 // AudioDuration is passed on as seconds. A value of 0 makes the player prepare the
                 // URL to learn the length.
-                mediaPlayerClassstudent = new MediaPlayerClass(_activity, studentInstructions.audioId[0].AudioUrl, studentInstructions.audioId[0].AudioDuration, studentInstructions.audioId[0].Language);
-                llAudioView.AddView(mediaPlayerClassstudent);
+                audioPlayer = new MediaPlayerClass(_activity, studentInstructions.audioId[0].AudioUrl, studentInstructions.audioId[0].AudioDuration, studentInstructions.audioId[0].Language);
+                llAudioView.AddView(audioPlayer);
             }
             catch (Exception ex)
             {
