@@ -397,16 +397,16 @@ namespace Solderel.Core
                     // The service may renew the login token in a response header; when it is
                     // present, the first value replaces the stored token before the body is
                     // parsed.
-                    var x = response.Headers.FirstOrDefault(h => h.Key.Equals("x-bz-authToken", StringComparison.InvariantCultureIgnoreCase));
-                    if (x.Value != null && x.Value.Any())
+                    var authTokenHeader = response.Headers.FirstOrDefault(h => h.Key.Equals("x-bz-authToken", StringComparison.InvariantCultureIgnoreCase));
+                    if (authTokenHeader.Value != null && authTokenHeader.Value.Any())
                     {
-                        updateAuthToken(x.Value.First(),isDemo);
+                        updateAuthToken(authTokenHeader.Value.First(),isDemo);
                     }
                     // The service can wrap its JSON in a callback call, so the opening callback
                     // name and every ");" are stripped before parsing; a ");" inside a string
                     // value is removed as well.
                     responseStr = responseStr.Replace("mycallback(", "").Replace(");", "");
-                    JObject obj = await Task.Run(() =>
+                    JObject json = await Task.Run(() =>
                     {
                         return JObject.Parse(responseStr);
                     });
@@ -424,7 +424,7 @@ namespace Solderel.Core
                             ShowOutageToolTip(string.Empty, false, false);
                     }
                     Console.Error.WriteLine("[{0} GET Response Object] {1}", Thread.CurrentThread.ManagedThreadId, downloadUri);
-                    return obj;
+                    return json;
                 }
             }
             catch (TaskCanceledException)
@@ -468,16 +468,16 @@ namespace Solderel.Core
                 {
                     Comman.LoginExceptionFile("GetDataAsync DownloadUri " + downloadUri + " Response " + response.StatusCode.ToString());
                     var responseStr = await response.Content.ReadAsStringAsync();
-                    var x = response.Headers.FirstOrDefault(h => h.Key.Equals("x-bz-authToken", StringComparison.InvariantCultureIgnoreCase));
-                    if (x.Value != null && x.Value.Any())
+                    var authTokenHeader = response.Headers.FirstOrDefault(h => h.Key.Equals("x-bz-authToken", StringComparison.InvariantCultureIgnoreCase));
+                    if (authTokenHeader.Value != null && authTokenHeader.Value.Any())
                     {
-                        updateAuthToken(x.Value.First(),isDemo);
+                        updateAuthToken(authTokenHeader.Value.First(),isDemo);
                     }
                     
                     // The JObject check only logs bodies that are not valid JSON; the value
                     // returned always comes from Deserialize<T>, so a JSON array body can still
                     // become T.
-                    var obj = await Task.Run(() =>
+                    var result = await Task.Run(() =>
                     {
                         try
                         {
@@ -503,7 +503,7 @@ namespace Solderel.Core
                             ShowOutageToolTip(string.Empty, false, false);
                     }
                     Console.Error.WriteLine("[{0} GET Response Object] {1}", Thread.CurrentThread.ManagedThreadId, downloadUri);
-                    return obj;
+                    return result;
                 }
             }
             catch (TaskCanceledException)
@@ -590,10 +590,10 @@ namespace Solderel.Core
                 using (WebResponse response = await request.GetResponseAsync())
                 {
 
-                    var res = (HttpWebResponse)response;
-                    if (res != null)
+                    var httpResponse = (HttpWebResponse)response;
+                    if (httpResponse != null)
                     {
-                        Comman.LoginExceptionFile("ProcessRequestAsync postUri " + postUri + "Response " + res.StatusCode.ToString());
+                        Comman.LoginExceptionFile("ProcessRequestAsync postUri " + postUri + "Response " + httpResponse.StatusCode.ToString());
                     }
                     else
                     {
@@ -602,21 +602,21 @@ namespace Solderel.Core
 
                     if (ShowOutageToolTip != null)
                         ShowOutageToolTip(string.Empty, false, false);
-                    using (StreamReader reader = new StreamReader(res.GetResponseStream()))
+                    using (StreamReader reader = new StreamReader(httpResponse.GetResponseStream()))
                     {
                         Console.WriteLine("[{0}] Finished : {1}", type, uri);
                         resp = await reader.ReadToEndAsync();
                         return await Task.Run(() =>
                         {
-                            var obj = JObject.Parse(resp);
+                            var json = JObject.Parse(resp);
                             // A missing "status" counts as success. Other statuses are only
                             // logged, outside debug builds, and the object is still returned to
                             // the caller.
-                            if (obj != null && obj.HasValues && !obj.GetWithDefault<string>("status", "success").Equals("success", StringComparison.InvariantCultureIgnoreCase) && !Comman.IsDebug)
+                            if (json != null && json.HasValues && !json.GetWithDefault<string>("status", "success").Equals("success", StringComparison.InvariantCultureIgnoreCase) && !Comman.IsDebug)
                             {
-                                Comman.MintException("APIClient", String.Format("ProcessRequestAsync - {0}", uri), new Exception(obj.ToString()));
+                                Comman.MintException("APIClient", String.Format("ProcessRequestAsync - {0}", uri), new Exception(json.ToString()));
                             }
-                            return obj;
+                            return json;
                         });
                     }
                 }
@@ -711,23 +711,23 @@ namespace Solderel.Core
 
                 using (WebResponse response = await request.GetResponseAsync())
                 {
-                    var res = (HttpWebResponse)response;
-                    if (res != null)
+                    var httpResponse = (HttpWebResponse)response;
+                    if (httpResponse != null)
                     {
-                        Comman.LoginExceptionFile("ProcessRequestArrAsyncResponse" + res.StatusCode.ToString());
+                        Comman.LoginExceptionFile("ProcessRequestArrAsyncResponse" + httpResponse.StatusCode.ToString());
                     }
-                    using (StreamReader reader = new StreamReader(res.GetResponseStream()))
+                    using (StreamReader reader = new StreamReader(httpResponse.GetResponseStream()))
                     {
                         Console.WriteLine("[{0}] Finished : {1}", type, uri);
                         var resp = await reader.ReadToEndAsync();
                         return await Task.Run(() =>
                         {
-                            var obj = JObject.Parse(resp);
-                            if (obj != null && obj.HasValues && !obj.GetWithDefault<string>("status", "success").Equals("success", StringComparison.InvariantCultureIgnoreCase) && !Comman.IsDebug)
+                            var json = JObject.Parse(resp);
+                            if (json != null && json.HasValues && !json.GetWithDefault<string>("status", "success").Equals("success", StringComparison.InvariantCultureIgnoreCase) && !Comman.IsDebug)
                             {
-                                Comman.MintException("APIClient", String.Format("ProcessRequestArrAsync failed - {0}", uri), new Exception(obj.ToString()));
+                                Comman.MintException("APIClient", String.Format("ProcessRequestArrAsync failed - {0}", uri), new Exception(json.ToString()));
                             }
-                            return obj;
+                            return json;
                         });
                     }
                 }
