@@ -392,8 +392,7 @@ namespace Solderel.Core
                 if (cancellationToken == CancellationToken.None || !cancellationToken.IsCancellationRequested)
                 {
                     Comman.LoginExceptionFile("GetDataAsync DownloadUri " + downloadUri + " Response " + response.StatusCode.ToString());
-                    string responseStr = string.Empty;
-                    responseStr = await response.Content.ReadAsStringAsync();
+                    string responseStr = await response.Content.ReadAsStringAsync();
                     // The service may renew the login token in a response header; when it is
                     // present, the first value replaces the stored token before the body is
                     // parsed.
