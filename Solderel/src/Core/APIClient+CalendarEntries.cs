@@ -595,7 +595,7 @@ namespace Solderel.Core
                     // A missing or non-success status is turned into an exception so that it is
                     // logged by the catch. The caller never sees the failure.
                     if (string.IsNullOrWhiteSpace(status) || !status.Equals("success", StringComparison.CurrentCultureIgnoreCase))
-                        throw new Exception(string.Format("Failed to set the viewAllInvitations flag"));
+                        throw new Exception("Failed to set the viewAllInvitations flag");
                 }
             }
             catch (Exception e)

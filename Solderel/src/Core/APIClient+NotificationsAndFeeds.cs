@@ -723,7 +723,7 @@ namespace Solderel.Core
                     parameters.Add("id", Id);
                     parameters.Add("type", type);
 
-                    var url = string.Format("v1/translate");
+                    var url = "v1/translate";
                
                     var jObject = await NewProcessRequestAsync(
                     url,
