@@ -267,29 +267,28 @@ namespace Solderel.Core
             get { return Updateddatetime; }
             set
             {
-                object val = value;
-                if (val != null)
+                if (value != null)
                 {
                     // Example: 1970-01-01 00:00:10 gives 10 seconds × 1000 = 10000.
-                    if (val is DateTime)
+                    if (value is DateTime)
                     {
-                        DateTime date = Convert.ToDateTime(val);
+                        DateTime date = Convert.ToDateTime(value);
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         Updateddatetime = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
-                    else if (val is string)
+                    else if (value is string)
                     {
                         // Comman.GetDateFromString does the string parsing. Any parse error comes
                         // from there and is not caught in this setter.
-                        DateTime date = Comman.GetDateFromString(val.ToString());
+                        DateTime date = Comman.GetDateFromString(value.ToString());
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         Updateddatetime = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
                     else
                     {
-                        Updateddatetime = Convert.ToDouble(val);
+                        Updateddatetime = Convert.ToDouble(value);
                     }
                 }
                 else
@@ -312,26 +311,25 @@ namespace Solderel.Core
             get { return CreatedTimeStamp; }
             set
             {
-                object val = value;
-                if (val != null)
+                if (value != null)
                 {
-                    if (val is DateTime)
+                    if (value is DateTime)
                     {
-                        DateTime date = Convert.ToDateTime(val);
+                        DateTime date = Convert.ToDateTime(value);
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         CreatedTimeStamp = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
-                    else if (val is string)
+                    else if (value is string)
                     {
-                        DateTime date = Comman.GetDateFromString(val.ToString());
+                        DateTime date = Comman.GetDateFromString(value.ToString());
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         CreatedTimeStamp = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
                     else
                     {
-                        CreatedTimeStamp = Convert.ToDouble(val);
+                        CreatedTimeStamp = Convert.ToDouble(value);
                     }
                 }
                 else
@@ -354,26 +352,25 @@ namespace Solderel.Core
             get { return UpdatedTimeStamp; }
             set
             {
-                object val = value;
-                if (val != null)
+                if (value != null)
                 {
-                    if (val is DateTime)
+                    if (value is DateTime)
                     {
-                        DateTime date = Convert.ToDateTime(val);
+                        DateTime date = Convert.ToDateTime(value);
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         UpdatedTimeStamp = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
-                    else if (val is string)
+                    else if (value is string)
                     {
-                        DateTime date = Comman.GetDateFromString(val.ToString());
+                        DateTime date = Comman.GetDateFromString(value.ToString());
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         UpdatedTimeStamp = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
                     else
                     {
-                        UpdatedTimeStamp = Convert.ToDouble(val);
+                        UpdatedTimeStamp = Convert.ToDouble(value);
                     }
                 }
                 else
@@ -506,26 +503,25 @@ namespace Solderel.Core
             get { return MainCreateddatetime; }
             set
             {
-                object val = value;
-                if (val != null)
+                if (value != null)
                 {
-                    if (val is DateTime)
+                    if (value is DateTime)
                     {
-                        DateTime date = Convert.ToDateTime(val);
+                        DateTime date = Convert.ToDateTime(value);
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         MainCreateddatetime = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
-                    else if (val is string)
+                    else if (value is string)
                     {
-                        DateTime date = Comman.GetDateFromString(val.ToString());
+                        DateTime date = Comman.GetDateFromString(value.ToString());
                         date = date.ToLocalTime();
                         date = date.ToUniversalTime();
                         MainCreateddatetime = (date.Subtract(new DateTime(1970, 1, 1))).TotalSeconds * 1000;
                     }
                     else
                     {
-                        MainCreateddatetime = Convert.ToDouble(val);
+                        MainCreateddatetime = Convert.ToDouble(value);
                     }
                 }
                 else
