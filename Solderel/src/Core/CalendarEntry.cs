@@ -275,16 +275,15 @@ namespace Solderel.Core
             }
             set
             {
-                var JsonValue = value;
                 // A JSON null stores 0 rather than leaving the previous value.
-                if (JsonValue == null)
+                if (value == null)
                 {
                     CreatedDateTime = 0;
                     return;
                 }
-                if (JsonValue != null && (JsonValue is DateTime))
+                if (value != null && (value is DateTime))
                 {
-                    DateTime dateTime = Convert.ToDateTime(JsonValue);
+                    DateTime dateTime = Convert.ToDateTime(value);
                     // Converting to local time and then to universal time gives the UTC instant
                     // for Utc and Local kinds. An Unspecified value is treated as UTC by
                     // ToLocalTime, so it comes back unchanged.
@@ -296,9 +295,9 @@ namespace Solderel.Core
                     CreatedDateTime = (long)dateTime.Subtract(new DateTime(1970, 1, 1)).TotalSeconds * 1000;
 
                 }
-                else if (JsonValue != null && (JsonValue is string))
+                else if (value != null && (value is string))
                 {
-                    DateTime dateTime = Comman.GetDateFromString(JsonValue.ToString());
+                    DateTime dateTime = Comman.GetDateFromString(value.ToString());
                     dateTime = dateTime.ToLocalTime();
                     dateTime = dateTime.ToUniversalTime();
                     CreatedDateTime = (long)dateTime.Subtract(new DateTime(1970, 1, 1)).TotalSeconds * 1000;
@@ -308,7 +307,7 @@ namespace Solderel.Core
                     // Any other non-null value is cast straight to long. Json.NET gives whole JSON
                     // numbers as boxed Int64, which unboxes here. A boxed double or int would
                     // throw InvalidCastException.
-                    CreatedDateTime = (long)JsonValue;
+                    CreatedDateTime = (long)value;
                 }
 
             }
