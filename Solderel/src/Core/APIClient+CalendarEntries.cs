@@ -531,18 +531,18 @@ namespace Solderel.Core
                     // clear-for-today step is skipped as well.
                     if (data.GetWithDefault("collection", _defaultArray).Count != 0)
                     {
-                        var lst = new List<CalendarEntryFeedNew>();
-                        foreach (JObject customPlayObj in data.GetWithDefault("collection", _defaultArray))
+                        var dayFeeds = new List<CalendarEntryFeedNew>();
+                        foreach (JObject dayObj in data.GetWithDefault("collection", _defaultArray))
                         {
-                            var objNew = new CalendarEntryFeedNew();
-                            objNew.IsDemo = isDemo;
-                            objNew.CalendarId = CalendarId;
-                            objNew.IsMySignUp = false;
+                            var dayFeed = new CalendarEntryFeedNew();
+                            dayFeed.IsDemo = isDemo;
+                            dayFeed.CalendarId = CalendarId;
+                            dayFeed.IsMySignUp = false;
                             // Each day's inner collection is stored as its raw JSON text in
                             // strCollection, not as parsed entries.
-                            objNew.strCollection = customPlayObj.GetWithDefault("collection", _defaultArray).ToString();
-                            objNew.Day = customPlayObj.GetWithDefault("day", string.Empty);
-                            lst.Add(objNew);
+                            dayFeed.strCollection = dayObj.GetWithDefault("collection", _defaultArray).ToString();
+                            dayFeed.Day = dayObj.GetWithDefault("day", string.Empty);
+                            dayFeeds.Add(dayFeed);
                         }
 
                         // Only a load starting at today's local midnight clears the stored
@@ -553,7 +553,7 @@ namespace Solderel.Core
                             SQLClient.Instance.DeleteMySignUpByCalendarId(CalendarId, false, isDemo);
                         }
 
-                        SQLClient.Instance.SaveMySignUp(lst);
+                        SQLClient.Instance.SaveMySignUp(dayFeeds);
                     }
                 });
 
@@ -622,53 +622,53 @@ namespace Solderel.Core
                           foreach (JObject item in calendars.GetWithDefault("all", _defaultArray))
                           {
                               JObject theme = item.GetWithDefault("theme", _defaultObject);
-                              var objNewCal = new Calendars();
-                              objNewCal.IsDemo = isDemo;
-                              objNewCal.CalendarId = item.GetWithDefault("id", string.Empty);
-                              objNewCal.Name = item.GetWithDefault("name", string.Empty);
-                              objNewCal.IsEditable = item.GetWithDefault("isEditable", false);
-                              objNewCal.IsSubscribed = item.GetWithDefault("subscribed", false);
+                              var calendar = new Calendars();
+                              calendar.IsDemo = isDemo;
+                              calendar.CalendarId = item.GetWithDefault("id", string.Empty);
+                              calendar.Name = item.GetWithDefault("name", string.Empty);
+                              calendar.IsEditable = item.GetWithDefault("isEditable", false);
+                              calendar.IsSubscribed = item.GetWithDefault("subscribed", false);
                               // Calendars in "all" are saved as non-external and external ones as
                               // external, so the two lists stay apart in storage.
-                              objNewCal.IsExternalCalendars = false;
-                              objNewCal.Url = item.GetWithDefault("url", string.Empty);
-                              objNewCal.OwnerId = item.GetWithDefault("ownerId", string.Empty);
-                              objNewCal.ThemeMascot = theme.GetUriWithDefault("mascot");
-                              objNewCal.ThemePrimaryBGColor = theme.GetWithDefault("primaryBgColor", Comman.DefaultAppColor);
-                              objNewCal.ThemePrimaryFontColor = FixColorFormat(theme.GetWithDefault("primaryFontColor", Comman.DefaultAppFontColor));
-                              objNewCal.ThemeSecondaryBGColor = theme.GetWithDefault("secondaryBgColor", Comman.DefaultAppColor);
-                              objNewCal.ThemeSecondaryFontColor = FixColorFormat(theme.GetWithDefault("secondaryFontColor", Comman.DefaultAppFontColor));
+                              calendar.IsExternalCalendars = false;
+                              calendar.Url = item.GetWithDefault("url", string.Empty);
+                              calendar.OwnerId = item.GetWithDefault("ownerId", string.Empty);
+                              calendar.ThemeMascot = theme.GetUriWithDefault("mascot");
+                              calendar.ThemePrimaryBGColor = theme.GetWithDefault("primaryBgColor", Comman.DefaultAppColor);
+                              calendar.ThemePrimaryFontColor = FixColorFormat(theme.GetWithDefault("primaryFontColor", Comman.DefaultAppFontColor));
+                              calendar.ThemeSecondaryBGColor = theme.GetWithDefault("secondaryBgColor", Comman.DefaultAppColor);
+                              calendar.ThemeSecondaryFontColor = FixColorFormat(theme.GetWithDefault("secondaryFontColor", Comman.DefaultAppFontColor));
 
-                              SQLClient.Instance.SaveCalendar(objNewCal);
+                              SQLClient.Instance.SaveCalendar(calendar);
                           }
 
                           foreach (JObject item in calendars.GetWithDefault("externalCalendars", _defaultArray))
                           {
                               JObject theme = item.GetWithDefault("theme", _defaultObject);
-                              var objNewCal = new Calendars();
-                              objNewCal.IsDemo = isDemo;
-                              objNewCal.Status = item.GetWithDefault("status", false);
-                              objNewCal.CalendarId = item.GetWithDefault("id", string.Empty);
-                              objNewCal.Name = item.GetWithDefault("name", string.Empty);
-                              objNewCal.IsEditable = item.GetWithDefault("isEditable", false);
-                              objNewCal.IsSubscribed = item.GetWithDefault("subscribed", false);
-                              objNewCal.IsExternalCalendars = true;
-                              objNewCal.OwnerId = item.GetWithDefault("ownerId", string.Empty);
-                              objNewCal.Url = item.GetWithDefault("url", string.Empty);
-                              objNewCal.ShareWithSpouse = item.GetWithDefault("shareWithSpouse", false);
+                              var calendar = new Calendars();
+                              calendar.IsDemo = isDemo;
+                              calendar.Status = item.GetWithDefault("status", false);
+                              calendar.CalendarId = item.GetWithDefault("id", string.Empty);
+                              calendar.Name = item.GetWithDefault("name", string.Empty);
+                              calendar.IsEditable = item.GetWithDefault("isEditable", false);
+                              calendar.IsSubscribed = item.GetWithDefault("subscribed", false);
+                              calendar.IsExternalCalendars = true;
+                              calendar.OwnerId = item.GetWithDefault("ownerId", string.Empty);
+                              calendar.Url = item.GetWithDefault("url", string.Empty);
+                              calendar.ShareWithSpouse = item.GetWithDefault("shareWithSpouse", false);
                               // The theme falls back to _defaultObject when missing, so theme is
                               // not null from that fallback. Without a theme, the default colours
                               // are applied by the GetWithDefault calls.
                               if (theme != null)
                               {
-                                  objNewCal.ThemeMascot = theme.GetUriWithDefault("mascot");
-                                  objNewCal.ThemePrimaryBGColor = theme.GetWithDefault("primaryBgColor", Comman.DefaultAppColor);
-                                  objNewCal.ThemePrimaryFontColor = FixColorFormat(theme.GetWithDefault("primaryFontColor", Comman.DefaultAppFontColor));
-                                  objNewCal.ThemeSecondaryBGColor = theme.GetWithDefault("secondaryBgColor", Comman.DefaultAppColor);
-                                  objNewCal.ThemeSecondaryFontColor = FixColorFormat(theme.GetWithDefault("secondaryFontColor", Comman.DefaultAppFontColor));
+                                  calendar.ThemeMascot = theme.GetUriWithDefault("mascot");
+                                  calendar.ThemePrimaryBGColor = theme.GetWithDefault("primaryBgColor", Comman.DefaultAppColor);
+                                  calendar.ThemePrimaryFontColor = FixColorFormat(theme.GetWithDefault("primaryFontColor", Comman.DefaultAppFontColor));
+                                  calendar.ThemeSecondaryBGColor = theme.GetWithDefault("secondaryBgColor", Comman.DefaultAppColor);
+                                  calendar.ThemeSecondaryFontColor = FixColorFormat(theme.GetWithDefault("secondaryFontColor", Comman.DefaultAppFontColor));
                               }
 
-                              SQLClient.Instance.SaveCalendar(objNewCal);
+                              SQLClient.Instance.SaveCalendar(calendar);
                           }
                       }
 
