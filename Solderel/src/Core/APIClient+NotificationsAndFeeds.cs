@@ -806,12 +806,12 @@ namespace Solderel.Core
                 // The start date is sent as Unix epoch milliseconds in UTC. For example,
                 // 1970-01-02 00:00 UTC becomes 86400 seconds, then 86400000. Local DateTime values
                 // are converted to UTC first.
-                var datestrmill = (StartDate.ToUniversalTime().Subtract(new DateTime(1970, 1, 1))).TotalSeconds;
-                datestrmill = datestrmill * 1000;
+                var startMillis = (StartDate.ToUniversalTime().Subtract(new DateTime(1970, 1, 1))).TotalSeconds;
+                startMillis = startMillis * 1000;
                 var timeZone = Comman.RenameTimeZone("");
                 // The time zone name is escaped because it is placed in the query string and may
                 // contain slashes or plus signs.
-                var Url = String.Format("{0}/myTaskFeed?calendarIds={1}&startDate={2}&tz={3}", Comman.Profile.ProfileId, CalendarId, datestrmill, System.Uri.EscapeDataString(timeZone));
+                var Url = String.Format("{0}/myTaskFeed?calendarIds={1}&startDate={2}&tz={3}", Comman.Profile.ProfileId, CalendarId, startMillis, System.Uri.EscapeDataString(timeZone));
                 var response = await GetDataAsync(Url, isDemo);
                 if (response.HasValues)
                 {
