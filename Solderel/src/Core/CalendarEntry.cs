@@ -352,15 +352,15 @@ namespace Solderel.Core
         {
             get
             {
-                string strFinal = string.Empty;
+                string title = string.Empty;
                 if (!string.IsNullOrEmpty(signature))
                 {
                     // Throws if signature is not valid JSON. SelectToken returns null when there
                     // is no "title" key, so ToString would then throw NullReferenceException.
-                    var JsonTitile = Newtonsoft.Json.Linq.JToken.Parse(signature);
-                    strFinal = JsonTitile.SelectToken("title").ToString();
+                    var signatureJson = Newtonsoft.Json.Linq.JToken.Parse(signature);
+                    title = signatureJson.SelectToken("title").ToString();
                 }
-                return strFinal;
+                return title;
             }
         }
         /// <summary>
