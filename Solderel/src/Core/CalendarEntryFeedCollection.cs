@@ -320,14 +320,14 @@ namespace Solderel.Core
         /// </summary>
         public static string GenerateEventRepeatText(RepeatOptions repeatOptions, string startDate, bool generateSuffix)
         {
-            string s = string.Empty;
+            string repeatText = string.Empty;
             if (repeatOptions.Type == RepeatType.Daily)
             {
-                s = "Daily";
+                repeatText = "Daily";
             }
             else if (repeatOptions.Type == RepeatType.Monthly)
             {
-                s = "Every Month";
+                repeatText = "Every Month";
                 if (generateSuffix)
                 {
                     DateTime dt;
@@ -340,25 +340,25 @@ namespace Solderel.Core
 
                     if (repeatOptions.IsDayOfMonth)
                     {
-                        int n = dt.Day;
-                        s = s + " (on " + Comman.AddOrdinal(n) + ")";
+                        int dayOfMonth = dt.Day;
+                        repeatText = repeatText + " (on " + Comman.AddOrdinal(dayOfMonth) + ")";
                     }
                     else
                     {
                         // Week of the month as ceil(day / 7). Days 1–7 give 1, day 14 gives 2, day
                         // 15 gives 3. The weekday is shortened to its first three letters, so the
                         // 15th on a Tuesday gives "Every Month (on 3rd Tue)".
-                        int i = 1;
+                        int weekOfMonth = 1;
                         if ((dt.Day % 7) == 0)
                         {
-                            i = dt.Day / 7;
+                            weekOfMonth = dt.Day / 7;
                         }
                         else
                         {
-                            i = (dt.Day / 7) + 1;
+                            weekOfMonth = (dt.Day / 7) + 1;
                         }
 
-                        s = string.Format("{0} (on {1} {2})", s, Comman.AddOrdinal(i),
+                        repeatText = string.Format("{0} (on {1} {2})", repeatText, Comman.AddOrdinal(weekOfMonth),
                             dt.DayOfWeek.ToString().Substring(0, 3));
                     }
                 }
@@ -369,11 +369,11 @@ namespace Solderel.Core
                 // entry without an interval shows "Every 0 weeks".
                 if (repeatOptions.WeeklyParams.NumWeeks == 1)
                 {
-                    s = "Every Week";
+                    repeatText = "Every Week";
                 }
                 else
                 {
-                    s = string.Format("Every {0} weeks", repeatOptions.WeeklyParams.NumWeeks);
+                    repeatText = string.Format("Every {0} weeks", repeatOptions.WeeklyParams.NumWeeks);
                 }
 
                 if (generateSuffix)
@@ -388,25 +388,25 @@ namespace Solderel.Core
                         {
                             // Interval 1 reads "Every Week Mon, Wed"; other intervals read "Every
                             // 2 weeks on Mon, Wed".
-                            s = string.Format("{0} {1}", s, daysOfWeek);
+                            repeatText = string.Format("{0} {1}", repeatText, daysOfWeek);
                         }
                         else
                         {
-                            s = string.Format("{0} on {1}", s, daysOfWeek);
+                            repeatText = string.Format("{0} on {1}", repeatText, daysOfWeek);
                         }
                     }
                 }
             }
             else if (repeatOptions.Type == RepeatType.Yearly)
             {
-                s = "Yearly";
+                repeatText = "Yearly";
             }
             else
             {
-                s = "No Repeat";
+                repeatText = "No Repeat";
             }
 
-            return s;
+            return repeatText;
         }
 
         [Ignore, Newtonsoft.Json.JsonIgnore]
