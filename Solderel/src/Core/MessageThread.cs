@@ -215,11 +215,11 @@ namespace Solderel.Core
                 {
                     // For groups the picture follows the last poster, so it changes as new
                     // messages arrive; an unknown poster gives an empty string.
-                    var par = Participants.FirstOrDefault(x => x.MessageParticipatantId == LastMsgBy);
+                    var lastPoster = Participants.FirstOrDefault(x => x.MessageParticipatantId == LastMsgBy);
 
-                    if (par != null)
+                    if (lastPoster != null)
                     {
-                        return par.PicURL;
+                        return lastPoster.PicURL;
                     }
                 }
                 return string.Empty;
