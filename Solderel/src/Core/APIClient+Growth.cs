@@ -30,8 +30,8 @@ namespace Solderel.Core
                 var response = await ProcessRequestAsync($"v9/group/{groupId}?includeSignatures=false", JsonConstant.APPLICATION_JSON, "POST", data, false);
                 if (response.HasValues && response.Value<string>(JsonConstant.STATUS).Equals(JsonConstant.SUCCESS, StringComparison.OrdinalIgnoreCase))
                 {
-                    var resp = response.GetWithDefault(JsonConstant.DATA, _defaultObject);
-                    await SaveAndUpdateGroups(resp, groupId, isDemo, false);
+                    var groupData = response.GetWithDefault(JsonConstant.DATA, _defaultObject);
+                    await SaveAndUpdateGroups(groupData, groupId, isDemo, false);
                     return true;
                 }
             }
