@@ -49,7 +49,7 @@ namespace Solderel.Core
                 {
                     // The attachment is described as already fully uploaded ("succeeded",
                     // totalPercentage 100), so it has to be uploaded before this call.
-                    var fileInfoDatBtJson = new JObject()
+                    var attachmentJson = new JObject()
                     {
                         { "id",UploadInfo.Id },
                         { "url",UploadInfo.Url },
@@ -65,13 +65,13 @@ namespace Solderel.Core
                     // null, is sent as an image under "imageInfo".
                     if (UploadInfo.type == "file")
                     {
-                        bodyJson.Add("fileInfo", fileInfoDatBtJson);
+                        bodyJson.Add("fileInfo", attachmentJson);
                         bodyJson.Add("messageData", "File");
                         bodyJson.Add("messageType", "file");
                     }
                     else
                     {
-                        bodyJson.Add("imageInfo", fileInfoDatBtJson);
+                        bodyJson.Add("imageInfo", attachmentJson);
                         bodyJson.Add("messageData", "Photo");
                         bodyJson.Add("messageType", "image");
                     }
@@ -83,17 +83,16 @@ namespace Solderel.Core
                 }
                 // The newest locally stored message id in this thread is sent as entryId. With no
                 // stored message, the plain thread URL is used.
-                var LastMesssageId = string.Empty;
-                LastMesssageId = SQLClient.Instance.GetLatestMessageId(messageThreadId);
+                var lastMessageId = string.Empty;
+                lastMessageId = SQLClient.Instance.GetLatestMessageId(messageThreadId);
                 var url = "v3/message/" + messageThreadId + "/thread";
-                if (!string.IsNullOrWhiteSpace(LastMesssageId))
+                if (!string.IsNullOrWhiteSpace(lastMessageId))
                 {
-                    url = string.Format("{0}?&entryId={1}", url, LastMesssageId);
+                    url = string.Format("{0}?&entryId={1}", url, lastMessageId);
                 }
 
-                var resultData = await NewProcessRequestAsync(url, "application/json", "POST", bodyJson, isDemo);
-                var res = resultData;
-                if (res != null && res.HasValues)
+                var reply = await NewProcessRequestAsync(url, "application/json", "POST", bodyJson, isDemo);
+                if (reply != null && reply.HasValues)
                 {
 
                     // Parsing runs off the calling thread, and the database write waits until the
@@ -102,24 +101,24 @@ namespace Solderel.Core
                     {
                         var response = new MessagesResponse();
                         var Id = string.Empty;
-                        var SyncMessageId1 = string.Empty;
+                        var replySyncMessageId = string.Empty;
                         var messageType = string.Empty;
                         // Id, SyncMessageId and message type are read only when a "message" object
                         // is present. Otherwise they stay empty strings.
-                        if (!res.IsNullOrEmpty("message"))
+                        if (!reply.IsNullOrEmpty("message"))
                         {
-                            Id = res.GetWithDefault("message", "id", string.Empty);
-                            SyncMessageId1 = res.GetWithDefault("message", "SyncMessageId", string.Empty);
+                            Id = reply.GetWithDefault("message", "id", string.Empty);
+                            replySyncMessageId = reply.GetWithDefault("message", "SyncMessageId", string.Empty);
 
-                            int msgType = res["messageType"].ToObject<int>();
+                            int msgType = reply["messageType"].ToObject<int>();
                             messageType = Comman.GetMessageType(msgType);
                         }
 
                         // "messageText" is used only as a fallback when "message.message" is empty
                         // or whitespace.
-                        var text = res.GetWithDefault("message", "message", string.Empty);
-                        var textOrDescription = res.GetWithDefault("message", "messageText", string.Empty);
-                        var datetime = res.GetWithDefault<string>("message", "timestamp", null);
+                        var text = reply.GetWithDefault("message", "message", string.Empty);
+                        var textOrDescription = reply.GetWithDefault("message", "messageText", string.Empty);
+                        var datetime = reply.GetWithDefault<string>("message", "timestamp", null);
                         // If "message.timestamp" is missing or does not parse, the current UTC
                         // time is used.
                         DateTime tempTime = DateTime.UtcNow;
@@ -135,22 +134,22 @@ namespace Solderel.Core
                             }
                         }
 
-                        var postedBy = res.GetWithDefault("message", "postedBy", string.Empty);
+                        var postedBy = reply.GetWithDefault("message", "postedBy", string.Empty);
                         if (string.IsNullOrWhiteSpace(text) && !string.IsNullOrWhiteSpace(textOrDescription))
                         {
                             text = textOrDescription;
                         }
 
-                        var blocked = res.GetWithDefault<bool>("message", "blocked", false);
+                        var blocked = reply.GetWithDefault<bool>("message", "blocked", false);
                         JObject resourceUri = null, pic = null;
 
-                        if (!res.IsNullOrEmpty("message"))
+                        if (!reply.IsNullOrEmpty("message"))
                         {
-                            resourceUri = res.GetWithDefault(
+                            resourceUri = reply.GetWithDefault(
                                             "message",
                                             "resourceUri",
                                             resourceUri);
-                            pic = res.GetWithDefault<JObject>(
+                            pic = reply.GetWithDefault<JObject>(
                                             "message",
                                             "pic",
                                             null);
@@ -162,13 +161,13 @@ namespace Solderel.Core
                             PostedBy = postedBy,
                             Blocked = blocked,
                             Id = Id,
-                            SyncMessageId = SyncMessageId1,
+                            SyncMessageId = replySyncMessageId,
                             message_type = messageType
                         };
 
                         // The parsed time is stored only when the top level of the reply has a
                         // "timestamp" key. It is read as UTC and shown in local time.
-                        if (res.ContainsKey("timestamp"))
+                        if (reply.ContainsKey("timestamp"))
                         {
                             response.CreatedTimestamp = tempTime;
 
@@ -176,14 +175,14 @@ namespace Solderel.Core
                             response.Timestamp = Comman.lastMessageTime(localTime);
                         }
 
-                        if (!res.IsNullOrEmpty("message"))
+                        if (!reply.IsNullOrEmpty("message"))
                         {
 
-                            resourceUri = res.GetWithDefault(
+                            resourceUri = reply.GetWithDefault(
                                             "message",
                                             "resourceUri",
                                             resourceUri);
-                            pic = res.GetWithDefault<JObject>(
+                            pic = reply.GetWithDefault<JObject>(
                                             "message",
                                             "pic",
                                             null);
@@ -207,9 +206,9 @@ namespace Solderel.Core
                                 url = photo
 
                             };
-                            var list1 = response.MessagesImageStr.ToList();
-                            list1.Add(response.MessagesImageStr);
-                            response.MessageImageList = list1;
+                            var imageList = response.MessagesImageStr.ToList();
+                            imageList.Add(response.MessagesImageStr);
+                            response.MessageImageList = imageList;
                         }
                         else
                         {
@@ -231,9 +230,9 @@ namespace Solderel.Core
                                 type = "image",
                                 url = photo
                             };
-                            var list1 = response.MessagesImageStr.ToList();
-                            list1.Add(response.MessagesImageStr);
-                            response.MessageImageList = list1;
+                            var imageList = response.MessagesImageStr.ToList();
+                            imageList.Add(response.MessagesImageStr);
+                            response.MessageImageList = imageList;
                         }
                         else if (resourceUri == null)
                         {
@@ -242,7 +241,7 @@ namespace Solderel.Core
 
                         // File details come from "message.fileInfo" and are set only when that
                         // object is present.
-                        var fileInfo = res.GetWithDefault<JObject>("message", "fileInfo", null);
+                        var fileInfo = reply.GetWithDefault<JObject>("message", "fileInfo", null);
                         if (fileInfo != null)
                         {
                             var FileDetails = new MessageFileDetails();
@@ -341,7 +340,7 @@ namespace Solderel.Core
                 }
                 foreach (var messageThread in messagesCollection)
                 {
-                    var Temp = DBMessageThreads.Where(x => x.MessageThreadId == messageThread.MessageThreadId).ToList();
+                    var storedThreads = DBMessageThreads.Where(x => x.MessageThreadId == messageThread.MessageThreadId).ToList();
                     // Group ids are joined with commas and no spaces, for example groups "a" and
                     // "b" give "a,b". No groups gives an empty string.
                     string GroupLets = string.Empty;
@@ -373,10 +372,10 @@ namespace Solderel.Core
                     messageThread.isMuted = messageThread.isMuted;
                     messageThread.isFlagged = messageThread.isFlagged;
                     // A thread not yet stored gets -1 as its last-view timestamp.
-                    if (Temp != null && Temp.Count != 0)
+                    if (storedThreads != null && storedThreads.Count != 0)
                     {
-                        messageThread.LastThreadViewTimestamp = Temp[0].LastThreadViewTimestamp;
-                        messageThread.UserViewDetails = Temp[0].UserViewDetails;
+                        messageThread.LastThreadViewTimestamp = storedThreads[0].LastThreadViewTimestamp;
+                        messageThread.UserViewDetails = storedThreads[0].UserViewDetails;
                     }
                     else
                     {
@@ -548,12 +547,12 @@ namespace Solderel.Core
                     // stored post.
                     return await Task.Factory.StartNew(() =>
                     {
-                        var msg = InsertNewPostsData(postData, Id);
+                        var storeResult = InsertNewPostsData(postData, Id);
                         if (UpdatePostData != null)
                         {
                             UpdatePostData(isGroup);
                         }
-                        return msg;
+                        return storeResult;
                     });
                 }
                 else if (postData.HasValues && postData.GetWithDefault("status", string.Empty).Equals("failed", StringComparison.OrdinalIgnoreCase))
@@ -634,17 +633,17 @@ namespace Solderel.Core
 
 
                         var postComment = ParsePostComments(responseObject);
-                        var Item2 = new List<object>();
+                        var details = new List<object>();
                         // With no "commands" object, canBeFlagged falls back to false.
                         var commands = responseObject.GetWithDefault("commands", _defaultObject);
-                        Item2.Add(commands.GetWithDefault("canBeFlagged", false));
+                        details.Add(commands.GetWithDefault("canBeFlagged", false));
 
-                        Item2.Add(postComment);
+                        details.Add(postComment);
                         var PostType = ParsePostType(responseObject);
-                        Item2.Add(PostType);
+                        details.Add(PostType);
 
                         var PostLikesComments = ParsePostLikes(responseObject);
-                        Item2.Add(PostLikesComments);
+                        details.Add(PostLikesComments);
                         if (!responseObject.IsNullOrEmpty("recipients"))
                         {
                             if (isAnnouncements || postTags == "tagAnnouncements")
@@ -653,7 +652,7 @@ namespace Solderel.Core
                                 // it out of the result list.
                                 try
                                 {
-                                    Item2.Add(responseObject.SelectToken("recipients").ToString().Deserialize<List<AnnouncementRecipients>>());
+                                    details.Add(responseObject.SelectToken("recipients").ToString().Deserialize<List<AnnouncementRecipients>>());
                                 }
                                 catch (Exception e)
                                 {
@@ -662,20 +661,20 @@ namespace Solderel.Core
                             }
                         }
                         var PostRecipientLst = ParsePostRecipients(responseObject);
-                        Item2.Add(PostRecipientLst);
-                        Item2.Add(responseObject.GetWithDefault<int>("viewedCount", 0));
+                        details.Add(PostRecipientLst);
+                        details.Add(responseObject.GetWithDefault<int>("viewedCount", 0));
                         var ViewListOfCallingLst = new List<int>();
                         ViewListOfCallingLst.Add(responseObject.GetWithDefault<int>("viewedCount", 0));
                         ViewListOfCallingLst.Add(responseObject.GetWithDefault<int>("callReceivedCount", 0));
-                        Item2.Add(ViewListOfCallingLst);
+                        details.Add(ViewListOfCallingLst);
 
-                        Item2.Add(responseObject.GetWithDefault("calendarEntryId", string.Empty));
+                        details.Add(responseObject.GetWithDefault("calendarEntryId", string.Empty));
 
-                        Item2.Add(responseObject.GetWithDefault("type", string.Empty));
+                        details.Add(responseObject.GetWithDefault("type", string.Empty));
                         var ShareUrlLst = new List<string>();
                         ShareUrlLst.Add(responseObject.GetWithDefault("deepLink", string.Empty));
-                        Item2.Add(ShareUrlLst);
-                        return Item2;
+                        details.Add(ShareUrlLst);
+                        return details;
                     });
                 }
             }

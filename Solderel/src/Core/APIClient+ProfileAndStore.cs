@@ -248,9 +248,9 @@ namespace Solderel.Core
                         downloadPhotoResponse.Error = downloadTask.Result.GetWithDefault<string>("error", string.Empty).Deserialize<Error>();
                         if (downloadPhotoResponse.Error == null)
                         {
-                            Error x = new Error();
-                            x.Message = downloadTask.Result.GetWithDefault<string>("data", string.Empty);
-                            downloadPhotoResponse.Error = x;
+                            Error fallbackError = new Error();
+                            fallbackError.Message = downloadTask.Result.GetWithDefault<string>("data", string.Empty);
+                            downloadPhotoResponse.Error = fallbackError;
                         }
                         return downloadPhotoResponse;
                     }
@@ -274,7 +274,7 @@ namespace Solderel.Core
 
                 // A 401 is routed to handleAuthError and the body is never read, so callers get an
                 // empty JObject rather than an exception.
-                if ((int)response.StatusCode == 401)
+                if (response.StatusCode == HttpStatusCode.Unauthorized)
                 {
                     handleAuthError(isDemo);
                 }
@@ -301,7 +301,7 @@ namespace Solderel.Core
                         var json = await Task.Run(() => JObject.Parse(responseStr));
                         // A 503 still returns the parsed body, and the raw text is passed to the
                         // outage tooltip; any other status clears the tooltip.
-                        if ((int)response.StatusCode == 503)
+                        if (response.StatusCode == HttpStatusCode.ServiceUnavailable)
                         {
                             if (ShowOutageToolTip != null)
                                 ShowOutageToolTip(responseStr, true, false);
@@ -519,7 +519,7 @@ namespace Solderel.Core
                 var httpClient = new HttpClient();
                 var response = await httpClient.GetAsync(downloadUri, cancellationToken);
 
-                if ((int)response.StatusCode == 401)
+                if (response.StatusCode == HttpStatusCode.Unauthorized)
                 {
                     handleAuthError(isDemo);
                 }
@@ -527,15 +527,12 @@ namespace Solderel.Core
                 {
                     if (cancellationToken == CancellationToken.None || !cancellationToken.IsCancellationRequested)
                     {
-                        string responseStr = string.Empty;
-                        var task = await response.Content.ReadAsStringAsync();
-
-                        responseStr = task;
+                        string responseStr = await response.Content.ReadAsStringAsync();
                         // Same JSONP unwrapping as GetDataAsyncFixUrl; the auth token header is
                         // not read on this path.
                         responseStr = responseStr.Replace("mycallback(", "").Replace(");", "");
                         var json = await Task.Run(() => JObject.Parse(responseStr));
-                        if ((int)response.StatusCode == 503)
+                        if (response.StatusCode == HttpStatusCode.ServiceUnavailable)
                         {
                             if (ShowOutageToolTip != null)
                                 ShowOutageToolTip(responseStr, true, false);
@@ -727,9 +724,9 @@ namespace Solderel.Core
                         // Only one CreationSettings row is kept; it holds the whole response as
                         // JSON text.
                         SQLClient.Instance.DeleteCreationSettings();
-                        CreationSettings reset = new CreationSettings();
-                        reset.strUIConstant = response.ToString();
-                        SQLClient.Instance.SaveCreationSettings(reset);
+                        CreationSettings settings = new CreationSettings();
+                        settings.strUIConstant = response.ToString();
+                        SQLClient.Instance.SaveCreationSettings(settings);
                     });
                 }
             }
