@@ -80,7 +80,7 @@ namespace Solderel.Android
                 //Intent
                 EventType = Intent.GetStringExtra("EventType") ?? "Data not available";
               
-                    txteventheader.Text = EventType + "";
+                    txteventheader.Text = EventType;
                 
                 //Visbility Handle
                 BtnDone.Visibility = ViewStates.Gone;
@@ -94,7 +94,7 @@ namespace Solderel.Android
                     AlertType = Intent.GetStringExtra("AlertType") ?? "Data not available";
                     // The extra is expected in the same text form that AlertOptionHandleClick
                     // produces, such as "1 day before (08:30 PM)".
-                    CheckSelection(AlertType + "");
+                    CheckSelection(AlertType);
                 }
 
                 //Disable alert that already passed & events dont have an alert past the current time.
@@ -103,14 +103,14 @@ namespace Solderel.Android
                 {
                     // Options are only enabled or disabled when a start date exists. Without one,
                     // every option keeps its layout default.
-                    var ColnderEventDT = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate);
+                    var eventStart = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate);
 
                     //date compare
-                    if (DateTime.Today.AddDays(1) >= ColnderEventDT.Date)
+                    if (DateTime.Today.AddDays(1) >= eventStart.Date)
                     {
                         // For an event today, day-before reminders can no longer fire, so both day
                         // rows are disabled first.
-                        if (DateTime.Today.Date == ColnderEventDT.Date)  //event is today.
+                        if (DateTime.Today.Date == eventStart.Date)  //event is today.
                         {
                             llOneDays.Enabled = false;
                             llTwoDays.Enabled = false;
@@ -119,7 +119,7 @@ namespace Solderel.Android
 
                             // The start time has already passed, so every same-day offset is
                             // disabled as well.
-                            if (DateTime.Now.TimeOfDay >= ColnderEventDT.TimeOfDay)
+                            if (DateTime.Now.TimeOfDay >= eventStart.TimeOfDay)
                             {
                                 //show the event time
                                 radioSameTime.Enabled = false;
@@ -135,7 +135,7 @@ namespace Solderel.Android
                                 // Example: 1 h 20 m left disables 2H but keeps 1H, 30M, 15M and
                                 // 5M. 10 m left disables 2H, 1H, 30M and 15M, leaving only 5M and
                                 // "same time".
-                                TimeSpan getTime = ColnderEventDT - DateTime.Now;
+                                TimeSpan getTime = eventStart - DateTime.Now;
                                 // Each nested level disables one more offset, and its else branch
                                 // re-enables just that offset. Offsets at the outer levels keep
                                 // whatever state the layout gave them.
@@ -306,8 +306,8 @@ namespace Solderel.Android
 
                 // Dialog id 1 is the two-day picker. OnCreateDialog returns null if parsing fails,
                 // so Show would throw and the error is logged by the catch below.
-                Dialog dialog2 = this.OnCreateDialog(1);
-                dialog2.Show();
+                Dialog picker = this.OnCreateDialog(1);
+                picker.Show();
 
               
             }
@@ -331,8 +331,8 @@ namespace Solderel.Android
                 txtTimeOneDay.Visibility = ViewStates.Visible;
                 txtTimeTwoDay.Visibility = ViewStates.Gone;
 
-                Dialog dialog1 = this.OnCreateDialog(0);
-                dialog1.Show();
+                Dialog picker = this.OnCreateDialog(0);
+                picker.Show();
             }
             catch (Exception ex)
             {
@@ -358,7 +358,7 @@ namespace Solderel.Android
                         bool checkPMOne = txtTimeOneDay.Text.Contains("PM");
                         // create the TimePickerDialog using the setCallBack Method
                         int hoursOne = Convert.ToInt32(txtTimeOneDay.Text.Split(':')[0]);      //because hour is in 12hr format
-                        int mintuesOne = Convert.ToInt32(txtTimeOneDay.Text.Split(':')[1].Split(' ')[0]);
+                        int minutesOne = Convert.ToInt32(txtTimeOneDay.Text.Split(':')[1].Split(' ')[0]);
                         if (checkPMOne && hoursOne < 12)
                         {
                             hoursOne = hoursOne + 12;      //convert 12 to 24 hrs format
@@ -369,14 +369,14 @@ namespace Solderel.Android
                         }
                         // The final false shows the picker in 12-hour mode.
                         return new TimePickerDialog(this,
-                            TimePickerDayOne, hoursOne, mintuesOne,
+                            TimePickerDayOne, hoursOne, minutesOne,
                             false); 
                     case 1:
                         // Same parsing as case 0, applied to the two-day label.
                         bool checkPMTwo = txtTimeTwoDay.Text.Contains("PM");
                         // create the TimePickerDialog using the setCallBack Method
                         int hoursTwo = Convert.ToInt32(txtTimeTwoDay.Text.Split(':')[0]);      //because hour is in 12hr format
-                        int mintuesTwo = Convert.ToInt32(txtTimeTwoDay.Text.Split(':')[1].Split(' ')[0]);
+                        int minutesTwo = Convert.ToInt32(txtTimeTwoDay.Text.Split(':')[1].Split(' ')[0]);
                         if (checkPMTwo && hoursTwo < 12)
                         {
                             hoursTwo = hoursTwo + 12;      //convert 12 to 24 hrs format
@@ -386,7 +386,7 @@ namespace Solderel.Android
                             hoursTwo = 0;
                         }
                         return new TimePickerDialog(this,
-                            TimePickerDayTwo, hoursTwo, mintuesTwo,
+                            TimePickerDayTwo, hoursTwo, minutesTwo,
                             false); 
                 }
             }
@@ -489,9 +489,9 @@ namespace Solderel.Android
                 if (SelectedRB == radio1D)
                 {
                     TheResultText = string.Format("{0} ({1})", SelectedRB.Text, txtTimeOneDay.Text);
-                    var aaa =  DateTime.Now;
-                    aaa = aaa.AddDays(1);
-                    var difference = Comman.GetDateFromString(aaa.ToString("MM/dd/yyyy") + " " + txtTimeOneDay.Text) - DateTime.Now;
+                    var tomorrow =  DateTime.Now;
+                    tomorrow = tomorrow.AddDays(1);
+                    var difference = Comman.GetDateFromString(tomorrow.ToString("MM/dd/yyyy") + " " + txtTimeOneDay.Text) - DateTime.Now;
                     Console.WriteLine("Libe ========= "+ (int)difference.TotalSeconds);
                 }
                 else if (SelectedRB == radio2D)
@@ -542,9 +542,9 @@ namespace Solderel.Android
                             // moment. Example: a start of 03/10 09:00 with "1 day before (08:30
                             // PM)" gives 03/09 20:30, which is 12.5 h, or 45000 s.
                             var eventTime = TheResultText.Substring(TheResultText.IndexOf('(') + 1).Replace(")", "");
-                            var aaa = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate);
-                            aaa = aaa.AddDays(-Convert.ToInt32(TheResultText.Substring(0, 1)));
-                            var difference = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate) - Comman.GetDateFromString(aaa.ToString("MM/dd/yyyy") + " " + eventTime);
+                            var reminderDay = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate);
+                            reminderDay = reminderDay.AddDays(-Convert.ToInt32(TheResultText.Substring(0, 1)));
+                            var difference = Comman.GetDateFromString(Util.calendarEntryFeed.ScheduleStartDate) - Comman.GetDateFromString(reminderDay.ToString("MM/dd/yyyy") + " " + eventTime);
                             time = (int)difference.TotalSeconds;
                         }
                         else if (TheResultText.Contains("At time of event"))
