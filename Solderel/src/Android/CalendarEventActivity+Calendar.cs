@@ -25,7 +25,7 @@ namespace Solderel.Android
         const int PTCEditDetails = 105;
 
         List<PostComment> _comments = new List<PostComment>();
-        string CommnetId;
+        string CommentId;
         string assignedToUserId;
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace Solderel.Android
         {
             try
             {
-                CommnetId = comment.CommentId;
+                CommentId = comment.CommentId;
                 var view = LayoutInflater.Inflate(Resource.Layout.dialog_comment_options, null);
                 var llHide = view.FindViewById<LinearLayout>(Resource.Id.llHideComment);
                 var llDelete = view.FindViewById<LinearLayout>(Resource.Id.llDeleteComment);
@@ -451,7 +451,7 @@ namespace Solderel.Android
                 {
                     return;
                 }
-                SlectedTaskId = picked.Select(x => x.TaskId).ToList();
+                SelectedTaskId = picked.Select(x => x.TaskId).ToList();
                 txtTaskJustOne.Text = isAllSelected ? "All openings" : picked.Count == 1 ? "Just Once: " + picked[0].Date : picked.Count + " dates";
             }
             catch (Exception ex)
@@ -572,7 +572,7 @@ namespace Solderel.Android
                 }
                 var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersionClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
                 var tasks = new JArray();
-                foreach (var taskId in SlectedTaskId.Count > 0 ? SlectedTaskId : new List<string> { Util.SignupTaskFeed.id })
+                foreach (var taskId in SelectedTaskId.Count > 0 ? SelectedTaskId : new List<string> { Util.SignupTaskFeed.id })
                 {
                     tasks.Add(new JObject
                     {

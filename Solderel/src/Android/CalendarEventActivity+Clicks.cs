@@ -121,7 +121,7 @@ namespace Solderel.Android
 
                 isEdit = false;
                 isDemo = Util.IsDemo;
-                SlectedTaskId = new List<string>();
+                SelectedTaskId = new List<string>();
                 // NextOccurance and FromPTC default to empty while the other extras default to
                 // "Data not available". "Day" has no default and can be null, and it is passed to
                 // GetCalendarEntryAsync later.
@@ -397,7 +397,7 @@ namespace Solderel.Android
         #region "Comment PopUp"
 
         /// <summary>
-        /// Hides the comment chosen in the comment dialog (CommnetId) and reloads the post. Nothing
+        /// Hides the comment chosen in the comment dialog (CommentId) and reloads the post. Nothing
         /// is done when no comment id is set.
         /// </summary>
         private async void HideCommentHandleClick(object sender, EventArgs e)
@@ -413,11 +413,11 @@ namespace Solderel.Android
                     Util.CustomToastShort(this, this.Resources.GetString(Resource.String.Networkerror));
                     return;
                 }
-                if (!string.IsNullOrEmpty(CommnetId))
+                if (!string.IsNullOrEmpty(CommentId))
                 {
                     using (ProgressDialog dialog = Util.GetProgressDialog(this, "Please wait ..."))
                     {
-                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommnetId, Solderel.Core.SimpleCommentCommand.hideComment, isDemo);
+                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommentId, Solderel.Core.SimpleCommentCommand.hideComment, isDemo);
                         // If the activity is already finishing, the post is not reloaded and the
                         // failure message is shown. That happens even when the update call itself
                         // succeeded.
@@ -447,7 +447,7 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// Deletes the comment chosen in the comment dialog (CommnetId) and reloads the post.
+        /// Deletes the comment chosen in the comment dialog (CommentId) and reloads the post.
         /// Nothing is done when no comment id is set.
         /// </summary>
         private async void DeleteCommentHandleClick(object sender, EventArgs e)
@@ -461,11 +461,11 @@ namespace Solderel.Android
                 }
 
                 dialogShowDeleteComment.Dismiss();
-                if (!string.IsNullOrEmpty(CommnetId))
+                if (!string.IsNullOrEmpty(CommentId))
                 {
                     using (ProgressDialog dialog = Util.GetProgressDialog(this, "Please wait ..."))
                     {
-                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommnetId, Solderel.Core.SimpleCommentCommand.deleteComment, isDemo);
+                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommentId, Solderel.Core.SimpleCommentCommand.deleteComment, isDemo);
                         if (Util.IsActivityNotFinished(this))
                         {
                             RunOnUiThread(() =>

@@ -117,8 +117,8 @@ namespace Solderel.Android
                     llJustOnce.Click += llJustOnce_Click;
                     // The dialog starts with only the current task selected. The occurrence picker
                     // can add more.
-                    SlectedTaskId.Clear();
-                    SlectedTaskId.Add(Util.SignupTaskFeed.id);
+                    SelectedTaskId.Clear();
+                    SelectedTaskId.Add(Util.SignupTaskFeed.id);
                     // One-off events have no other occurrences, so the "Just Once" row is hidden.
                     if (calendarEntryFeed.ScheduleFrequency != null && calendarEntryFeed.ScheduleFrequency == "once")
                     {
@@ -180,7 +180,7 @@ namespace Solderel.Android
                     {
                         var act = actTask[i] as ActualTask;
                         var isEnabled = false;
-                        if (SlectedTaskId.Contains(act.id))
+                        if (SelectedTaskId.Contains(act.id))
                         {
                             isEnabled = true;
                             checkItems++;

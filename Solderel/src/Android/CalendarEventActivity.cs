@@ -81,7 +81,7 @@ namespace Solderel.Android
         bool FormSetInviteMore,isEdit;
         string NextOccurance;
         List<RecurrentEventsForDay> allOccurances;
-        List<string> SlectedTaskId;
+        List<string> SelectedTaskId;
         bool isAllSelected;
         string InviteTitle;
         AlertDialog dialogAction, AlertdialogOptionforRequest, AlertdialogTimeSlotconfirm, dialogShowconfirmTimeSlot, dialogShowDeleteComment;
