@@ -358,14 +358,14 @@ namespace Solderel.Android
                 // the current tasks and wait for the EditEventDetails result.
                 if (calendarEntryFeed.IsParentTeacherConf)
                 {
-                    Intent intent1 = new Intent(this, typeof(ClassMemberTabActivity));
-                    intent1.PutExtra("GroupId", groupId);
-                    intent1.PutExtra("PostTypeSelect", "PostTypeSelect");
-                    intent1.PutExtra("FromPTC", true);
-                    intent1.PutExtra("FormEdit", true);
-                    intent1.PutExtra("FormSetInviteMorePeople", true);
-                    intent1.PutExtra("PostType", "Calendarentry");
-                    StartActivityForResult(intent1, PTCEditDetails);
+                    Intent memberPickerIntent = new Intent(this, typeof(ClassMemberTabActivity));
+                    memberPickerIntent.PutExtra("GroupId", groupId);
+                    memberPickerIntent.PutExtra("PostTypeSelect", "PostTypeSelect");
+                    memberPickerIntent.PutExtra("FromPTC", true);
+                    memberPickerIntent.PutExtra("FormEdit", true);
+                    memberPickerIntent.PutExtra("FormSetInviteMorePeople", true);
+                    memberPickerIntent.PutExtra("PostType", "Calendarentry");
+                    StartActivityForResult(memberPickerIntent, PTCEditDetails);
                     OverridePendingTransition(Resource.Animation.activity_open_translate, Resource.Animation.activity_close_scale);
                 }
                 else
@@ -544,14 +544,14 @@ namespace Solderel.Android
 
                             if (calendarEntryFeed.owner != null)
                             {
-                                MessageThread messageThread1 = SQLClient.Instance.GetMessageThreadId(calendarEntryFeed.owner.id, Comman.Profile.ProfileId);
+                                MessageThread storedThread = SQLClient.Instance.GetMessageThreadId(calendarEntryFeed.owner.id, Comman.Profile.ProfileId);
 
-                                if (messageThread1 != null)
+                                if (storedThread != null)
                                 {
-                                    intent.PutExtra("MessageThreadId", messageThread1.MessageThreadId);
-                                    intent.PutExtra("MessageThread", messageThread1.Serialize<MessageThread>());
+                                    intent.PutExtra("MessageThreadId", storedThread.MessageThreadId);
+                                    intent.PutExtra("MessageThread", storedThread.Serialize<MessageThread>());
 
-                                    if (messageThread1.cmds != null && messageThread1.cmds.SendMsg)
+                                    if (storedThread.cmds != null && storedThread.cmds.SendMsg)
                                     {
                                         intent.PutExtra("MessagingEnabled", true);
                                     }
@@ -589,7 +589,7 @@ namespace Solderel.Android
             {
                 AlertdialogTimeSlotconfirm.Dismiss();
                 isEditModeTimeSlot = true;
-                itemTaskID = Convert.ToString(TaskId);
+                itemTaskID = TaskId;
                 // Finds the signed-up entry with this TaskId inside whichever time slot holds it.
                 // If no slot holds it, FirstOrDefault returns null, .tasks throws, and the outer
                 // catch logs the error.
@@ -625,7 +625,7 @@ namespace Solderel.Android
             try
             {
                 AlertdialogTimeSlotconfirm.Dismiss();
-                itemTaskID = Convert.ToString(TaskId);
+                itemTaskID = TaskId;
                 if (!Comman.IsNetworkAvailable)
                 {
                     Util.CustomToastShort(this, this.Resources.GetString(Resource.String.Networkerror));
@@ -750,7 +750,7 @@ namespace Solderel.Android
             {
                 AlertdialogTimeSlotconfirm.Dismiss();
                 isEditModeTimeSlot = true;
-                itemTaskID = Convert.ToString(TaskId);
+                itemTaskID = TaskId;
                 SignedUpTask SignedUpTask = calendarEntryFeed.tasks
                                  .Where(x => x.tasks != null && x.tasks.Where(y => y.id == itemTaskID).FirstOrDefault() != null)
                                  .FirstOrDefault().tasks
