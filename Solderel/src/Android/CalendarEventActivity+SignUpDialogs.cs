@@ -353,8 +353,8 @@ namespace Solderel.Android
                             SpinnerArrayObj[i] = spinitem;
                         }
 
-                        var adp1 = new Solderel.Android.Adapters.SpinnerAdapter(this, SpinnerArrayObj, false);
-                        spItemQuantity.Adapter = adp1;
+                        var quantityAdapter = new Solderel.Android.Adapters.SpinnerAdapter(this, SpinnerArrayObj, false);
+                        spItemQuantity.Adapter = quantityAdapter;
                         spItemQuantity.SetSelection(0);
                     }
                 }
@@ -478,8 +478,8 @@ namespace Solderel.Android
                         var typed = string.Format("{0} x {1}", item.count, Util.SignupTaskFeed.title);
                         var spinnerItem2 = arraySpinner.Where(x => x.Name == typed).FirstOrDefault();
                         spinnerItem2.IsSelected = spinnerItem2 != null ? true : false;
-                        var adp2 = new Solderel.Android.Adapters.SpinnerAdapter(this, arraySpinner.ToArray(), false);
-                        spItemQuantity.Adapter = adp2;
+                        var quantityAdapter = new Solderel.Android.Adapters.SpinnerAdapter(this, arraySpinner.ToArray(), false);
+                        spItemQuantity.Adapter = quantityAdapter;
                         var index = arraySpinner.IndexOf(spinnerItem2);
                         spItemQuantity.SetSelection(index);
                     }
@@ -565,7 +565,7 @@ namespace Solderel.Android
             }
         }
 
-        // Built instead: the LoadTimeSlotsData of CalendarEventActivity.6, which fits this screen's fields; this version
+        // Built instead: the LoadTimeSlotsData in CalendarEventActivity+TimeSlots.cs, which fits this screen's fields; this version
         // needs a recycler list of occurrences and model members (RepeatType.Until, CalendarEntryFeed) the app lacks.
 #if RECURRING_TIMESLOTS
         async public Task LoadTimeSlotsData(bool fromAdapter = false,bool fromDelete = false,string deleteDate = null)
