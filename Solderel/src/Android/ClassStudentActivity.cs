@@ -117,7 +117,7 @@ namespace Solderel.Android
                 {
                     txtHeading.Text = Resources.GetString(Resource.String.Responses);
                     List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
-                    List<ClassStudent> toParentlst = new List<ClassStudent>();
+                    List<ClassStudent> students = new List<ClassStudent>();
                     for (int i = 0; i < StudentResponcelst.Count; i++)
                     {
                         bool IsSelected = false;
@@ -135,15 +135,15 @@ namespace Solderel.Android
                                 IsSelected = false;
                             }
                         }
-                        toParentlst.Add(new ClassStudent { DisplayName = student.name, PhotoUrl = student.photo, ClassStudentId = student.id, IsSelected = IsSelected });
+                        students.Add(new ClassStudent { DisplayName = student.name, PhotoUrl = student.photo, ClassStudentId = student.id, IsSelected = IsSelected });
                     }
-                    txtGroup.Text = Util.GetCountString(toParentlst.Count, this.Resources.GetString(Resource.String.Studentss));
-                    txtDisplayName.Text = Util.GetCountString(toParentlst.Count, this.Resources.GetString(Resource.String.Studentss));
+                    txtGroup.Text = Util.GetCountString(students.Count, this.Resources.GetString(Resource.String.Studentss));
+                    txtDisplayName.Text = Util.GetCountString(students.Count, this.Resources.GetString(Resource.String.Studentss));
                     // With an empty response list the adapter keeps its earlier data, but the
                     // count labels still show zero.
-                    if (toParentlst != null && toParentlst.Count != 0 && adapter != null)
+                    if (students != null && students.Count != 0 && adapter != null)
                     {
-                        adapter.UpdateData(toParentlst);
+                        adapter.UpdateData(students);
                     }
                     if (footer != null)
                     {
@@ -213,14 +213,14 @@ namespace Solderel.Android
             {
                 // The API event only signals that data is ready; the student rows are read from
                 // the local database for this GroupId.
-                List<ClassStudent> toTeacherlst = SQLClient.Instance.GetClassStudent(GroupId,false);
-                List<ClassStudent> toParentlst = new List<ClassStudent>();
-                txtGroup.Text = Util.GetCountString(toTeacherlst.Count, this.Resources.GetString(Resource.String.Studentss));
-                txtDisplayName.Text = Util.GetCountString(toTeacherlst.Count, this.Resources.GetString(Resource.String.Studentss));
-                for (int i = 0; i < toTeacherlst.Count; i++)
+                List<ClassStudent> storedStudents = SQLClient.Instance.GetClassStudent(GroupId,false);
+                List<ClassStudent> students = new List<ClassStudent>();
+                txtGroup.Text = Util.GetCountString(storedStudents.Count, this.Resources.GetString(Resource.String.Studentss));
+                txtDisplayName.Text = Util.GetCountString(storedStudents.Count, this.Resources.GetString(Resource.String.Studentss));
+                for (int i = 0; i < storedStudents.Count; i++)
                 {
                     bool IsSelected = false;
-                    var student = toTeacherlst[i];
+                    var student = storedStudents[i];
                     if (Util._postGroupList != null && Util._postGroupList.Count > 0)
                     {
                         // Selection is rebuilt from Util._postGroupList on every load, so choices
@@ -234,15 +234,15 @@ namespace Solderel.Android
                             IsSelected = false;
                         }
                     }
-                    toParentlst.Add(new ClassStudent { DisplayName = student.DisplayName,
+                    students.Add(new ClassStudent { DisplayName = student.DisplayName,
                         PhotoUrl = student.PhotoUrl,Fname = student.Fname, LName = student.LName, ClassStudentId = student.ClassStudentId, IsSelected = IsSelected
                         , ClassStudentParentsStr = student.ClassStudentParentsStr});
                 }
                 // With no students the adapter is left as it was, while the labels below are still
                 // made visible.
-                if (toTeacherlst != null && toTeacherlst.Count != 0 && adapter != null)
+                if (storedStudents != null && storedStudents.Count != 0 && adapter != null)
                 {
-                    adapter.UpdateData(toParentlst);
+                    adapter.UpdateData(students);
                 }
                 if (footer != null)
                 {
@@ -447,21 +447,21 @@ namespace Solderel.Android
                             // ClassStudentId values match StudentRespons.id.
                             List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
                             var Student = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId);
-                            var reponse = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId)?.response;
-                            if (reponse != null)
+                            var response = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId)?.response;
+                            if (response != null)
                             {
                                 List<PostMainImages> images = new List<PostMainImages>();
                                 // Each drawing medium becomes one slide. A video shows its
                                 // thumbnail and downloads from its url; an image uses its url for
                                 // both.
-                                if (reponse != null && reponse.zwibblerData != null && reponse.zwibblerData.drawingMedia != null && reponse.zwibblerData.drawingMedia.Count > 0)
+                                if (response != null && response.zwibblerData != null && response.zwibblerData.drawingMedia != null && response.zwibblerData.drawingMedia.Count > 0)
                                 {
-                                    for (int i = 0; i < reponse.zwibblerData.drawingMedia.Count; i++)
+                                    for (int i = 0; i < response.zwibblerData.drawingMedia.Count; i++)
                                     {
                                         bool IsVideo = false;
                                         string ImageUrl = null;
                                         string VideoDownloadurl = null;
-                                        var drawingMedia = reponse.zwibblerData.drawingMedia[i];
+                                        var drawingMedia = response.zwibblerData.drawingMedia[i];
                                         if (drawingMedia.mediaType.Equals("video"))
                                         {
                                             IsVideo = true;
@@ -498,14 +498,14 @@ namespace Solderel.Android
                         if (!string.IsNullOrEmpty(StudentResponcestr))
                         {
                             List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
-                            var reponse = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId)?.response;
-                            if (reponse != null)
+                            var response = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId)?.response;
+                            if (response != null)
                             {
                                 // Util.zwibblerTest and Util.zwibblerSnapshots are shared state
                                 // set just before PostYourWorkActivity starts. Both fall back to
                                 // empty values when the response has no zwibbler data.
-                                Util.zwibblerTest = reponse.zwibblerData?.drawing??string.Empty;
-                                Util.zwibblerSnapshots = reponse.zwibblerData?.drawingMedia ?? new List<DrawingMedia>();
+                                Util.zwibblerTest = response.zwibblerData?.drawing??string.Empty;
+                                Util.zwibblerSnapshots = response.zwibblerData?.drawingMedia ?? new List<DrawingMedia>();
                             }
                         }
                         // Request code 1010 ties in with OnActivityResult. An OK result there sets
@@ -515,16 +515,16 @@ namespace Solderel.Android
                 }
                 else
                 {
-                    int indx = 0;
+                    int existingIndex = 0;
                     bool isExist = false;
-                    // The scan does not stop at the first hit, so indx ends on the last matching
+                    // The scan does not stop at the first hit, so existingIndex ends on the last matching
                     // entry. Only that one entry is removed on a second tap.
                     for (int i = 0; i < Util._postGroupList.Count; i++)
                     {
                         if (Util._postGroupList[i].contextId == msg.ClassStudentId)
                         {
                             isExist = true;
-                            indx = i;
+                            existingIndex = i;
                         }
                     }
                     // && binds tighter than ||, so the msg checks apply only to the roster and RP
@@ -538,7 +538,7 @@ namespace Solderel.Android
                         }
                         else
                         {
-                            Util._postGroupList.RemoveAt(indx);
+                            Util._postGroupList.RemoveAt(existingIndex);
                         }
                     }
                     else
@@ -550,7 +550,7 @@ namespace Solderel.Android
                         }
                         else
                         {
-                            Util._postGroupList.RemoveAt(indx);
+                            Util._postGroupList.RemoveAt(existingIndex);
                         }
                     }
                     adapter.NotifyDataSetChanged();
@@ -565,22 +565,22 @@ namespace Solderel.Android
             {
                 var intent = new Intent(this, typeof(SlideshowActivity));
                 List<SlideShowPhoto> listphotos = new List<SlideShowPhoto>();
-                for (int i1 = 0; i1 < postImagesLst.Count; i1++)
+                for (int i = 0; i < postImagesLst.Count; i++)
                 {
                     listphotos.Add(new SlideShowPhoto
                     {
-                        ThumbnailUrl = postImagesLst[i1].ImageUrl,
-                        PhotosId = postImagesLst[i1].ImageId,
+                        ThumbnailUrl = postImagesLst[i].ImageUrl,
+                        PhotosId = postImagesLst[i].ImageId,
                         CanRemoveLogo = false,
                         CanDownload = true,
-                        DownloadUrl = postImagesLst[i1].VideoDownloadurl,
-                        isVideo = postImagesLst[i1].IsVideo,
-                        TranslatedStr = postImagesLst[i1].Translated.Serialize(),
-                        Caption = postImagesLst[i1].Caption,
-                        ImageUrls = postImagesLst[i1].ImageUrls,
-                        ShowTranslateLink = postImagesLst[i1].ShowTranslateLink,
-                        studentResponseStatus = postImagesLst[i1].studentResponseStatus,
-                        studentName = postImagesLst[i1].studentName
+                        DownloadUrl = postImagesLst[i].VideoDownloadurl,
+                        isVideo = postImagesLst[i].IsVideo,
+                        TranslatedStr = postImagesLst[i].Translated.Serialize(),
+                        Caption = postImagesLst[i].Caption,
+                        ImageUrls = postImagesLst[i].ImageUrls,
+                        ShowTranslateLink = postImagesLst[i].ShowTranslateLink,
+                        studentResponseStatus = postImagesLst[i].studentResponseStatus,
+                        studentName = postImagesLst[i].studentName
                     });
                 }
                 intent.PutExtra("studentresponseById", assignedBy);
