@@ -106,7 +106,7 @@ namespace Solderel.Android
         /// </summary>
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            ClassStudent temp = MatchItems[position];
+            ClassStudent student = MatchItems[position];
             view = convertView;
             try
             {
@@ -121,38 +121,38 @@ namespace Solderel.Android
                     holder = new SubgroupViewHolder();
                     view = _activity.LayoutInflater.Inflate(Resource.Layout.ClassStudentRow, parent, false);
 
-                    holder.ivcheck = (ImageView)view.FindViewById<ImageView>(Resource.Id.ivnotselected);
-                    holder.ivchecked = (ImageView)view.FindViewById<ImageView>(Resource.Id.ivselected);
+                    holder.ivcheck = view.FindViewById<ImageView>(Resource.Id.ivnotselected);
+                    holder.ivchecked = view.FindViewById<ImageView>(Resource.Id.ivselected);
                     holder.imgParentIcon = view.FindViewById<ImageView>(Resource.Id.imgParentIcon);
 
 
-                    holder.txtName = (TextView)view.FindViewById<TextView>(Resource.Id.classstudentName);
-                    holder.txtSignature = (TextView)view.FindViewById<TextView>(Resource.Id.txtsignarure);
+                    holder.txtName = view.FindViewById<TextView>(Resource.Id.classstudentName);
+                    holder.txtSignature = view.FindViewById<TextView>(Resource.Id.txtsignarure);
 
                     view.Tag = holder;
                     holder.txtName.SetTypeface(FontFactory.GetFontGothamMedium(_activity), TypefaceStyle.Normal);
                     holder.txtSignature.SetTypeface(FontFactory.GetFontGothamRG(_activity), TypefaceStyle.Normal);
                 }
-                holder.txtName.Text = temp.DisplayName;
+                holder.txtName.Text = student.DisplayName;
 
                 // The parent line joins names through two format strings. For three parents A, B
                 // and C, A goes through parentname, B is appended with ", ", and C goes through
                 // parentnameforatlast. With no parents the line is hidden, so a recycled row never
                 // shows another student's parents.
-                if (temp.classStudentParents != null && temp.classStudentParents.Count > 0)
+                if (student.classStudentParents != null && student.classStudentParents.Count > 0)
                 {
                     holder.txtSignature.Visibility = ViewStates.Visible;
-                    string strsignature = string.Format(_activity.Resources.GetString(Resource.String.parentname), temp.classStudentParents[0].DisplayName);
-                    for (int i = 1; i < temp.classStudentParents.Count; i++)
+                    string strsignature = string.Format(_activity.Resources.GetString(Resource.String.parentname), student.classStudentParents[0].DisplayName);
+                    for (int i = 1; i < student.classStudentParents.Count; i++)
                     {
-                        if (i == temp.classStudentParents.Count - 1)
+                        if (i == student.classStudentParents.Count - 1)
                         {
-                            strsignature = string.Format(_activity.Resources.GetString(Resource.String.parentnameforatlast), strsignature, temp.classStudentParents[i].DisplayName);
+                            strsignature = string.Format(_activity.Resources.GetString(Resource.String.parentnameforatlast), strsignature, student.classStudentParents[i].DisplayName);
                         }
 
                         else
                         {
-                            strsignature = string.Format("{0}, {1}", strsignature, temp.classStudentParents[i].DisplayName);
+                            strsignature = string.Format("{0}, {1}", strsignature, student.classStudentParents[i].DisplayName);
                         }
                     }
                     holder.txtSignature.Text = strsignature;
@@ -164,11 +164,11 @@ namespace Solderel.Android
                 // The photo URL is kept in the image view's Tag so a recycled row already showing
                 // the same URL is not reloaded; a new URL, or a row with no Tag yet, starts a
                 // fresh load.
-                if (holder.imgParentIcon.Tag == null || !holder.imgParentIcon.Tag.Equals(temp.PhotoUrl))
+                if (holder.imgParentIcon.Tag == null || !holder.imgParentIcon.Tag.Equals(student.PhotoUrl))
                 {
                     holder.imgParentIcon.SetScaleType(ImageView.ScaleType.CenterCrop);
-                    Util.SetRoundImageUrl(_activity, temp.PhotoUrl, 80, Resource.Drawable.profile_placeholder, holder.imgParentIcon);
-                    holder.imgParentIcon.Tag = temp.PhotoUrl;
+                    Util.SetRoundImageUrl(_activity, student.PhotoUrl, 80, Resource.Drawable.profile_placeholder, holder.imgParentIcon);
+                    holder.imgParentIcon.Tag = student.PhotoUrl;
                 }
 
                 // On these screens rows are not selectable, so both check icons are hidden and the
@@ -183,16 +183,16 @@ namespace Solderel.Android
                     // A student counts as selected when any entry in Util._postGroupList has a
                     // contextId equal to its ClassStudentId; duplicate entries give the same
                     // result.
-                    bool isasselect = false;
+                    bool isSelected = false;
                     for (int i = 0; i < Util._postGroupList.Count; i++)
                     {
-                        if (Util._postGroupList[i].contextId == temp.ClassStudentId)
+                        if (Util._postGroupList[i].contextId == student.ClassStudentId)
                         {
-                            isasselect = true;
+                            isSelected = true;
                         }
                     }
 
-                    if (isasselect)
+                    if (isSelected)
                     {
                         holder.ivcheck.Visibility = ViewStates.Gone;
                         holder.ivchecked.Visibility = ViewStates.Visible;
@@ -323,7 +323,7 @@ namespace Solderel.Android
                 }
                 catch (Exception e)
                 {
-                    Comman.MintException("" + "ClassStudentAdapter", "PerformFiltering", e);
+                    Comman.MintException("ClassStudentAdapter", "PerformFiltering", e);
                 }
                 return results;
             }
