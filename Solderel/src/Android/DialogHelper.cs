@@ -417,9 +417,9 @@ namespace Solderel.Android
                         {
 
                             // The child id and demo flag are read from the hosting activity.
-                            var IsSucess = await APIClient.Instance.DeleteChildAsync((_activity as UpdateChildActivity).ChildId, (_activity as UpdateChildActivity).isDemo);
+                            var isSuccess = await APIClient.Instance.DeleteChildAsync((_activity as UpdateChildActivity).ChildId, (_activity as UpdateChildActivity).isDemo);
                             dialog.Dismiss();
-                            if (IsSucess)
+                            if (isSuccess)
                             {
                                 // On success the dialog closes and the child screen finishes. On
                                 // failure the dialog stays open so the user can retry.
@@ -545,12 +545,12 @@ namespace Solderel.Android
                     {
                         // The request id comes from the global profile, and the demo flag from the
                         // activity.
-                        var IsSucess = await APIClient.Instance.CancelInvite(Comman.Profile.SpouseRequestId, (_activity as EditProfileActivity).isDemo);
+                        var isSuccess = await APIClient.Instance.CancelInvite(Comman.Profile.SpouseRequestId, (_activity as EditProfileActivity).isDemo);
                         progressDialog.Dismiss();
                         // The finally block disposes again so the progress dialog is also released
                         // when the call throws.
                         progressDialog.Dispose();
-                        if (IsSucess)
+                        if (isSuccess)
                         {
                             // The adapter can be null here, so the refresh is skipped and only
                             // spouseStatus is reset.
@@ -585,10 +585,10 @@ namespace Solderel.Android
                     var progressDialog = Util.GetProgressDialog(_activity, "Please wait ...");
                     try
                     {
-                        var IsSucess = await APIClient.Instance.CancelInvite(Comman.Profile.SpouseRequestId, (_activity as ProfileActivity).isDemo);
+                        var isSuccess = await APIClient.Instance.CancelInvite(Comman.Profile.SpouseRequestId, (_activity as ProfileActivity).isDemo);
                         progressDialog.Dismiss();
                         progressDialog.Dispose();
-                        if (IsSucess)
+                        if (isSuccess)
                         {
                             if ((_activity as ProfileActivity)._myProfileChildAndSpouseAdapter != null)
                             {
@@ -623,9 +623,9 @@ namespace Solderel.Android
                     try
                     {
                         // This branch always cancels in non-demo mode.
-                        var IsSucess = await APIClient.Instance.CancelInvite(Comman.Profile.SpouseRequestId, false);
+                        var isSuccess = await APIClient.Instance.CancelInvite(Comman.Profile.SpouseRequestId, false);
 
-                        if (IsSucess)
+                        if (isSuccess)
                         {
                             (_activity as MyProfileActivity).txtSpouse.Text = "Spouse";
                             (_activity as MyProfileActivity).SpouseImage.SetImageResource(Resource.Drawable.AddSpouseAction);
