@@ -21,7 +21,7 @@ namespace Solderel.Android
         global::Android.App.Activity _activity;
         bool IsDemo;
         bool isFromManage;
-        Core.Groups groupsLst;
+        Core.Groups group;
         List<string> lstGroupId;
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Solderel.Android
             try
             {
                 _activity = activity;
-                this.groupsLst = groupsLst;
+                this.group = groupsLst;
                 this.IsDemo = IsDemo;
                 this.isFromManage = isFromManage;
                 this.lstGroupId = lstGroupId;
@@ -60,18 +60,18 @@ namespace Solderel.Android
                 var txtDescription = FindViewById<TextView>(Resource.Id.DescTxt);
                 var btnDel = FindViewById<Button>(Resource.Id.yesBtn);
                 var btnLeave = FindViewById<Button>(Resource.Id.leaveBtn);
-                var btnConfirm = FindViewById<Button>(Resource.Id.noBtn);
+                var btnCancel = FindViewById<Button>(Resource.Id.noBtn);
 
-                // With groupsLst null, no text or visibility is changed and the layout defaults
+                // With group null, no text or visibility is changed and the layout defaults
                 // stay. The click handlers are still attached.
-                if(groupsLst != null)
+                if(group != null)
                 {
-                    if(!string.IsNullOrEmpty(groupsLst.Type))
+                    if(!string.IsNullOrEmpty(group.Type))
                     {
                         // The same lowercased type name fills both placeholders of the resource
                         // string.
-                        txtDescription.Text = string.Format(_activity.Resources.GetString(Resource.String.user_delete_description), Validations.GetGroupTypeName(groupsLst.Type,groupsLst.subType).ToLower(), Validations.GetGroupTypeName(groupsLst.Type,groupsLst.subType).ToLower());
-                        btnLeave.Text = string.Format(_activity.Resources.GetString(Resource.String.are_you_leave_confirm_room), Validations.GetGroupTypeName(groupsLst.Type,groupsLst.subType));
+                        txtDescription.Text = string.Format(_activity.Resources.GetString(Resource.String.user_delete_description), Validations.GetGroupTypeName(group.Type,group.subType).ToLower(), Validations.GetGroupTypeName(group.Type,group.subType).ToLower());
+                        btnLeave.Text = string.Format(_activity.Resources.GetString(Resource.String.are_you_leave_confirm_room), Validations.GetGroupTypeName(group.Type,group.subType));
                     }
 
                     // This only applies when the dialog is opened from the group screens outside
@@ -90,7 +90,7 @@ namespace Solderel.Android
                         {
                             btnLeave.Visibility = ViewStates.Gone;
                             btnDel.Visibility = ViewStates.Visible;
-                            txtDescription.Text = string.Format("Are you sure want to remove yourself from {0}",groupsLst.DisplayName);
+                            txtDescription.Text = string.Format("Are you sure want to remove yourself from {0}",group.DisplayName);
                         }
                     }
                     if (_activity is GroupSettingsActivity && !isFromManage)
@@ -105,7 +105,7 @@ namespace Solderel.Android
                         {
                             btnLeave.Visibility = ViewStates.Gone;
                             btnDel.Visibility = ViewStates.Visible;
-                            txtDescription.Text = string.Format("Are you sure want to remove yourself from {0}", groupsLst.DisplayName);
+                            txtDescription.Text = string.Format("Are you sure want to remove yourself from {0}", group.DisplayName);
                         }
                     }
                     // Manage mode never offers removing yourself. btnLeave keeps whatever
@@ -117,29 +117,29 @@ namespace Solderel.Android
                     // For day-care rooms this overrides the description again. The remove-yourself
                     // wording is kept for the same condition as above. Otherwise the type name is
                     // passed once and not lowercased.
-                    if (Validations.IsDayCareRoom(groupsLst))
+                    if (Validations.IsDayCareRoom(group))
                     {
                         if ((_activity is GroupMainActivity && !isFromManage && !(_activity as GroupMainActivity).isDeleteBtnShow) || (_activity is GroupSettingsActivity && !isFromManage && !(_activity as GroupSettingsActivity).isDeleteBtnShow))
                         {
-                            txtDescription.Text = string.Format("Are you sure want to remove yourself from {0}", groupsLst.DisplayName);
+                            txtDescription.Text = string.Format("Are you sure want to remove yourself from {0}", group.DisplayName);
                         }
 
                         else
                         {
-                            txtDescription.Text = string.Format(_activity.Resources.GetString(Resource.String.user_delete_description), Validations.GetGroupTypeName(groupsLst.Type,groupsLst.subType));
+                            txtDescription.Text = string.Format(_activity.Resources.GetString(Resource.String.user_delete_description), Validations.GetGroupTypeName(group.Type,group.subType));
                         }
                         
                     }
                 }
               
-                btnConfirm.Click += (a, b) =>
+                btnCancel.Click += (sender, e) =>
                 {
                     Dismiss();
                 };
 
                 // The dialog is dismissed before the network call. The using block disposes the
                 // progress dialog on every exit, including the no-network return.
-                btnLeave.Click += async (a, b) =>
+                btnLeave.Click += async (sender, e) =>
                 {
                     try
                     {
@@ -156,7 +156,7 @@ namespace Solderel.Android
                                 }
 
                                 bool isRemove = false;
-                                if (groupsLst != null)
+                                if (group != null)
                                 {
                                     // In this branch the result decides only the success toast. A
                                     // false result shows nothing here.
@@ -164,17 +164,17 @@ namespace Solderel.Android
                                     {
                                         if (lstGroupId != null && lstGroupId.Count > 0)
                                         {
-                                            isRemove = await APIClient.Instance.DeleteSubGroupAsync(groupsLst.GroupId,lstGroupId,Util.IsDemo);
+                                            isRemove = await APIClient.Instance.DeleteSubGroupAsync(group.GroupId,lstGroupId,Util.IsDemo);
                                         }
                                         else
                                         {
-                                            isRemove = await APIClient.Instance.DeleteClassAsync(groupsLst.GroupId, IsDemo);
+                                            isRemove = await APIClient.Instance.DeleteClassAsync(group.GroupId, IsDemo);
                                         }
                                        
                                     }
                                     else
                                     {
-                                        isRemove = await APIClient.Instance.DeleteGroupAsync(groupsLst.GroupId, IsDemo);
+                                        isRemove = await APIClient.Instance.DeleteGroupAsync(group.GroupId, IsDemo);
                                     }
                                                   
                                     // If an await above throws, this line is skipped and the catch
@@ -184,11 +184,11 @@ namespace Solderel.Android
                                     {
                                         // Any type that is neither community nor group is reported
                                         // as a class.
-                                        if (Validations.GroupIsCommunity(groupsLst.Type))
+                                        if (Validations.GroupIsCommunity(group.Type))
                                         {
                                             Util.CustomToastShort(_activity, "Community Deleted Successfully!");
                                         }
-                                        else if (Validations.GroupIsGroup(groupsLst.Type))
+                                        else if (Validations.GroupIsGroup(group.Type))
                                         {
                                             Util.CustomToastShort(_activity, "Group Deleted Successfully!");
                                         }
@@ -199,7 +199,7 @@ namespace Solderel.Android
                                     }
                                                    
                                 }
-                                // Demo cleanup runs whatever isRemove was, and even when groupsLst
+                                // Demo cleanup runs whatever isRemove was, and even when group
                                 // is null. It clears the global demo flag and the local demo rows.
                                 if (IsDemo)
                                 {
@@ -237,7 +237,7 @@ namespace Solderel.Android
                     }
                 };
 
-                btnDel.Click += async (a, b) =>
+                btnDel.Click += async (sender, e) =>
                 {
 
                     try
@@ -254,12 +254,12 @@ namespace Solderel.Android
                                     return;
                                 }
                                 // An empty or blank response is treated as success. Any other text
-                                // is the server's message and is shown as is. With groupsLst null
+                                // is the server's message and is shown as is. With group null
                                 // no call is made, so the success path runs.
                                 string response = string.Empty;
-                                if (groupsLst != null)
+                                if (group != null)
                                 {
-                                    response = await APIClient.Instance.RemoveMemberFromGroupAsync(groupsLst.GroupId, Comman.Profile.ProfileId, IsDemo);
+                                    response = await APIClient.Instance.RemoveMemberFromGroupAsync(group.GroupId, Comman.Profile.ProfileId, IsDemo);
 
                                 }
 
