@@ -53,14 +53,14 @@ namespace Solderel.Android
                 llComment.Visibility = ViewStates.Gone;
 
                 txtHeading.Text = this.Resources.GetString(Resource.String.delete_account);
-                string strInstraction= this.Resources.GetString(Resource.String.delete_account_instration);
-                strInstraction = strInstraction.Replace("@",Comman.Profile.PrimaryEmail);
+                string strInstruction= this.Resources.GetString(Resource.String.delete_account_instration);
+                strInstruction = strInstruction.Replace("@",Comman.Profile.PrimaryEmail);
                 string strEmail = Comman.Profile.PrimaryEmail;
-                var text = new SpannableString(strInstraction);
+                var text = new SpannableString(strInstruction);
                 // The instruction text has its "@" replaced by the primary email, so the email is
                 // found again here to bold it; if the resource has no "@", IndexOf returns -1 and
                 // SetSpan throws, which the catch below swallows, leaving the instruction unset.
-                var fromSpanEmail = strInstraction.IndexOf(strEmail, 0);
+                var fromSpanEmail = strInstruction.IndexOf(strEmail, 0);
                 var toSpanEmail = fromSpanEmail + strEmail.Length;
                 text.SetSpan(new StyleSpan(TypefaceStyle.Bold),fromSpanEmail,toSpanEmail, SpanTypes.ExclusiveExclusive);
                 txtInstruction.TextFormatted = text;
@@ -135,11 +135,11 @@ namespace Solderel.Android
             // The reason label still showing the placeholder text means no reason was picked;
             // OnActivityResult never writes that placeholder, so comparing against it is how "no
             // selection" is detected.
-            if (txtReason.Text.ToString().Equals(this.Resources.GetString(Resource.String.please_enter_reason_for_cancel)))
+            if (txtReason.Text.Equals(this.Resources.GetString(Resource.String.please_enter_reason_for_cancel)))
             {
                 Util.CustomToastShort(this, this.Resources.GetString(Resource.String.message_required_cancelation_reason));
             }
-            else if (string.IsNullOrEmpty(editPassword.Text.ToString()))
+            else if (string.IsNullOrEmpty(editPassword.Text))
             {
                 Util.CustomToastShort(this, this.Resources.GetString(Resource.String.please_enter_password));
             }
@@ -225,7 +225,7 @@ namespace Solderel.Android
                         {
                             // Item1 reports success and Item2 carries the message shown to the
                             // user when it fails.
-                            Tuple<bool, string> result = await APIClient.Instance.DeleteProfileAsync(editPassword.Text.ToString(), txtReason.Text.ToString(), editComment.Text.ToString());
+                            Tuple<bool, string> result = await APIClient.Instance.DeleteProfileAsync(editPassword.Text, txtReason.Text, editComment.Text);
                             if (result.Item1)
                             {
                                 dialog.Cancel();
