@@ -108,10 +108,10 @@ namespace Solderel.Android
                             // or whitespace value is treated as a failed crop.
                             if (data != null && data.HasExtra("Path"))
                             {
-                                string bitmap = data.GetStringExtra("Path");
-                                if (!string.IsNullOrWhiteSpace(bitmap))
+                                string croppedPath = data.GetStringExtra("Path");
+                                if (!string.IsNullOrWhiteSpace(croppedPath))
                                 {
-                                    global::Android.Net.Uri tempUri = global::Android.Net.Uri.Parse("file://" + bitmap);
+                                    global::Android.Net.Uri tempUri = global::Android.Net.Uri.Parse("file://" + croppedPath);
                                     UpdateProfilePhoto(false, imgDrawerProfile, tempUri);
 
                                 }
@@ -840,7 +840,7 @@ namespace Solderel.Android
                             for (int j = 0; j < Comman.Profile.Children.Count; j++)
                             {
                                 Core.Children childObj = Comman.Profile.Children[j];
-                                List<Groups> lstglas = new List<Groups>();
+                                List<Groups> childClasses = new List<Groups>();
                                 string childName = childObj.FirstName + " " + childObj.LastName;
 
                                 foreach (Groups group in lstGroups)
@@ -851,15 +851,15 @@ namespace Solderel.Android
                                         {
                                             if (item.Equals(childObj.ChildId) && group.CollectionName == "Classes")
                                             {
-                                                lstglas.Add(group);
+                                                childClasses.Add(group);
                                             }
                                         }
                                     }
                                 }
 
-                                for (int l = 0; l < lstglas.Count; l++)
+                                for (int l = 0; l < childClasses.Count; l++)
                                 {
-                                    Groups groupitem = lstglas[l];
+                                    Groups groupitem = childClasses[l];
                                     // The child's name row is added only before that child's first
                                     // class, so a child with no classes gets no row here.
                                     if (l == 0)
@@ -1053,9 +1053,9 @@ namespace Solderel.Android
                         // same flag.
                         if (Intent.GetBooleanExtra("isOpenSelctedPage", false))
                         {
-                            Intent intnt = new Intent();
-                            intnt.PutExtra("isOpenSelctedPage", true);
-                            SetResult(Result.Ok, intnt);
+                            Intent resultIntent = new Intent();
+                            resultIntent.PutExtra("isOpenSelctedPage", true);
+                            SetResult(Result.Ok, resultIntent);
                         }
 
                         Finish();
@@ -1280,13 +1280,13 @@ namespace Solderel.Android
             {
                 if (_quickLinkslst != null && _quickLinkslst.Count > 0)
                 {
-                    var qls = _quickLinkslst.Where(x => x.Type.Equals("ai")).ToList();
+                    var aiLinks = _quickLinkslst.Where(x => x.Type.Equals("ai")).ToList();
                     var intent = new Intent(activity, typeof(AiAssistanceActivity));
-                    if (qls != null && qls.Count == 1)
+                    if (aiLinks != null && aiLinks.Count == 1)
                     {
-                        intent.PutExtra("title", qls[0].Name);
-                        intent.PutExtra("description", qls[0].description);
-                        intent.PutExtra("ImgURL", qls[0].ImgURL);
+                        intent.PutExtra("title", aiLinks[0].Name);
+                        intent.PutExtra("description", aiLinks[0].description);
+                        intent.PutExtra("ImgURL", aiLinks[0].ImgURL);
                     }
                     // When called from a group screen, that group's id is passed to the assistant.
                     if (activity is GroupMainActivity)
