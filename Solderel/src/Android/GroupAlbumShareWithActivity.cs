@@ -39,7 +39,7 @@ namespace Solderel.Android
         private ListView GroupListView;
         private LinearLayout llAddNewView;
         LinearLayout llback;
-        private LinearLayout[] ll1 = new LinearLayout[999];
+        private LinearLayout[] recipientRows = new LinearLayout[999];
         public List<PostGroupList> _LocalPostGroupList = new List<PostGroupList>();
         List<GroupAlbumShareWithItems> _groupAlbumShareWithItemLst;
         public GroupAlbumShareWithAdapter groupAlbumShareWithAdapter;
@@ -151,7 +151,7 @@ namespace Solderel.Android
         {
             try
             {
-                Util.SetRecipientList(this, llAddNewView, ll1, layoutWidth, false);
+                Util.SetRecipientList(this, llAddNewView, recipientRows, layoutWidth, false);
             }
             catch (Exception ex)
             {
@@ -201,7 +201,7 @@ namespace Solderel.Android
                 if (hasFocus)
                 {
                     layoutWidth = llAddNewView.Width;
-                    Util.SetRecipientList(this, llAddNewView, ll1, layoutWidth,false);
+                    Util.SetRecipientList(this, llAddNewView, recipientRows, layoutWidth,false);
                 }
             }
             catch (Exception ex)
@@ -287,7 +287,7 @@ namespace Solderel.Android
                     Util._postGroupList = Util._postGroupList.GroupBy(x => x.contextId).Select(x => x.First()).ToList();
                 }
                 _LocalPostGroupList.AddRange(Util._postGroupList);
-                Util.SetRecipientList(this, llAddNewView, ll1,layoutWidth, false);
+                Util.SetRecipientList(this, llAddNewView, recipientRows,layoutWidth, false);
             }
             catch (Exception ex)
             {
