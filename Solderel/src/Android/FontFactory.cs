@@ -13,7 +13,7 @@ namespace Solderel.Android
 		/// Each field stays null until its getter first runs, then keeps that typeface for the rest
 		/// of the process.
 		/// </summary>
-		private static global::Android.Graphics.Typeface t1, t2, t3, t4;
+		private static global::Android.Graphics.Typeface gothamBook, gothamMedium, gothamBold, gothamLight;
 
 		public FontFactory ()
 		{
@@ -23,35 +23,35 @@ namespace Solderel.Android
 		{
 			// The null check is not locked, so two threads calling at once may each load the
 			// asset; the last one assigned is kept.
-			if (t1 == null) {				
+			if (gothamBook == null) {				
 				// Only the first caller's Context is used to read the asset.
-				t1 = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Book_0.ttf");				
+				gothamBook = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Book_0.ttf");				
 			}
-			return t1;
+			return gothamBook;
 		}
 
 		public static global::Android.Graphics.Typeface GetFontGothamMedium(Context c)
 		{
-			if (t2 == null) {				
-				t2 = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Medium_0.ttf");				
+			if (gothamMedium == null) {				
+				gothamMedium = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Medium_0.ttf");				
 			}
-			return t2;
+			return gothamMedium;
 		}
 
 		public static global::Android.Graphics.Typeface GetFontGothamBold(Context c)
 		{
-			if (t3 == null) {				
-				t3 = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Bold_0.ttf");				
+			if (gothamBold == null) {				
+				gothamBold = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Bold_0.ttf");				
 			}
-			return t3;
+			return gothamBold;
 		}
 
 		public static global::Android.Graphics.Typeface GetFontGothamLight(Context c)
 		{
-			if (t4 == null) {				
-				t4 = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Light_0.ttf");				
+			if (gothamLight == null) {				
+				gothamLight = global::Android.Graphics.Typeface.CreateFromAsset (c.Assets, "Gotham-Light_0.ttf");				
 			}
-			return t4;
+			return gothamLight;
 		}
 	}
 }
