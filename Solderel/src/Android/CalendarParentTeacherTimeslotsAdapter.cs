@@ -156,29 +156,29 @@ namespace Solderel.Android
 
 		View GenerateHeader(int position, View convertView)
 		{
-			var vi = convertView;
+			var row = convertView;
 			HeaderViewHolder holder = null;
 
 			try
 			{
 				var item = items[position];
-				if (vi == null)
+				if (row == null)
 				{
-					vi = _calendarPTCTimeSlotsActivity.LayoutInflater.Inflate(Resource.Layout.Row_List_HeaderDate, null);
+					row = _calendarPTCTimeSlotsActivity.LayoutInflater.Inflate(Resource.Layout.Row_List_HeaderDate, null);
 					holder = new HeaderViewHolder();
-					holder.txtDate = vi.FindViewById<TextView>(Resource.Id.row_headerdate_txtDate);
-					holder.llSlotCount = vi.FindViewById<LinearLayout>(Resource.Id.row_headerdate_llslotcount);
-					holder.txtSlotCount = vi.FindViewById<TextView>(Resource.Id.row_headerdate_txtslotcount);
-					holder.txtNoSlot = vi.FindViewById<TextView>(Resource.Id.row_headerdate_txtnoslot);
-					holder.imgDalete = vi.FindViewById<ImageView>(Resource.Id.row_DateHeader_deleteAll);
+					holder.txtDate = row.FindViewById<TextView>(Resource.Id.row_headerdate_txtDate);
+					holder.llSlotCount = row.FindViewById<LinearLayout>(Resource.Id.row_headerdate_llslotcount);
+					holder.txtSlotCount = row.FindViewById<TextView>(Resource.Id.row_headerdate_txtslotcount);
+					holder.txtNoSlot = row.FindViewById<TextView>(Resource.Id.row_headerdate_txtnoslot);
+					holder.imgDalete = row.FindViewById<ImageView>(Resource.Id.row_DateHeader_deleteAll);
 					// The click handler is attached once, when the view is inflated, so recycling
 					// never stacks handlers. The row index travels in the Tag, set below on every
 					// bind.
 					holder.llSlotCount.Click += Holder_llSlotCount_Click;
-					vi.Tag = holder;
+					row.Tag = holder;
 				}
 				else
-					holder = (HeaderViewHolder)vi.Tag;
+					holder = (HeaderViewHolder)row.Tag;
 				holder.llSlotCount.Tag = position;
 
 				// Dates are compared by their short date text, so the time of day never affects
@@ -221,7 +221,7 @@ namespace Solderel.Android
 				Comman.MintException("CalendarParentTeacherTimeSlotsAdapter", "GenerateHeader", ex);
 			}
 
-			return vi;
+			return row;
 		}
 
 		/// <summary>
@@ -259,11 +259,11 @@ namespace Solderel.Android
 					{
 						// Counts tasks on this date whose inner task list is not null, which is
 						// taken as the number of parents signed up.
-						var arr = Util.calendarEntryFeed.tasks.Where(x => Comman.DateConverter(x.startTime).ToString("d") == timeSlotItem.TimeSlotDate.ToString("d"))
+						var signedUpCount = Util.calendarEntryFeed.tasks.Where(x => Comman.DateConverter(x.startTime).ToString("d") == timeSlotItem.TimeSlotDate.ToString("d"))
 							.ToList().Where(x => x.tasks != null).Count();
-						if (arr != 0)
+						if (signedUpCount != 0)
 						{
-							_calendarPTCTimeSlotsActivity.DialogTitle = string.Format("{0} parents already signed up. Are you sure you want to delete?", arr);
+							_calendarPTCTimeSlotsActivity.DialogTitle = string.Format("{0} parents already signed up. Are you sure you want to delete?", signedUpCount);
 							_calendarPTCTimeSlotsActivity.IsAllSlot = true;
 							_calendarPTCTimeSlotsActivity.ShowTimeSlotDeleteOptionDialog(true);
 						}
@@ -328,23 +328,23 @@ namespace Solderel.Android
 
 		View GenerateFooter(int position, View convertView)
 		{
-			var vi = convertView;
+			var row = convertView;
 			FooterViewHolder holder = null;
 
 			try
 			{
 
 				var item = items[position];
-				if (vi == null)
+				if (row == null)
 				{
-					vi = _calendarPTCTimeSlotsActivity.LayoutInflater.Inflate(Resource.Layout.Row_List_FooterAddNew, null);
+					row = _calendarPTCTimeSlotsActivity.LayoutInflater.Inflate(Resource.Layout.Row_List_FooterAddNew, null);
 					holder = new FooterViewHolder();
-					holder.txtAddAnother = vi.FindViewById<TextView>(Resource.Id.row_newtimeslot_footer_txtAdd);
+					holder.txtAddAnother = row.FindViewById<TextView>(Resource.Id.row_newtimeslot_footer_txtAdd);
 					holder.txtAddAnother.Click += AddAnotherHandleClick;
-					vi.Tag = holder;
+					row.Tag = holder;
 				}
 				else
-					holder = (FooterViewHolder)vi.Tag;
+					holder = (FooterViewHolder)row.Tag;
 
 				holder.txtAddAnother.Tag = position;
 
@@ -353,7 +353,7 @@ namespace Solderel.Android
 			{
 				Comman.MintException("CalendarParentTeacherTimeSlotsAdapter", "GenerateFooter", ex);
 			}
-			return vi;
+			return row;
 		}
 
 		/// <summary>
@@ -376,28 +376,28 @@ namespace Solderel.Android
 
 		View GenerateView(int position, View convertView)
 		{
-			var vi = convertView;
+			var row = convertView;
 			CommanViewHolder holder = null;
 
 			try
 			{
 				var item = items[position];
-				if (vi == null)
+				if (row == null)
 				{
-					vi = _calendarPTCTimeSlotsActivity.LayoutInflater.Inflate(Resource.Layout.Row_List_ParentTimeslot, null);
+					row = _calendarPTCTimeSlotsActivity.LayoutInflater.Inflate(Resource.Layout.Row_List_ParentTimeslot, null);
 					holder = new CommanViewHolder();
-					holder.txtDateTitle = vi.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtTitle);
-					holder.imgDalete = vi.FindViewById<ImageView>(Resource.Id.row_ParentTimeslot_imgdelte);
-					holder.txtLunch = vi.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtLunch);
-					holder.btnUndo = vi.FindViewById<Button>(Resource.Id.row_ParentTimeslot_btnUndo);
-					holder.lnrMainView = vi.FindViewById<LinearLayout>(Resource.Id.row_ParentTimeslot_LinearMainView);
-					holder.txtdeleteInfo = vi.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtAssign);
+					holder.txtDateTitle = row.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtTitle);
+					holder.imgDalete = row.FindViewById<ImageView>(Resource.Id.row_ParentTimeslot_imgdelte);
+					holder.txtLunch = row.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtLunch);
+					holder.btnUndo = row.FindViewById<Button>(Resource.Id.row_ParentTimeslot_btnUndo);
+					holder.lnrMainView = row.FindViewById<LinearLayout>(Resource.Id.row_ParentTimeslot_LinearMainView);
+					holder.txtdeleteInfo = row.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtAssign);
 					holder.imgDalete.Click += imgDaleteHandleClick;
 					holder.btnUndo.Click += UndoHandleClick;
-					vi.Tag = holder;
+					row.Tag = holder;
 				}
 				else
-					holder = (CommanViewHolder)vi.Tag;
+					holder = (CommanViewHolder)row.Tag;
 
 				holder.btnUndo.Tag = position;
 				holder.imgDalete.Tag = position;
@@ -457,7 +457,7 @@ namespace Solderel.Android
 				Comman.MintException("CalendarParentTeacherTimeSlotsAdapter", "GenerateView", ex);
 			}
 
-			return vi;
+			return row;
 		}
 
 		void UndoHandleClick(object sender, EventArgs e)
