@@ -196,7 +196,7 @@ namespace Solderel.Android
                             {
                                 adapter._lstParent.Add(new Addparentsitem());
                             }
-                            adapter._lstParent[lstposition - 1].ChildName = _nameList[i].ToString();
+                            adapter._lstParent[lstposition - 1].ChildName = _nameList[i];
                         }
                         adapter.NotifyDataSetChanged();
                     }
