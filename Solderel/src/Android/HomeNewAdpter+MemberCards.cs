@@ -171,22 +171,22 @@ namespace Solderel.Android
                             // If the child is not found, the add-child screen opens with no id.
                             if (Comman.Profile.Children.Find(x => x.ChildId == ChildId) != null)
                             {
-                                Intent intent1 = new Intent(activity, typeof(UpdateChildActivity));
-                                intent1.PutExtra("ChildId", ChildId);
-                                activity.StartActivity(intent1);
+                                Intent intent = new Intent(activity, typeof(UpdateChildActivity));
+                                intent.PutExtra("ChildId", ChildId);
+                                activity.StartActivity(intent);
 
                             }
                             else
                             {
-                                Intent intent1 = new Intent(activity, typeof(AddChildActivity));
-                                activity.StartActivity(intent1);
+                                Intent intent = new Intent(activity, typeof(AddChildActivity));
+                                activity.StartActivity(intent);
                             }
                             Util.EnterAnim(activity);
                         }
                         else
                         {
-                            Intent intent1 = new Intent(activity, typeof(EditProfileActivity));
-                            activity.StartActivity(intent1);
+                            Intent intent = new Intent(activity, typeof(EditProfileActivity));
+                            activity.StartActivity(intent);
                             Util.EnterAnim(activity);
                         }
                     }
@@ -278,14 +278,14 @@ namespace Solderel.Android
                                     // The row index comes from the Tag that was set on
                                     // txtllAddProfilePhoto at bind time, not from the position at
                                     // the moment the upload finishes.
-                                    if (PostsProfilePictureUpdatePostLst[(int)((TextView)holderProfilePictureUpdatePost.txtllAddProfilePhoto).Tag].IsChildProfile)
+                                    if (PostsProfilePictureUpdatePostLst[(int)holderProfilePictureUpdatePost.txtllAddProfilePhoto.Tag].IsChildProfile)
                                     {
                                         var childLookupResponse = new JObject
                                         {
                                             { "photoId", fileId }
                                         };
                                         await APIClient.Instance.UpdateChildrenAsync(
-                                            PostsProfilePictureUpdatePostLst[(int)((TextView)holderProfilePictureUpdatePost.txtllAddProfilePhoto).Tag].ProfileId,
+                                            PostsProfilePictureUpdatePostLst[(int)holderProfilePictureUpdatePost.txtllAddProfilePhoto.Tag].ProfileId,
                                             childLookupResponse, isDemo);
                                         Util.CustomToastShort(activity, "Successfully updated profile picture");
 
@@ -442,7 +442,7 @@ namespace Solderel.Android
                     try
                     {
                         var parentHolder =
-                        (RenderFlagInappropriatePostHolder)(((TextView)sender).Tag as RenderFlagInappropriatePostHolder);
+                        ((TextView)sender).Tag as RenderFlagInappropriatePostHolder;
                         if (parentHolder != null)
                         {
                             Posts localPost = GetPost(parentHolder.Position);
@@ -782,13 +782,11 @@ namespace Solderel.Android
                             var alertDialog1 = alertDialogBuilder1.Create();
                             alertDialog1.Show();
                             Util.DialogAnim(activity);
-                            // The variable names are swapped relative to the button types. All
-                            // three buttons get the same color, so the swap has no visible effect.
-                            Button buttonNegative1 = (alertDialog1).GetButton((int)DialogButtonType.Positive);
-                            Button buttonPositive1 = (alertDialog1).GetButton((int)DialogButtonType.Negative);
+                            Button buttonPositive1 = (alertDialog1).GetButton((int)DialogButtonType.Positive);
+                            Button buttonNegative1 = (alertDialog1).GetButton((int)DialogButtonType.Negative);
                             Button buttonNeutral1 = (alertDialog1).GetButton((int)DialogButtonType.Neutral);
-                            buttonNegative1.SetTextColor(activity.Resources.GetColor(Resource.Color.blue_default));
                             buttonPositive1.SetTextColor(activity.Resources.GetColor(Resource.Color.blue_default));
+                            buttonNegative1.SetTextColor(activity.Resources.GetColor(Resource.Color.blue_default));
                             buttonNeutral1.SetTextColor(activity.Resources.GetColor(Resource.Color.blue_default));
                         });
 
