@@ -258,7 +258,6 @@ namespace Solderel.Android
                             // count check drops positions that are already stale.
                             if (items.Count > position)
                             {
-                                var p = items[position].Item;
                                 items.RemoveAt(position);
                                 NotifyDataSetChanged();
                             }
@@ -359,12 +358,12 @@ namespace Solderel.Android
                         var position = items.FindIndex(x => x.Item != null && x.Item.PostsId == PostId);
                         if (position == -1)
                         { return; }
-                        int incriment = 1;
+                        int increment = 1;
                         if (IsDeleteComment)
-                            incriment = -1;
+                            increment = -1;
 
                         var p = items[position].Item;
-                        p.Commentcount = p.Commentcount + incriment;
+                        p.Commentcount = p.Commentcount + increment;
                         items[position].Item = p;
 
                         var postFeeds = SQLClient.Instance.GetNewPostsById(PostId);
@@ -908,16 +907,16 @@ namespace Solderel.Android
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             View convertViewNew;
-            var addedView = GetItemViewType(position);
-            if (addedView == 0)
+            var viewType = GetItemViewType(position);
+            if (viewType == 0)
             {
                 convertViewNew = GenerateUpdatesHeaderView("");
             }
-            else if (addedView == 31)
+            else if (viewType == 31)
             {
                 convertViewNew = AdsPostView(convertView, items[position - 1].sponsorAdsCollections, position - 1);
             }
-            else convertViewNew = GeneratePostViewForGetView(convertView, items[position - 1].Item, position - 1, addedView);
+            else convertViewNew = GeneratePostViewForGetView(convertView, items[position - 1].Item, position - 1, viewType);
             return convertViewNew;
         }
 
