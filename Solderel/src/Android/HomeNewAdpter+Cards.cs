@@ -424,9 +424,9 @@ namespace Solderel.Android
                 SetText(holder.txtEventType, documents.Count > 0 ? string.Join(", ", documents.Select(x => x.Name)) : null);
 
                 Show(holder.rlAudioVoiceView, post.Audios != null && post.Audios.Count > 0);
-                var behaviors = post.BehaviorSummaryList != null && post.BehaviorSummaryList.Count > 0;
-                Show(holder.llclassgoal, behaviors);
-                Show(holder.txtdismiss, behaviors);
+                var hasBehaviors = post.BehaviorSummaryList != null && post.BehaviorSummaryList.Count > 0;
+                Show(holder.llclassgoal, hasBehaviors);
+                Show(holder.txtdismiss, hasBehaviors);
 
                 var comment = post.CommentInfo?.DefaultComment;
                 Show(holder.llRandomeView, comment != null);
