@@ -33,14 +33,14 @@ namespace Solderel.Android
 
                     TextView uploadFromGooglePhotos = bsView.FindViewById<TextView>(Resource.Id.tvGooglePhotos);
 
-                    TextView rmoveTextView = bsView.FindViewById<TextView>(Resource.Id.tvRemovePhoto);
-                    View seperatorRemove = bsView.FindViewById<View>(Resource.Id.separatorRemove);
+                    TextView removeTextView = bsView.FindViewById<TextView>(Resource.Id.tvRemovePhoto);
+                    View separatorRemove = bsView.FindViewById<View>(Resource.Id.separatorRemove);
                     var tvCancelMenu = bsView.FindViewById<Button>(Resource.Id.textViewCancel);
 
                     // Remove starts hidden and is shown only when the chosen target already has an
                     // image, so an empty mascot or album never offers removal.
-                    rmoveTextView.Visibility = ViewStates.Gone;
-                    seperatorRemove.Visibility = ViewStates.Gone;
+                    removeTextView.Visibility = ViewStates.Gone;
+                    separatorRemove.Visibility = ViewStates.Gone;
 
 
                     // FromWhich must be set before this runs; "AddGroupPhoto", in any letter case,
@@ -49,23 +49,23 @@ namespace Solderel.Android
                     if (FromWhich.Equals("AddGroupPhoto", StringComparison.OrdinalIgnoreCase))
                     {
                         titleTextView.Text = "Mascot Options";
-                        rmoveTextView.Text = "Remove Mascot";
+                        removeTextView.Text = "Remove Mascot";
 
                         if (!_isEmptyMascot)
                         {
-                            rmoveTextView.Visibility = ViewStates.Visible;
-                            seperatorRemove.Visibility = ViewStates.Visible;
+                            removeTextView.Visibility = ViewStates.Visible;
+                            separatorRemove.Visibility = ViewStates.Visible;
                         }
                     }
                     else
                     {
                         titleTextView.Text = "Cover Photo Options";
-                        rmoveTextView.Text = "Remove Cover Photo";
+                        removeTextView.Text = "Remove Cover Photo";
 
                         if (!_isEmptyAlbum)
                         {
-                            rmoveTextView.Visibility = ViewStates.Visible;
-                            seperatorRemove.Visibility = ViewStates.Visible;
+                            removeTextView.Visibility = ViewStates.Visible;
+                            separatorRemove.Visibility = ViewStates.Visible;
                         }
                     }
 
@@ -88,7 +88,7 @@ namespace Solderel.Android
                     photoLibraryTextView.Click += PhotoLibraryTextView_Click;
                     CameraTextView.Click += cameraTextView_Click;
                     uploadFromGooglePhotos.Click += UploadFromGooglePhotos_Click;
-                    rmoveTextView.Click += RemovePhotoTextView_Click;
+                    removeTextView.Click += RemovePhotoTextView_Click;
 
                     dialogAction.SetCancelable(true);
 
