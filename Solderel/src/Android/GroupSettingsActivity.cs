@@ -38,7 +38,7 @@ namespace Solderel.Android
             }
             catch (Exception ex)
             {
-                Comman.MintException("" + this.Class.SimpleName, "ImportCalendarHandleClick", ex);
+                Comman.MintException(this.Class.SimpleName, "ImportCalendarHandleClick", ex);
             }
         }
 
@@ -507,7 +507,7 @@ namespace Solderel.Android
             {
                 // The log entry carries the Java simple class name and the method name, so reports
                 // from this method can be told apart from those of the click handlers.
-                Comman.MintException("" + this.Class.SimpleName, "SetSettingsTab", e);
+                Comman.MintException(this.Class.SimpleName, "SetSettingsTab", e);
             }
         }
     }
