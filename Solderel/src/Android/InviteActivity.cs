@@ -111,7 +111,7 @@ namespace Solderel.Android
             }
         }
 
-        private void ClickableSpanExpands_Click(View obj)
+        private void ClickableSpanExpands_Click(View view)
         {
             try
             {
@@ -142,10 +142,10 @@ namespace Solderel.Android
         {
             try
             {
-                System.Timers.Timer t = new System.Timers.Timer();
-                t.Interval = 50;
-                t.Elapsed += T_Elapsed;
-                t.Start();
+                System.Timers.Timer timer = new System.Timers.Timer();
+                timer.Interval = 50;
+                timer.Elapsed += T_Elapsed;
+                timer.Start();
             }
             catch (System.Exception ex)
             {
@@ -170,9 +170,9 @@ namespace Solderel.Android
                         // Stopping and closing the timer here makes each SetData call rebuild the
                         // list about once; the timer is found through sender because SetData keeps
                         // no reference to it.
-                        System.Timers.Timer t = (System.Timers.Timer)sender;
-                        t.Stop();
-                        t.Close();
+                        System.Timers.Timer timer = (System.Timers.Timer)sender;
+                        timer.Stop();
+                        timer.Close();
                         List<Groups> groupsLst = SQLClient.Instance.GetAllGroupsWithHeader(false);
                         // Rows with a blank GroupId are collection headers, so they must survive
                         // this filter even though they are not invitable groups themselves.
@@ -271,17 +271,17 @@ namespace Solderel.Android
         {
             try
             {
-                var obj = inviteItemList[position];
-                if (obj.isSection == false)
+                var item = inviteItemList[position];
+                if (item.isSection == false)
                 {
                     // Rows are told apart by their GroupTitle text, so these strings must stay
                     // identical to the ones used when the list is built.
-                    if (obj.GroupTitle == "Add Spouse")
+                    if (item.GroupTitle == "Add Spouse")
                     {
                         Intent intent = new Intent(this, typeof(SpouseEmailActivity));
                         StartActivityForResult(intent, (int)Constants.RequestCodes.SpouseEmailActivity);
                     }
-                    else if (obj.GroupTitle == "Add to Personal Connections")
+                    else if (item.GroupTitle == "Add to Personal Connections")
                     {
                         // These static lists are shared with InviteGroupActivity, so they are
                         // emptied before starting a new invite flow.
@@ -291,7 +291,7 @@ namespace Solderel.Android
                         intent.PutExtra("type", "InviteActivity");
                         StartActivityForResult(intent, (int)Constants.RequestCodes.PersonalConnection);
                     }
-                    else if (obj.GroupTitle.Equals("Add to try Solderel", System.StringComparison.OrdinalIgnoreCase))
+                    else if (item.GroupTitle.Equals("Add to try Solderel", System.StringComparison.OrdinalIgnoreCase))
                     {
                         if (Mixpanel != null)
                         {
@@ -307,7 +307,7 @@ namespace Solderel.Android
                         // FromManage wins over FromActivity when deciding which caller type is
                         // passed on.
                         string type = (Intent.GetBooleanExtra("FromManage", false)) ? "FromManage" : Intent.GetStringExtra("FromActivity");
-                        Util.InviteGroupRoleTypeActivity(this, obj.GroupInvitableRoles, obj.GroupId, obj.GroupTitle, obj.Type, type);
+                        Util.InviteGroupRoleTypeActivity(this, item.GroupInvitableRoles, item.GroupId, item.GroupTitle, item.Type, type);
                     }
                     Util.EnterAnim(this);
                 }
