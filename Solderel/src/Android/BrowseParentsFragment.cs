@@ -36,11 +36,11 @@ namespace Solderel.Android
         /// </summary>
         public static AndroidX.Fragment.App.Fragment newInstance(int position)
         {
-            BrowseParentsFragment f = new BrowseParentsFragment();
-            Bundle b = new Bundle();
-            b.PutInt(Util.ARG_POSITION, position);
-            f.Arguments = b;
-            return f;
+            BrowseParentsFragment fragment = new BrowseParentsFragment();
+            Bundle args = new Bundle();
+            args.PutInt(Util.ARG_POSITION, position);
+            fragment.Arguments = args;
+            return fragment;
         }
         private EndlessScrollListener scroller;
 
@@ -169,8 +169,8 @@ namespace Solderel.Android
                                 // The display name lists every role except "Everyone". For
                                 // example, group "Class 5A" with a parent role named "Parents"
                                 // gives "Class 5A - Parents".
-                                string studentName = string.Join(", ", RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
-                                name = string.Format("{0} - {1}", item.DisplayName, studentName);
+                                string roleNames = string.Join(", ", RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
+                                name = string.Format("{0} - {1}", item.DisplayName, roleNames);
                             }
                             _singleORGroupAdapters.MatchItems[e.Position]._groupsItem.IsSelected = true;
                             _singleORGroupAdapters.MatchItems[e.Position].isSelected = true;
@@ -218,8 +218,8 @@ namespace Solderel.Android
 
                                     // Rebuilds the name from the roles that are left, so the label
                                     // matches the current role list.
-                                    string studentName = string.Join(", ", existPostGroupItem.RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
-                                    string name = string.Format("{0} - {1}", item.DisplayName, studentName);
+                                    string roleNames = string.Join(", ", existPostGroupItem.RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
+                                    string name = string.Format("{0} - {1}", item.DisplayName, roleNames);
                                     existPostGroupItem.name = name;
                                 }
                             }
