@@ -191,7 +191,7 @@ namespace Solderel.Android
             }
         }
 
-        void ScrollListener_LoadMore(object arg1, EventArgs arg2)
+        void ScrollListener_LoadMore(object sender, EventArgs e)
         {
             communityAdapter.LoadMoreEvents(false);
         }
