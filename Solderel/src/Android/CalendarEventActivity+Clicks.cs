@@ -679,7 +679,7 @@ namespace Solderel.Android
             try
             {
                 isEditModeTimeSlot = true;
-                itemTaskID = Convert.ToString(ItemsId);
+                itemTaskID = ItemsId;
                 ActualTask ActualTask = calendarEntryFeed.tasks.Where(x => x.id == itemTaskID).FirstOrDefault();
 
                 AlertdialogTimeSlotconfirm.Dismiss();
