@@ -263,14 +263,14 @@ namespace Solderel.Android
             try
             {
                 // An empty search box clears the filter instead of filtering on an empty string.
-                var str = searchtext.Text;
-                if (string.IsNullOrEmpty(str))
+                var query = searchtext.Text;
+                if (string.IsNullOrEmpty(query))
                 {
                     adapter.ResetSearch();
                 }
                 else
                 {
-                    adapter.Filter.InvokeFilter(str);
+                    adapter.Filter.InvokeFilter(query);
 
                 }
             }
@@ -422,16 +422,16 @@ namespace Solderel.Android
             {
                 // e.Position indexes MatchItems, so it must line up with the adapter rows. The
                 // footer view comes after all rows and is hidden once data loads.
-                var msg = adapter.MatchItems[e.Position];
-                if (msg.IsSelected)
+                var tappedStudent = adapter.MatchItems[e.Position];
+                if (tappedStudent.IsSelected)
                 {
                     // Every row sharing this ClassStudentId is flipped, not just the tapped one,
                     // so repeated entries of one student stay in step.
-                    adapter.MatchItems.Where(x => x.ClassStudentId == msg.ClassStudentId).ToList().ForEach(x => x.IsSelected = false);
+                    adapter.MatchItems.Where(x => x.ClassStudentId == tappedStudent.ClassStudentId).ToList().ForEach(x => x.IsSelected = false);
                 }
                 else
                 {
-                    adapter.MatchItems.Where(x => x.ClassStudentId == msg.ClassStudentId).ToList().ForEach(x => x.IsSelected = true);
+                    adapter.MatchItems.Where(x => x.ClassStudentId == tappedStudent.ClassStudentId).ToList().ForEach(x => x.IsSelected = true);
                 }
                 // From an assignment, a tap opens the student's work instead of changing the
                 // shared post list. The IsSelected flip above still happens, but nothing here
@@ -446,8 +446,8 @@ namespace Solderel.Android
                             // OnCreate. Rows here were built from the same list, so their
                             // ClassStudentId values match StudentRespons.id.
                             List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
-                            var Student = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId);
-                            var response = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId)?.response;
+                            var Student = StudentResponcelst.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId);
+                            var response = StudentResponcelst.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId)?.response;
                             if (response != null)
                             {
                                 List<PostMainImages> images = new List<PostMainImages>();
@@ -491,14 +491,14 @@ namespace Solderel.Android
                         Intent intent = new Intent(this, typeof(PostYourWorkActivity));
                         intent.PutExtra("assignedBy", assignedBy);
                         intent.PutExtra("assignmentId", assignmentId);
-                        intent.PutExtra("studentId", msg.ClassStudentId);
+                        intent.PutExtra("studentId", tappedStudent.ClassStudentId);
                         intent.PutExtra("IsFromAssignment", IsFromAssignment);
                         intent.PutExtra("studentInstructions", Intent.GetStringExtra("studentInstructions") ?? string.Empty);
                         intent.PutExtra("IsFromNotification", IsFromNotification);
                         if (!string.IsNullOrEmpty(StudentResponcestr))
                         {
                             List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
-                            var response = StudentResponcelst.FirstOrDefault(x => x.id == msg.ClassStudentId)?.response;
+                            var response = StudentResponcelst.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId)?.response;
                             if (response != null)
                             {
                                 // Util.zwibblerTest and Util.zwibblerSnapshots are shared state
@@ -521,20 +521,20 @@ namespace Solderel.Android
                     // entry. Only that one entry is removed on a second tap.
                     for (int i = 0; i < Util._postGroupList.Count; i++)
                     {
-                        if (Util._postGroupList[i].contextId == msg.ClassStudentId)
+                        if (Util._postGroupList[i].contextId == tappedStudent.ClassStudentId)
                         {
                             isExist = true;
                             existingIndex = i;
                         }
                     }
-                    // && binds tighter than ||, so the msg checks apply only to the roster and RP
+                    // && binds tighter than ||, so the tappedStudent checks apply only to the roster and RP
                     // cases. Entries added on this path also carry PhotoId and
                     // classStudentParents; the other path stores neither.
-                    if (FromActivity.Equals("StudentRosterActivity") && msg != null || RPActivity && msg != null || IsAddStudentActivity || IsfromActivity)
+                    if (FromActivity.Equals("StudentRosterActivity") && tappedStudent != null || RPActivity && tappedStudent != null || IsAddStudentActivity || IsfromActivity)
                     {
                         if (!isExist)
                         {
-                            Util._postGroupList.Add(new PostGroupList { mainGroupId = GroupId, contextId = msg.ClassStudentId, contextType = "Student", name = msg.DisplayName,fName=msg.Fname,lName=msg.LName,PhotoId=msg.PhotoId,classStudentParents = msg.classStudentParents });
+                            Util._postGroupList.Add(new PostGroupList { mainGroupId = GroupId, contextId = tappedStudent.ClassStudentId, contextType = "Student", name = tappedStudent.DisplayName,fName=tappedStudent.Fname,lName=tappedStudent.LName,PhotoId=tappedStudent.PhotoId,classStudentParents = tappedStudent.classStudentParents });
                         }
                         else
                         {
@@ -546,7 +546,7 @@ namespace Solderel.Android
                         if (!isExist)
                         {
 
-                            Util._postGroupList.Add(new PostGroupList { mainGroupId = GroupId, contextId = msg.ClassStudentId, contextType = "Student", name = msg.DisplayName,fName=msg.Fname,lName=msg.LName});
+                            Util._postGroupList.Add(new PostGroupList { mainGroupId = GroupId, contextId = tappedStudent.ClassStudentId, contextType = "Student", name = tappedStudent.DisplayName,fName=tappedStudent.Fname,lName=tappedStudent.LName});
                         }
                         else
                         {
