@@ -448,7 +448,7 @@ namespace Solderel.Android
                 objSSDots = new SpannableString(Resources.GetString(Resource.String.subpar_calendar_setup));
 
                 URLSpanNoUnderline clickableSpanlink = new URLSpanNoUnderline();
-                clickableSpanlink.Click += delegate (View obj)
+                clickableSpanlink.Click += delegate (View view)
                 {
                     _txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Gone;
                     _llCalendarExpands.Visibility = ViewStates.Visible;
@@ -488,7 +488,7 @@ namespace Solderel.Android
                 objSSDots = new SpannableString(Resources.GetString(Resource.String.subpar_calendar_setup_collapse));
 
                 URLSpanNoUnderline clickableSpanlink2 = new URLSpanNoUnderline();
-                clickableSpanlink2.Click += delegate (View obj)
+                clickableSpanlink2.Click += delegate (View view)
                 {
                     _txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Visible;
                     _llCalendarExpands.Visibility = ViewStates.Gone;
