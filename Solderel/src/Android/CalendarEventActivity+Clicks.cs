@@ -287,7 +287,7 @@ namespace Solderel.Android
         /// Response to an event details request. A null collection is ignored, so the screen keeps
         /// showing the previous data.
         /// </summary>
-        private void APIClient_Instance_CalendarEventDetails(CalendarEntryFeedCollection obj)
+        private void APIClient_Instance_CalendarEventDetails(CalendarEntryFeedCollection eventDetails)
         {
             try
             {
@@ -297,11 +297,11 @@ namespace Solderel.Android
                     {
                         try
                         {
-                            if (obj != null)
+                            if (eventDetails != null)
                             {
                                 // Updates both the local feed and the shared Util copy. Other
                                 // handlers read either one, so they have to stay the same.
-                                calendarEntryFeed = obj;
+                                calendarEntryFeed = eventDetails;
                                 Util.calendarEntryFeed = calendarEntryFeed;
                                 // Cleared before binding, presumably so the bind code sets up the
                                 // event views again for the new data.
