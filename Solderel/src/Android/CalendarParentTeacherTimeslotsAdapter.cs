@@ -58,7 +58,7 @@ namespace Solderel.Android
 			public LinearLayout llSlotCount { get; set; }
 			public TextView txtSlotCount { get; set; }
 			public TextView txtNoSlot { get; set; }
-			public ImageView imgDalete { get; set; }
+			public ImageView imgDelete { get; set; }
 		}
 
 		private class FooterViewHolder : Java.Lang.Object
@@ -69,7 +69,7 @@ namespace Solderel.Android
 		private class CommanViewHolder : Java.Lang.Object
 		{
 			public TextView txtDateTitle { get; set; }
-			public ImageView imgDalete { get; set; }
+			public ImageView imgDelete { get; set; }
 			public TextView txtLunch { get; set; }
 			public Button btnUndo { get; set; }
 			public LinearLayout lnrMainView { get; set; }
@@ -170,7 +170,7 @@ namespace Solderel.Android
 					holder.llSlotCount = row.FindViewById<LinearLayout>(Resource.Id.row_headerdate_llslotcount);
 					holder.txtSlotCount = row.FindViewById<TextView>(Resource.Id.row_headerdate_txtslotcount);
 					holder.txtNoSlot = row.FindViewById<TextView>(Resource.Id.row_headerdate_txtnoslot);
-					holder.imgDalete = row.FindViewById<ImageView>(Resource.Id.row_DateHeader_deleteAll);
+					holder.imgDelete = row.FindViewById<ImageView>(Resource.Id.row_DateHeader_deleteAll);
 					// The click handler is attached once, when the view is inflated, so recycling
 					// never stacks handlers. The row index travels in the Tag, set below on every
 					// bind.
@@ -200,14 +200,14 @@ namespace Solderel.Android
 				// the "Undo All" state of another date.
 				holder.txtSlotCount.SetTextColor(Color.ParseColor("#979797"));
 				holder.txtNoSlot.Visibility = ViewStates.Gone;
-				holder.imgDalete.Visibility = ViewStates.Visible;
+				holder.imgDelete.Visibility = ViewStates.Visible;
 				// Zero means every slot of the date is deleted, so the count label turns into the
 				// "Undo All" action.
 				if (slotcount == 0)
 				{
 					holder.txtSlotCount.SetTextColor(Color.ParseColor("#019BD0"));
 					holder.txtNoSlot.Visibility = ViewStates.Visible;
-					holder.imgDalete.Visibility = ViewStates.Gone;
+					holder.imgDelete.Visibility = ViewStates.Gone;
 					holder.txtSlotCount.Text = "Undo All";
 				}
 				else if (slotcount > 1)
@@ -387,12 +387,12 @@ namespace Solderel.Android
 					row = _calendarPTCTimeSlotsActivity.LayoutInflater.Inflate(Resource.Layout.Row_List_ParentTimeslot, null);
 					holder = new CommanViewHolder();
 					holder.txtDateTitle = row.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtTitle);
-					holder.imgDalete = row.FindViewById<ImageView>(Resource.Id.row_ParentTimeslot_imgdelte);
+					holder.imgDelete = row.FindViewById<ImageView>(Resource.Id.row_ParentTimeslot_imgdelte);
 					holder.txtLunch = row.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtLunch);
 					holder.btnUndo = row.FindViewById<Button>(Resource.Id.row_ParentTimeslot_btnUndo);
 					holder.lnrMainView = row.FindViewById<LinearLayout>(Resource.Id.row_ParentTimeslot_LinearMainView);
 					holder.txtdeleteInfo = row.FindViewById<TextView>(Resource.Id.row_ParentTimeslot_txtAssign);
-					holder.imgDalete.Click += imgDaleteHandleClick;
+					holder.imgDelete.Click += imgDeleteHandleClick;
 					holder.btnUndo.Click += UndoHandleClick;
 					row.Tag = holder;
 				}
@@ -400,7 +400,7 @@ namespace Solderel.Android
 					holder = (CommanViewHolder)row.Tag;
 
 				holder.btnUndo.Tag = position;
-				holder.imgDalete.Tag = position;
+				holder.imgDelete.Tag = position;
 				// The order matters. The deleted state sets flags first, the break state then
 				// overrides the delete icon, and an assignee name finally overrides the break
 				// label text. A deleted break therefore shows neither the delete icon nor Undo's
@@ -410,7 +410,7 @@ namespace Solderel.Android
 				//slot
 				if (item.isDeleted)
 				{
-					holder.imgDalete.Visibility = ViewStates.Gone;
+					holder.imgDelete.Visibility = ViewStates.Gone;
 					holder.btnUndo.Visibility = ViewStates.Visible;
 					holder.txtDateTitle.PaintFlags = PaintFlags.StrikeThruText;
 					holder.txtLunch.PaintFlags = PaintFlags.StrikeThruText;
@@ -419,7 +419,7 @@ namespace Solderel.Android
 				else
 				{
 					holder.txtdeleteInfo.Visibility = ViewStates.Gone;
-					holder.imgDalete.Visibility = ViewStates.Visible;
+					holder.imgDelete.Visibility = ViewStates.Visible;
 					holder.btnUndo.Visibility = ViewStates.Gone;
 					// Assigning AntiAlias replaces StrikeThruText, clearing the strike from a
 					// recycled row.
@@ -431,13 +431,13 @@ namespace Solderel.Android
 				holder.txtLunch.Text = "Lunch/Class Break";
 				if (item.isBreak)
 				{
-					holder.imgDalete.Visibility = ViewStates.Gone;
+					holder.imgDelete.Visibility = ViewStates.Gone;
 					holder.txtLunch.Visibility = ViewStates.Visible;
 				}
 				else
 				{
 					holder.txtLunch.Visibility = ViewStates.Gone;
-					holder.imgDalete.Visibility = ViewStates.Visible;
+					holder.imgDelete.Visibility = ViewStates.Visible;
 				}
 			
 				if (!string.IsNullOrEmpty(item.TimeSlotAssigneName))
@@ -498,7 +498,7 @@ namespace Solderel.Android
 		/// Deletes one slot. When editing, a slot that a parent has signed up for only raises the
 		/// dialog, and SelectedPosion records which row the dialog is about.
 		/// </summary>
-		void imgDaleteHandleClick(object sender, EventArgs e)
+		void imgDeleteHandleClick(object sender, EventArgs e)
 		{
 			try
 			{
