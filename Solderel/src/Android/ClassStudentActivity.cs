@@ -116,12 +116,12 @@ namespace Solderel.Android
                 if (!string.IsNullOrEmpty(StudentResponcestr))
                 {
                     txtHeading.Text = Resources.GetString(Resource.String.Responses);
-                    List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
+                    List<StudentRespons> studentResponses = StudentResponcestr.Deserialize<List<StudentRespons>>();
                     List<ClassStudent> students = new List<ClassStudent>();
-                    for (int i = 0; i < StudentResponcelst.Count; i++)
+                    for (int i = 0; i < studentResponses.Count; i++)
                     {
                         bool IsSelected = false;
-                        var student = StudentResponcelst[i];
+                        var student = studentResponses[i];
                         if (Util._postGroupList != null && Util._postGroupList.Count > 0)
                         {
                             // A student counts as selected only when exactly one shared entry has
@@ -445,9 +445,9 @@ namespace Solderel.Android
                             // The response JSON is parsed again on each tap instead of kept from
                             // OnCreate. Rows here were built from the same list, so their
                             // ClassStudentId values match StudentRespons.id.
-                            List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
-                            var Student = StudentResponcelst.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId);
-                            var response = StudentResponcelst.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId)?.response;
+                            List<StudentRespons> studentResponses = StudentResponcestr.Deserialize<List<StudentRespons>>();
+                            var Student = studentResponses.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId);
+                            var response = studentResponses.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId)?.response;
                             if (response != null)
                             {
                                 List<PostMainImages> images = new List<PostMainImages>();
@@ -497,8 +497,8 @@ namespace Solderel.Android
                         intent.PutExtra("IsFromNotification", IsFromNotification);
                         if (!string.IsNullOrEmpty(StudentResponcestr))
                         {
-                            List<StudentRespons> StudentResponcelst = StudentResponcestr.Deserialize<List<StudentRespons>>();
-                            var response = StudentResponcelst.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId)?.response;
+                            List<StudentRespons> studentResponses = StudentResponcestr.Deserialize<List<StudentRespons>>();
+                            var response = studentResponses.FirstOrDefault(x => x.id == tappedStudent.ClassStudentId)?.response;
                             if (response != null)
                             {
                                 // Util.zwibblerTest and Util.zwibblerSnapshots are shared state
