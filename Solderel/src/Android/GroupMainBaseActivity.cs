@@ -427,7 +427,7 @@ namespace Solderel.Android
 				using (View view = LayoutInflater.Inflate(Resource.Layout.ChangeProfilePicLayout, null))
 				{
 					dialogChangeProfilePic.SetView(view);
-					Button btnCancle = view.FindViewById<Button>(Resource.Id.btnCancle);
+					Button btnCancel = view.FindViewById<Button>(Resource.Id.btnCancle);
 					TextView txtRemoveProfilePic = view.FindViewById<TextView>(Resource.Id.txtRemoveProfilePic);
 					TextView txtUploadNewPhoto = view.FindViewById<TextView>(Resource.Id.txtUploadNewPhoto);
 					View viewLineCompostArea1 = view.FindViewById<View>(Resource.Id.viewLineCompostArea1);
@@ -473,7 +473,7 @@ namespace Solderel.Android
 
 					};
 
-					btnCancle.Click += (sender, e) =>
+					btnCancel.Click += (sender, e) =>
 					{
 						try
 						{
