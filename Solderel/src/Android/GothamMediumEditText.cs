@@ -42,7 +42,7 @@ namespace Solderel.Android
             {
 
                 // A missing attribute gives 0, Book; a failed read is logged and also leaves 0.
-                font = a.GetInteger(0, 0);
+                font = a.GetInteger(Resource.Styleable.GothamMediumTextView_gothamFont, 0);
             }
             catch (Exception ex)
             {

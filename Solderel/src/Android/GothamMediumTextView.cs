@@ -44,7 +44,7 @@ namespace Solderel.Android
 
                 // Index 0 of the styleable holds the font choice; a missing attribute yields 0, so
                 // Book is the default.
-                font = a.GetInteger(0, 0);
+                font = a.GetInteger(Resource.Styleable.GothamMediumTextView_gothamFont, 0);
             }
             catch (Exception ex)
             {
