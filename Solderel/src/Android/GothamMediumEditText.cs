@@ -37,12 +37,12 @@ namespace Solderel.Android
             int font = 0;
             // Reads the same styleable as GothamMediumTextView, so both widgets share one font
             // attribute and its 0 to 3 values.
-            var a = context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.GothamMediumTextView, 0, 0);
+            var typedArray = context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.GothamMediumTextView, 0, 0);
             try
             {
 
                 // A missing attribute gives 0, Book; a failed read is logged and also leaves 0.
-                font = a.GetInteger(Resource.Styleable.GothamMediumTextView_gothamFont, 0);
+                font = typedArray.GetInteger(Resource.Styleable.GothamMediumTextView_gothamFont, 0);
             }
             catch (Exception ex)
             {
@@ -50,7 +50,7 @@ namespace Solderel.Android
             }
             finally
             {
-                a.Recycle();
+                typedArray.Recycle();
             }
             // Values outside 0 to 3 leave _font null, which keeps the default typeface.
             Typeface _font = null;

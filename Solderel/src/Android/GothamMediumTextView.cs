@@ -38,13 +38,13 @@ namespace Solderel.Android
             int font = 0;
             // The TypedArray must be recycled, which the finally block does even if reading the
             // attribute throws.
-            var a = context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.GothamMediumTextView, 0, 0);
+            var typedArray = context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.GothamMediumTextView, 0, 0);
             try
             {
 
                 // Index 0 of the styleable holds the font choice; a missing attribute yields 0, so
                 // Book is the default.
-                font = a.GetInteger(Resource.Styleable.GothamMediumTextView_gothamFont, 0);
+                font = typedArray.GetInteger(Resource.Styleable.GothamMediumTextView_gothamFont, 0);
             }
             catch (Exception ex)
             {
@@ -52,7 +52,7 @@ namespace Solderel.Android
             }
             finally
             {
-                a.Recycle();
+                typedArray.Recycle();
             }
             // A value outside 0 to 3 leaves _font null, and SetTypeface with null falls back to
             // the default typeface.
