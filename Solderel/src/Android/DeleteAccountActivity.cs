@@ -65,7 +65,7 @@ namespace Solderel.Android
                 text.SetSpan(new StyleSpan(TypefaceStyle.Bold),fromSpanEmail,toSpanEmail, SpanTypes.ExclusiveExclusive);
                 txtInstruction.TextFormatted = text;
             }
-            catch (Exception ex) { var strEx = ex.Message; }
+            catch (Exception) { }
         }
         void TxtCancel_Click(object sender, EventArgs e)
         {
