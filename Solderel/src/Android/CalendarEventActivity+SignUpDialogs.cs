@@ -509,8 +509,8 @@ namespace Solderel.Android
             {
                 // The task argument is not used; the adapter's currently selected task is what the
                 // dialog opens for.
-                var datask = TimeSlotsAdapter.SelectedActualTask;
-                showTimeSlotCustomDialog(datask);
+                var selectedTask = TimeSlotsAdapter.SelectedActualTask;
+                showTimeSlotCustomDialog(selectedTask);
                 isEditModeTimeSlot = true;
             }
             catch (Exception ex)
