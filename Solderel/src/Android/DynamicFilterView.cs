@@ -122,8 +122,8 @@ namespace Solderel.Android
             values.AddRange((_current?.values ?? new List<FilterValue>()).Select(x => x.displayName));
             spnValue.Adapter = new ArrayAdapter<string>(_activity, Resource.Layout.filter_spinner_item, values);
             spnValue.Visibility = _type == "list" ? ViewStates.Visible : ViewStates.Gone;
-            var listed = (_current?.values ?? new List<FilterValue>()).FindIndex(x => x.id == _valueId);
-            spnValue.SetSelection(listed + 1);
+            var valueIndex = (_current?.values ?? new List<FilterValue>()).FindIndex(x => x.id == _valueId);
+            spnValue.SetSelection(valueIndex + 1);
             txtSelectedItemmessage.Text = _type == "list" ? _value : string.Empty;
             txtSelectedItemmessage.Visibility = _type == "list" && !string.IsNullOrEmpty(_value) ? ViewStates.Visible : ViewStates.Gone;
             edtStartDate.Visibility = _type == "date" ? ViewStates.Visible : ViewStates.Gone;
