@@ -236,9 +236,9 @@ namespace Solderel.Android
                             {
                                 if (permissions != null && permissions.Length > 0)
                                 {
-                                    var txt = this.Resources.GetString(Resource.String.Permission_Microphone_Access_body).Replace("audio", "camera");
-                                    var view = new NotificationTroubleshootConfirmationDialog(this, txt, null, false, false,true);
-                                    view.Show();
+                                    var message = this.Resources.GetString(Resource.String.Permission_Microphone_Access_body).Replace("audio", "camera");
+                                    var dialog = new NotificationTroubleshootConfirmationDialog(this, message, null, false, false,true);
+                                    dialog.Show();
                                 }
                                 else
                                 {
@@ -318,9 +318,9 @@ namespace Solderel.Android
                             {
                                 if (permissions != null && permissions.Length > 0)
                                 {
-                                    var txt = this.Resources.GetString(Resource.String.Permission_Microphone_Access_body).Replace("audio", "camera");
-                                    var view = new NotificationTroubleshootConfirmationDialog(this, txt, null, false, false,true);
-                                    view.Show();
+                                    var message = this.Resources.GetString(Resource.String.Permission_Microphone_Access_body).Replace("audio", "camera");
+                                    var dialog = new NotificationTroubleshootConfirmationDialog(this, message, null, false, false,true);
+                                    dialog.Show();
                                 }
                                 else
                                 {
