@@ -391,7 +391,7 @@ namespace Solderel.Android
                 View _CalendarHeader = LayoutInflater.From(Activity).Inflate(Resource.Layout.CalendarHeader, CalendarListView, false);
                 CalendarListView.AddHeaderView(_CalendarHeader);
 
-                var _btnCalendarHelpColse = _CalendarHeader.FindViewById<ImageView>(Resource.Id.btnCalendarHelpColse);
+                var _btnCalendarHelpClose = _CalendarHeader.FindViewById<ImageView>(Resource.Id.btnCalendarHelpColse);
                 var _txtCalendarHeaderExpandsNormal = _CalendarHeader.FindViewById<TextView>(Resource.Id.txtCalendarHeaderExpandsNormal);
                 var _llCalendarExpands = _CalendarHeader.FindViewById<LinearLayout>(Resource.Id.llCalendarExpands);
                 var _txtCalendarHeaderExpandsLearnMore = _CalendarHeader.FindViewById<TextView>(Resource.Id.txtCalendarHeaderExpandsLearnMore);
@@ -430,7 +430,7 @@ namespace Solderel.Android
 
                 // Dismissing removes the header from the list and tells the server to stop showing
                 // the tooltip.
-                _btnCalendarHelpColse.Click += (object sender, EventArgs e) =>
+                _btnCalendarHelpClose.Click += (object sender, EventArgs e) =>
                 {
                     CalendarListView.RemoveHeaderView(_CalendarHeader);
                     APIClient.Instance.HideCalendarTooltipAsync();
