@@ -486,7 +486,7 @@ namespace Solderel.Android
         {
             try
             {
-                isPickPersionClick = true;
+                isPickPersonClick = true;
                 var intent = new Intent(this, typeof(ClassMemberTabActivity));
                 intent.PutExtra("GroupId", calendarEntryFeed.groupId);
                 intent.PutExtra("FromActivity", "CalendarEventActivity");
@@ -570,7 +570,7 @@ namespace Solderel.Android
                         return;
                     }
                 }
-                var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersionClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
+                var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersonClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
                 var tasks = new JArray();
                 foreach (var taskId in SelectedTaskId.Count > 0 ? SelectedTaskId : new List<string> { Util.SignupTaskFeed.id })
                 {
@@ -626,7 +626,7 @@ namespace Solderel.Android
                 }
                 else
                 {
-                    var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersionClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
+                    var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersonClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
                     var slot = new JObject { { "taskId", Util.SignupTaskFeed.id }, { "count", 1 }, { "comment", EidtTimeSlotTaskNote.Text.Trim() }, { "reminders", reminders }, { "assignedTo", assignee } };
                     payload = new JObject { { "action", "signUp" }, { "tasks", new JArray(slot) } };
                 }

@@ -535,7 +535,7 @@ namespace Solderel.Android
                 btnMessageTeacher.Click += MessageTeacherHandleClick;
 
                 isEdit = false;
-                isPickPersionClick = false;
+                isPickPersonClick = false;
                 Util.ClearNotification(NotificationType.Event, this);
 
                 // _isEventEdit is cleared right after LoadData starts. LoadData is async void and

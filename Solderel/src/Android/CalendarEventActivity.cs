@@ -77,7 +77,7 @@ namespace Solderel.Android
         string fromPTC;
         public int SelectedPosition;
         CalendarHeaderViewHolder ListCalendarHeaderViewHolder,LayoutCalendarHeaderViewHolder;
-        bool isPickPersionClick;
+        bool isPickPersonClick;
         bool FormSetInviteMore,isEdit;
         string NextOccurance;
         List<RecurrentEventsForDay> allOccurances;
