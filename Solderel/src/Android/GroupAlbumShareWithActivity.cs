@@ -217,45 +217,45 @@ namespace Solderel.Android
             {
                 if (!string.IsNullOrWhiteSpace(GroupId))
                 {
-                    Groups groups = SQLClient.Instance.GetGroupById(GroupId);
-                    List<Groups> getGroupsByPerentId = SQLClient.Instance.GetGroupByParentId(GroupId);
-                    if (groups != null)
+                    Groups group = SQLClient.Instance.GetGroupById(GroupId);
+                    List<Groups> subGroups = SQLClient.Instance.GetGroupByParentId(GroupId);
+                    if (group != null)
                     {
-                        if (Validations.GroupIsDistrict(groups.Collectiontype) && groups.IsTeacher && groups.GroupPoliciesTeachersCanPostToCommunity.Equals("no"))
+                        if (Validations.GroupIsDistrict(group.Collectiontype) && group.IsTeacher && group.GroupPoliciesTeachersCanPostToCommunity.Equals("no"))
                         {
-                            getGroupsByPerentId = getGroupsByPerentId.Where(x => !x.GroupPoliciesTeachersCanPostToCommunity.Equals("no")).ToList();
+                            subGroups = subGroups.Where(x => !x.GroupPoliciesTeachersCanPostToCommunity.Equals("no")).ToList();
                         }
-                        if (Validations.GroupIsClass(groups.Type))
+                        if (Validations.GroupIsClass(group.Type))
                         {
-                            getGroupsByPerentId = getGroupsByPerentId.Where(x => x.Type != "group").ToList();
+                            subGroups = subGroups.Where(x => x.Type != "group").ToList();
                         }
                     }
-                    for (int i = 0; i < getGroupsByPerentId.Count; i++)
+                    for (int i = 0; i < subGroups.Count; i++)
                     {
-                        _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = getGroupsByPerentId[i].GroupId, GroupTitle = getGroupsByPerentId[i].DisplayName, GroupIcon = getGroupsByPerentId[i].Mascot, GroupCount = getGroupsByPerentId[i].MemberCount, HasInvitableSubgroups = getGroupsByPerentId[i].HasInvitableSubgroups, GroupType = getGroupsByPerentId[i].Type, SubGroupCount= getGroupsByPerentId[i].SubGroupCount  });
+                        _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = subGroups[i].GroupId, GroupTitle = subGroups[i].DisplayName, GroupIcon = subGroups[i].Mascot, GroupCount = subGroups[i].MemberCount, HasInvitableSubgroups = subGroups[i].HasInvitableSubgroups, GroupType = subGroups[i].Type, SubGroupCount= subGroups[i].SubGroupCount  });
                     }
-                    if (groups  != null)
+                    if (group  != null)
                     {
-                        if (Validations.GroupIsDistrict(groups.Collectiontype) == false)
+                        if (Validations.GroupIsDistrict(group.Collectiontype) == false)
                         {
-                            if (groups.IsTeacher == false && groups.GroupPoliciesTeachersCanPostToCommunity.Equals("no") == false)
+                            if (group.IsTeacher == false && group.GroupPoliciesTeachersCanPostToCommunity.Equals("no") == false)
                             {
-                                _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = groups.GroupId, GroupTitle = groups.DisplayName, GroupIcon = groups.Mascot, GroupCount = groups.MemberCount, HasInvitableSubgroups = groups.HasInvitableSubgroups, GroupType = groups.Type, SubGroupCount = groups.SubGroupCount });
+                                _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = group.GroupId, GroupTitle = group.DisplayName, GroupIcon = group.Mascot, GroupCount = group.MemberCount, HasInvitableSubgroups = group.HasInvitableSubgroups, GroupType = group.Type, SubGroupCount = group.SubGroupCount });
                             }
                         }
-                        if (!string.IsNullOrWhiteSpace(groups.ParentIds))
+                        if (!string.IsNullOrWhiteSpace(group.ParentIds))
                         {
-                            List<Groups> getGroups = SQLClient.Instance.GetGroupByParentId(groups.ParentIds);
-                            for (int i = 0; i < getGroups.Count; i++)
+                            List<Groups> siblingGroups = SQLClient.Instance.GetGroupByParentId(group.ParentIds);
+                            for (int i = 0; i < siblingGroups.Count; i++)
                             {
-                                _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = getGroups[i].GroupId, GroupTitle = getGroups[i].DisplayName, GroupIcon = getGroups[i].Mascot, GroupCount = getGroups[i].MemberCount, HasInvitableSubgroups = getGroups[i].HasInvitableSubgroups, GroupType = getGroups[i].Type , SubGroupCount=getGroups[i].SubGroupCount });
+                                _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = siblingGroups[i].GroupId, GroupTitle = siblingGroups[i].DisplayName, GroupIcon = siblingGroups[i].Mascot, GroupCount = siblingGroups[i].MemberCount, HasInvitableSubgroups = siblingGroups[i].HasInvitableSubgroups, GroupType = siblingGroups[i].Type , SubGroupCount=siblingGroups[i].SubGroupCount });
                             }
-                            Groups GetgroupsadminUnCheck = SQLClient.Instance.GetGroupById(groups.ParentIds);
-                            if (GetgroupsadminUnCheck != null && GetgroupsadminUnCheck.Verified)
+                            Groups parentGroup = SQLClient.Instance.GetGroupById(group.ParentIds);
+                            if (parentGroup != null && parentGroup.Verified)
                             {
-                                _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = GetgroupsadminUnCheck.GroupId, GroupTitle = GetgroupsadminUnCheck.DisplayName, GroupIcon = GetgroupsadminUnCheck.Mascot, GroupCount = GetgroupsadminUnCheck.MemberCount, HasInvitableSubgroups = GetgroupsadminUnCheck.HasInvitableSubgroups, GroupType = GetgroupsadminUnCheck.Type , SubGroupCount = GetgroupsadminUnCheck.SubGroupCount });
+                                _groupAlbumShareWithItemLst.Add(new GroupAlbumShareWithItems { isSection = false, GroupId = parentGroup.GroupId, GroupTitle = parentGroup.DisplayName, GroupIcon = parentGroup.Mascot, GroupCount = parentGroup.MemberCount, HasInvitableSubgroups = parentGroup.HasInvitableSubgroups, GroupType = parentGroup.Type , SubGroupCount = parentGroup.SubGroupCount });
                             }
-                            header = $"{getGroups.Count} groups";
+                            header = $"{siblingGroups.Count} groups";
                             _groupAlbumShareWithItemLst.Insert(0, new GroupAlbumShareWithItems { isSection = true });
                         }
                     }
