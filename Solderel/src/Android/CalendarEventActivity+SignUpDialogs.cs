@@ -67,19 +67,19 @@ namespace Solderel.Android
                             // The end-date fallback order is the main end date, then
                             // ScheduleEndDate, then the schedule's end date. The first non-empty
                             // one wins.
-                            string date2 = calendarEntryFeed.ScheduleMainEndDate;
-                            if (string.IsNullOrEmpty(date2) && !string.IsNullOrEmpty(calendarEntryFeed.ScheduleEndDate))
+                            string repeatEndDate = calendarEntryFeed.ScheduleMainEndDate;
+                            if (string.IsNullOrEmpty(repeatEndDate) && !string.IsNullOrEmpty(calendarEntryFeed.ScheduleEndDate))
                             {
-                                date2 = calendarEntryFeed.ScheduleEndDate;
+                                repeatEndDate = calendarEntryFeed.ScheduleEndDate;
                             }
-                            else if(string.IsNullOrEmpty(date2) && calendarEntryFeed.schedule != null && calendarEntryFeed.schedule.end != null && !string.IsNullOrEmpty(calendarEntryFeed.schedule.end.date))
+                            else if(string.IsNullOrEmpty(repeatEndDate) && calendarEntryFeed.schedule != null && calendarEntryFeed.schedule.end != null && !string.IsNullOrEmpty(calendarEntryFeed.schedule.end.date))
                             {
-                                date2 = calendarEntryFeed.schedule.end.date;
+                                repeatEndDate = calendarEntryFeed.schedule.end.date;
                             }
 
 
 
-                            repeatNote.Text = string.Format("Repeats {0} - Ends on {1}", CalendarEntryFeedCollection.GenerateEventRepeatText(calendarEntryFeed, true), Comman.GetStringFromDate(Comman.GetDateFromString(date2)));
+                            repeatNote.Text = string.Format("Repeats {0} - Ends on {1}", CalendarEntryFeedCollection.GenerateEventRepeatText(calendarEntryFeed, true), Comman.GetStringFromDate(Comman.GetDateFromString(repeatEndDate)));
                         }
                         repeatNote.Visibility = ViewStates.Visible;
                     }
@@ -476,11 +476,11 @@ namespace Solderel.Android
                         // The current quantity is found by matching the label text, so the format
                         // must equal the one used to build the entries.
                         var typed = string.Format("{0} x {1}", item.count, Util.SignupTaskFeed.title);
-                        var spinnerItem2 = arraySpinner.Where(x => x.Name == typed).FirstOrDefault();
-                        spinnerItem2.IsSelected = spinnerItem2 != null ? true : false;
+                        var currentQuantityItem = arraySpinner.Where(x => x.Name == typed).FirstOrDefault();
+                        currentQuantityItem.IsSelected = currentQuantityItem != null ? true : false;
                         var quantityAdapter = new Solderel.Android.Adapters.SpinnerAdapter(this, arraySpinner.ToArray(), false);
                         spItemQuantity.Adapter = quantityAdapter;
-                        var index = arraySpinner.IndexOf(spinnerItem2);
+                        var index = arraySpinner.IndexOf(currentQuantityItem);
                         spItemQuantity.SetSelection(index);
                     }
                 }
