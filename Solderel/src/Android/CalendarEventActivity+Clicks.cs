@@ -711,9 +711,9 @@ namespace Solderel.Android
         {
             using (ProgressDialog dialog = Util.GetProgressDialog(this, "Please wait ..."))
             {
-                string str = await APIClient.Instance.DeleteCalendarEntryFeedTimeSlotAsync(itemTaskID, isDemo);
-                // str is not checked for null before Equals is called on it.
-                if (str.Equals("success", StringComparison.InvariantCultureIgnoreCase))
+                string deleteResult = await APIClient.Instance.DeleteCalendarEntryFeedTimeSlotAsync(itemTaskID, isDemo);
+                // deleteResult is not checked for null before Equals is called on it.
+                if (deleteResult.Equals("success", StringComparison.InvariantCultureIgnoreCase))
                 {
 
                     List<ActualTask> ActualTaskList = calendarEntryFeed.tasks.Where(x => x.id == itemTaskID).ToList();
