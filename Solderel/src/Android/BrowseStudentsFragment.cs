@@ -168,10 +168,10 @@ namespace Solderel.Android
                             }
                             else
                             {
-                                string rolst = string.Join(", ", RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
+                                string roleNames = string.Join(", ", RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
                                 // The third argument is not used by the format string, so the name
                                 // is, for example, "Math 7 - Students".
-                                Name = string.Format("{0} - {1}", _group.DisplayName, rolst, _group.DisplayName);
+                                Name = string.Format("{0} - {1}", _group.DisplayName, roleNames, _group.DisplayName);
                             }
                             _singleORGroupAdapters.MatchItems[e.Position].isSelected = true;
                             Util._postGroupList.Add(new PostGroupList { contextId = _group.GroupId, contextType = _group.Type, name = Name, isAdmin = _group.IsAdmin, primaryColor = _group.PrimaryBgColor, primaryFontColor = _group.PrimaryFontColor, RTypelst = RTypelst, });
@@ -206,9 +206,9 @@ namespace Solderel.Android
                             // shows in the name.
                             if (_selectPostGrouplst != null && _selectPostGrouplst.RTypelst != null)
                             {
-                                string rolst = string.Join(", ", _selectPostGrouplst.RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
+                                string roleNames = string.Join(", ", _selectPostGrouplst.RTypelst.Where(a => a.id != "Everyone").Select(s => s.displayName));
 
-                                string strGroupName = string.Format("{0} - {1}", _group.DisplayName, rolst);
+                                string strGroupName = string.Format("{0} - {1}", _group.DisplayName, roleNames);
                                 _selectPostGrouplst.name = strGroupName;
                             }
 
