@@ -47,7 +47,7 @@ namespace Solderel.Android
                 List<ZwibblerPageOutput> zwibblerPageOutputs = new List<ZwibblerPageOutput>();
                 try
                 {
-                    zwibblerPageOutputs = Result.ToString().Deserialize<List<ZwibblerPageOutput>>();
+                    zwibblerPageOutputs = Result.Deserialize<List<ZwibblerPageOutput>>();
                 }
                 catch (Exception e)
                 {
