@@ -191,7 +191,7 @@ namespace Solderel.Android
             }
         }
 
-        void ScrollListener_LoadMore(object arg1, EventArgs arg2)
+        void ScrollListener_LoadMore(object sender, EventArgs e)
         {
             communityAdapter.LoadMoreEvents(false);
         }
@@ -391,7 +391,7 @@ namespace Solderel.Android
                 View _CalendarHeader = LayoutInflater.From(Activity).Inflate(Resource.Layout.CalendarHeader, CalendarListView, false);
                 CalendarListView.AddHeaderView(_CalendarHeader);
 
-                var _btnCalendarHelpColse = _CalendarHeader.FindViewById<ImageView>(Resource.Id.btnCalendarHelpColse);
+                var _btnCalendarHelpClose = _CalendarHeader.FindViewById<ImageView>(Resource.Id.btnCalendarHelpColse);
                 var _txtCalendarHeaderExpandsNormal = _CalendarHeader.FindViewById<TextView>(Resource.Id.txtCalendarHeaderExpandsNormal);
                 var _llCalendarExpands = _CalendarHeader.FindViewById<LinearLayout>(Resource.Id.llCalendarExpands);
                 var _txtCalendarHeaderExpandsLearnMore = _CalendarHeader.FindViewById<TextView>(Resource.Id.txtCalendarHeaderExpandsLearnMore);
@@ -430,7 +430,7 @@ namespace Solderel.Android
 
                 // Dismissing removes the header from the list and tells the server to stop showing
                 // the tooltip.
-                _btnCalendarHelpColse.Click += (object sender, EventArgs e) =>
+                _btnCalendarHelpClose.Click += (object sender, EventArgs e) =>
                 {
                     CalendarListView.RemoveHeaderView(_CalendarHeader);
                     APIClient.Instance.HideCalendarTooltipAsync();
@@ -448,7 +448,7 @@ namespace Solderel.Android
                 objSSDots = new SpannableString(Resources.GetString(Resource.String.subpar_calendar_setup));
 
                 URLSpanNoUnderline clickableSpanlink = new URLSpanNoUnderline();
-                clickableSpanlink.Click += delegate (View obj)
+                clickableSpanlink.Click += delegate (View view)
                 {
                     _txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Gone;
                     _llCalendarExpands.Visibility = ViewStates.Visible;
@@ -488,7 +488,7 @@ namespace Solderel.Android
                 objSSDots = new SpannableString(Resources.GetString(Resource.String.subpar_calendar_setup_collapse));
 
                 URLSpanNoUnderline clickableSpanlink2 = new URLSpanNoUnderline();
-                clickableSpanlink2.Click += delegate (View obj)
+                clickableSpanlink2.Click += delegate (View view)
                 {
                     _txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Visible;
                     _llCalendarExpands.Visibility = ViewStates.Gone;

@@ -25,7 +25,7 @@ namespace Solderel.Android
         const int PTCEditDetails = 105;
 
         List<PostComment> _comments = new List<PostComment>();
-        string CommnetId;
+        string CommentId;
         string assignedToUserId;
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace Solderel.Android
         {
             try
             {
-                CommnetId = comment.CommentId;
+                CommentId = comment.CommentId;
                 var view = LayoutInflater.Inflate(Resource.Layout.dialog_comment_options, null);
                 var llHide = view.FindViewById<LinearLayout>(Resource.Id.llHideComment);
                 var llDelete = view.FindViewById<LinearLayout>(Resource.Id.llDeleteComment);
@@ -451,7 +451,7 @@ namespace Solderel.Android
                 {
                     return;
                 }
-                SlectedTaskId = picked.Select(x => x.TaskId).ToList();
+                SelectedTaskId = picked.Select(x => x.TaskId).ToList();
                 txtTaskJustOne.Text = isAllSelected ? "All openings" : picked.Count == 1 ? "Just Once: " + picked[0].Date : picked.Count + " dates";
             }
             catch (Exception ex)
@@ -486,7 +486,7 @@ namespace Solderel.Android
         {
             try
             {
-                isPickPersionClick = true;
+                isPickPersonClick = true;
                 var intent = new Intent(this, typeof(ClassMemberTabActivity));
                 intent.PutExtra("GroupId", calendarEntryFeed.groupId);
                 intent.PutExtra("FromActivity", "CalendarEventActivity");
@@ -570,9 +570,9 @@ namespace Solderel.Android
                         return;
                     }
                 }
-                var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersionClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
+                var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersonClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
                 var tasks = new JArray();
-                foreach (var taskId in SlectedTaskId.Count > 0 ? SlectedTaskId : new List<string> { Util.SignupTaskFeed.id })
+                foreach (var taskId in SelectedTaskId.Count > 0 ? SelectedTaskId : new List<string> { Util.SignupTaskFeed.id })
                 {
                     tasks.Add(new JObject
                     {
@@ -626,7 +626,7 @@ namespace Solderel.Android
                 }
                 else
                 {
-                    var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersionClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
+                    var assignee = !string.IsNullOrEmpty(Util.SignupPickerSearchedUser?.Id) && isPickPersonClick ? Util.SignupPickerSearchedUser.Id : Comman.Profile.ProfileId;
                     var slot = new JObject { { "taskId", Util.SignupTaskFeed.id }, { "count", 1 }, { "comment", EidtTimeSlotTaskNote.Text.Trim() }, { "reminders", reminders }, { "assignedTo", assignee } };
                     payload = new JObject { { "action", "signUp" }, { "tasks", new JArray(slot) } };
                 }

@@ -121,7 +121,7 @@ namespace Solderel.Android
 
                 isEdit = false;
                 isDemo = Util.IsDemo;
-                SlectedTaskId = new List<string>();
+                SelectedTaskId = new List<string>();
                 // NextOccurance and FromPTC default to empty while the other extras default to
                 // "Data not available". "Day" has no default and can be null, and it is passed to
                 // GetCalendarEntryAsync later.
@@ -287,7 +287,7 @@ namespace Solderel.Android
         /// Response to an event details request. A null collection is ignored, so the screen keeps
         /// showing the previous data.
         /// </summary>
-        private void APIClient_Instance_CalendarEventDetails(CalendarEntryFeedCollection obj)
+        private void APIClient_Instance_CalendarEventDetails(CalendarEntryFeedCollection eventDetails)
         {
             try
             {
@@ -297,11 +297,11 @@ namespace Solderel.Android
                     {
                         try
                         {
-                            if (obj != null)
+                            if (eventDetails != null)
                             {
                                 // Updates both the local feed and the shared Util copy. Other
                                 // handlers read either one, so they have to stay the same.
-                                calendarEntryFeed = obj;
+                                calendarEntryFeed = eventDetails;
                                 Util.calendarEntryFeed = calendarEntryFeed;
                                 // Cleared before binding, presumably so the bind code sets up the
                                 // event views again for the new data.
@@ -358,14 +358,14 @@ namespace Solderel.Android
                 // the current tasks and wait for the EditEventDetails result.
                 if (calendarEntryFeed.IsParentTeacherConf)
                 {
-                    Intent intent1 = new Intent(this, typeof(ClassMemberTabActivity));
-                    intent1.PutExtra("GroupId", groupId);
-                    intent1.PutExtra("PostTypeSelect", "PostTypeSelect");
-                    intent1.PutExtra("FromPTC", true);
-                    intent1.PutExtra("FormEdit", true);
-                    intent1.PutExtra("FormSetInviteMorePeople", true);
-                    intent1.PutExtra("PostType", "Calendarentry");
-                    StartActivityForResult(intent1, PTCEditDetails);
+                    Intent memberPickerIntent = new Intent(this, typeof(ClassMemberTabActivity));
+                    memberPickerIntent.PutExtra("GroupId", groupId);
+                    memberPickerIntent.PutExtra("PostTypeSelect", "PostTypeSelect");
+                    memberPickerIntent.PutExtra("FromPTC", true);
+                    memberPickerIntent.PutExtra("FormEdit", true);
+                    memberPickerIntent.PutExtra("FormSetInviteMorePeople", true);
+                    memberPickerIntent.PutExtra("PostType", "Calendarentry");
+                    StartActivityForResult(memberPickerIntent, PTCEditDetails);
                     OverridePendingTransition(Resource.Animation.activity_open_translate, Resource.Animation.activity_close_scale);
                 }
                 else
@@ -397,7 +397,7 @@ namespace Solderel.Android
         #region "Comment PopUp"
 
         /// <summary>
-        /// Hides the comment chosen in the comment dialog (CommnetId) and reloads the post. Nothing
+        /// Hides the comment chosen in the comment dialog (CommentId) and reloads the post. Nothing
         /// is done when no comment id is set.
         /// </summary>
         private async void HideCommentHandleClick(object sender, EventArgs e)
@@ -413,11 +413,11 @@ namespace Solderel.Android
                     Util.CustomToastShort(this, this.Resources.GetString(Resource.String.Networkerror));
                     return;
                 }
-                if (!string.IsNullOrEmpty(CommnetId))
+                if (!string.IsNullOrEmpty(CommentId))
                 {
                     using (ProgressDialog dialog = Util.GetProgressDialog(this, "Please wait ..."))
                     {
-                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommnetId, Solderel.Core.SimpleCommentCommand.hideComment, isDemo);
+                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommentId, Solderel.Core.SimpleCommentCommand.hideComment, isDemo);
                         // If the activity is already finishing, the post is not reloaded and the
                         // failure message is shown. That happens even when the update call itself
                         // succeeded.
@@ -447,7 +447,7 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// Deletes the comment chosen in the comment dialog (CommnetId) and reloads the post.
+        /// Deletes the comment chosen in the comment dialog (CommentId) and reloads the post.
         /// Nothing is done when no comment id is set.
         /// </summary>
         private async void DeleteCommentHandleClick(object sender, EventArgs e)
@@ -461,11 +461,11 @@ namespace Solderel.Android
                 }
 
                 dialogShowDeleteComment.Dismiss();
-                if (!string.IsNullOrEmpty(CommnetId))
+                if (!string.IsNullOrEmpty(CommentId))
                 {
                     using (ProgressDialog dialog = Util.GetProgressDialog(this, "Please wait ..."))
                     {
-                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommnetId, Solderel.Core.SimpleCommentCommand.deleteComment, isDemo);
+                        await APIClient.Instance.UpdateCommentAsync(calendarEntryFeed.postId, CommentId, Solderel.Core.SimpleCommentCommand.deleteComment, isDemo);
                         if (Util.IsActivityNotFinished(this))
                         {
                             RunOnUiThread(() =>
@@ -544,14 +544,14 @@ namespace Solderel.Android
 
                             if (calendarEntryFeed.owner != null)
                             {
-                                MessageThread messageThread1 = SQLClient.Instance.GetMessageThreadId(calendarEntryFeed.owner.id, Comman.Profile.ProfileId);
+                                MessageThread storedThread = SQLClient.Instance.GetMessageThreadId(calendarEntryFeed.owner.id, Comman.Profile.ProfileId);
 
-                                if (messageThread1 != null)
+                                if (storedThread != null)
                                 {
-                                    intent.PutExtra("MessageThreadId", messageThread1.MessageThreadId);
-                                    intent.PutExtra("MessageThread", messageThread1.Serialize<MessageThread>());
+                                    intent.PutExtra("MessageThreadId", storedThread.MessageThreadId);
+                                    intent.PutExtra("MessageThread", storedThread.Serialize<MessageThread>());
 
-                                    if (messageThread1.cmds != null && messageThread1.cmds.SendMsg)
+                                    if (storedThread.cmds != null && storedThread.cmds.SendMsg)
                                     {
                                         intent.PutExtra("MessagingEnabled", true);
                                     }
@@ -589,7 +589,7 @@ namespace Solderel.Android
             {
                 AlertdialogTimeSlotconfirm.Dismiss();
                 isEditModeTimeSlot = true;
-                itemTaskID = Convert.ToString(TaskId);
+                itemTaskID = TaskId;
                 // Finds the signed-up entry with this TaskId inside whichever time slot holds it.
                 // If no slot holds it, FirstOrDefault returns null, .tasks throws, and the outer
                 // catch logs the error.
@@ -625,7 +625,7 @@ namespace Solderel.Android
             try
             {
                 AlertdialogTimeSlotconfirm.Dismiss();
-                itemTaskID = Convert.ToString(TaskId);
+                itemTaskID = TaskId;
                 if (!Comman.IsNetworkAvailable)
                 {
                     Util.CustomToastShort(this, this.Resources.GetString(Resource.String.Networkerror));
@@ -679,7 +679,7 @@ namespace Solderel.Android
             try
             {
                 isEditModeTimeSlot = true;
-                itemTaskID = Convert.ToString(ItemsId);
+                itemTaskID = ItemsId;
                 ActualTask ActualTask = calendarEntryFeed.tasks.Where(x => x.id == itemTaskID).FirstOrDefault();
 
                 AlertdialogTimeSlotconfirm.Dismiss();
@@ -711,9 +711,9 @@ namespace Solderel.Android
         {
             using (ProgressDialog dialog = Util.GetProgressDialog(this, "Please wait ..."))
             {
-                string str = await APIClient.Instance.DeleteCalendarEntryFeedTimeSlotAsync(itemTaskID, isDemo);
-                // str is not checked for null before Equals is called on it.
-                if (str.Equals("success", StringComparison.InvariantCultureIgnoreCase))
+                string deleteResult = await APIClient.Instance.DeleteCalendarEntryFeedTimeSlotAsync(itemTaskID, isDemo);
+                // deleteResult is not checked for null before Equals is called on it.
+                if (deleteResult.Equals("success", StringComparison.InvariantCultureIgnoreCase))
                 {
 
                     List<ActualTask> ActualTaskList = calendarEntryFeed.tasks.Where(x => x.id == itemTaskID).ToList();
@@ -750,7 +750,7 @@ namespace Solderel.Android
             {
                 AlertdialogTimeSlotconfirm.Dismiss();
                 isEditModeTimeSlot = true;
-                itemTaskID = Convert.ToString(TaskId);
+                itemTaskID = TaskId;
                 SignedUpTask SignedUpTask = calendarEntryFeed.tasks
                                  .Where(x => x.tasks != null && x.tasks.Where(y => y.id == itemTaskID).FirstOrDefault() != null)
                                  .FirstOrDefault().tasks

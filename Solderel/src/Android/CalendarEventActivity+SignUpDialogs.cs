@@ -67,19 +67,19 @@ namespace Solderel.Android
                             // The end-date fallback order is the main end date, then
                             // ScheduleEndDate, then the schedule's end date. The first non-empty
                             // one wins.
-                            string date2 = calendarEntryFeed.ScheduleMainEndDate;
-                            if (string.IsNullOrEmpty(date2) && !string.IsNullOrEmpty(calendarEntryFeed.ScheduleEndDate))
+                            string repeatEndDate = calendarEntryFeed.ScheduleMainEndDate;
+                            if (string.IsNullOrEmpty(repeatEndDate) && !string.IsNullOrEmpty(calendarEntryFeed.ScheduleEndDate))
                             {
-                                date2 = calendarEntryFeed.ScheduleEndDate;
+                                repeatEndDate = calendarEntryFeed.ScheduleEndDate;
                             }
-                            else if(string.IsNullOrEmpty(date2) && calendarEntryFeed.schedule != null && calendarEntryFeed.schedule.end != null && !string.IsNullOrEmpty(calendarEntryFeed.schedule.end.date))
+                            else if(string.IsNullOrEmpty(repeatEndDate) && calendarEntryFeed.schedule != null && calendarEntryFeed.schedule.end != null && !string.IsNullOrEmpty(calendarEntryFeed.schedule.end.date))
                             {
-                                date2 = calendarEntryFeed.schedule.end.date;
+                                repeatEndDate = calendarEntryFeed.schedule.end.date;
                             }
 
 
 
-                            repeatNote.Text = string.Format("Repeats {0} - Ends on {1}", CalendarEntryFeedCollection.GenerateEventRepeatText(calendarEntryFeed, true), Comman.GetStringFromDate(Comman.GetDateFromString(date2)));
+                            repeatNote.Text = string.Format("Repeats {0} - Ends on {1}", CalendarEntryFeedCollection.GenerateEventRepeatText(calendarEntryFeed, true), Comman.GetStringFromDate(Comman.GetDateFromString(repeatEndDate)));
                         }
                         repeatNote.Visibility = ViewStates.Visible;
                     }
@@ -117,8 +117,8 @@ namespace Solderel.Android
                     llJustOnce.Click += llJustOnce_Click;
                     // The dialog starts with only the current task selected. The occurrence picker
                     // can add more.
-                    SlectedTaskId.Clear();
-                    SlectedTaskId.Add(Util.SignupTaskFeed.id);
+                    SelectedTaskId.Clear();
+                    SelectedTaskId.Add(Util.SignupTaskFeed.id);
                     // One-off events have no other occurrences, so the "Just Once" row is hidden.
                     if (calendarEntryFeed.ScheduleFrequency != null && calendarEntryFeed.ScheduleFrequency == "once")
                     {
@@ -180,7 +180,7 @@ namespace Solderel.Android
                     {
                         var act = actTask[i] as ActualTask;
                         var isEnabled = false;
-                        if (SlectedTaskId.Contains(act.id))
+                        if (SelectedTaskId.Contains(act.id))
                         {
                             isEnabled = true;
                             checkItems++;
@@ -353,8 +353,8 @@ namespace Solderel.Android
                             SpinnerArrayObj[i] = spinitem;
                         }
 
-                        var adp1 = new Solderel.Android.Adapters.SpinnerAdapter(this, SpinnerArrayObj, false);
-                        spItemQuantity.Adapter = adp1;
+                        var quantityAdapter = new Solderel.Android.Adapters.SpinnerAdapter(this, SpinnerArrayObj, false);
+                        spItemQuantity.Adapter = quantityAdapter;
                         spItemQuantity.SetSelection(0);
                     }
                 }
@@ -476,11 +476,11 @@ namespace Solderel.Android
                         // The current quantity is found by matching the label text, so the format
                         // must equal the one used to build the entries.
                         var typed = string.Format("{0} x {1}", item.count, Util.SignupTaskFeed.title);
-                        var spinnerItem2 = arraySpinner.Where(x => x.Name == typed).FirstOrDefault();
-                        spinnerItem2.IsSelected = spinnerItem2 != null ? true : false;
-                        var adp2 = new Solderel.Android.Adapters.SpinnerAdapter(this, arraySpinner.ToArray(), false);
-                        spItemQuantity.Adapter = adp2;
-                        var index = arraySpinner.IndexOf(spinnerItem2);
+                        var currentQuantityItem = arraySpinner.Where(x => x.Name == typed).FirstOrDefault();
+                        currentQuantityItem.IsSelected = currentQuantityItem != null ? true : false;
+                        var quantityAdapter = new Solderel.Android.Adapters.SpinnerAdapter(this, arraySpinner.ToArray(), false);
+                        spItemQuantity.Adapter = quantityAdapter;
+                        var index = arraySpinner.IndexOf(currentQuantityItem);
                         spItemQuantity.SetSelection(index);
                     }
                 }
@@ -509,8 +509,8 @@ namespace Solderel.Android
             {
                 // The task argument is not used; the adapter's currently selected task is what the
                 // dialog opens for.
-                var datask = TimeSlotsAdapter.SelectedActualTask;
-                showTimeSlotCustomDialog(datask);
+                var selectedTask = TimeSlotsAdapter.SelectedActualTask;
+                showTimeSlotCustomDialog(selectedTask);
                 isEditModeTimeSlot = true;
             }
             catch (Exception ex)
@@ -565,7 +565,7 @@ namespace Solderel.Android
             }
         }
 
-        // Built instead: the LoadTimeSlotsData of CalendarEventActivity.6, which fits this screen's fields; this version
+        // Built instead: the LoadTimeSlotsData in CalendarEventActivity+TimeSlots.cs, which fits this screen's fields; this version
         // needs a recycler list of occurrences and model members (RepeatType.Until, CalendarEntryFeed) the app lacks.
 #if RECURRING_TIMESLOTS
         async public Task LoadTimeSlotsData(bool fromAdapter = false,bool fromDelete = false,string deleteDate = null)

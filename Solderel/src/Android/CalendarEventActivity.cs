@@ -77,11 +77,11 @@ namespace Solderel.Android
         string fromPTC;
         public int SelectedPosition;
         CalendarHeaderViewHolder ListCalendarHeaderViewHolder,LayoutCalendarHeaderViewHolder;
-        bool isPickPersionClick;
+        bool isPickPersonClick;
         bool FormSetInviteMore,isEdit;
         string NextOccurance;
         List<RecurrentEventsForDay> allOccurances;
-        List<string> SlectedTaskId;
+        List<string> SelectedTaskId;
         bool isAllSelected;
         string InviteTitle;
         AlertDialog dialogAction, AlertdialogOptionforRequest, AlertdialogTimeSlotconfirm, dialogShowconfirmTimeSlot, dialogShowDeleteComment;
