@@ -77,7 +77,7 @@ namespace Solderel.Android
                 // Nothing is requested when every permission is already granted. In that case no
                 // result callback arrives.
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 50);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_CAMERA);
             }
             catch (Exception ex)
             {
@@ -286,7 +286,7 @@ namespace Solderel.Android
                 }
                 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 50);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_CAMERA);
             }
             catch (Exception ex)
             {
@@ -379,7 +379,7 @@ namespace Solderel.Android
 
 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 53);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_VIDEO);
             }
             catch (Exception ex)
             {
@@ -457,7 +457,7 @@ namespace Solderel.Android
                 }
 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 53);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_VIDEO);
             }
             catch (Exception ex)
             {
@@ -579,7 +579,7 @@ namespace Solderel.Android
                 }
 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 51);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_STORAGE);
             }
             catch (Exception ex)
             {
