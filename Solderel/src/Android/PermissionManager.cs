@@ -37,7 +37,7 @@ namespace Solderel.Android
                     // From API 33 (Android 13) media reads need the granular READ_MEDIA_IMAGES,
                     // READ_MEDIA_AUDIO and READ_MEDIA_VIDEO permissions. Older versions use the
                     // external storage pair instead.
-                    if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                     {
                         Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                         Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -97,7 +97,7 @@ namespace Solderel.Android
                 List<String> permissionRequest = new List<String>();
 
                 {
-                    if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                     {
                         Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                         Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -336,7 +336,7 @@ namespace Solderel.Android
                 List<String> permissionRequest = new List<String>();
 
                 {
-                    if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                     {
                         Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                         Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -404,7 +404,7 @@ namespace Solderel.Android
                 Permission CaptureSecure = ContextCompat.CheckSelfPermission(context, Manifest.Permission.CaptureSecureVideoOutput);
                 List<String> permissionRequest = new List<String>();
 
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -490,7 +490,7 @@ namespace Solderel.Android
                     permissionRequest.Add(Manifest.Permission.RecordAudio);
                 }
 
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission ReadImages = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission ReadAudio = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -549,7 +549,7 @@ namespace Solderel.Android
             try
             {
                 List<String> permissionRequest = new List<String>();
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission ReadImages = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission ReadVideo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaVideo);
@@ -595,7 +595,7 @@ namespace Solderel.Android
         {
             try
             {
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission ReadImages = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission ReadVideo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaVideo);
@@ -993,7 +993,7 @@ namespace Solderel.Android
             {
                 Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.RecordAudio);
                 List<String> permissionRequest = new List<String>();
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission photoPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaImages);
                     Permission audioPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaAudio);
@@ -1048,7 +1048,7 @@ namespace Solderel.Android
             {
                 Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.RecordAudio);
                 List<String> permissionRequest = new List<String>();
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission photoPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaImages);
                     Permission audioPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaAudio);
