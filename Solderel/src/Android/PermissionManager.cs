@@ -148,15 +148,14 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// Uses request code 1116. The second check is WriteExternalStorage, whatever its variable
-        /// name says.
+        /// Uses request code 1116. The second check is WriteExternalStorage.
         /// </summary>
         public static void GetReadWritePhoneState(global::Android.App.Activity context)
         {
             try
             {
                 Permission readPhone = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadPhoneState);
-                Permission accountInfo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
+                Permission writeStorage = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
 
                 List<String> permissionRequest = new List<String>();
 
@@ -164,7 +163,7 @@ namespace Solderel.Android
                 {
                     permissionRequest.Add(Manifest.Permission.ReadPhoneState);
                 }
-                if (accountInfo != Permission.Granted)
+                if (writeStorage != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.WriteExternalStorage);
                 }
@@ -186,7 +185,7 @@ namespace Solderel.Android
             try
             {
                 Permission readPhone = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadPhoneState);
-                Permission accountInfo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
+                Permission writeStorage = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
 
                 List<String> permissionRequest = new List<String>();
 
@@ -194,7 +193,7 @@ namespace Solderel.Android
                 {
                     permissionRequest.Add(Manifest.Permission.ReadPhoneState);
                 }
-                if (accountInfo != Permission.Granted)
+                if (writeStorage != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.WriteExternalStorage);
                 }
@@ -512,13 +511,13 @@ namespace Solderel.Android
                 else
                 {
                     Permission ReadPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadExternalStorage);
-                    Permission WirtePermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
+                    Permission WritePermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
 
                     if (ReadPermission != Permission.Granted)
                     {
                         permissionRequest.Add(Manifest.Permission.ReadExternalStorage);
                     }
-                    if (WirtePermission != Permission.Granted)
+                    if (WritePermission != Permission.Granted)
                     {
                         permissionRequest.Add(Manifest.Permission.WriteExternalStorage);
                     }
@@ -1097,18 +1096,17 @@ namespace Solderel.Android
         #region Notification
 
         /// <summary>
-        /// Asks for POST_NOTIFICATIONS with request code 56. The local variable name is reused from
-        /// the audio code but holds the notification check.
+        /// Asks for POST_NOTIFICATIONS with request code 56.
         /// </summary>
         public static void GetNotificationPermission(global::Android.App.Activity activity)
         {
 
             try
             {
-                Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
+                Permission notificationPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
                 List<String> permissionRequest = new List<String>();
   
-                if (recordAudio != Permission.Granted)
+                if (notificationPermission != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.PostNotifications);
                 }
@@ -1130,10 +1128,10 @@ namespace Solderel.Android
             try
             {
                 
-                Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
+                Permission notificationPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
                 List<String> permissionRequest = new List<String>();
                 
-                if (recordAudio != Permission.Granted)
+                if (notificationPermission != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.PostNotifications);
                 }
