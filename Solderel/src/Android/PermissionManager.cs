@@ -262,7 +262,6 @@ namespace Solderel.Android
             }
             catch (Exception ex)
             {
-                ex.ToString();
                 Comman.MintException("PermissionManager", "SendApplogs", ex);
             }
         }
@@ -664,14 +663,13 @@ namespace Solderel.Android
                     }
                     
                     Java.IO.File file;
-                    Java.IO.File child = dir;
                     
                     // The pattern yyyyMMdd_HHmmss is to the second, so the name is IMG_ plus 15
                     // characters plus .png. Two captures within the same second would get the same
                     // name.
                     string fileName ="IMG_" + new Java.Text.SimpleDateFormat("yyyyMMdd_HHmmss").Format(new Java.Util.Date()) + ".png";
 
-                    file = new Java.IO.File(child, fileName);
+                    file = new Java.IO.File(dir, fileName);
                     if (file != null)
                     {
                         // The camera app gets a FileProvider content Uri because it runs in
