@@ -141,9 +141,9 @@ namespace Solderel.Android
         {
             try
             {
-                // Only handles a successful result (-1 is RESULT_OK) for request code 1118. The
+                // Only handles a successful result for request code 1118. The
                 // returned position is used to index both the list and the row views.
-                if ((int)resultCode == -1 && requestCode == 1118)
+                if (resultCode == Result.Ok && requestCode == 1118)
                 {
                     string strClassGrde = data.GetStringExtra("strClassGrade") ?? string.Empty;
                     string strClassID = data.GetStringExtra("strClassID") ?? string.Empty;
