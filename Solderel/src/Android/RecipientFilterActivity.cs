@@ -456,22 +456,22 @@ namespace Solderel.Android
         {
             // Each check below is true if any row is still incomplete. An empty string or the
             // placeholder resource text both count as "not chosen".
-            bool IsSelecetdProperty = createFilterItemList.Any(x => string.IsNullOrEmpty(x.SelectedProperty) || (!string.IsNullOrEmpty(x.SelectedProperty) && x.SelectedProperty.Equals(Resources.GetString(Resource.String.FilterPropertyAlertMessage))));
-            bool IsSelecetdOperator = createFilterItemList.Any(x => string.IsNullOrEmpty(x.SelectedOperator) || (!string.IsNullOrEmpty(x.SelectedOperator) && x.SelectedOperator.Equals(Resources.GetString(Resource.String.Filter_selectOperator))));
+            bool IsPropertyMissing = createFilterItemList.Any(x => string.IsNullOrEmpty(x.SelectedProperty) || (!string.IsNullOrEmpty(x.SelectedProperty) && x.SelectedProperty.Equals(Resources.GetString(Resource.String.FilterPropertyAlertMessage))));
+            bool IsOperatorMissing = createFilterItemList.Any(x => string.IsNullOrEmpty(x.SelectedOperator) || (!string.IsNullOrEmpty(x.SelectedOperator) && x.SelectedOperator.Equals(Resources.GetString(Resource.String.Filter_selectOperator))));
             // A value is required only for rows whose type is set and is not "date". Date rows are
             // checked through their start date instead.
-            bool IsSelecetdValue = createFilterItemList.Any(x => !string.IsNullOrEmpty(x.selectedType) && !x.selectedType.Equals("date") && (string.IsNullOrEmpty(x.SelectedValue) || (!string.IsNullOrEmpty(x.SelectedValue) && x.SelectedValue.Equals(Resources.GetString(Resource.String.FilterValueAlertMessage)))));
+            bool IsValueMissing = createFilterItemList.Any(x => !string.IsNullOrEmpty(x.selectedType) && !x.selectedType.Equals("date") && (string.IsNullOrEmpty(x.SelectedValue) || (!string.IsNullOrEmpty(x.SelectedValue) && x.SelectedValue.Equals(Resources.GetString(Resource.String.FilterValueAlertMessage)))));
 
-            bool IsSelecetdStartDate = createFilterItemList.Any(x => !string.IsNullOrEmpty(x.selectedType) && x.selectedType.Equals("date") && 
+            bool IsStartDateMissing = createFilterItemList.Any(x => !string.IsNullOrEmpty(x.selectedType) && x.selectedType.Equals("date") && 
             (string.IsNullOrEmpty(x.Selecteddate) || (!string.IsNullOrEmpty(x.Selecteddate) && x.Selecteddate.Equals(Resources.GetString(Resource.String.Filter_selectdate)))));
 
             // An end date is required only when the operator is exactly "Between".
-            bool IsSelecetdEndDate = createFilterItemList.Any(x => !string.IsNullOrEmpty(x.SelectedOperator) && x.SelectedOperator.Equals("Between") && (string.IsNullOrEmpty(x.SelectedEnddate)
+            bool IsEndDateMissing = createFilterItemList.Any(x => !string.IsNullOrEmpty(x.SelectedOperator) && x.SelectedOperator.Equals("Between") && (string.IsNullOrEmpty(x.SelectedEnddate)
                 || (!string.IsNullOrEmpty(x.SelectedEnddate) && x.SelectedEnddate.Equals(Resources.GetString(Resource.String.Filter_selectdate)))));
 
             // In dashboard mode, incomplete rows do not block the request. Instead,
             // applyFilterAsync skips rows that lack a value or date.
-            if (!IsFromDashbordMessage && (IsSelecetdProperty || IsSelecetdOperator || IsSelecetdValue || IsSelecetdStartDate || IsSelecetdEndDate))
+            if (!IsFromDashbordMessage && (IsPropertyMissing || IsOperatorMissing || IsValueMissing || IsStartDateMissing || IsEndDateMissing))
             {
                 SetAlertVisibleGoneView();
                 Util.CustomToast(this, Resources.GetString(Resource.String.DataDuplicatealertmessage));
@@ -499,16 +499,16 @@ namespace Solderel.Android
                     string _DateValue = createFilterItemList[i].Selecteddate;
                     string _EndDateValue = createFilterItemList[i].SelectedEnddate;
                     string _SelectValueType = createFilterItemList[i].selectedType;
-                    bool IsSelecetdProperty = string.IsNullOrEmpty(_propertyValue) || (!string.IsNullOrEmpty(_propertyValue) && _propertyValue.Equals(Resources.GetString(Resource.String.FilterPropertyAlertMessage)));
-                    bool IsSelecetdOperator = string.IsNullOrEmpty(_propertyOperator) || (!string.IsNullOrEmpty(_propertyOperator) && _propertyOperator.Equals(Resources.GetString(Resource.String.Filter_selectOperator)));
+                    bool IsPropertyMissing = string.IsNullOrEmpty(_propertyValue) || (!string.IsNullOrEmpty(_propertyValue) && _propertyValue.Equals(Resources.GetString(Resource.String.FilterPropertyAlertMessage)));
+                    bool IsOperatorMissing = string.IsNullOrEmpty(_propertyOperator) || (!string.IsNullOrEmpty(_propertyOperator) && _propertyOperator.Equals(Resources.GetString(Resource.String.Filter_selectOperator)));
 
-                    bool IsSelecetdValue = !string.IsNullOrEmpty(_SelectValueType) && !_SelectValueType.Equals("date") && (string.IsNullOrEmpty(_valueValue) || (!string.IsNullOrEmpty(_valueValue) && _valueValue.Equals(Resources.GetString(Resource.String.FilterValueAlertMessage))));
+                    bool IsValueMissing = !string.IsNullOrEmpty(_SelectValueType) && !_SelectValueType.Equals("date") && (string.IsNullOrEmpty(_valueValue) || (!string.IsNullOrEmpty(_valueValue) && _valueValue.Equals(Resources.GetString(Resource.String.FilterValueAlertMessage))));
 
-                    bool IsSelecetdDate = !string.IsNullOrEmpty(_SelectValueType) && _SelectValueType.Equals("date") && (string.IsNullOrEmpty(_DateValue) || (!string.IsNullOrEmpty(_DateValue) &&  _DateValue.Equals(Resources.GetString(Resource.String.Filter_selectdate))));
+                    bool IsDateMissing = !string.IsNullOrEmpty(_SelectValueType) && _SelectValueType.Equals("date") && (string.IsNullOrEmpty(_DateValue) || (!string.IsNullOrEmpty(_DateValue) &&  _DateValue.Equals(Resources.GetString(Resource.String.Filter_selectdate))));
 
-                    bool IsSelecetdEndDate = !string.IsNullOrEmpty(_propertyOperator) && _propertyOperator.Equals("Between") && (string.IsNullOrEmpty(_EndDateValue) || (!string.IsNullOrEmpty(_EndDateValue) && _EndDateValue.Equals(Resources.GetString(Resource.String.Filter_selectdate))));
+                    bool IsEndDateMissing = !string.IsNullOrEmpty(_propertyOperator) && _propertyOperator.Equals("Between") && (string.IsNullOrEmpty(_EndDateValue) || (!string.IsNullOrEmpty(_EndDateValue) && _EndDateValue.Equals(Resources.GetString(Resource.String.Filter_selectdate))));
 
-                    if (IsSelecetdProperty || IsSelecetdOperator || IsSelecetdValue || IsSelecetdDate || IsSelecetdEndDate)
+                    if (IsPropertyMissing || IsOperatorMissing || IsValueMissing || IsDateMissing || IsEndDateMissing)
                     {
                         // The alert icon shown depends on whether the row's cancel area is
                         // visible. Only one of the two icons is ever visible for a row.
