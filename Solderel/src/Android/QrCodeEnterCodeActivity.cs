@@ -115,25 +115,21 @@ namespace Solderel.Android
                 string[] arr;
                 if (IsFromBarcodeScan)
                 {
-                    txtHeadingTitle.Text = string.Format("Scan Code");
+                    txtHeadingTitle.Text = "Scan Code";
                     arr = new string[] { "Scan QR Code" };
                 }
                 else if (!Comman.IsLogout())
                 {
-                    txtHeadingTitle.Text = string.Format("Enter Code");
+                    txtHeadingTitle.Text = "Enter Code";
                     arr = new string[] { "Enter Code" };
                 }
                 else
                 {
-                    txtHeadingTitle.Text = string.Format("Scan/Enter Code");
+                    txtHeadingTitle.Text = "Scan/Enter Code";
                     arr = new string[] { "Scan QR Code", "Enter Code" };
                 }
 
                 _tabs = FindViewById<TabLayout>(Resource.Id.tabs);
-                _pager = FindViewById<CustomViewPager>(Resource.Id.pager);
-
-
-
                 _pager = FindViewById<CustomViewPager>(Resource.Id.pager);
                 _adapter = new QrCodePagerAdapter(arr, SupportFragmentManager);
                 _pager.Adapter = _adapter;
