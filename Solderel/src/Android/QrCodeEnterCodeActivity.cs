@@ -61,8 +61,8 @@ namespace Solderel.Android
                 int CurrentScreenPosition = _pager.CurrentItem;
                 if (PermissionManager.IsOnlyCameraPermissionAccept(this))
                 {
-                    StudentQRCodeFragment sfragment = _adapter.InstantiateItem(_pager, CurrentScreenPosition).JavaCast<StudentQRCodeFragment>();
-                    sfragment.OnRequestPermissionsResult(requestCode, permissions, grantResults);
+                    StudentQRCodeFragment scanFragment = _adapter.InstantiateItem(_pager, CurrentScreenPosition).JavaCast<StudentQRCodeFragment>();
+                    scanFragment.OnRequestPermissionsResult(requestCode, permissions, grantResults);
                 }
                 else
                 {
@@ -112,26 +112,26 @@ namespace Solderel.Android
                 IsQuickTour = Intent.GetBooleanExtra("IsQuickTour", false);
                 // Which tabs appear: a barcode-launched screen shows only scanning, a logged-in
                 // user gets only code entry, and a logged-out user gets both.
-                string[] arr;
+                string[] tabTitles;
                 if (IsFromBarcodeScan)
                 {
                     txtHeadingTitle.Text = "Scan Code";
-                    arr = new string[] { "Scan QR Code" };
+                    tabTitles = new string[] { "Scan QR Code" };
                 }
                 else if (!Comman.IsLogout())
                 {
                     txtHeadingTitle.Text = "Enter Code";
-                    arr = new string[] { "Enter Code" };
+                    tabTitles = new string[] { "Enter Code" };
                 }
                 else
                 {
                     txtHeadingTitle.Text = "Scan/Enter Code";
-                    arr = new string[] { "Scan QR Code", "Enter Code" };
+                    tabTitles = new string[] { "Scan QR Code", "Enter Code" };
                 }
 
                 _tabs = FindViewById<TabLayout>(Resource.Id.tabs);
                 _pager = FindViewById<CustomViewPager>(Resource.Id.pager);
-                _adapter = new QrCodePagerAdapter(arr, SupportFragmentManager);
+                _adapter = new QrCodePagerAdapter(tabTitles, SupportFragmentManager);
                 _pager.Adapter = _adapter;
                 _tabs.SetupWithViewPager(_pager);
                 isFromMainactivity = Intent.GetBooleanExtra("From", false);
@@ -222,21 +222,21 @@ namespace Solderel.Android
             {
                 if (IsFromBarcodeScan)
                 {
-                    ClassStudent ClassStudent = SQLClient.Instance.GetClassStudentById(GroupId, Qrcode);
+                    ClassStudent scannedStudent = SQLClient.Instance.GetClassStudentById(GroupId, Qrcode);
                     // "Header" and "Footer" rows are layout rows rather than students, so they
                     // count as an unknown code. A null lookup also ends in the invalid-QR message.
-                    if (ClassStudent != null && ClassStudent.ClassStudentId != "Header" && ClassStudent.ClassStudentId != "Footer")
+                    if (scannedStudent != null && scannedStudent.ClassStudentId != "Header" && scannedStudent.ClassStudentId != "Footer")
                     {
                         IsScanCompleted = true;
-                        if (ClassStudent.ClassStudentId != "AddNew")
+                        if (scannedStudent.ClassStudentId != "AddNew")
                         {
                             Intent intent = new Intent(this, typeof(StudentActivitiesActivity));
                             intent.PutExtra("GroupId", GroupId);
                             intent.PutExtra("IsfromMain", true);
-                            string studentName = ClassStudent.DisplayName;
+                            string studentName = scannedStudent.DisplayName;
                             // The room entry ("Room" with id "AllClass") is titled "Activity"
                             // instead of by its display name.
-                            if (ClassStudent.DisplayName.Equals("Room", StringComparison.OrdinalIgnoreCase) && ClassStudent.ClassStudentId == "AllClass")
+                            if (scannedStudent.DisplayName.Equals("Room", StringComparison.OrdinalIgnoreCase) && scannedStudent.ClassStudentId == "AllClass")
                             {
                                 studentName = "Activity";
                             }
@@ -246,7 +246,7 @@ namespace Solderel.Android
                                 intent.PutExtra("IsQuickTour", IsQuickTour);
                             }
                             List<string> ParentStudentIds = new List<string>();
-                            if (ClassStudent.ClassStudentId == "AllClass")
+                            if (scannedStudent.ClassStudentId == "AllClass")
                             {
                                 // For the whole-class entry, every student whose attendance is not
                                 // "a" is sent, as a comma-joined id list. For example, ids s1, s2
@@ -256,7 +256,7 @@ namespace Solderel.Android
                             }
                             else
                             {
-                                ParentStudentIds.Add(ClassStudent.ClassStudentId);
+                                ParentStudentIds.Add(scannedStudent.ClassStudentId);
                             }
                             string StudentIds = string.Join(",", ParentStudentIds);
                             intent.PutExtra("StudentIds", StudentIds);
@@ -265,7 +265,7 @@ namespace Solderel.Android
                         }
                         else
                         {
-                            if (ClassStudent.ClassStudentId == "AddNew")
+                            if (scannedStudent.ClassStudentId == "AddNew")
                             {
                                 Groups groupItem = SQLClient.Instance.GetGroupById(GroupId);
                                 Intent intent = new Intent(this, typeof(AddStudentsActivity));
@@ -283,12 +283,12 @@ namespace Solderel.Android
                     {
                         // The scan page is item 0. Clearing scanSuccess lets the fragment accept
                         // another scan after a miss.
-                        StudentQRCodeFragment sfragment = _adapter.InstantiateItem(_pager, 0).JavaCast<StudentQRCodeFragment>();
-                        sfragment.scanSuccess = false;
-                        if (sfragment.txterror != null)
+                        StudentQRCodeFragment scanFragment = _adapter.InstantiateItem(_pager, 0).JavaCast<StudentQRCodeFragment>();
+                        scanFragment.scanSuccess = false;
+                        if (scanFragment.txterror != null)
                         {
-                            sfragment.txterror.Visibility = ViewStates.Visible;
-                            sfragment.txterror.Text = this.Resources.GetString(Resource.String.invalid_qr_code);
+                            scanFragment.txterror.Visibility = ViewStates.Visible;
+                            scanFragment.txterror.Text = this.Resources.GetString(Resource.String.invalid_qr_code);
                         }
                     }
                 }
@@ -330,9 +330,7 @@ namespace Solderel.Android
                         {
                             IsScanCompleted = true;
                             string studentAccess = string.Empty;
-                            // This local shadows the GroupId field, so below here GroupId means
-                            // the group id from the response and not the one passed in the intent.
-                            string GroupId = string.Empty;
+                            string responseGroupId = string.Empty;
                             string studentId = string.Empty;
                             string teacherId = string.Empty;
                             string codeType = string.Empty;
@@ -348,7 +346,7 @@ namespace Solderel.Android
                             }
                             JObject responseData = response.GetWithDefault("data", new JObject());
                             studentAccess = responseData.GetWithDefault("studentAccess", string.Empty);
-                            GroupId = responseData.GetWithDefault("groupId", string.Empty);
+                            responseGroupId = responseData.GetWithDefault("groupId", string.Empty);
                             codeType = responseData.GetWithDefault("codeType", string.Empty);
                             studentId = responseData.GetWithDefault("studentId", string.Empty);
                             // The teacher id is nested in teacherProfile; a missing profile gives
@@ -371,9 +369,9 @@ namespace Solderel.Android
                                 // A logged-in student who comes from the main screen with a
                                 // complete student code is asked to merge profiles, and no
                                 // navigation follows.
-                                if (isFromMainactivity && !string.IsNullOrEmpty(GroupId) && !string.IsNullOrEmpty(studentId) && !string.IsNullOrEmpty(teacherId) && Validations.UserIsStudent())
+                                if (isFromMainactivity && !string.IsNullOrEmpty(responseGroupId) && !string.IsNullOrEmpty(studentId) && !string.IsNullOrEmpty(teacherId) && Validations.UserIsStudent())
                                 {
-                                    new MergeProfileDialog(this, GroupId, teacherId, studentId, Code).Show();
+                                    new MergeProfileDialog(this, responseGroupId, teacherId, studentId, Code).Show();
                                     return;
                                 }
                                 else if (JStudentdata.Count == 0 && !string.IsNullOrEmpty(studentAccess) && studentAccess.Equals(Resources.GetString(Resource.String.Student_allowed_creating_new_accounts)))
@@ -407,7 +405,7 @@ namespace Solderel.Android
                                     Intent intent = new Intent(this, typeof(StudentNameActivity));
                                     intent.PutExtra("strResponce", responseData.Serialize());
                                     intent.PutExtra("isFromStartUp", true);
-                                    intent.PutExtra("GroupId", GroupId);
+                                    intent.PutExtra("GroupId", responseGroupId);
                                     intent.PutExtra("isShowRightArrow", true);
                                     // FinishAffinity clears the whole task before the student-name
                                     // screen starts, so Back cannot return into the old flow.
@@ -434,8 +432,8 @@ namespace Solderel.Android
                                                     // data.
                                                     try
                                                     {
-                                                        await APIClient.Instance.JoinGroupAndClassByAccessCode(GroupId, null, null, false);
-                                                        await APIClient.Instance.UpdateGroupDetailsAsync(GroupId, false, false, false);
+                                                        await APIClient.Instance.JoinGroupAndClassByAccessCode(responseGroupId, null, null, false);
+                                                        await APIClient.Instance.UpdateGroupDetailsAsync(responseGroupId, false, false, false);
                                                     }
                                                     finally
                                                     {
@@ -443,7 +441,7 @@ namespace Solderel.Android
                                                     }
 
                                                     Intent groupIntent = new Intent(this, typeof(GroupMainActivity));
-                                                    groupIntent.PutExtra("GroupId", GroupId);
+                                                    groupIntent.PutExtra("GroupId", responseGroupId);
                                                     groupIntent.PutExtra("isFromAccessCodeJoin", true);
                                                     StartActivity(groupIntent);
                                                 }
@@ -486,7 +484,7 @@ namespace Solderel.Android
                                     intent.PutExtra("strResponce", response.ToString());
                                     intent.PutExtra("JStudentdata", JStudentdata.ToString());
                                     intent.PutExtra("isFromStartUp", true);
-                                    intent.PutExtra("GroupId", GroupId);
+                                    intent.PutExtra("GroupId", responseGroupId);
                                     intent.PutExtra("isShowRightArrow", true);
                                     FinishAffinity();
                                     StartActivity(intent);
@@ -497,9 +495,9 @@ namespace Solderel.Android
                                     if (!Comman.IsLogout())
                                     {
                                         Core.Groups groupItem = null;
-                                        if (!string.IsNullOrEmpty(GroupId))
+                                        if (!string.IsNullOrEmpty(responseGroupId))
                                         {
-                                            groupItem = SQLClient.Instance.GetGroupById(GroupId);
+                                            groupItem = SQLClient.Instance.GetGroupById(responseGroupId);
                                         }
                                         // A group of type group, or one already stored locally, is
                                         // joined directly; any other group goes to the add-child
@@ -512,8 +510,8 @@ namespace Solderel.Android
                                                 {
                                                     try
                                                     {
-                                                        await APIClient.Instance.JoinGroupAndClassByAccessCode(GroupId, null, null, false);
-                                                        await APIClient.Instance.UpdateGroupDetailsAsync(GroupId, false, false, false);
+                                                        await APIClient.Instance.JoinGroupAndClassByAccessCode(responseGroupId, null, null, false);
+                                                        await APIClient.Instance.UpdateGroupDetailsAsync(responseGroupId, false, false, false);
                                                     }
                                                     finally
                                                     {
@@ -521,7 +519,7 @@ namespace Solderel.Android
                                                     }
 
                                                     Intent intent = new Intent(this, typeof(GroupMainActivity));
-                                                    intent.PutExtra("GroupId", GroupId);
+                                                    intent.PutExtra("GroupId", responseGroupId);
                                                     intent.PutExtra("isFromAccessCodeJoin", true);
                                                     StartActivity(intent);
                                                 }
@@ -534,7 +532,7 @@ namespace Solderel.Android
                                         else
                                         {
                                             Intent intent = new Intent(this, typeof(AccessCodeJoinClassParentAddChildActivity));
-                                            intent.PutExtra("GroupId", GroupId);
+                                            intent.PutExtra("GroupId", responseGroupId);
                                             intent.PutExtra("InvitationCode", Code);
                                             intent.PutExtra("IsFromEnterCodeActivity", true);
                                             if (Validations.GroupIsNeighborhood(responseData.GetWithDefault("subType", string.Empty)) || Validations.GroupisCity(responseData.GetWithDefault("type", string.Empty)))
@@ -625,8 +623,8 @@ namespace Solderel.Android
                 // blocked.
                 if (IsFromBarcodeScan)
                 {
-                    StudentQRCodeFragment sfragment = _adapter.InstantiateItem(_pager, 0).JavaCast<StudentQRCodeFragment>();
-                    sfragment.scanSuccess = false;
+                    StudentQRCodeFragment scanFragment = _adapter.InstantiateItem(_pager, 0).JavaCast<StudentQRCodeFragment>();
+                    scanFragment.scanSuccess = false;
                 }
                 Comman.MintException(Class.SimpleName, "InvitationCode", e);
             }
