@@ -278,11 +278,11 @@ namespace Solderel.Android
                         {
                             try
                             {
-                                var texttoremove = finaloutput.IndexOf("<img");
-                                var texttoremove1 = finaloutput.IndexOf(">", texttoremove + 1);
+                                var tagStart = finaloutput.IndexOf("<img");
+                                var tagEnd = finaloutput.IndexOf(">", tagStart + 1);
                                 // Keeps the text before the tag and the text after its closing
                                 // ">".
-                                finaloutput = string.Format("{0}{1}", finaloutput.Substring(0, texttoremove), finaloutput.Substring(texttoremove1 + 1));
+                                finaloutput = string.Format("{0}{1}", finaloutput.Substring(0, tagStart), finaloutput.Substring(tagEnd + 1));
                             }
                             catch (Exception e)
                             {
@@ -514,11 +514,11 @@ namespace Solderel.Android
                     string DraftOrTempID = null;
                     if (items != null)
                     {
-                        Intent intent1 = new Intent(_activity, typeof(PostTypeSelectActivity));
-                        intent1.PutExtra("GroupId", _activity.Intent.GetStringExtra("GroupId"));
-                        intent1.PutExtra("NormalPost", _activity.Intent.GetStringExtra("NormalPost"));
-                        intent1.PutExtra("FromTemplateDraft", true);
-                        intent1.PutExtra("FromEditTemplateDraft", true);
+                        Intent editIntent = new Intent(_activity, typeof(PostTypeSelectActivity));
+                        editIntent.PutExtra("GroupId", _activity.Intent.GetStringExtra("GroupId"));
+                        editIntent.PutExtra("NormalPost", _activity.Intent.GetStringExtra("NormalPost"));
+                        editIntent.PutExtra("FromTemplateDraft", true);
+                        editIntent.PutExtra("FromEditTemplateDraft", true);
                         if (items.drafts != null)
                         {
                             DraftOrTempID = items.drafts.PostsId;
@@ -528,25 +528,25 @@ namespace Solderel.Android
                         // the post is marked as a template.
                         if (items.templates != null)
                         {
-                            intent1.PutExtra("IsTemplatePost", true);
+                            editIntent.PutExtra("IsTemplatePost", true);
                             DraftOrTempID = items.templates.PostsId;
                         }
 
-                        intent1.PutExtra("DraftOrTempID", DraftOrTempID);
+                        editIntent.PutExtra("DraftOrTempID", DraftOrTempID);
 
                         var json = await APIClient.Instance.GetPostDetailsAsync(DraftOrTempID, Util.IsDemo);
-                        List<PostType> items2 = new List<PostType>();
+                        List<PostType> postTypes = new List<PostType>();
                         if (json != null)
                         {
                             // If the response holds several PostType lists, the last one found is
                             // used.
-                            foreach (var item2 in json)
+                            foreach (var detail in json)
                             {
-                                if (item2 is List<PostType>)
+                                if (detail is List<PostType>)
                                 {
                                     try
                                     {
-                                        items2 = item2 as List<PostType>;
+                                        postTypes = detail as List<PostType>;
                                     }
                                     catch (Exception ex)
                                     {
@@ -560,29 +560,29 @@ namespace Solderel.Android
                         // Alerts. Everything else keeps the post type of the current screen. Each
                         // branch stores the local copy of the post in a Util field for the editor
                         // to read.
-                        if (items2 != null && items2.Count > 0 && items2[0].postType == "tagAnnouncements")
+                        if (postTypes != null && postTypes.Count > 0 && postTypes[0].postType == "tagAnnouncements")
                         {
-                            intent1.PutExtra("FromEditAnnouncement", true);
-                            intent1.PutExtra("PostType", "Announcement");
+                            editIntent.PutExtra("FromEditAnnouncement", true);
+                            editIntent.PutExtra("PostType", "Announcement");
                             Util._announcementItem = SQLClient.Instance.GetAnnouncementById(DraftOrTempID);
                         }
-                        else if (items2 != null && items2.Count > 0 && items2[0].postType == "tagUrgent")
+                        else if (postTypes != null && postTypes.Count > 0 && postTypes[0].postType == "tagUrgent")
                         {
-                            intent1.PutExtra("FromEdit", true);
-                            intent1.PutExtra("PostType", "Alerts");
+                            editIntent.PutExtra("FromEdit", true);
+                            editIntent.PutExtra("PostType", "Alerts");
                             Util.CurrentViewingPost = SQLClient.Instance.GetPostsById(DraftOrTempID);
                         }
                         else
                         {
-                            intent1.PutExtra("FromEdit", true);
-                            intent1.PutExtra("PostType", _activity.Intent.GetStringExtra("PostType"));
+                            editIntent.PutExtra("FromEdit", true);
+                            editIntent.PutExtra("PostType", _activity.Intent.GetStringExtra("PostType"));
                             Util.CurrentViewingPost = SQLClient.Instance.GetPostsById((DraftOrTempID));
                         }
 
                         // The dialog is dismissed before the new activity starts, so it is not
                         // left over the returning screen.
                         progressBar.Dismiss();
-                        _activity.StartActivity(intent1);
+                        _activity.StartActivity(editIntent);
                         Util.EnterAnim(_activity);
                     }
                 }
@@ -633,7 +633,7 @@ namespace Solderel.Android
                     // PostId, position and IsDraft are captured now. The Yes callback runs after
                     // the dialog closes and uses these values, even if the list has changed since.
                     using (var alert = new AlertDialog.Builder(_activity).SetTitle(title)
-                        .SetNegativeButton("No", (sender1, e1) => { }).SetPositiveButton("Yes", async (sender1, e2) =>
+                        .SetNegativeButton("No", (sender, e) => { }).SetPositiveButton("Yes", async (sender, e) =>
                         {
                             await UpdateTemplateAction(PostId, SimplePostCommand.delete, position, IsDraft);
                         }))
@@ -818,7 +818,7 @@ namespace Solderel.Android
 
             protected override FilterResults PerformFiltering(Java.Lang.ICharSequence constraint)
             {
-                FilterResults oReturn = new FilterResults();
+                FilterResults filterResults = new FilterResults();
                 try
                 {
                     // An empty constraint restores the full list instead of filtering.
@@ -842,16 +842,16 @@ namespace Solderel.Android
                             _adapter.MatchItems = matched;
                             _adapter.NotifyDataSetChanged();
                         });
-                        Object[] ob = new Object[matchList.Count];
+                        Object[] displayNames = new Object[matchList.Count];
                         for (int i = 0; i < matchList.Count; i++)
                         {
                             // Values carries only display names. PublishResults reads matchList
                             // rather than these values.
-                            ob[i] = new Java.Lang.String(matchList[i].DisplayName);
+                            displayNames[i] = new Java.Lang.String(matchList[i].DisplayName);
                         }
 
-                        oReturn.Values = ob;
-                        oReturn.Count = matchList.Count;
+                        filterResults.Values = displayNames;
+                        filterResults.Count = matchList.Count;
 
                         // The "no items" label is toggled only when the fragment is a
                         // TemplateListFragment and the activity is still running. UI changes go
@@ -887,7 +887,7 @@ namespace Solderel.Android
                     Comman.MintException(Class.SimpleName, "PerformFiltering", ex);
                 }
 
-                return oReturn;
+                return filterResults;
             }
 
             protected override void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results)
