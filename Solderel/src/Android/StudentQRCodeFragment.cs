@@ -202,9 +202,9 @@ namespace Solderel.Android
             try
             {
                 base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
-                // Only results for request code 50 are acted on here. Other requests are passed to
-                // the base and then ignored.
-                if (requestCode != 50)
+                // Only results for the camera request code are acted on here. Other requests are
+                // passed to the base and then ignored.
+                if (requestCode != (int)RequestCode.REQUEST_CODE_CAMERA)
                     return;
                 // Starting from the permission result covers the case where the surface was
                 // created before permission was granted.
