@@ -37,11 +37,11 @@ namespace Solderel.Android
 
         public static AndroidX.Fragment.App.Fragment newInstance(int position)
         {
-            StudentQRCodeFragment f = new StudentQRCodeFragment();
+            StudentQRCodeFragment fragment = new StudentQRCodeFragment();
             Bundle args = new Bundle();
             args.PutInt(Util.ARG_POSITION, position);
-            f.Arguments = args;
-            return f;
+            fragment.Arguments = args;
+            return fragment;
 
         }
 
@@ -82,7 +82,7 @@ namespace Solderel.Android
             try
             {
                 string text = "";
-                string str = "It's great! Your app works!";
+                string sampleText = "It's great! Your app works!";
                 // The roster is read from the local database for the activity's group on every
                 // detection.
                 var lstCS = SQLClient.Instance.GetClassStudent((Activity as QrCodeEnterCodeActivity).GroupId, true).ToList();
@@ -94,7 +94,7 @@ namespace Solderel.Android
                     // SisId.
                     ClassStudent classStudent = lstCS.Where(x => x.ClassStudentId != null).ToList()
                         .Find(x => x.ClassStudentId.Equals(result) || (!string.IsNullOrEmpty(x.SisId) && x.SisId.Equals(result)));
-                    if (!result.Equals(str) || classStudent != null)
+                    if (!result.Equals(sampleText) || classStudent != null)
                     {
                         text = "Scan Completed";
                     }
@@ -181,11 +181,11 @@ namespace Solderel.Android
 
             try
             {
-                SparseArray i = detections.DetectedItems;
-                if (i.Size() != 0)
+                SparseArray detectedItems = detections.DetectedItems;
+                if (detectedItems.Size() != 0)
                 {
                     // Only the first detected barcode is used when a frame holds more than one.
-                    HandleScanResult(((Barcode)i.ValueAt(0)).RawValue);
+                    HandleScanResult(((Barcode)detectedItems.ValueAt(0)).RawValue);
                 }
             }
             catch (Exception ex)
