@@ -89,14 +89,13 @@ namespace Solderel.Android {
         private void ReadRadiusAttributes()
         {
             // Attributes are read once at construction; property setters change the values
-            // afterwards. The indices follow the styleable's entry order, so renaming or adding
-            // an attribute in that styleable can shift them.
+            // afterwards.
             _typedArray = _context.ObtainStyledAttributes(_attrs, Resource.Styleable.RadiusImageView);
-            _radiusAll = _typedArray.GetInt(2, this._radiusAll);
-            _radiusTopLeft = _typedArray.GetInt(3, this._radiusTopLeft);
-            _radiusTopRight = _typedArray.GetInt(4, this._radiusTopRight);
-            _radiusBottomLeft = _typedArray.GetInt(0, this._radiusBottomLeft);
-            _radiusBottomRight = _typedArray.GetInt(1, this._radiusBottomRight);
+            _radiusAll = _typedArray.GetInt(Resource.Styleable.RadiusImageView_radius, this._radiusAll);
+            _radiusTopLeft = _typedArray.GetInt(Resource.Styleable.RadiusImageView_topLeftRadius, this._radiusTopLeft);
+            _radiusTopRight = _typedArray.GetInt(Resource.Styleable.RadiusImageView_topRightRadius, this._radiusTopRight);
+            _radiusBottomLeft = _typedArray.GetInt(Resource.Styleable.RadiusImageView_bottomLeftRadius, this._radiusBottomLeft);
+            _radiusBottomRight = _typedArray.GetInt(Resource.Styleable.RadiusImageView_bottomRightRadius, this._radiusBottomRight);
             _typedArray.Recycle();
         }
         protected override void OnDraw(Canvas canvas)
