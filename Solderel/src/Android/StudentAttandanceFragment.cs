@@ -128,8 +128,8 @@ namespace Solderel.Android
                 
                 // Removing before adding keeps a single subscription when the view is created
                 // again. The handler is removed again in OnDestroyView.
-                Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= new Action(APIClient_Instance_UpdateAllClassStudent);
-                Solderel.Core.APIClient.Instance.UpdateAllClassStudent += new Action(APIClient_Instance_UpdateAllClassStudent);
+                Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= APIClient_Instance_UpdateAllClassStudent;
+                Solderel.Core.APIClient.Instance.UpdateAllClassStudent += APIClient_Instance_UpdateAllClassStudent;
 
                 if (Activity != null && !Activity.IsFinishing)
                 {
@@ -403,7 +403,7 @@ namespace Solderel.Android
 
         public override void OnDestroyView()
         {
-            Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= new Action(APIClient_Instance_UpdateAllClassStudent);
+            Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= APIClient_Instance_UpdateAllClassStudent;
             base.OnDestroyView();
         }
 
