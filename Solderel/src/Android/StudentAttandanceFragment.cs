@@ -37,7 +37,7 @@ namespace Solderel.Android
         private TextView txtAttandanceOpt;
         public bool _isStudentItemClicked = false;
 
-        private AlertDialog dialogChangeProfilePic;
+        private AlertDialog optionsDialog;
 
         private RecyclerView recyclerView;
         private GridLayoutManager mLayoutManager;
@@ -448,15 +448,15 @@ namespace Solderel.Android
         {
             try
             {
-                dialogChangeProfilePic = new AlertDialog.Builder(Activity).Create();
-                using (View changePicView = LayoutInflater.From(Activity).Inflate(Resource.Layout.CommanChangeLayout, null))
+                optionsDialog = new AlertDialog.Builder(Activity).Create();
+                using (View optionsView = LayoutInflater.From(Activity).Inflate(Resource.Layout.CommanChangeLayout, null))
                 {
-                    dialogChangeProfilePic.SetView(changePicView);
-                    Button btnCancle = changePicView.FindViewById<Button>(Resource.Id.btnCancle);
-                    var txtChooseFromLibrary = changePicView.FindViewById<TextView>(Resource.Id.txtChooseFromLibrary);
-                    var txtRemoveProfilePic = changePicView.FindViewById<TextView>(Resource.Id.txtRemoveProfilePic);
-                    var vwTop = changePicView.FindViewById<View>(Resource.Id.vwTop);
-                    var txtChangepro = changePicView.FindViewById<TextView>(Resource.Id.txtChangepro);
+                    optionsDialog.SetView(optionsView);
+                    Button btnCancel = optionsView.FindViewById<Button>(Resource.Id.btnCancle);
+                    var txtChooseFromLibrary = optionsView.FindViewById<TextView>(Resource.Id.txtChooseFromLibrary);
+                    var txtRemoveProfilePic = optionsView.FindViewById<TextView>(Resource.Id.txtRemoveProfilePic);
+                    var vwTop = optionsView.FindViewById<View>(Resource.Id.vwTop);
+                    var txtChangepro = optionsView.FindViewById<TextView>(Resource.Id.txtChangepro);
                     txtChangepro.Text = "Options";
                     vwTop.Visibility = ViewStates.Gone;
                     txtRemoveProfilePic.Visibility = ViewStates.Gone;
@@ -502,8 +502,8 @@ namespace Solderel.Android
                             // view types from that older instance.
                             recyclerAdapter = new StudentAttandanceRecyclerAdapter(Activity, _lstStudentData, this, isGrid);
                             recyclerView.SetAdapter(recyclerAdapter);
-                            dialogChangeProfilePic.Dismiss();
-                            dialogChangeProfilePic.Dispose();
+                            optionsDialog.Dismiss();
+                            optionsDialog.Dispose();
 
                         }
                         catch (Exception ex)
@@ -511,20 +511,20 @@ namespace Solderel.Android
                             Comman.MintException(this.Class.SimpleName, "txtRemoveProfilePic_Click", ex);
                         }
                     };
-                    btnCancle.Click += (s, args) =>
+                    btnCancel.Click += (s, args) =>
                     {
                         try
                         {
-                            dialogChangeProfilePic.Dismiss();
-                            dialogChangeProfilePic.Dispose();
+                            optionsDialog.Dismiss();
+                            optionsDialog.Dispose();
                         }
                         catch (Exception ex)
                         {
                             Comman.MintException(this.Class.SimpleName, "btnCancle_Click", ex);
                         }
                     };
-                    dialogChangeProfilePic.SetCancelable(true);
-                    dialogChangeProfilePic.Show();
+                    optionsDialog.SetCancelable(true);
+                    optionsDialog.Show();
                 }
             }
             catch (Exception ex)
