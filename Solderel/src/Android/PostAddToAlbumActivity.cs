@@ -117,9 +117,9 @@ namespace Solderel.Android
                 IsMainMediaPhoto = Intent.GetBooleanExtra("IsMainMediaPhoto", false);
                 if (!IsMainMediaPhoto)
                 {
-                    IList<string> photoIdLst1 = Intent.GetStringArrayListExtra("photoId");
+                    IList<string> photoIdExtra = Intent.GetStringArrayListExtra("photoId");
                     isMain = Intent.GetBooleanExtra("IsMain", false);
-                    photoIdLst = photoIdLst1.ToList();
+                    photoIdLst = photoIdExtra.ToList();
                 }
 
                 llback = FindViewById<LinearLayout>(Resource.Id.llback);
@@ -290,16 +290,16 @@ namespace Solderel.Android
 
                                 using (ProgressDialog progressDialog = Util.GetProgressDialog(this, "Please wait ..."))
                                 {
-                                    bool flag;
+                                    bool albumUpdated;
                                     try
                                     {
-                                        flag = await APIClient.Instance.UpdateAnAlbum(jsonAlbumObj, _groupId, _albumId, false);
+                                        albumUpdated = await APIClient.Instance.UpdateAnAlbum(jsonAlbumObj, _groupId, _albumId, false);
                                     }
                                     finally
                                     {
                                         progressDialog.Dismiss();
                                     }
-                                    if (flag)
+                                    if (albumUpdated)
                                     {
                                         Util.CustomToast(this, "successfully photo added into the album");
                                         // Tells the comments screen which album received the
@@ -422,11 +422,11 @@ namespace Solderel.Android
                     {
                         try
                         {
-                            string reponse = await APIClient.Instance.CreateAnAlbum(jsonAlbumObj, _groupId, false);
+                            string response = await APIClient.Instance.CreateAnAlbum(jsonAlbumObj, _groupId, false);
                             // The create dialog is closed whether or not the server returned a
                             // response.
                             dialog.Dismiss();
-                            if (!string.IsNullOrWhiteSpace(reponse))
+                            if (!string.IsNullOrWhiteSpace(response))
                             {
                                 UpdatePostCommentsActivity.FromWhichAlbum = albumTitle;
                                 OnBackPressed();
