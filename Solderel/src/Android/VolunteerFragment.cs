@@ -108,11 +108,11 @@ namespace Solderel.Android
 		{
 			// Factory used by the pager. The tab position goes into the arguments bundle so it
 			// survives when the system re-creates the fragment.
-			VolunteerFragment f = new VolunteerFragment();
-			Bundle b = new Bundle();
-			b.PutInt(Util.ARG_POSITION, position);
-			f.Arguments = b;
-			return f;
+			VolunteerFragment fragment = new VolunteerFragment();
+			Bundle args = new Bundle();
+			args.PutInt(Util.ARG_POSITION, position);
+			fragment.Arguments = args;
+			return fragment;
 		}
 
 		#endregion
@@ -781,24 +781,24 @@ namespace Solderel.Android
 					LinearLayout llParenRsvp = _CalendarHeader.FindViewById<LinearLayout>(Resource.Id.llParenRsvp);
 					LinearLayout llRsvp = _CalendarHeader.FindViewById<LinearLayout>(Resource.Id.llRsvp);
 					var txtCalendarHeaderExpandsBold = _CalendarHeader.FindViewById<TextView>(Resource.Id.txtCalendarHeaderExpandsBold);
-					float dp = 0;
+					float textSizeSp = 0;
 					// Text size depends on density: above 1.0 and up to 1.5 it is 12sp, anything
 					// else is 14sp. For example, 1.5 gives 12, while 1.0 or 2.0 gives 14.
 					if (Resources.DisplayMetrics.Density > 1.0 && Resources.DisplayMetrics.Density <= 1.5)
 					{
-						dp = 12;
+						textSizeSp = 12;
 					}
 					else
 					{
-						dp = 14;
+						textSizeSp = 14;
 					}
-					txtCalendarHeaderExpandsNormal.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExpandsBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExpandsCollapse.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExplainFirst.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExplainSecond.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExplainThird.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderVolunteerJustWaitBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
+					txtCalendarHeaderExpandsNormal.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExpandsBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExpandsCollapse.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExplainFirst.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExplainSecond.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExplainThird.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderVolunteerJustWaitBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
 					llRsvp.Visibility = ViewStates.Gone;
 					btnClose.Click += (sender, e) =>
 					{
@@ -974,18 +974,18 @@ namespace Solderel.Android
 				}
 				else
 				{
-					View v = Util.UnVerifiedView(Activity, groupsLst);
-					LinearLayout leaveEvent = v.FindViewById<LinearLayout>(Resource.Id.llLeaveEvent);
+					View unverifiedView = Util.UnVerifiedView(Activity, groupsLst);
+					LinearLayout leaveEvent = unverifiedView.FindViewById<LinearLayout>(Resource.Id.llLeaveEvent);
 					// The leave option only appears when access is direct, not derived.
 					if (groupsLst != null && !groupsLst.HasDerivedAccess && leaveEvent != null)
 					{
 						leaveEvent.Visibility = ViewStates.Visible;
 					}
-					if (v != null)
+					if (unverifiedView != null)
 					{
 						llUnverified.Visibility = ViewStates.Visible;
 						refresher.Enabled = false;
-						this.llUnverified.AddHeaderView(v);
+						this.llUnverified.AddHeaderView(unverifiedView);
 						this.llUnverified.Adapter = null;
 					}
 				}
@@ -1121,7 +1121,7 @@ namespace Solderel.Android
 			}
 		}
 
-		private async void Instance_CalendarEventDeleted(string arg1, string arg2)
+		private async void Instance_CalendarEventDeleted(string calendarEntryId, string day)
 		{
 			try
 			{
