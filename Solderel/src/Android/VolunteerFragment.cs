@@ -42,7 +42,7 @@ namespace Solderel.Android
 		/// <summary>
 		/// The groups lst.
 		/// </summary>
-		private Groups groupsLst;
+		private Groups currentGroup;
 
 		/// <summary>
 		/// The volunteer adapter.
@@ -164,13 +164,13 @@ namespace Solderel.Android
 			try
 			{
 				isFirst = false;
-				// When there is no GroupId extra, groupsLst and CalenderId stay unset. CalenderId
+				// When there is no GroupId extra, currentGroup and CalenderId stay unset. CalenderId
 				// is then null in the sign-up requests below.
 				GroupId = Activity.Intent.GetStringExtra("GroupId") ?? string.Empty;
 				if (!string.IsNullOrEmpty(GroupId))
 				{
-					groupsLst = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
-					CalenderId = groupsLst.CalendarId;
+					currentGroup = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
+					CalenderId = currentGroup.CalendarId;
 				}
 
 				// The All/My choice is kept on the hosting activity, so it survives this fragment
@@ -349,9 +349,9 @@ namespace Solderel.Android
 							{
 								await volunteerAdapter.RefreshData(string.Empty);
 							}
-							else if (Util.IsActivityNotFinished(Activity) && groupsLst != null)
+							else if (Util.IsActivityNotFinished(Activity) && currentGroup != null)
 							{
-								await volunteerAdapter.RefreshData(groupsLst.CalendarId);
+								await volunteerAdapter.RefreshData(currentGroup.CalendarId);
 							}
 						}
 						// The flag and spinner are reset after the await. If RefreshData throws,
@@ -424,10 +424,10 @@ namespace Solderel.Android
 			{
 				// Group screens bind the list to the group's calendar. Any other host, or a group
 				// without data, gets the empty id meaning all calendars.
-				if (Activity is GroupMainActivity && groupsLst != null)
+				if (Activity is GroupMainActivity && currentGroup != null)
 				{
 					volunteerAdapter = new VolunteerAdapter(Activity,
-					groupsLst.CalendarId, footer, refresher);
+					currentGroup.CalendarId, footer, refresher);
 					VolunteerListView.Adapter = volunteerAdapter;
 				}
 				else
@@ -531,14 +531,14 @@ namespace Solderel.Android
 
 						txtHeader.Text = Resources.GetString(Resource.String.str_activity_volunteer_no_volunteer_requests);
 						txtTitle.Text = Resources.GetString(Resource.String.str_no_volunteer_sign_ups);
-						// groupsLst must be set here, since this branch is only reached for group
+						// currentGroup must be set here, since this branch is only reached for group
 						// hosts after GroupSignupData loaded it.
-						if (Validations.GroupIsClass(groupsLst.Type)
-							|| Validations.GroupIsCommunity(groupsLst.Type))
+						if (Validations.GroupIsClass(currentGroup.Type)
+							|| Validations.GroupIsCommunity(currentGroup.Type))
 						{
 							// In class or community groups, users who can edit settings get the
 							// teacher caption. Others lose the "need items" row.
-							if (groupsLst.CanEditSettings)
+							if (currentGroup.CanEditSettings)
 							{
 								txtCaption.Text = Resources.GetString(Resource.String.str_teacher_volunteerlist_header_caption);
 							}
@@ -550,10 +550,10 @@ namespace Solderel.Android
 
 						// Day-care rooms get the common caption. Room parents cannot post needs,
 						// so that row is hidden for them.
-						if (Validations.IsDayCareRoom(groupsLst))
+						if (Validations.IsDayCareRoom(currentGroup))
 						{
 							txtCaption.Text = Resources.GetString(Resource.String.str_teacher_volunteerlist_header_caption_common);
-							if (groupsLst.IsRoomParent)
+							if (currentGroup.IsRoomParent)
 							{
 								llNeedItems.Visibility = ViewStates.Gone;
 							}
@@ -561,11 +561,11 @@ namespace Solderel.Android
 
 						// Only admins of plain groups or day-care rooms reach the create-request
 						// link. Plain-group members get the check-back text instead.
-						if (Validations.GroupIsGroup(groupsLst.Type) ||
-							(Validations.IsDayCareRoom(groupsLst) && groupsLst.IsAdmin))
+						if (Validations.GroupIsGroup(currentGroup.Type) ||
+							(Validations.IsDayCareRoom(currentGroup) && currentGroup.IsAdmin))
 						{
-							if (groupsLst.IsAdmin
-								|| (Validations.IsDayCareRoom(groupsLst) && groupsLst.IsAdmin))
+							if (currentGroup.IsAdmin
+								|| (Validations.IsDayCareRoom(currentGroup) && currentGroup.IsAdmin))
 							{
 								llCreateVolunteerRequests.Visibility = ViewStates.Visible;
 								txtTitle.Text = Resources.GetString(Resource.String.str_no_volunteer_sign_ups);
@@ -576,7 +576,7 @@ namespace Solderel.Android
 
 								// Day-care room admins get their own wording, which replaces the
 								// admin texts set just above.
-								if (Validations.IsDayCareRoom(groupsLst) && groupsLst.IsAdmin)
+								if (Validations.IsDayCareRoom(currentGroup) && currentGroup.IsAdmin)
 								{
 									txtHeader.Text = Resources.GetString(Resource.String.str_group_no_signup_dialog_msg_for_admin);
 									txtHelpLink.Text = Resources.GetString(Resource.String.str_group_no_signup_dialog_msg_for_admin_line2);
@@ -625,7 +625,7 @@ namespace Solderel.Android
 									txtCaption.MovementMethod = new global::Android.Text.Method.LinkMovementMethod();
 								}
 							}
-							else if (groupsLst.IsMember)
+							else if (currentGroup.IsMember)
 							{
 								txtTitle.Text = Resources.GetString(Resource.String.str_no_volunteer_sign_ups);
 								txtCaption.Text = Resources.GetString(Resource.String.str_members_no_sign_up_request);
@@ -663,8 +663,8 @@ namespace Solderel.Android
 					// verified groups. Unverified groups show a fixed view with refresh disabled.
 					if (isMainActivity()
 						|| (Activity is GroupMainActivity
-							&& groupsLst != null
-							&& Validations.IsVerifiedGroup(groupsLst, (Activity as GroupMainActivity).isAdmin)))
+							&& currentGroup != null
+							&& Validations.IsVerifiedGroup(currentGroup, (Activity as GroupMainActivity).isAdmin)))
 					{
 						refresher.Refresh += HandleRefresh;
 					}
@@ -741,7 +741,7 @@ namespace Solderel.Android
 				// refreshes.
 				GroupId = null;
 				VolunteerListView = null;
-				groupsLst = null;
+				currentGroup = null;
 				volunteerAdapter = null;
 				APIClient.Instance.CalendarEventCreatedOrUpdated -= APIClient_Instance_CalendarEventCreatedOrUpdated;
 				PagerSlidingTabStrip.PagerSlidingTabStrip.UpdateTabsData -= TabScrollView_UpdateTabsData;
@@ -966,18 +966,18 @@ namespace Solderel.Android
 		{
 			try
 			{
-				groupsLst = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
+				currentGroup = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
 				GroupMainActivity _Activity = (GroupMainActivity)Activity;
-				if (Validations.IsVerifiedGroup(groupsLst, _Activity.isAdmin))
+				if (Validations.IsVerifiedGroup(currentGroup, _Activity.isAdmin))
 				{
 					LoadRequireData();
 				}
 				else
 				{
-					View unverifiedView = Util.UnVerifiedView(Activity, groupsLst);
+					View unverifiedView = Util.UnVerifiedView(Activity, currentGroup);
 					LinearLayout leaveEvent = unverifiedView.FindViewById<LinearLayout>(Resource.Id.llLeaveEvent);
 					// The leave option only appears when access is direct, not derived.
-					if (groupsLst != null && !groupsLst.HasDerivedAccess && leaveEvent != null)
+					if (currentGroup != null && !currentGroup.HasDerivedAccess && leaveEvent != null)
 					{
 						leaveEvent.Visibility = ViewStates.Visible;
 					}
@@ -1055,9 +1055,9 @@ namespace Solderel.Android
 
 				if (volunteerAdapter != null)
 				{
-					if (Activity is GroupMainActivity && groupsLst != null)
+					if (Activity is GroupMainActivity && currentGroup != null)
 					{
-						await volunteerAdapter.RefreshData(groupsLst.CalendarId);
+						await volunteerAdapter.RefreshData(currentGroup.CalendarId);
 					}
 					else
 					{
@@ -1132,9 +1132,9 @@ namespace Solderel.Android
 
 				if (volunteerAdapter != null)
 				{
-					if (Activity is GroupMainActivity && groupsLst != null)
+					if (Activity is GroupMainActivity && currentGroup != null)
 					{
-						await volunteerAdapter.RefreshData(groupsLst.CalendarId);
+						await volunteerAdapter.RefreshData(currentGroup.CalendarId);
 					}
 					else
 					{
