@@ -181,15 +181,15 @@ namespace Solderel.Android
                 jobj.Add("notifyOnUpdate", notifyOnUpdate);
                 jobj.Add("keepSignupsPrivate", toggleKeepSignupPrivate.Checked);
 
-                CalendarEntryFeedCollection cef = await APIClient.Instance.UpdatePTCCalendarEntryFeedAsync(Util.calendarEntryFeed.id, jobj, DateTime.Now.ToString("yyyy-MM-dd"), isDemo);
+                CalendarEntryFeedCollection updatedFeed = await APIClient.Instance.UpdatePTCCalendarEntryFeedAsync(Util.calendarEntryFeed.id, jobj, DateTime.Now.ToString("yyyy-MM-dd"), isDemo);
                 // The shared group selection is cleared whether or not the update succeeds.
                 Util._postGroupList.Clear();
-                if (cef == null)
+                if (updatedFeed == null)
                 {
                     Util.CustomToastShort(this, "Failed to update event");
                     return;
                 }
-                Util.calendarEntryFeed = cef;
+                Util.calendarEntryFeed = updatedFeed;
                 var returnIntent = new Intent();
                 returnIntent.PutExtra("FromPTC", "Update");
                 returnIntent.PutExtra("notifyOnUpdate", notifyOnUpdate);
@@ -316,7 +316,7 @@ namespace Solderel.Android
         /// </summary>
         private async Task UpdatePTCSlot(bool notifyOnUpdate)
         {
-            List<PTCEventTask> pstask = new List<PTCEventTask>();
+            List<PTCEventTask> slotTasks = new List<PTCEventTask>();
             try
             {
                 if (Util.calendarEntryFeed.tasks != null && Util.calendarEntryFeed.tasks.Count > 0 && !string.IsNullOrEmpty(edtMaxSignupEdit.Text))
@@ -330,24 +330,24 @@ namespace Solderel.Android
                     {
                         foreach (var item in Util.calendarEntryFeed.tasks)
                         {
-                            PTCEventTask pevtask = new PTCEventTask();
-                            pevtask.title = item.title;
-                            pevtask.notes = null;
-                            pevtask.count = MaxSignup;
-                            pevtask.type = "help";
-                            pevtask.taskId = item.id;
-                            PTCEventTaskSchedule pevtaskSchedule = new PTCEventTaskSchedule();
+                            PTCEventTask slotTask = new PTCEventTask();
+                            slotTask.title = item.title;
+                            slotTask.notes = null;
+                            slotTask.count = MaxSignup;
+                            slotTask.type = "help";
+                            slotTask.taskId = item.id;
+                            PTCEventTaskSchedule slotSchedule = new PTCEventTaskSchedule();
                             // The unix seconds from GetUnixtimeStamp are turned into milliseconds,
                             // for example 1700000000 s becomes 1700000000000 ms.
                             double startTime = Util.GetUnixtimeStamp(Comman.GetDateFromString(item.startTime));
-                            pevtaskSchedule.startDateTime = (long)(startTime * 1000);
+                            slotSchedule.startDateTime = (long)(startTime * 1000);
                             double endTime = Util.GetUnixtimeStamp(Comman.GetDateFromString(item.endTime));
-                            pevtaskSchedule.endDateTime = (long)(endTime) * 1000;
-                            pevtask.schedule = pevtaskSchedule;
-                            pstask.Add(pevtask);
+                            slotSchedule.endDateTime = (long)(endTime) * 1000;
+                            slotTask.schedule = slotSchedule;
+                            slotTasks.Add(slotTask);
                         }
 
-                        JArray json = JArray.Parse(pstask.Serialize());
+                        JArray json = JArray.Parse(slotTasks.Serialize());
 
                         jobj.Add("tasks", json);
                     }
