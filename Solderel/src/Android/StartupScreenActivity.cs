@@ -80,7 +80,6 @@ namespace Solderel.Android
 
                 // Only the time zone display name is used. It is the second way to detect
                 // Singapore in the button handlers.
-                DateTime dateTimeUtc = DateTime.UtcNow;
                 TimeZoneInfo tzone = TimeZoneInfo.FindSystemTimeZoneById(TimeZoneInfo.Local.Id);
                 timeZoneDisplayName = tzone.DisplayName;
 
