@@ -83,13 +83,13 @@ namespace Solderel.Android
                 TimeZoneInfo tzone = TimeZoneInfo.FindSystemTimeZoneById(TimeZoneInfo.Local.Id);
                 timeZoneDisplayName = tzone.DisplayName;
 
-                Java.Util.Locale tmpLocale;
-                tmpLocale = Java.Util.Locale.Default;
+                Java.Util.Locale deviceLocale;
+                deviceLocale = Java.Util.Locale.Default;
 
                 // DisplayCountry is in the device language. The button checks compare it,
                 // lowercased, with the enum member name as text.
-                strCountryname = tmpLocale.DisplayCountry;
-                strCountryCode = tmpLocale.Country;
+                strCountryname = deviceLocale.DisplayCountry;
+                strCountryCode = deviceLocale.Country;
                 IsFromSessiionExpired = Intent.GetBooleanExtra("IsFromSessiionExpired", false);
                 // The caller sets this extra when the session has ended, so the logout message is
                 // shown once here.
@@ -135,12 +135,12 @@ namespace Solderel.Android
 
                 // The format string must put the role word into the text. IndexOf takes its first
                 // occurrence, so the role word must not also appear earlier in the message.
-                string usernweMessage = string.Format(this.Resources.GetString(Resource.String.followmsg_Solderel), lstNames[count]);
+                string followMessage = string.Format(this.Resources.GetString(Resource.String.followmsg_Solderel), lstNames[count]);
 
                 // If the role word is not found, IndexOf gives -1 and SetSpan throws. The catch
                 // below then logs it.
-                int startIndex = usernweMessage.IndexOf(lstNames[count]);
-                using (SpannableString ss = new SpannableString(usernweMessage))
+                int startIndex = followMessage.IndexOf(lstNames[count]);
+                using (SpannableString ss = new SpannableString(followMessage))
                 {
                     // The span covers [startIndex, startIndex + length). For example, 10 and
                     // "Parent" give [10, 16). ExclusiveExclusive keeps the span from growing when
