@@ -108,17 +108,17 @@ namespace Solderel.Android
 
 		public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
 		{
-			NewGroupMemberNotificationHolder nearByFeedSpotlightHolder = null;
+			NewGroupMemberNotificationHolder memberHolder = null;
 			try
 			{
-				nearByFeedSpotlightHolder = new NewGroupMemberNotificationHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.NewGroupMemberNotfication_Single_Row_Layout, parent, false), _itemClick, this._currentPosition);
+				memberHolder = new NewGroupMemberNotificationHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.NewGroupMemberNotfication_Single_Row_Layout, parent, false), _itemClick, this._currentPosition);
 			}
 			catch (Exception ex)
 			{
 				Comman.MintException(this.Class.SimpleName, "OnCreateViewHolder", ex);
 			}
 			// If inflation throws, this returns null to RecyclerView.
-			return nearByFeedSpotlightHolder;
+			return memberHolder;
 		}
 
 		public override int ItemCount
