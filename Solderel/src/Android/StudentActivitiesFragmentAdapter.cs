@@ -77,11 +77,6 @@ namespace Solderel.Android
         public override Fragment GetItem(int position)
         {
             // Each page checks the title at its own position.
-            int pos = 0;
-            if (position == 0)
-            {
-                pos = 1;
-            }
             string TabTitles = _titles[position];
             Fragment tabs = StudentActivitiesFeedingFragment.newInstance(position);
             if (tabs is StudentActivitiesFeedingFragment)
