@@ -95,11 +95,11 @@ namespace Solderel.Android
                         if (index == -1)
                             return;
 
-                        PostScheduledAdapter.PostsWrapper itemtemp = items[index];
+                        PostScheduledAdapter.PostsWrapper postWrapper = items[index];
 
-                        Posts post = itemtemp.Item;
+                        Posts post = postWrapper.Item;
                         post.PostTranslatedDetails = postTanslate;
-                        items[index] = itemtemp;
+                        items[index] = postWrapper;
                         PostFeeds item = SQLClient.Instance.GetNewPostsById(ID);
                         if (item != null)
                         {
