@@ -96,8 +96,8 @@ namespace Solderel.Android
                 {
                     // Posts come and go through APIClient events; matching removals are in
                     // OnDestroy.
-                    APIClient.Instance.DeletePost += new Action<string>(adapter.Instance_DeletePost);
-                    APIClient.Instance.UpdatePostData += new Action<bool>(adapter.Instance_UpdatePostData);
+                    APIClient.Instance.DeletePost += adapter.Instance_DeletePost;
+                    APIClient.Instance.UpdatePostData += adapter.Instance_UpdatePostData;
                     APIClient.Instance.UpdateTranslatePost += adapter.Instance_UpdateTranslatePost;
                 }
             }
