@@ -24,11 +24,11 @@ namespace Solderel.Android
 
         public static Fragment newInstance(int position)
         {
-            SuggestedFragment f = new SuggestedFragment();
+            SuggestedFragment fragment = new SuggestedFragment();
             Bundle args = new Bundle();
             args.PutInt(Util.ARG_POSITION, position);
-            f.Arguments = args;
-            return f;
+            fragment.Arguments = args;
+            return fragment;
         }
         public override global::Android.Views.View OnCreateView(global::Android.Views.LayoutInflater inflater, global::Android.Views.ViewGroup container, Bundle savedInstanceState)
         {
@@ -458,7 +458,7 @@ namespace Solderel.Android
             }
         }
 
-        private async void Scroller_LoadMore(object arg1, EventArgs arg2)
+        private async void Scroller_LoadMore(object sender, EventArgs e)
         {
             try
             {
