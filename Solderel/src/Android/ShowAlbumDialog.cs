@@ -67,24 +67,24 @@ namespace Solderel.Android
 
                     // The list is comma-separated. Two or more ids show a count; one id shows that
                     // group's local name, or groupName if the group is not stored locally.
-                    List<string> oSList = this.SharedWithGroupsList.Split(',').ToList();
-                    if (oSList.Count > 1)
+                    List<string> sharedGroupIds = this.SharedWithGroupsList.Split(',').ToList();
+                    if (sharedGroupIds.Count > 1)
                     {
-                        txtShareWithDetails.Text = string.Format("{0} groups", oSList.Count);
+                        txtShareWithDetails.Text = string.Format("{0} groups", sharedGroupIds.Count);
                     }
                     else
                     {
-                        string g_name = string.Empty;
-                        var group = SQLClient.Instance.GetGroupById(oSList[0]);
+                        string sharedGroupName = string.Empty;
+                        var group = SQLClient.Instance.GetGroupById(sharedGroupIds[0]);
                         if (group != null)
                         {
-                            g_name = group.DisplayName;
+                            sharedGroupName = group.DisplayName;
                         }
                         else
                         {
-                            g_name = groupName;
+                            sharedGroupName = groupName;
                         }
-                        txtShareWithDetails.Text = g_name;
+                        txtShareWithDetails.Text = sharedGroupName;
                     }
                     txtDetails.Text = string.Format("{0} album", albumName);
                     editTitle.Text = this.albumName;
