@@ -115,8 +115,7 @@ namespace Solderel.Android
                         // The intent roster is kept in Settings so it outlives this screen; logout
                         // clears it.
                         Settings.Instance.JStudentdata = Intent.GetStringExtra("JStudentdata");
-                        var lst  = Intent.GetStringExtra("JStudentdata").Deserialize<List<ClassStudent>>();
-                        lstClassStudent = lst;
+                        lstClassStudent = Intent.GetStringExtra("JStudentdata").Deserialize<List<ClassStudent>>();
                     }
                 }
                 txtClassname.Visibility = ViewStates.Visible;
