@@ -92,7 +92,7 @@ namespace Solderel.Android
                 {
                     // The default image is set first so the previous row's photo is not shown
                     // while the URL loads.
-                    Util.SetRoundImageResourceDrawable(context, 420, Resource.Drawable.default_category_480, holder.imgGroupIcon, false); ;
+                    Util.SetRoundImageResourceDrawable(context, 420, Resource.Drawable.default_category_480, holder.imgGroupIcon, false);
                     if (!string.IsNullOrWhiteSpace(item.ClassPhoto))
                     {
                         Util.SetRoundImageUrl(context, item.ClassPhoto, 160, Resource.Drawable.default_category_480, holder.imgGroupIcon);
@@ -103,17 +103,17 @@ namespace Solderel.Android
 
                 // A class counts as chosen when any entry in the shared post group list has a
                 // matching contextId. The scan covers the whole list on every bind.
-                bool exist_going = false;
+                bool isChosen = false;
                 for (int i = 0; i < Util._postGroupList.Count; i++)
                 {
                     if (Util._postGroupList[i].contextId == item.ClassId)
                     {
-                        exist_going = true; ;
+                        isChosen = true;
                     }
                 }
                 // Both check images are always set, never just one, to clear state left over from
                 // recycling.
-                if (exist_going)
+                if (isChosen)
                 {
                     holder.ivcheck.Visibility = ViewStates.Gone;
                     holder.ivchecked.Visibility = ViewStates.Visible;
