@@ -22,7 +22,7 @@ namespace Solderel.Android
 
         private SwipeRefreshLayout refresher;
         private int verticalOffset;
-        private int pos1;
+        private int scrollOffset;
 
         private int firstVisibleItem, visibleItemCount, totalItemCount;
 
@@ -107,8 +107,8 @@ namespace Solderel.Android
                 // within 5 pixels of the top of the content.
                 if (this.refresher != null)
                 {
-                    pos1 = recyclerView.ComputeVerticalScrollOffset();
-                    if (pos1 < 5)
+                    scrollOffset = recyclerView.ComputeVerticalScrollOffset();
+                    if (scrollOffset < 5)
                         this.refresher.Enabled = true;
                     else
                         this.refresher.Enabled = false;
