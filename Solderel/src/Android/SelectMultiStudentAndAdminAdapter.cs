@@ -25,7 +25,7 @@ namespace Solderel.Android
 
         protected override FilterResults PerformFiltering(Java.Lang.ICharSequence constraint)
         {
-            var returnObj = new FilterResults();
+            var filterResults = new FilterResults();
             try
             {
                 if (!string.IsNullOrEmpty(constraint.ToString()))
@@ -49,8 +49,8 @@ namespace Solderel.Android
                     // Only the count travels through FilterResults. PublishResults reads the
                     // actual entries from the matchList field, so both methods must share this
                     // instance.
-                    returnObj.Values = new Java.Lang.Object[matchList.Count];
-                    returnObj.Count = matchList.Count;
+                    filterResults.Values = new Java.Lang.Object[matchList.Count];
+                    filterResults.Count = matchList.Count;
                     // PerformFiltering runs off the UI thread, so the no-items message has to be
                     // toggled through RunOnUiThread.
                     if (_adapter._fragment is SubGroupFragment && Util.IsActivityNotFinished(_adapter._activity))
@@ -79,7 +79,7 @@ namespace Solderel.Android
                 Comman.MintException("SelectMultiStudentAndAdminAdapter", "PerformFiltering", ex);
             }
             // If an exception is caught, the results come back empty with no values set.
-            return returnObj;
+            return filterResults;
         }
 
         protected override void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results)
