@@ -50,9 +50,9 @@ namespace Solderel.Android
                 Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
                 base.OnCreate(savedInstanceState);
                 SetContentView(Resource.Layout.chooseDeclineMemberPopup);
-                var btnCancle = FindViewById<Button>(Resource.Id.cancle_btn);
+                var btnCancel = FindViewById<Button>(Resource.Id.cancle_btn);
                 var btnDecline = FindViewById<Button>(Resource.Id.decline_btn);
-                btnDecline.Click += (s, ra) =>
+                btnDecline.Click += (s, e) =>
                 {
                     try
                     {
@@ -67,7 +67,7 @@ namespace Solderel.Android
                         Comman.MintException(this.Class.SimpleName, "btnDecline_Click", exception);
                     }
                 };
-                btnCancle.Click += (s, e) =>
+                btnCancel.Click += (s, e) =>
                 {
                     try
                     {
