@@ -75,11 +75,11 @@ namespace Solderel.Android
                 // Any title not matched above, including an unexpected or misspelled one, falls
                 // through to the awards page.
                 var frag = StudentAwardFragment.newInstance(position);
-                var b = new global::Android.OS.Bundle();
-                b.PutString("TabName", tabName);
+                var args = new global::Android.OS.Bundle();
+                args.PutString("TabName", tabName);
                 // Assigning Arguments replaces whatever bundle newInstance attached, so the awards
                 // page receives only TabName here.
-                frag.Arguments = b;
+                frag.Arguments = args;
                 return frag;
             }
         }
