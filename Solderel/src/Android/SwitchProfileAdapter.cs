@@ -260,12 +260,12 @@ namespace Solderel.Android
                 var email = (sender as TextView).Tag.ToString();
                 if (!string.IsNullOrEmpty(email))
                 {
-                    var email1 = new Intent(Intent.ActionSendto);
-                    email1.PutExtra(Intent.ExtraEmail, new string[] { email });
+                    var emailIntent = new Intent(Intent.ActionSendto);
+                    emailIntent.PutExtra(Intent.ExtraEmail, new string[] { email });
                     // ActionSendto with a mailto URI limits the chooser to mail apps; the address
                     // itself travels in ExtraEmail.
-                    email1.SetData(global::Android.Net.Uri.Parse("mailto: "));
-                    _activity.StartActivity(Intent.CreateChooser(email1, "Choose an Email client :"));
+                    emailIntent.SetData(global::Android.Net.Uri.Parse("mailto: "));
+                    _activity.StartActivity(Intent.CreateChooser(emailIntent, "Choose an Email client :"));
                 }
             }
             catch (Exception ex)
