@@ -590,7 +590,7 @@ namespace Solderel.Android
 								using (var spannable = new global::Android.Text.SpannableString(Resources.GetString(Resource.String.str_volunteer_have_no_requests)))
 								{
 									var clickableSpanLine1 = new MyClickableSpan();
-									clickableSpanLine1.Click += (obj) =>
+									clickableSpanLine1.Click += (widget) =>
 									{
 										try
 										{
@@ -809,7 +809,7 @@ namespace Solderel.Android
 					using (var spannable = new global::Android.Text.SpannableString(Resources.GetString(Resource.String.str_fragment_volunteer_help_line2)))
 					{
 						var clickableSpan = new URLSpanNoUnderline();
-						clickableSpan.Click += (obj) =>
+						clickableSpan.Click += (widget) =>
 						{
 							txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Gone;
 							llCalendarExpands.Visibility = ViewStates.Visible;
@@ -840,7 +840,7 @@ namespace Solderel.Android
 					using (var spannable = new global::Android.Text.SpannableString(Resources.GetString(Resource.String.str_fragment_volunteer_help_line2_second)))
 					{
 						var clickableSpan = new URLSpanNoUnderline();
-						clickableSpan.Click += (obj) =>
+						clickableSpan.Click += (widget) =>
 						{
 							txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Visible;
 							llCalendarExpands.Visibility = ViewStates.Gone;
@@ -1044,7 +1044,7 @@ namespace Solderel.Android
 		/// A created or updated event reloads both the user's sign-ups and the request list for the
 		/// current scope.
 		/// </summary>
-		private async void APIClient_Instance_CalendarEventCreatedOrUpdated(string obj)
+		private async void APIClient_Instance_CalendarEventCreatedOrUpdated(string calendarEntryId)
 		{
 			try
 			{
