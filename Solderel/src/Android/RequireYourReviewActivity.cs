@@ -216,7 +216,7 @@ namespace Solderel.Android
                     // returns -1 and SetSpan throws, and the catch below swallows it.
                     var lastIndx = this.Resources.GetString(Resource.String.SolderelDemoClass_Line4).IndexOf("Click here");
                     var clickableSpan = new MyClickableSpan();
-                    clickableSpan.Click += (obj) =>
+                    clickableSpan.Click += (widget) =>
                     {
                     };
 
