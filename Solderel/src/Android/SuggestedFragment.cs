@@ -168,17 +168,17 @@ namespace Solderel.Android
                             var rTypes = Util.GetRecipientTypes(_singleORGroupAdapters.MatchItems[e.Position]._groupsItem, (Activity as RecipientPickerActivity).postType);
                             if (rTypes != null && rTypes.Count > 0)
                             {
-                                string name_tem = string.Empty;
+                                string entryName = string.Empty;
                                 if ((Activity as RecipientPickerActivity).isFromDocument)
                                 {
-                                    name_tem = group.DisplayName;
+                                    entryName = group.DisplayName;
                                 }
                                 else if (rTypes.Count > 1)
                                 {
                                     // When there are several roles, the label counts the roles
                                     // other than "Everyone". For example, roles Everyone, Teacher
                                     // and Parent on group "Class A" give "(2 roles)Class A".
-                                    name_tem = string.Format("({0} roles){1}", rTypes.Where(a => a.id != "Everyone").ToList().Count, group.DisplayName);
+                                    entryName = string.Format("({0} roles){1}", rTypes.Where(a => a.id != "Everyone").ToList().Count, group.DisplayName);
                                 }
                                 else
                                 {
@@ -186,8 +186,8 @@ namespace Solderel.Android
                                     // then that role's display name, e.g. "Class A - Teacher". If
                                     // that one role is "Everyone", it is filtered out and the
                                     // label ends in "Class A - ".
-                                    var str_display_name = string.Join(", ", rTypes.Where(a => a.id != "Everyone").Select(s => s.displayName));
-                                    name_tem = string.Format("{0} - {1}", group.DisplayName, str_display_name);
+                                    var roleNames = string.Join(", ", rTypes.Where(a => a.id != "Everyone").Select(s => s.displayName));
+                                    entryName = string.Format("{0} - {1}", group.DisplayName, roleNames);
                                 }
                                 // The entry keeps the group's role list and its currently selected
                                 // filter. selectedFilterItem is the first dynamic filter whose
@@ -196,7 +196,7 @@ namespace Solderel.Android
                                 {
                                     contextId = group.GroupId,
                                     contextType = group.Type,
-                                    name = name_tem,
+                                    name = entryName,
                                     isAdmin = group.IsAdmin,
                                     primaryColor = group.PrimaryBgColor,
                                     primaryFontColor = group.PrimaryFontColor,
