@@ -303,9 +303,9 @@ namespace Solderel.Android
                     // Only that exact sequence, followed by the character after it, is removed.
                     if (currentListData.Message.Contains("<br><br>"))
                     {
-                        string mes = currentListData.Message.Replace("<br><br>￼", "");
+                        string message = currentListData.Message.Replace("<br><br>￼", "");
 
-                        holder.txtDesc.SetText(Util.GetTextFromhtml(mes), TextView.BufferType.Spannable);
+                        holder.txtDesc.SetText(Util.GetTextFromhtml(message), TextView.BufferType.Spannable);
                     }
 
                     else
