@@ -253,7 +253,7 @@ namespace Solderel.Android
 				{
 					var item = volunteerAdapter.items[actualposition];
 					// Copies the tapped row into the feed shape that the event screen reads.
-					var calanderEntryFeed = new CalendarEntryFeedCollection
+					var calendarEntryFeed = new CalendarEntryFeedCollection
 					{
 						id = item.VolunteerEntryFeedId,
 						title = item.Title,
@@ -284,12 +284,12 @@ namespace Solderel.Android
 					schedule.endDate = item.ScheduleEnddate;
 					schedule.start = new Start { date = item.ScheduleStartdate };
 					schedule.end = new End { date = item.ScheduleEnddate };
-					calanderEntryFeed.schedule = schedule;
-					calanderEntryFeed.postId = item.PostId;
+					calendarEntryFeed.schedule = schedule;
+					calendarEntryFeed.postId = item.PostId;
 
 					// The event screen receives the entry through this static field, not through
 					// the intent. It must be set before StartActivity.
-					Util.calendarEntryFeed = calanderEntryFeed;
+					Util.calendarEntryFeed = calendarEntryFeed;
 
 					Intent intent = new Intent(Activity, typeof(CalendarEventActivity));
 					intent.PutExtra("NextOccurance", item.NextOccurrence);
