@@ -214,7 +214,7 @@ namespace Solderel.Android
                 {
                     // Where "Click here" begins in the line; if the phrase is absent, IndexOf
                     // returns -1 and SetSpan throws, and the catch below swallows it.
-                    var lastIndx = this.Resources.GetString(Resource.String.SolderelDemoClass_Line4).IndexOf("Click here");
+                    var clickHereStart = this.Resources.GetString(Resource.String.SolderelDemoClass_Line4).IndexOf("Click here");
                     var clickableSpan = new MyClickableSpan();
                     clickableSpan.Click += (widget) =>
                     {
@@ -222,7 +222,7 @@ namespace Solderel.Android
 
                     // Only the "Click here" phrase becomes a link; ExclusiveExclusive keeps text
                     // added at either edge outside the span.
-                    ss.SetSpan(new URLSpan("https://help.example/support/solutions/articles/62000077610-how-to-review-student-work-\n\t"), lastIndx, lastIndx + "Click here".Length, SpanTypes.ExclusiveExclusive);
+                    ss.SetSpan(new URLSpan("https://help.example/support/solutions/articles/62000077610-how-to-review-student-work-\n\t"), clickHereStart, clickHereStart + "Click here".Length, SpanTypes.ExclusiveExclusive);
                     txtBottomLast.TextFormatted = ss;
                     // LinkMovementMethod is what lets a tap on the URLSpan open the link.
                     txtBottomLast.MovementMethod = new LinkMovementMethod();
