@@ -33,7 +33,7 @@ namespace Solderel.Android
 
         public Groups _group;
 
-        private ProgressDialog PrgressLoding;
+        private ProgressDialog progressDialog;
         private TextView txtAttandanceOpt;
         public bool _isStudentItemClicked = false;
 
@@ -135,7 +135,7 @@ namespace Solderel.Android
                 {
                     // The dialog is only created while the activity is alive. onItemClick checks
                     // for it and ignores taps while it is null.
-                    PrgressLoding = Util.GetProgressDialog(Activity, "Please Wait...");
+                    progressDialog = Util.GetProgressDialog(Activity, "Please Wait...");
                 }
                 SetData(isGrid);
             }
@@ -169,9 +169,9 @@ namespace Solderel.Android
         {
             try
             {
-                if (PrgressLoding != null && PrgressLoding.IsShowing)
+                if (progressDialog != null && progressDialog.IsShowing)
                 {
-                    PrgressLoding.Dismiss();
+                    progressDialog.Dismiss();
                 }
                 List<ClassStudent> lstClassStudent = Solderel.Core.SQLClient.Instance.GetClassStudent(GroupId, false);
                 if (lstClassStudent.Count == 0)
@@ -573,9 +573,9 @@ namespace Solderel.Android
         {
             try
             {
-                if (this.PrgressLoding != null && !_isStudentItemClicked)
+                if (this.progressDialog != null && !_isStudentItemClicked)
                 {
-                    PrgressLoding.Show();
+                    progressDialog.Show();
                     _isStudentItemClicked = true;
                 }
                 else return;
@@ -594,7 +594,7 @@ namespace Solderel.Android
                     // The flag is cleared and the dialog dismissed before returning, otherwise all
                     // later taps would be ignored.
                     _isStudentItemClicked = false;
-                    PrgressLoding.Dismiss();
+                    progressDialog.Dismiss();
                     return;
                 }
                 // Day-care rooms toggle between p and a. Other groups cycle p → a → t → p. Any
@@ -637,7 +637,7 @@ namespace Solderel.Android
                 _lstStudentData[itemPostion].StudentAttendance = currentStudentAtt;
                 recyclerAdapter.NotifyItemChanged(itemPostion);
                 await SaveAttandance();
-                PrgressLoding.Dismiss();
+                progressDialog.Dismiss();
                 _isStudentItemClicked = false;
             }
             catch (Exception ex)
