@@ -17,7 +17,7 @@ namespace Solderel.Android
     public class WebCarouselListAdapter : AndroidX.RecyclerView.Widget.RecyclerView.Adapter
     {
         public event EventHandler<int> ItemClick;
-        List<WebCarousel> _lstlstWebCarousel;
+        List<WebCarousel> _lstWebCarousel;
         Activity _context;
         /// <summary>
         /// Stored only by UpdateItems and not read by this adapter.
@@ -26,7 +26,7 @@ namespace Solderel.Android
 
         public WebCarouselListAdapter(Activity context, List<WebCarousel> lstWebCarousel)
         {
-            _lstlstWebCarousel = lstWebCarousel;
+            _lstWebCarousel = lstWebCarousel;
             _context = context;
         }
 
@@ -35,7 +35,7 @@ namespace Solderel.Android
             try
             {
 
-                var item = _lstlstWebCarousel[position];
+                var item = _lstWebCarousel[position];
 
                 if (holder1 is WebCarouselViewHolder)
                 {
@@ -53,7 +53,7 @@ namespace Solderel.Android
                     }
                     // Here SetPadding replaces the left padding as well, which is correct for the
                     // last item because it is not at position 0.
-                    if(position > 0 && position == _lstlstWebCarousel.Count -1)
+                    if(position > 0 && position == _lstWebCarousel.Count -1)
                     {
                         holder.lnrMain.SetPadding(0, 0, Util.DpToPixels(25), 0);
                     }
@@ -93,7 +93,7 @@ namespace Solderel.Android
         {
             get
             {
-                return _lstlstWebCarousel.Count;
+                return _lstWebCarousel.Count;
             }
         }
 
@@ -112,7 +112,7 @@ namespace Solderel.Android
         {
             try
             {
-                _lstlstWebCarousel = lstWebCarousel;
+                _lstWebCarousel = lstWebCarousel;
                 _currentPosition = pos;
                 NotifyDataSetChanged();
             }
