@@ -145,12 +145,12 @@ namespace Solderel.Android
                 // returned position is used to index both the list and the row views.
                 if (resultCode == Result.Ok && requestCode == 1118)
                 {
-                    string strClassGrde = data.GetStringExtra("strClassGrade") ?? string.Empty;
+                    string strClassGrade = data.GetStringExtra("strClassGrade") ?? string.Empty;
                     string strClassID = data.GetStringExtra("strClassID") ?? string.Empty;
                     int selectedPosition = data.GetIntExtra("selectedPosition", -1);
-                    List<string> lstSelecteditemnames = JsonConvert.DeserializeObject<List<string>>(strClassGrde);
+                    List<string> lstSelecteditemnames = JsonConvert.DeserializeObject<List<string>>(strClassGrade);
                     List<string> lstSelecteditemid = JsonConvert.DeserializeObject<List<string>>(strClassID);
-                    if (!string.IsNullOrWhiteSpace(strClassGrde))
+                    if (!string.IsNullOrWhiteSpace(strClassGrade))
                     {
                         // The chosen names are joined with commas for display, and the matching
                         // IDs are joined the same way, keeping their order pairwise.
