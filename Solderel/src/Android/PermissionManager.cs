@@ -37,7 +37,7 @@ namespace Solderel.Android
                     // From API 33 (Android 13) media reads need the granular READ_MEDIA_IMAGES,
                     // READ_MEDIA_AUDIO and READ_MEDIA_VIDEO permissions. Older versions use the
                     // external storage pair instead.
-                    if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                     {
                         Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                         Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -77,7 +77,7 @@ namespace Solderel.Android
                 // Nothing is requested when every permission is already granted. In that case no
                 // result callback arrives.
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 50);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_CAMERA);
             }
             catch (Exception ex)
             {
@@ -97,7 +97,7 @@ namespace Solderel.Android
                 List<String> permissionRequest = new List<String>();
 
                 {
-                    if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                     {
                         Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                         Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -148,15 +148,14 @@ namespace Solderel.Android
         }
 
         /// <summary>
-        /// Uses request code 1116. The second check is WriteExternalStorage, whatever its variable
-        /// name says.
+        /// Uses request code 1116. The second check is WriteExternalStorage.
         /// </summary>
         public static void GetReadWritePhoneState(global::Android.App.Activity context)
         {
             try
             {
                 Permission readPhone = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadPhoneState);
-                Permission accountInfo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
+                Permission writeStorage = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
 
                 List<String> permissionRequest = new List<String>();
 
@@ -164,7 +163,7 @@ namespace Solderel.Android
                 {
                     permissionRequest.Add(Manifest.Permission.ReadPhoneState);
                 }
-                if (accountInfo != Permission.Granted)
+                if (writeStorage != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.WriteExternalStorage);
                 }
@@ -186,7 +185,7 @@ namespace Solderel.Android
             try
             {
                 Permission readPhone = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadPhoneState);
-                Permission accountInfo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
+                Permission writeStorage = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
 
                 List<String> permissionRequest = new List<String>();
 
@@ -194,7 +193,7 @@ namespace Solderel.Android
                 {
                     permissionRequest.Add(Manifest.Permission.ReadPhoneState);
                 }
-                if (accountInfo != Permission.Granted)
+                if (writeStorage != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.WriteExternalStorage);
                 }
@@ -263,7 +262,6 @@ namespace Solderel.Android
             }
             catch (Exception ex)
             {
-                ex.ToString();
                 Comman.MintException("PermissionManager", "SendApplogs", ex);
             }
         }
@@ -286,7 +284,7 @@ namespace Solderel.Android
                 }
                 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 50);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_CAMERA);
             }
             catch (Exception ex)
             {
@@ -336,7 +334,7 @@ namespace Solderel.Android
                 List<String> permissionRequest = new List<String>();
 
                 {
-                    if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                     {
                         Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                         Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -379,7 +377,7 @@ namespace Solderel.Android
 
 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 53);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_VIDEO);
             }
             catch (Exception ex)
             {
@@ -404,7 +402,7 @@ namespace Solderel.Android
                 Permission CaptureSecure = ContextCompat.CheckSelfPermission(context, Manifest.Permission.CaptureSecureVideoOutput);
                 List<String> permissionRequest = new List<String>();
 
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission photoPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission audioPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -457,7 +455,7 @@ namespace Solderel.Android
                 }
 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 53);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_VIDEO);
             }
             catch (Exception ex)
             {
@@ -490,7 +488,7 @@ namespace Solderel.Android
                     permissionRequest.Add(Manifest.Permission.RecordAudio);
                 }
 
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission ReadImages = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission ReadAudio = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaAudio);
@@ -512,13 +510,13 @@ namespace Solderel.Android
                 else
                 {
                     Permission ReadPermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadExternalStorage);
-                    Permission WirtePermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
+                    Permission WritePermission = ContextCompat.CheckSelfPermission(context, Manifest.Permission.WriteExternalStorage);
 
                     if (ReadPermission != Permission.Granted)
                     {
                         permissionRequest.Add(Manifest.Permission.ReadExternalStorage);
                     }
-                    if (WirtePermission != Permission.Granted)
+                    if (WritePermission != Permission.Granted)
                     {
                         permissionRequest.Add(Manifest.Permission.WriteExternalStorage);
                     }
@@ -549,7 +547,7 @@ namespace Solderel.Android
             try
             {
                 List<String> permissionRequest = new List<String>();
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission ReadImages = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission ReadVideo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaVideo);
@@ -579,7 +577,7 @@ namespace Solderel.Android
                 }
 
                 if (permissionRequest.Count > 0)
-                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), 51);
+                    ActivityCompat.RequestPermissions(context, permissionRequest.ToArray(), (int)RequestCode.REQUEST_CODE_STORAGE);
             }
             catch (Exception ex)
             {
@@ -595,7 +593,7 @@ namespace Solderel.Android
         {
             try
             {
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission ReadImages = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaImages);
                     Permission ReadVideo = ContextCompat.CheckSelfPermission(context, Manifest.Permission.ReadMediaVideo);
@@ -665,14 +663,13 @@ namespace Solderel.Android
                     }
                     
                     Java.IO.File file;
-                    Java.IO.File child = dir;
                     
                     // The pattern yyyyMMdd_HHmmss is to the second, so the name is IMG_ plus 15
                     // characters plus .png. Two captures within the same second would get the same
                     // name.
                     string fileName ="IMG_" + new Java.Text.SimpleDateFormat("yyyyMMdd_HHmmss").Format(new Java.Util.Date()) + ".png";
 
-                    file = new Java.IO.File(child, fileName);
+                    file = new Java.IO.File(dir, fileName);
                     if (file != null)
                     {
                         // The camera app gets a FileProvider content Uri because it runs in
@@ -993,7 +990,7 @@ namespace Solderel.Android
             {
                 Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.RecordAudio);
                 List<String> permissionRequest = new List<String>();
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission photoPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaImages);
                     Permission audioPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaAudio);
@@ -1048,7 +1045,7 @@ namespace Solderel.Android
             {
                 Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.RecordAudio);
                 List<String> permissionRequest = new List<String>();
-                if ((int)Build.VERSION.SdkInt >= 33) // Android 13
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu) // Android 13
                 {
                     Permission photoPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaImages);
                     Permission audioPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.ReadMediaAudio);
@@ -1097,18 +1094,17 @@ namespace Solderel.Android
         #region Notification
 
         /// <summary>
-        /// Asks for POST_NOTIFICATIONS with request code 56. The local variable name is reused from
-        /// the audio code but holds the notification check.
+        /// Asks for POST_NOTIFICATIONS with request code 56.
         /// </summary>
         public static void GetNotificationPermission(global::Android.App.Activity activity)
         {
 
             try
             {
-                Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
+                Permission notificationPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
                 List<String> permissionRequest = new List<String>();
   
-                if (recordAudio != Permission.Granted)
+                if (notificationPermission != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.PostNotifications);
                 }
@@ -1130,10 +1126,10 @@ namespace Solderel.Android
             try
             {
                 
-                Permission recordAudio = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
+                Permission notificationPermission = ContextCompat.CheckSelfPermission(activity, Manifest.Permission.PostNotifications);
                 List<String> permissionRequest = new List<String>();
                 
-                if (recordAudio != Permission.Granted)
+                if (notificationPermission != Permission.Granted)
                 {
                     permissionRequest.Add(Manifest.Permission.PostNotifications);
                 }

@@ -96,8 +96,8 @@ namespace Solderel.Android
                 {
                     // Posts come and go through APIClient events; matching removals are in
                     // OnDestroy.
-                    APIClient.Instance.DeletePost += new Action<string>(adapter.Instance_DeletePost);
-                    APIClient.Instance.UpdatePostData += new Action<bool>(adapter.Instance_UpdatePostData);
+                    APIClient.Instance.DeletePost += adapter.Instance_DeletePost;
+                    APIClient.Instance.UpdatePostData += adapter.Instance_UpdatePostData;
                     APIClient.Instance.UpdateTranslatePost += adapter.Instance_UpdateTranslatePost;
                 }
             }
@@ -214,15 +214,15 @@ namespace Solderel.Android
                 {
                     // Where "Click here" begins in the line; if the phrase is absent, IndexOf
                     // returns -1 and SetSpan throws, and the catch below swallows it.
-                    var lastIndx = this.Resources.GetString(Resource.String.SolderelDemoClass_Line4).IndexOf("Click here");
+                    var clickHereStart = this.Resources.GetString(Resource.String.SolderelDemoClass_Line4).IndexOf("Click here");
                     var clickableSpan = new MyClickableSpan();
-                    clickableSpan.Click += (obj) =>
+                    clickableSpan.Click += (widget) =>
                     {
                     };
 
                     // Only the "Click here" phrase becomes a link; ExclusiveExclusive keeps text
                     // added at either edge outside the span.
-                    ss.SetSpan(new URLSpan("https://help.example/support/solutions/articles/62000077610-how-to-review-student-work-\n\t"), lastIndx, lastIndx + "Click here".Length, SpanTypes.ExclusiveExclusive);
+                    ss.SetSpan(new URLSpan("https://help.example/support/solutions/articles/62000077610-how-to-review-student-work-\n\t"), clickHereStart, clickHereStart + "Click here".Length, SpanTypes.ExclusiveExclusive);
                     txtBottomLast.TextFormatted = ss;
                     // LinkMovementMethod is what lets a tap on the URLSpan open the link.
                     txtBottomLast.MovementMethod = new LinkMovementMethod();

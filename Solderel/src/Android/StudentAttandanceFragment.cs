@@ -33,11 +33,11 @@ namespace Solderel.Android
 
         public Groups _group;
 
-        private ProgressDialog PrgressLoding;
+        private ProgressDialog progressDialog;
         private TextView txtAttandanceOpt;
         public bool _isStudentItemClicked = false;
 
-        private AlertDialog dialogChangeProfilePic;
+        private AlertDialog optionsDialog;
 
         private RecyclerView recyclerView;
         private GridLayoutManager mLayoutManager;
@@ -128,14 +128,14 @@ namespace Solderel.Android
                 
                 // Removing before adding keeps a single subscription when the view is created
                 // again. The handler is removed again in OnDestroyView.
-                Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= new Action(APIClient_Instance_UpdateAllClassStudent);
-                Solderel.Core.APIClient.Instance.UpdateAllClassStudent += new Action(APIClient_Instance_UpdateAllClassStudent);
+                Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= APIClient_Instance_UpdateAllClassStudent;
+                Solderel.Core.APIClient.Instance.UpdateAllClassStudent += APIClient_Instance_UpdateAllClassStudent;
 
                 if (Activity != null && !Activity.IsFinishing)
                 {
                     // The dialog is only created while the activity is alive. onItemClick checks
                     // for it and ignores taps while it is null.
-                    PrgressLoding = Util.GetProgressDialog(Activity, "Please Wait...");
+                    progressDialog = Util.GetProgressDialog(Activity, "Please Wait...");
                 }
                 SetData(isGrid);
             }
@@ -169,9 +169,9 @@ namespace Solderel.Android
         {
             try
             {
-                if (PrgressLoding != null && PrgressLoding.IsShowing)
+                if (progressDialog != null && progressDialog.IsShowing)
                 {
-                    PrgressLoding.Dismiss();
+                    progressDialog.Dismiss();
                 }
                 List<ClassStudent> lstClassStudent = Solderel.Core.SQLClient.Instance.GetClassStudent(GroupId, false);
                 if (lstClassStudent.Count == 0)
@@ -403,7 +403,7 @@ namespace Solderel.Android
 
         public override void OnDestroyView()
         {
-            Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= new Action(APIClient_Instance_UpdateAllClassStudent);
+            Solderel.Core.APIClient.Instance.UpdateAllClassStudent -= APIClient_Instance_UpdateAllClassStudent;
             base.OnDestroyView();
         }
 
@@ -448,15 +448,15 @@ namespace Solderel.Android
         {
             try
             {
-                dialogChangeProfilePic = new AlertDialog.Builder(Activity).Create();
-                using (View changePicView = LayoutInflater.From(Activity).Inflate(Resource.Layout.CommanChangeLayout, null))
+                optionsDialog = new AlertDialog.Builder(Activity).Create();
+                using (View optionsView = LayoutInflater.From(Activity).Inflate(Resource.Layout.CommanChangeLayout, null))
                 {
-                    dialogChangeProfilePic.SetView(changePicView);
-                    Button btnCancle = changePicView.FindViewById<Button>(Resource.Id.btnCancle);
-                    var txtChooseFromLibrary = changePicView.FindViewById<TextView>(Resource.Id.txtChooseFromLibrary);
-                    var txtRemoveProfilePic = changePicView.FindViewById<TextView>(Resource.Id.txtRemoveProfilePic);
-                    var vwTop = changePicView.FindViewById<View>(Resource.Id.vwTop);
-                    var txtChangepro = changePicView.FindViewById<TextView>(Resource.Id.txtChangepro);
+                    optionsDialog.SetView(optionsView);
+                    Button btnCancel = optionsView.FindViewById<Button>(Resource.Id.btnCancle);
+                    var txtChooseFromLibrary = optionsView.FindViewById<TextView>(Resource.Id.txtChooseFromLibrary);
+                    var txtRemoveProfilePic = optionsView.FindViewById<TextView>(Resource.Id.txtRemoveProfilePic);
+                    var vwTop = optionsView.FindViewById<View>(Resource.Id.vwTop);
+                    var txtChangepro = optionsView.FindViewById<TextView>(Resource.Id.txtChangepro);
                     txtChangepro.Text = "Options";
                     vwTop.Visibility = ViewStates.Gone;
                     txtRemoveProfilePic.Visibility = ViewStates.Gone;
@@ -502,8 +502,8 @@ namespace Solderel.Android
                             // view types from that older instance.
                             recyclerAdapter = new StudentAttandanceRecyclerAdapter(Activity, _lstStudentData, this, isGrid);
                             recyclerView.SetAdapter(recyclerAdapter);
-                            dialogChangeProfilePic.Dismiss();
-                            dialogChangeProfilePic.Dispose();
+                            optionsDialog.Dismiss();
+                            optionsDialog.Dispose();
 
                         }
                         catch (Exception ex)
@@ -511,20 +511,20 @@ namespace Solderel.Android
                             Comman.MintException(this.Class.SimpleName, "txtRemoveProfilePic_Click", ex);
                         }
                     };
-                    btnCancle.Click += (s, args) =>
+                    btnCancel.Click += (s, args) =>
                     {
                         try
                         {
-                            dialogChangeProfilePic.Dismiss();
-                            dialogChangeProfilePic.Dispose();
+                            optionsDialog.Dismiss();
+                            optionsDialog.Dispose();
                         }
                         catch (Exception ex)
                         {
                             Comman.MintException(this.Class.SimpleName, "btnCancle_Click", ex);
                         }
                     };
-                    dialogChangeProfilePic.SetCancelable(true);
-                    dialogChangeProfilePic.Show();
+                    optionsDialog.SetCancelable(true);
+                    optionsDialog.Show();
                 }
             }
             catch (Exception ex)
@@ -573,9 +573,9 @@ namespace Solderel.Android
         {
             try
             {
-                if (this.PrgressLoding != null && !_isStudentItemClicked)
+                if (this.progressDialog != null && !_isStudentItemClicked)
                 {
-                    PrgressLoding.Show();
+                    progressDialog.Show();
                     _isStudentItemClicked = true;
                 }
                 else return;
@@ -594,7 +594,7 @@ namespace Solderel.Android
                     // The flag is cleared and the dialog dismissed before returning, otherwise all
                     // later taps would be ignored.
                     _isStudentItemClicked = false;
-                    PrgressLoding.Dismiss();
+                    progressDialog.Dismiss();
                     return;
                 }
                 // Day-care rooms toggle between p and a. Other groups cycle p → a → t → p. Any
@@ -637,7 +637,7 @@ namespace Solderel.Android
                 _lstStudentData[itemPostion].StudentAttendance = currentStudentAtt;
                 recyclerAdapter.NotifyItemChanged(itemPostion);
                 await SaveAttandance();
-                PrgressLoding.Dismiss();
+                progressDialog.Dismiss();
                 _isStudentItemClicked = false;
             }
             catch (Exception ex)

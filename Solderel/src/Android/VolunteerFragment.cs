@@ -42,7 +42,7 @@ namespace Solderel.Android
 		/// <summary>
 		/// The groups lst.
 		/// </summary>
-		private Groups groupsLst;
+		private Groups currentGroup;
 
 		/// <summary>
 		/// The volunteer adapter.
@@ -108,11 +108,11 @@ namespace Solderel.Android
 		{
 			// Factory used by the pager. The tab position goes into the arguments bundle so it
 			// survives when the system re-creates the fragment.
-			VolunteerFragment f = new VolunteerFragment();
-			Bundle b = new Bundle();
-			b.PutInt(Util.ARG_POSITION, position);
-			f.Arguments = b;
-			return f;
+			VolunteerFragment fragment = new VolunteerFragment();
+			Bundle args = new Bundle();
+			args.PutInt(Util.ARG_POSITION, position);
+			fragment.Arguments = args;
+			return fragment;
 		}
 
 		#endregion
@@ -164,13 +164,13 @@ namespace Solderel.Android
 			try
 			{
 				isFirst = false;
-				// When there is no GroupId extra, groupsLst and CalenderId stay unset. CalenderId
+				// When there is no GroupId extra, currentGroup and CalenderId stay unset. CalenderId
 				// is then null in the sign-up requests below.
 				GroupId = Activity.Intent.GetStringExtra("GroupId") ?? string.Empty;
 				if (!string.IsNullOrEmpty(GroupId))
 				{
-					groupsLst = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
-					CalenderId = groupsLst.CalendarId;
+					currentGroup = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
+					CalenderId = currentGroup.CalendarId;
 				}
 
 				// The All/My choice is kept on the hosting activity, so it survives this fragment
@@ -253,7 +253,7 @@ namespace Solderel.Android
 				{
 					var item = volunteerAdapter.items[actualposition];
 					// Copies the tapped row into the feed shape that the event screen reads.
-					var calanderEntryFeed = new CalendarEntryFeedCollection
+					var calendarEntryFeed = new CalendarEntryFeedCollection
 					{
 						id = item.VolunteerEntryFeedId,
 						title = item.Title,
@@ -284,12 +284,12 @@ namespace Solderel.Android
 					schedule.endDate = item.ScheduleEnddate;
 					schedule.start = new Start { date = item.ScheduleStartdate };
 					schedule.end = new End { date = item.ScheduleEnddate };
-					calanderEntryFeed.schedule = schedule;
-					calanderEntryFeed.postId = item.PostId;
+					calendarEntryFeed.schedule = schedule;
+					calendarEntryFeed.postId = item.PostId;
 
 					// The event screen receives the entry through this static field, not through
 					// the intent. It must be set before StartActivity.
-					Util.calendarEntryFeed = calanderEntryFeed;
+					Util.calendarEntryFeed = calendarEntryFeed;
 
 					Intent intent = new Intent(Activity, typeof(CalendarEventActivity));
 					intent.PutExtra("NextOccurance", item.NextOccurrence);
@@ -349,9 +349,9 @@ namespace Solderel.Android
 							{
 								await volunteerAdapter.RefreshData(string.Empty);
 							}
-							else if (Util.IsActivityNotFinished(Activity) && groupsLst != null)
+							else if (Util.IsActivityNotFinished(Activity) && currentGroup != null)
 							{
-								await volunteerAdapter.RefreshData(groupsLst.CalendarId);
+								await volunteerAdapter.RefreshData(currentGroup.CalendarId);
 							}
 						}
 						// The flag and spinner are reset after the await. If RefreshData throws,
@@ -424,10 +424,10 @@ namespace Solderel.Android
 			{
 				// Group screens bind the list to the group's calendar. Any other host, or a group
 				// without data, gets the empty id meaning all calendars.
-				if (Activity is GroupMainActivity && groupsLst != null)
+				if (Activity is GroupMainActivity && currentGroup != null)
 				{
 					volunteerAdapter = new VolunteerAdapter(Activity,
-					groupsLst.CalendarId, footer, refresher);
+					currentGroup.CalendarId, footer, refresher);
 					VolunteerListView.Adapter = volunteerAdapter;
 				}
 				else
@@ -531,14 +531,14 @@ namespace Solderel.Android
 
 						txtHeader.Text = Resources.GetString(Resource.String.str_activity_volunteer_no_volunteer_requests);
 						txtTitle.Text = Resources.GetString(Resource.String.str_no_volunteer_sign_ups);
-						// groupsLst must be set here, since this branch is only reached for group
+						// currentGroup must be set here, since this branch is only reached for group
 						// hosts after GroupSignupData loaded it.
-						if (Validations.GroupIsClass(groupsLst.Type)
-							|| Validations.GroupIsCommunity(groupsLst.Type))
+						if (Validations.GroupIsClass(currentGroup.Type)
+							|| Validations.GroupIsCommunity(currentGroup.Type))
 						{
 							// In class or community groups, users who can edit settings get the
 							// teacher caption. Others lose the "need items" row.
-							if (groupsLst.CanEditSettings)
+							if (currentGroup.CanEditSettings)
 							{
 								txtCaption.Text = Resources.GetString(Resource.String.str_teacher_volunteerlist_header_caption);
 							}
@@ -550,10 +550,10 @@ namespace Solderel.Android
 
 						// Day-care rooms get the common caption. Room parents cannot post needs,
 						// so that row is hidden for them.
-						if (Validations.IsDayCareRoom(groupsLst))
+						if (Validations.IsDayCareRoom(currentGroup))
 						{
 							txtCaption.Text = Resources.GetString(Resource.String.str_teacher_volunteerlist_header_caption_common);
-							if (groupsLst.IsRoomParent)
+							if (currentGroup.IsRoomParent)
 							{
 								llNeedItems.Visibility = ViewStates.Gone;
 							}
@@ -561,11 +561,11 @@ namespace Solderel.Android
 
 						// Only admins of plain groups or day-care rooms reach the create-request
 						// link. Plain-group members get the check-back text instead.
-						if (Validations.GroupIsGroup(groupsLst.Type) ||
-							(Validations.IsDayCareRoom(groupsLst) && groupsLst.IsAdmin))
+						if (Validations.GroupIsGroup(currentGroup.Type) ||
+							(Validations.IsDayCareRoom(currentGroup) && currentGroup.IsAdmin))
 						{
-							if (groupsLst.IsAdmin
-								|| (Validations.IsDayCareRoom(groupsLst) && groupsLst.IsAdmin))
+							if (currentGroup.IsAdmin
+								|| (Validations.IsDayCareRoom(currentGroup) && currentGroup.IsAdmin))
 							{
 								llCreateVolunteerRequests.Visibility = ViewStates.Visible;
 								txtTitle.Text = Resources.GetString(Resource.String.str_no_volunteer_sign_ups);
@@ -576,7 +576,7 @@ namespace Solderel.Android
 
 								// Day-care room admins get their own wording, which replaces the
 								// admin texts set just above.
-								if (Validations.IsDayCareRoom(groupsLst) && groupsLst.IsAdmin)
+								if (Validations.IsDayCareRoom(currentGroup) && currentGroup.IsAdmin)
 								{
 									txtHeader.Text = Resources.GetString(Resource.String.str_group_no_signup_dialog_msg_for_admin);
 									txtHelpLink.Text = Resources.GetString(Resource.String.str_group_no_signup_dialog_msg_for_admin_line2);
@@ -590,7 +590,7 @@ namespace Solderel.Android
 								using (var spannable = new global::Android.Text.SpannableString(Resources.GetString(Resource.String.str_volunteer_have_no_requests)))
 								{
 									var clickableSpanLine1 = new MyClickableSpan();
-									clickableSpanLine1.Click += (obj) =>
+									clickableSpanLine1.Click += (widget) =>
 									{
 										try
 										{
@@ -625,7 +625,7 @@ namespace Solderel.Android
 									txtCaption.MovementMethod = new global::Android.Text.Method.LinkMovementMethod();
 								}
 							}
-							else if (groupsLst.IsMember)
+							else if (currentGroup.IsMember)
 							{
 								txtTitle.Text = Resources.GetString(Resource.String.str_no_volunteer_sign_ups);
 								txtCaption.Text = Resources.GetString(Resource.String.str_members_no_sign_up_request);
@@ -663,8 +663,8 @@ namespace Solderel.Android
 					// verified groups. Unverified groups show a fixed view with refresh disabled.
 					if (isMainActivity()
 						|| (Activity is GroupMainActivity
-							&& groupsLst != null
-							&& Validations.IsVerifiedGroup(groupsLst, (Activity as GroupMainActivity).isAdmin)))
+							&& currentGroup != null
+							&& Validations.IsVerifiedGroup(currentGroup, (Activity as GroupMainActivity).isAdmin)))
 					{
 						refresher.Refresh += HandleRefresh;
 					}
@@ -741,7 +741,7 @@ namespace Solderel.Android
 				// refreshes.
 				GroupId = null;
 				VolunteerListView = null;
-				groupsLst = null;
+				currentGroup = null;
 				volunteerAdapter = null;
 				APIClient.Instance.CalendarEventCreatedOrUpdated -= APIClient_Instance_CalendarEventCreatedOrUpdated;
 				PagerSlidingTabStrip.PagerSlidingTabStrip.UpdateTabsData -= TabScrollView_UpdateTabsData;
@@ -781,24 +781,24 @@ namespace Solderel.Android
 					LinearLayout llParenRsvp = _CalendarHeader.FindViewById<LinearLayout>(Resource.Id.llParenRsvp);
 					LinearLayout llRsvp = _CalendarHeader.FindViewById<LinearLayout>(Resource.Id.llRsvp);
 					var txtCalendarHeaderExpandsBold = _CalendarHeader.FindViewById<TextView>(Resource.Id.txtCalendarHeaderExpandsBold);
-					float dp = 0;
+					float textSizeSp = 0;
 					// Text size depends on density: above 1.0 and up to 1.5 it is 12sp, anything
 					// else is 14sp. For example, 1.5 gives 12, while 1.0 or 2.0 gives 14.
 					if (Resources.DisplayMetrics.Density > 1.0 && Resources.DisplayMetrics.Density <= 1.5)
 					{
-						dp = 12;
+						textSizeSp = 12;
 					}
 					else
 					{
-						dp = 14;
+						textSizeSp = 14;
 					}
-					txtCalendarHeaderExpandsNormal.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExpandsBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExpandsCollapse.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExplainFirst.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExplainSecond.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderExplainThird.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
-					txtCalendarHeaderVolunteerJustWaitBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, dp);
+					txtCalendarHeaderExpandsNormal.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExpandsBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExpandsCollapse.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExplainFirst.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExplainSecond.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderExplainThird.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
+					txtCalendarHeaderVolunteerJustWaitBold.SetTextSize(global::Android.Util.ComplexUnitType.Sp, textSizeSp);
 					llRsvp.Visibility = ViewStates.Gone;
 					btnClose.Click += (sender, e) =>
 					{
@@ -809,7 +809,7 @@ namespace Solderel.Android
 					using (var spannable = new global::Android.Text.SpannableString(Resources.GetString(Resource.String.str_fragment_volunteer_help_line2)))
 					{
 						var clickableSpan = new URLSpanNoUnderline();
-						clickableSpan.Click += (obj) =>
+						clickableSpan.Click += (widget) =>
 						{
 							txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Gone;
 							llCalendarExpands.Visibility = ViewStates.Visible;
@@ -840,7 +840,7 @@ namespace Solderel.Android
 					using (var spannable = new global::Android.Text.SpannableString(Resources.GetString(Resource.String.str_fragment_volunteer_help_line2_second)))
 					{
 						var clickableSpan = new URLSpanNoUnderline();
-						clickableSpan.Click += (obj) =>
+						clickableSpan.Click += (widget) =>
 						{
 							txtCalendarHeaderExpandsNormal.Visibility = ViewStates.Visible;
 							llCalendarExpands.Visibility = ViewStates.Gone;
@@ -966,26 +966,26 @@ namespace Solderel.Android
 		{
 			try
 			{
-				groupsLst = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
+				currentGroup = Validations.GroupsGetGroupDataFromGroupId(GroupId, Activity.Intent);
 				GroupMainActivity _Activity = (GroupMainActivity)Activity;
-				if (Validations.IsVerifiedGroup(groupsLst, _Activity.isAdmin))
+				if (Validations.IsVerifiedGroup(currentGroup, _Activity.isAdmin))
 				{
 					LoadRequireData();
 				}
 				else
 				{
-					View v = Util.UnVerifiedView(Activity, groupsLst);
-					LinearLayout leaveEvent = v.FindViewById<LinearLayout>(Resource.Id.llLeaveEvent);
+					View unverifiedView = Util.UnVerifiedView(Activity, currentGroup);
+					LinearLayout leaveEvent = unverifiedView.FindViewById<LinearLayout>(Resource.Id.llLeaveEvent);
 					// The leave option only appears when access is direct, not derived.
-					if (groupsLst != null && !groupsLst.HasDerivedAccess && leaveEvent != null)
+					if (currentGroup != null && !currentGroup.HasDerivedAccess && leaveEvent != null)
 					{
 						leaveEvent.Visibility = ViewStates.Visible;
 					}
-					if (v != null)
+					if (unverifiedView != null)
 					{
 						llUnverified.Visibility = ViewStates.Visible;
 						refresher.Enabled = false;
-						this.llUnverified.AddHeaderView(v);
+						this.llUnverified.AddHeaderView(unverifiedView);
 						this.llUnverified.Adapter = null;
 					}
 				}
@@ -1044,7 +1044,7 @@ namespace Solderel.Android
 		/// A created or updated event reloads both the user's sign-ups and the request list for the
 		/// current scope.
 		/// </summary>
-		private async void APIClient_Instance_CalendarEventCreatedOrUpdated(string obj)
+		private async void APIClient_Instance_CalendarEventCreatedOrUpdated(string calendarEntryId)
 		{
 			try
 			{
@@ -1055,9 +1055,9 @@ namespace Solderel.Android
 
 				if (volunteerAdapter != null)
 				{
-					if (Activity is GroupMainActivity && groupsLst != null)
+					if (Activity is GroupMainActivity && currentGroup != null)
 					{
-						await volunteerAdapter.RefreshData(groupsLst.CalendarId);
+						await volunteerAdapter.RefreshData(currentGroup.CalendarId);
 					}
 					else
 					{
@@ -1121,7 +1121,7 @@ namespace Solderel.Android
 			}
 		}
 
-		private async void Instance_CalendarEventDeleted(string arg1, string arg2)
+		private async void Instance_CalendarEventDeleted(string calendarEntryId, string day)
 		{
 			try
 			{
@@ -1132,9 +1132,9 @@ namespace Solderel.Android
 
 				if (volunteerAdapter != null)
 				{
-					if (Activity is GroupMainActivity && groupsLst != null)
+					if (Activity is GroupMainActivity && currentGroup != null)
 					{
-						await volunteerAdapter.RefreshData(groupsLst.CalendarId);
+						await volunteerAdapter.RefreshData(currentGroup.CalendarId);
 					}
 					else
 					{
