@@ -136,6 +136,12 @@ namespace Solderel.Tests
                 Assert.DoesNotContain("Dana Reyes", screen);
                 Assert.Contains("\"Omar Haddad\"", screen);
                 Assert.Equal(new[] { "1002" }, Settings.Instance.lstSwitchProfile.Select(p => p.ProfileId));
+
+                // A second confirmation for an account that is gone already keeps the others.
+                _device.Phone.Command("tap imgDelete");
+                SaveAccounts(new SwitchProfile { ProfileId = "1005", DisplayName = "Sam Ortiz" });
+                _device.Phone.Command("tap btnRemoveProfile");
+                Assert.Equal(new[] { "1005" }, Settings.Instance.lstSwitchProfile.Select(p => p.ProfileId));
             }
             finally
             {
@@ -318,7 +324,7 @@ namespace Solderel.Tests
             var activity = (DrawingToolActivity)_device.Phone.Top;
             var web = OnUi(() => (global::Android.Webkit.WebView)_device.Phone.Find("webViewDrawing"));
 
-            _device.Phone.Command("js webViewDrawing Android.GetSnippet https://example.org/field-trip n1");
+            _device.Phone.Command("js webViewDrawing Android.GetSnippet https://example.org/Trips?name=Field-Trip&class=7B n1");
             Eventually(() => web.EvaluatedScripts.Count > 0);
             Assert.Equal(1, activity.count);
             Assert.Contains("replaceNodeUrl(\"n1\",\"https://example.org/images/field-trip.png\")", web.EvaluatedScripts);

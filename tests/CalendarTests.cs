@@ -219,6 +219,27 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public void AnEventWithoutInviteesKeepsNoneOfTheLastEventsInvitees()
+        {
+            var meeting = Entry("5515");
+            var recipients = meeting["recipients"];
+            meeting.Remove("recipients");
+            try
+            {
+                OpenEvent("1001", "Science Museum Field Trip");
+                Assert.Contains(Solderel.Android.Util._postGroupList, g => g.contextId == "2001");
+                Phone.Command("back");
+
+                OpenEvent("1001", "PTA Planning Meeting");
+                Assert.Empty(Solderel.Android.Util._postGroupList);
+            }
+            finally
+            {
+                meeting["recipients"] = recipients;
+            }
+        }
+
+        [Fact]
         public void ARepeatingRequestShowsHowItRepeats()
         {
             var screen = OpenEvent("1001", "Library Reading Helpers");
@@ -401,6 +422,49 @@ namespace Solderel.Tests
             Assert.Equal("1002", (string)signup["assignedto"]["id"]);
             Assert.Equal(6, (int)signup["count"]);
             Assert.Equal("Chocolate ones", (string)signup["comment"]);
+        }
+
+        [Fact]
+        public void ASignUpTheServerRefusesIsNotThanked()
+        {
+            var entries = _device.Start.Store.Table("calendarEntries");
+            OpenEvent("1002", "Spring Bake Sale");
+            TapRow("listView2", "Cupcakes");
+            WaitFor(s => s.Contains("#etxtQTY"));
+            Phone.Command("type etxtQTY 2");
+            var sale = Entry("5511");
+            ClearToasts();
+            lock (_device.Start.Store.Lock) entries.Remove(sale);
+            try
+            {
+                Phone.Command("tap btnTaskSignup");
+            }
+            finally
+            {
+                lock (_device.Start.Store.Lock) entries.Add(sale);
+            }
+            Assert.DoesNotContain("Thanks for signing up!", Phone.Toasts);
+            Assert.Contains(Phone.Toasts, t => t.Contains("404"));
+
+            // The organizer edits a parent's slot that the parent has just given up.
+            OpenEvent("1002", "Parent-Teacher Conferences");
+            WaitFor(s => s.Contains("Sam Ortiz"));
+            TapRow("listViewTimeSlots", "2:15 PM - 2:30 PM");
+            Phone.Command("tap llEditSignedTimeSlot");
+            var signups = (JsonArray)Entry("5512")["signups"];
+            var sam = signups.First(x => (string)x["id"] == "5557");
+            ClearToasts();
+            lock (_device.Start.Store.Lock) signups.Remove(sam);
+            try
+            {
+                Phone.Command("tap btnTimeSlotTaskSignup");
+            }
+            finally
+            {
+                lock (_device.Start.Store.Lock) signups.Add(sam);
+            }
+            Assert.DoesNotContain(Phone.Toasts, t => t.StartsWith("You're signed up"));
+            Assert.Contains("no such sign-up", Phone.Toasts);
         }
 
         [Fact]

@@ -179,7 +179,7 @@ namespace StubServer
                 }
                 lock (store.Lock)
                 {
-                    var snippet = store.Table("snippets").OfType<JsonObject>().FirstOrDefault(s => string.Equals((string)s["url"], url, StringComparison.OrdinalIgnoreCase));
+                    var snippet = store.Table("snippets").OfType<JsonObject>().FirstOrDefault(s => (string)s["url"] == url);
                     return snippet == null
                         ? Api.Failed(context, "no preview for this link", StatusCodes.Status404NotFound)
                         : Api.Success(context, new JsonObject { ["snippet"] = new JsonObject { ["url"] = (string)snippet["url"], ["title"] = (string)snippet["title"], ["imgUrl"] = (string)snippet["imgUrl"] } });

@@ -28,13 +28,12 @@ namespace Solderel.Android
 		        cHolder.llVolTabs.Visibility = ViewStates.Gone;
 				
 				var CalInvitees = calendarEntryFeed.recipients;
+				// The invitee list is shared and static, so it is cleared first, also for an event
+				// without recipients. Otherwise invitees from a previously viewed event would
+				// remain. Every entry is marked CanNotUpdate.
+				Util._postGroupList.Clear();
 				if (CalInvitees != null)
 				{
-					// The invitee list is shared and static, so it is cleared first. Otherwise
-					// invitees from a previously viewed event would remain. Every entry is marked
-					// CanNotUpdate.
-					Util._postGroupList.Clear();
-
 					for (int i = 0; i < CalInvitees.Count; i++)
 					{
 						Util._postGroupList.Add(new PostGroupList()

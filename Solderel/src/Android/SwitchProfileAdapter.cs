@@ -294,14 +294,14 @@ namespace Solderel.Android
                 if (Settings.Instance.lstSwitchProfile != null && Settings.Instance.lstSwitchProfile.Count > 0 && !string.IsNullOrEmpty(SelectedProfileID))
                 {
                     Comman.lstSwitchProfile = Settings.Instance.lstSwitchProfile;
-                    // FindIndex returns -1 when no id matches, and RemoveAt(-1) then throws into
-                    // the catch below, leaving the stored list cleared and the progress dialog
-                    // dismissed there.
+                    // FindIndex returns -1 when no id matches (the profile was removed already),
+                    // and then nothing is removed and the saved list is written back unchanged.
                     int index = Settings.Instance.lstSwitchProfile.FindIndex(x => !string.IsNullOrEmpty(x.ProfileId) && x.ProfileId.Equals(SelectedProfileID));
                     // The setting is cleared and then assigned the same list after removal, so the
                     // new value is written through the setter rather than mutated in place.
                     Settings.Instance.lstSwitchProfile = null;
-                    Comman.lstSwitchProfile.RemoveAt(index);
+                    if (index >= 0)
+                        Comman.lstSwitchProfile.RemoveAt(index);
                     Settings.Instance.lstSwitchProfile = Comman.lstSwitchProfile;
                     // UpdateData swaps the list and calls NotifyDataSetChanged on the UI thread,
                     // so the removed row disappears from the screen.

@@ -22,9 +22,9 @@ namespace Solderel.Core
         {
             try
             {
-                // The whole URL is lowercased before being sent, so any case-sensitive path or
-                // query part reaches the server in lower case.
-                url = url.ToLower();
+                // The link is escaped as one query value, so its case and its own query reach
+                // the server unchanged.
+                url = Uri.EscapeDataString(url);
                 return await APIClient.Instance.GetDataAsync("snippet?url=" + url, isDemo, false, true);
             }
             catch (Exception e)
@@ -122,11 +122,12 @@ namespace Solderel.Core
                     // reported a failure.
                     if (CalendarEventCreatedOrUpdated != null)
                         CalendarEventCreatedOrUpdated.Invoke(string.Empty);
-                    // A response without an id returns empty, and failures are only inspected when
-                    // an id is present; only the first failure is returned to the caller.
+                    // A response without an id returns the server's error message, empty when it
+                    // has none, and failures are only inspected when an id is present; only the
+                    // first failure is returned to the caller.
                     if (response.SelectToken("id") == null)
                     {
-                        return string.Empty;
+                        return response.GetWithDefault("error.message", string.Empty);
                     }
                     else if (response.SelectToken("failures") != null)
                     {
@@ -139,6 +140,7 @@ namespace Solderel.Core
             catch (Exception e)
             {
                 Console.WriteLine("SignUpTask : " + e.Message);
+                return e.Message;
             }
             return string.Empty;
         }
@@ -175,9 +177,9 @@ namespace Solderel.Core
             Console.WriteLine("BODY : ", body);
             try
             {
-                // The continuation runs after the request task finishes; a faulted or cancelled
-                // request is rethrown from inside it, and only a WebException is caught here, so
-                // other failures reach the caller.
+                // The continuation runs after the request task finishes; a faulted request
+                // rethrows its own exception from inside it, and only a WebException is caught
+                // here, so other failures reach the caller.
                 await APIClient.Instance.ProcessRequestAsync(Comman.Profile.ProfileId + "/calendarEntryFeed?startDate=" + Timestamp + "&tz=" + timezone, "application/json", "POST", body, false)
                     .ContinueWith(t =>
                     {
@@ -188,7 +190,7 @@ namespace Solderel.Core
                         else
                         {
                             if (t.Exception != null)
-                                throw t.Exception;
+                                throw t.Exception.InnerException;
                             throw new Exception(t.Status.ToString());
                         }
                     });

@@ -14,8 +14,8 @@ namespace Solderel.Core
         /// <summary>
         /// Posts the calendar payload to the group, then mirrors the returned calendar into the
         /// local database before raising EventUpdateGroupSettingCalendar, so listeners read the
-        /// saved row. Returns the server message on "Failure", otherwise an empty string, including
-        /// after an exception.
+        /// saved row. Returns the server message on "Failure" and the exception's message after an
+        /// exception, otherwise an empty string.
         /// </summary>
         public async Task<string> GroupCalendarAsync(string groupId, JObject payload, string CalendarId, bool isDemo = false)
         {
@@ -47,6 +47,7 @@ namespace Solderel.Core
             catch (Exception ex)
             {
                 Console.Error.WriteLine(ex);
+                return ex.Message;
             }
             return string.Empty;
         }

@@ -35,8 +35,8 @@ namespace Solderel.Core
         }
 
         /// <summary>
-        /// Returns true for any response that does not throw, including a non-success status. Only
-        /// the success path updates the local store.
+        /// Returns true only when the server reports success, and only then is the local store
+        /// updated.
         /// </summary>
         public async Task<bool> UpdateAnnouncementAsync(string Id, JObject body, bool Schedule = false, bool isDemo = false)
         {
@@ -71,9 +71,8 @@ namespace Solderel.Core
                         });
                     }
 
-
+                    return true;
                 }
-                return true;
             }
             catch (Exception ex)
             {
