@@ -197,7 +197,11 @@ namespace Solderel.Android
 				// attachToRoot is false because the list adds it through AddFooterView.
 				footer = (ViewGroup)LayoutInflater.From(Activity).Inflate(Resource.Layout.listview_footer, VolunteerListView, false);
 				VolunteerListView.AddFooterView(footer);
-				lstMySignUp.AddFooterView(footer);
+				// A view has one parent, so My Sign-ups gets its own footer, hidden as a refresh
+				// leaves the first one.
+				var mySignUpFooter = LayoutInflater.From(Activity).Inflate(Resource.Layout.listview_footer, lstMySignUp, false);
+				mySignUpFooter.Visibility = ViewStates.Invisible;
+				lstMySignUp.AddFooterView(mySignUpFooter);
 				// In MainActivity the unverified-group view is never used. Groups go through
 				// GroupSignupData, which may show it instead of the lists.
 				if (isMainActivity())
@@ -452,16 +456,15 @@ namespace Solderel.Android
 		/// Adds the footer view.
 		/// </summary>
 		/// 
-		private void AddFooterView()
+		private void AddFooterView(ListView list)
 		{
 			try
 			{
-				// This empty-state block goes at the end of both lists. It carries role-dependent
-				// help text and links.
-				using (View footer = LayoutInflater.From(Activity).Inflate(Resource.Layout.vol_header_footer, VolunteerListView, false))
+				// This empty-state block goes at the end of both lists, one copy each, as a view
+				// has one parent. It carries role-dependent help text and links.
+				using (View footer = LayoutInflater.From(Activity).Inflate(Resource.Layout.vol_header_footer, list, false))
 				{
-					VolunteerListView.AddFooterView(footer);
-					lstMySignUp.AddFooterView(footer);
+					list.AddFooterView(footer);
 					TextView txtTitle = footer.FindViewById<TextView>(Resource.Id.txtVolFriendlyLine0);
 					TextView txtHeader = footer.FindViewById<TextView>(Resource.Id.txtVolFriendlyLine2);
 					TextView txtCaption = footer.FindViewById<TextView>(Resource.Id.txtVolFriendlyLine1);
@@ -897,16 +900,20 @@ namespace Solderel.Android
 
 		/// <summary>
 		/// The All/My switcher is added to both lists as a header, so it stays visible on either
-		/// tab.
+		/// tab. A view has one parent, so My Sign-ups gets its own copy, which shows only on that
+		/// tab: its My label is bold and its All label switches back.
 		/// </summary>
 		private void AddHeaderViewSignUp()
 		{
 			try
 			{
 				using (View col_signup_header = LayoutInflater.From(Activity).Inflate(Resource.Layout.vol_signup_SwitcherView, VolunteerListView, false))
+				using (View mySignUpHeader = LayoutInflater.From(Activity).Inflate(Resource.Layout.vol_signup_SwitcherView, lstMySignUp, false))
 				{
 					VolunteerListView.AddHeaderView(col_signup_header);
-					lstMySignUp.AddHeaderView(col_signup_header);
+					lstMySignUp.AddHeaderView(mySignUpHeader);
+					mySignUpHeader.FindViewById<TextView>(Resource.Id.txtAllSignup).Click += TxtAllSignup_Click;
+					mySignUpHeader.FindViewById<TextView>(Resource.Id.txtMySignup).SetTypeface(FontFactory.GetFontGothamBold(Activity), global::Android.Graphics.TypefaceStyle.Normal);
 					HeaderCount++;
 
 					txtMySignup = col_signup_header.FindViewById<TextView>(Resource.Id.txtMySignup);
@@ -948,7 +955,8 @@ namespace Solderel.Android
 		{
 			try
 			{
-				AddFooterView();
+				AddFooterView(VolunteerListView);
+				AddFooterView(lstMySignUp);
 				BindAdapter();
 			}
 			catch (Exception _e)
