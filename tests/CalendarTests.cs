@@ -427,22 +427,26 @@ namespace Solderel.Tests
         [Fact]
         public void ASignUpTheServerRefusesIsNotThanked()
         {
-            var entries = _device.Start.Store.Table("calendarEntries");
+            // Taps the button while the server no longer holds the item, then puts it back.
+            void TapWithout(JsonArray table, JsonNode item, string button)
+            {
+                ClearToasts();
+                lock (_device.Start.Store.Lock) table.Remove(item);
+                try
+                {
+                    Phone.Command("tap " + button);
+                }
+                finally
+                {
+                    lock (_device.Start.Store.Lock) table.Add(item);
+                }
+            }
+
             OpenEvent("1002", "Spring Bake Sale");
             TapRow("listView2", "Cupcakes");
             WaitFor(s => s.Contains("#etxtQTY"));
             Phone.Command("type etxtQTY 2");
-            var sale = Entry("5511");
-            ClearToasts();
-            lock (_device.Start.Store.Lock) entries.Remove(sale);
-            try
-            {
-                Phone.Command("tap btnTaskSignup");
-            }
-            finally
-            {
-                lock (_device.Start.Store.Lock) entries.Add(sale);
-            }
+            TapWithout(_device.Start.Store.Table("calendarEntries"), Entry("5511"), "btnTaskSignup");
             Assert.DoesNotContain("Thanks for signing up!", Phone.Toasts);
             Assert.Contains(Phone.Toasts, t => t.Contains("404"));
 
@@ -452,17 +456,7 @@ namespace Solderel.Tests
             TapRow("listViewTimeSlots", "2:15 PM - 2:30 PM");
             Phone.Command("tap llEditSignedTimeSlot");
             var signups = (JsonArray)Entry("5512")["signups"];
-            var sam = signups.First(x => (string)x["id"] == "5557");
-            ClearToasts();
-            lock (_device.Start.Store.Lock) signups.Remove(sam);
-            try
-            {
-                Phone.Command("tap btnTimeSlotTaskSignup");
-            }
-            finally
-            {
-                lock (_device.Start.Store.Lock) signups.Add(sam);
-            }
+            TapWithout(signups, signups.First(x => (string)x["id"] == "5557"), "btnTimeSlotTaskSignup");
             Assert.DoesNotContain(Phone.Toasts, t => t.StartsWith("You're signed up"));
             Assert.Contains("no such sign-up", Phone.Toasts);
         }

@@ -118,6 +118,22 @@ namespace Solderel.Tests
         }
 
         [Fact]
+        public void AClosedMainScreenLetsGoOfItsFeed()
+        {
+            static int Handlers(Type type, string name) =>
+                (type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null) as Delegate)?.GetInvocationList().Length ?? 0;
+            OpenFeed("1001");
+            var home = Handlers(typeof(MultipleMemberVerificationPostAdpter), "UpdateHomeData");
+            var calendar = Handlers(typeof(CalendarEventActivity), "UpdateCalendarData");
+
+            Phone.Command("start MainActivity");
+            Phone.Command("back");
+
+            Assert.Equal(home, Handlers(typeof(MultipleMemberVerificationPostAdpter), "UpdateHomeData"));
+            Assert.Equal(calendar, Handlers(typeof(CalendarEventActivity), "UpdateCalendarData"));
+        }
+
+        [Fact]
         public void FeedShowsEachKindOfPostInItsCardAndTheNextPageOnScroll()
         {
             OpenFeed("1001");

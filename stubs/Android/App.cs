@@ -114,7 +114,14 @@ namespace Android.App
         internal void PerformResume() => OnResume();
         internal void PerformPause() => OnPause();
         internal void PerformStop() => OnStop();
-        internal void PerformDestroy() => OnDestroy();
+        internal void PerformDestroy()
+        {
+            OnDestroy();
+            DestroyFragments();
+        }
+
+        /// <summary>An activity that holds fragments takes them down with it, as Android does.</summary>
+        internal virtual void DestroyFragments() { }
         internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
         internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
         internal void PerformRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] results) => OnRequestPermissionsResult(requestCode, permissions, results);

@@ -30,6 +30,8 @@ namespace AndroidX.Fragment.App
         }
         public void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
 
+        internal override void DestroyFragments() => _fragmentManager?.RemoveAll();
+
         /// <summary>The shown fragments that have an options menu add their items after the activity's.</summary>
         internal override bool CreateFragmentMenus(IMenu menu)
         {
@@ -151,6 +153,7 @@ namespace AndroidX.Fragment.App
 
         internal void Hide()
         {
+            _childFragmentManager?.RemoveAll();
             IsRemoving = true;
             IsResumed = false;
             OnPause();
@@ -237,6 +240,8 @@ namespace AndroidX.Fragment.App
                 fragment.Hide();
             }
         }
+
+        internal void RemoveAll() => _added.Select(a => a.fragment).ToList().ForEach(Remove);
 
         internal void ShowPage(Fragment fragment, ViewGroup pager)
         {

@@ -101,6 +101,8 @@ namespace Solderel.Android
                 APIClient.Instance.UpdateCommentTranslatePost -= adapter.Instance_UpdateCommentTranslatePost;
                 APIClient.Instance.DeletePost -= Instance_DeletePost;
                 APIClient.Instance.UpdatePostData -= Instance_UpdatePostData;
+                MultipleMemberVerificationPostAdpter.UpdateHomeData -= adapter.UpdateHomeDataHandler;
+                CalendarEventActivity.UpdateCalendarData -= adapter.UpdateCalendarDataHandler;
                 upcomingEventAdapter.Unsubscribe();
             }
             catch (Exception ex)

@@ -72,6 +72,12 @@ namespace Solderel.Android
         public event Action<int> UpdatePostToBeWelcomedCount;
         public event Action<int, bool> UpdateLikeCount;
 
+        /// <summary>
+        /// The handlers set on the static UpdateHomeData and UpdateCalendarData events, kept so
+        /// the host can remove them when its view is destroyed.
+        /// </summary>
+        public Action UpdateHomeDataHandler, UpdateCalendarDataHandler;
+
         #region Constructor
 
         public HomeNewAdpter(Activity ac, bool fromScheduled = false, bool fromReview = false, bool fromDeleteSubmission = false)
@@ -222,9 +228,9 @@ namespace Solderel.Android
             }
             UpdateAdsData();
 
-            // This is a static event. Each adapter built here adds a handler, and nothing in this
-            // file removes it, so the handler keeps a reference to this adapter and its activity.
-            MultipleMemberVerificationPostAdpter.UpdateHomeData += () =>
+            // This is a static event. Each adapter built here adds a handler, which the host
+            // removes through UpdateHomeDataHandler when its view is destroyed.
+            MultipleMemberVerificationPostAdpter.UpdateHomeData += UpdateHomeDataHandler = () =>
                              {
                                  try
                                  {
@@ -274,9 +280,9 @@ namespace Solderel.Android
                 }
             };
 
-            // Also a static event. It reloads posts from the local database so calendar changes
-            // show up.
-            CalendarEventActivity.UpdateCalendarData += () =>
+            // Also a static event, removed the same way through UpdateCalendarDataHandler. It
+            // reloads posts from the local database so calendar changes show up.
+            CalendarEventActivity.UpdateCalendarData += UpdateCalendarDataHandler = () =>
             {
                 try
                 {
@@ -603,23 +609,26 @@ namespace Solderel.Android
 
         /// <summary>
         /// Row 0 is the header slot, so it maps to no post and returns null; every later row N maps
-        /// to items[N - 1].
+        /// to items[N - 1]. A scheduled list has no header, so its row N is items[N].
         /// </summary>
         public override PostsWrapper this[int index]
         {
-            get { if (index == 0) { return null; } return items[index - 1]; }
+            get { if (fromScheduled) { return items[index]; } if (index == 0) { return null; } return items[index - 1]; }
         }
 
 
 
         /// <summary>
         /// Row 0 is the header and gets the fixed id 1000; other rows return the ItemId of
-        /// items[position - 1], and positions outside 0 to items.Count - 1 return -1.
+        /// items[position - 1], and positions outside 0 to items.Count - 1 return -1. A scheduled
+        /// list has no header, so its row N is items[N].
         /// </summary>
         public override long GetItemId(int position)
         {
             if (position < 0 || position > items.Count)
                 return -1;
+            if (fromScheduled)
+                return position < items.Count ? items[position].ItemId : -1;
             if (position == 0)
                 return 1000;
             return items[position - 1].ItemId;
@@ -651,11 +660,13 @@ namespace Solderel.Android
                 {
                     return 0;
                 }
-                else if (items[position - 1].sponsorAdsCollections != null && items[position - 1].sponsorAdsCollections.Count != 0)
+                // A scheduled list has no header row, so its row N is items[N].
+                var item = items[fromScheduled ? position : position - 1];
+                if (item.sponsorAdsCollections != null && item.sponsorAdsCollections.Count != 0)
                 {
                     return 31;
                 }
-                return GetItemViewTypeForAll(items[position - 1].Item);
+                return GetItemViewTypeForAll(item.Item);
 
             }
             catch (System.Exception ex)
@@ -902,21 +913,24 @@ namespace Solderel.Android
 
         /// <summary>
         /// Row 0 and any position that GetItemViewType sends to 0 get a new header view, ignoring
-        /// convertView. Other rows index items with position - 1.
+        /// convertView. Other rows index items with position - 1, or with position in a scheduled
+        /// list, which has no header.
         /// </summary>
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             View convertViewNew;
             var viewType = GetItemViewType(position);
+            // A scheduled list has no header row, so its row N is items[N].
+            var index = fromScheduled ? position : position - 1;
             if (viewType == 0)
             {
                 convertViewNew = GenerateUpdatesHeaderView("");
             }
             else if (viewType == 31)
             {
-                convertViewNew = AdsPostView(convertView, items[position - 1].sponsorAdsCollections, position - 1);
+                convertViewNew = AdsPostView(convertView, items[index].sponsorAdsCollections, index);
             }
-            else convertViewNew = GeneratePostViewForGetView(convertView, items[position - 1].Item, position - 1, viewType);
+            else convertViewNew = GeneratePostViewForGetView(convertView, items[index].Item, index, viewType);
             return convertViewNew;
         }
 
